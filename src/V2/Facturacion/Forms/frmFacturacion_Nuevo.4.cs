@@ -1,0 +1,770 @@
+#region Using
+
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+using Galnelin.Bodega.System_Tool.Formas;
+using Galnelin.Bodega.V2.Facturacion.Clases;
+using Galnelin.Bodega.V2.Facturacion.Formas;
+using Galnelin.BusinessObject.Clases;
+using Galnelin.Core;
+using Galnelin.Core.AdministracionRuteros;
+using Galnelin.Core.Clases;
+using Galnelin.Core.Clases.ImpresoraTermica;
+using Galnelin.Core.Clases.Importadores.VehiOem;
+using Galnelin.Core.Convenios;
+using Galnelin.Core.Convenios.Clases;
+using Galnelin.Core.CouchDB_LealtadSistemNet;
+using Galnelin.Core.EventosPromocionales;
+using Galnelin.Core.ExpresSuplidos;
+using Galnelin.Core.EXTERNOS.FACTURACION;
+using Galnelin.Core.EXTERNOS.FACTURACION.MODELO;
+using Galnelin.Core.Facturacion.Formas;
+using Galnelin.Core.Facturacion_Eventos_Fidelizacion;
+using Galnelin.Core.FormaPersonalizarPagos;
+using Galnelin.Core.GestorPromocional.Modification;
+using Galnelin.Core.GuiaRemision.Formas;
+using Galnelin.Core.HOST_Externos;
+using Galnelin.Core.Models.Kardex;
+using Galnelin.Core.Models.Kardex.Executor;
+using Galnelin.Core.Models.Kardex.Facturacion;
+using Galnelin.Core.Models.Kardex.Formatter;
+using Galnelin.Core.Models.Lealtad;
+using Galnelin.Core.MODIFICAR_PRECIOS;
+using Galnelin.Core.NotaDebito.Clases;
+using Galnelin.Core.NotaDebito.Formas;
+using Galnelin.Core.null_Galnelin_Imprimir_Comprobantes;
+using Galnelin.Core.Requisicion;
+using Galnelin.Core.Requisicion.RequisicionesAutomaticas;
+using Galnelin.Core.System_Tool.Clases.Backups;
+using Galnelin.Core.System_Tool.Clases.SqlQuerys;
+using Galnelin.Core.System_Tool.Formas;
+using Galnelin.Core.Taller;
+using Galnelin.Core.Transacciones_de_Bodega;
+using Galnelin.Core.Users_Login;
+using Core.Galnelin_Impresion;
+using Core.Clases;
+using Core.Clases.CajaCobro;
+using Core.Clases.CajaDialogo;
+using Core.Clases.Importadores.Clases;
+using Core.Clases.Kardex.Converter;
+using Core.Clases.Kardex.Tools;
+using Core.Credito_Corto_Plazo;
+using Core.Credito_Corto_Plazo.Abonos;
+using Core.Cxc;
+using Core.Forms;
+using Core.OrdenesTrabajoDiesel;
+using Core.Promociones;
+using Core.Promociones.PromocionTruequeLlantas;
+using Core.ProveedoresExtranjeros.Factura;
+using Core.Reportes;
+using Core.UserControls;
+using Core.UserControls.Cliente;
+using Devart.Data.PostgreSql;
+using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinGrid;
+using Newtonsoft.Json;
+using TipoFacturacion = Galnelin.Core.Tools.TipoFacturacion;
+using TiposPago = Galnelin.Core.Tools.TiposPago;
+
+#endregion
+
+namespace Galnelin.Bodega.V2.Facturacion.Forms
+{
+    public partial class frmFacturacion_Nuevo: Form
+    {
+        private void cmdFacturar_Click(object sender, EventArgs e)
+        {
+            int num = (int)cEncabezadoFactura2.cmbFormaPago.Value;
+            if (pscConnection.State != ConnectionState.Open)
+                pscConnection.Open();
+            Pro_Es_Factura_CCP = false;
+            if (cDetalleFactura1.SubTotal <= Convert.ToDecimal(0.01))
+            {
+                MessageBox.Show("El subtotal debe ser mayor a Cero", "GALNELIN", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
+            var total = cDetalleFactura1.Total;
+            // Payment methods 5 and 6 are short-term credit (CCP). This requires the branch to
+            // allow CCP, the current seller to be enabled as guarantor, and an expert customer
+            // card to have been swiped.
+            if (num == 5 || num == 6)
+            {
+                if (Pro_SucursalFacturaCCP)
+                {
+                    if (Pro_Vendedor_EsAval)
+                    {
+                        if (Pro_ClienteExperto != 0)
+                        {
+                            // The invoice total must fit within the guarantor seller's available
+                            // credit. On every rejection below, TipoPago is reset to 1 and the
+                            // chosen payment method is restored on the combo.
+                            if (total > Pro_Monto_Disponible_Vendedor)
+                            {
+                                CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "No se puede facturar por Credito Corto Plazo. El aval no tiene el suficiente crédito para realizar la transacción, intente con otra forma de pago. ", CajaDialogo.BotonesDialogo.Aceptar);
+                                cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
+                                cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                                return;
+                            }
+                            // Set before the remaining checks so later steps know this is a CCP
+                            // invoice. It is reset at the start of every click.
+                            Pro_Es_Factura_CCP = true;
+                            ValidacionCreacionCuentaCreditoExperto(num);
+                            cOpcionesFactura1.txtCodigoVendedor.Text = Pro_CodigoVendedor;
+                            // Past-due balances are checked on the trimmed CCP account. Any amount
+                            // past due blocks the sale and is shown in the message in currency
+                            // format.
+                            ValidarClienteTieneSaldosVencidos(Pro_CuentaCredito_CCP.Trim());
+                            if (Pro_TieneSaldoVencido)
+                            {
+                                CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "No se puede facturar por Crédito Corto Plazo. El cliente tiene saldo de " + (Pro_Monto_Vencido.ToString("C")) + " intente con otra forma de pago. ", CajaDialogo.BotonesDialogo.Aceptar);
+                                cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
+                                cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                                return;
+                            }
+                            // A supervisor must authorise the CCP amount for this account and
+                            // branch. The guarantor and the commercial head chosen in that dialog
+                            // are stored on the invoice.
+                            frmValidarNivelAutorizacion frmValidarNivelAutorizacion = new frmValidarNivelAutorizacion(this.pscConnection, 31, soSucursal.NumSucursal, Pro_CuentaCredito_CCP.Trim(), total, UserActual);
+                            frmValidarNivelAutorizacion.ShowDialog();
+                            if (frmValidarNivelAutorizacion.DialogResult != DialogResult.OK)
+                            {
+                                cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
+                                cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                                return;
+                            }
+                            Pro_JefeComercial_Autorizo = frmValidarNivelAutorizacion.Pro_CodigoJefeComercialSeleccionado;
+                            Pro_VendedorAval = frmValidarNivelAutorizacion.Pro_CodigoVendedorSeleccionado;
+                            Pro_VendedorAvalAplicaCCP = false;
+                            // The guarantor who entered their credentials is checked again.
+                            // ValidarVendedorEsAval must set Pro_VendedorAvalAplicaCCP to true,
+                            // otherwise the sale is refused. This exit does not reset the payment
+                            // combos.
+                            ValidarVendedorEsAval(Pro_VendedorAval, true);
+                            if (!Pro_VendedorAvalAplicaCCP)
+                            {
+                                CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "El aval que ingresó claves no está habilitado para facturar con Credito a Corto Plazo.", CajaDialogo.BotonesDialogo.Aceptar);
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            // A value of "0" is treated as no exclusive customer card swiped.
+                            if (cEncabezadoFactura2.txtClienteExclusivo.Text == "0")
+                            {
+                                cEncabezadoFactura2.txtClienteExclusivo.Text = "";
+                            }
+                            // Any remaining exclusive customer value means an exclusive card, not
+                            // an expert card, was swiped. Both cases end the CCP attempt.
+                            if (!string.IsNullOrEmpty(cEncabezadoFactura2.txtClienteExclusivo.Text) || cEncabezadoFactura2.txtClienteExclusivo.Text.Length == 1)
+                            {
+                                CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "No se puede facturar porque se deslizó la  tarjeta de un cliente exclusivo", CajaDialogo.BotonesDialogo.Aceptar);
+                                cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
+                                cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                                return;
+                            }
+
+                            CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "Es necesario que deslice la tarjeta de un cliente experto para poder facturar con Credito a Corto Plazo. ", CajaDialogo.BotonesDialogo.Aceptar);
+                            cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
+                            cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "Usted no está habilitado como aval para otorgar creditos a corto plazo. Por favor comuníquelo a su jefe inmediato. ", CajaDialogo.BotonesDialogo.Aceptar);
+                        cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
+                        cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                        return;
+                    }
+                }
+                else if (num == 5 || num == 6)
+                {
+                    CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "Esta sucursal no tiene habilitada la facturación por Credito a Corto Plazo. Por favor cambie la forma de pago.", CajaDialogo.BotonesDialogo.Aceptar);
+                    return;
+                }
+            }
+            // A TipoFacturacion of 0 means no invoicing type has been assigned, and invoicing
+            // stops.
+            if (this.cEncabezadoFactura2.TipoFacturacion != 0)
+            {
+                // Credit accounts that are not CCP must not be uncollectible, must carry a
+                // purchase order number, and must have a positive number of credit days
+                // configured.
+                if ((num != 5 || num != 6) && !this.cEncabezadoFactura2.Es_CCP && this.cEncabezadoFactura2.ClienteCredito != null && this.cEncabezadoFactura2.ClienteCredito.CuentaCredito != null && this.cEncabezadoFactura2.ClienteCredito.CuentaCredito != "")
+                {
+                    if (this.cEncabezadoFactura2.ClienteCredito.Es_Incobrable)
+                    {
+                        MessageBox.Show("Esta es una cuenta incobrable y como tiene saldos vencidos no se le puede facturar.\nPara mayor informacion consulte al Departamento de Creditos!!!", "GALNELIN", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        return;
+                    }
+                    else if (this.cEncabezadoFactura2.OrdenCompra == "" || this.cEncabezadoFactura2.OrdenCompra == null || this.cEncabezadoFactura2.OrdenCompra == DBNull.Value.ToString())
+                    {
+                        MessageBox.Show("Esta compra es al credito, Favor ingrese el Numero de Orden de Compra!", "GALNELIN", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        this.cEncabezadoFactura2.txtOrdenCompra.Focus();
+                        return;
+                    }
+                    else if (Convert.ToInt32(this.cOpcionesFactura1.txtDias.Value) <= 0)
+                    {
+                        CajaDialogo.Error("Esta cuenta no tiene configurado los dias credito...Consulte departamento de credito.");
+                        return;
+                    }
+                }
+            }
+            else
+            {
+                AlertasSistema.Error("No se ha asignado el tipo de facturacion!");
+                return;
+            }
+            if (this.cEncabezadoFactura2.ClienteCredito != null && this.cEncabezadoFactura2.ClienteCredito.CuentaCredito != null && this.cEncabezadoFactura2.ClienteCredito.CuentaCredito != "" && !this.ValidarCuentaCredito(this.cEncabezadoFactura2.ClienteCredito))
+                return;
+            try
+            {
+                // Reception and internal invoices with no credit account need authorisation level
+                // 15. A user without it may enter a supervisor's credentials instead. Declining
+                // either dialog cancels the sale.
+                if (this.tFacturacion == TipoFacturacion.Recepcion || this.tFacturacion == TipoFacturacion.Interna)
+                {
+                    if (this.cEncabezadoFactura2.ClienteCredito.CuentaCredito == null || this.cEncabezadoFactura2.ClienteCredito.CuentaCredito == "")
+                    {
+                        try
+                        {
+                            if (!this.UserActual.TieneAutorizacionEnEsteNivel(this.UserActual.CodigoEmpleado.Trim(), 15, this.soSucursal.NumSucursal))
+                                throw new GalnelinException("No posee permisos para efectuar esta acción");
+                        }
+                        catch (GalnelinException)
+                        {
+                            if (AlertasSistema.Question("Usted no tiene permisos para efectuar esta acción, ¿Desea ingresar clave?") != DialogResult.Yes || new frmValidarNivelAutorizacionConClave(this.pscConnection, 15, this.soSucursal.NumSucursal).ShowDialog() != DialogResult.OK)
+                                return;
+                        }
+                    }
+                }
+                if (this.pscConnection.State != ConnectionState.Open)
+                    this.pscConnection.Open();
+                // In quick-invoicing mode, the customer name and seller code come from a dialog.
+                // The name control's Validating and KeyDown handlers are called by hand so the
+                // customer is looked up as if the user had typed the name and pressed Enter.
+                if (this.CodB)
+                {
+                    frmOpcionesFacturacionRapida opcionesFacturacionRapida = new frmOpcionesFacturacionRapida();
+                    opcionesFacturacionRapida.ShowDialog();
+                    if (opcionesFacturacionRapida.DialogResult == DialogResult.OK)
+                    {
+                        this.cEncabezadoFactura2.NombreCliente = opcionesFacturacionRapida.txtcli.Text;
+                        CancelEventArgs e1 = new CancelEventArgs(false);
+                        this.cEncabezadoFactura2.txtNombreCliente_Validating(sender, e1);
+                        KeyEventArgs e2 = new KeyEventArgs(Keys.Return);
+                        this.cEncabezadoFactura2.txtNombreCliente_KeyDown(sender, e2);
+                        this.cOpcionesFactura1.txtCodigoVendedor.Text = opcionesFacturacionRapida.txtven.Text;
+                        this.cOpcionesFactura1.txtCodigoVendedor_Validated(sender, e);
+                    }
+                    else
+                        this.pasar = false;
+                }
+                bool flag = false;
+                if (this.pasar && this.IsOk())
+                {
+                    // Stops at the first row that VerificarGrid rejects; any rejected row blocks
+                    // invoicing. An empty grid leaves the flag false.
+                    foreach (UltraGridRow row in this.cDetalleFactura1.grdDetalle.Rows)
+                    {
+                        flag = this.cDetalleFactura1.VerificarGrid(Convert.ToString(row.Cells["codigoproducto"].Value), Convert.ToInt32(row.Cells["cantidad"].Value));
+                        if (flag)
+                            break;
+                        flag = false;
+                    }
+                    if (!flag)
+                    {
+                        if (AlertasSistema.Question("¿Esta seguro que desea facturar los productos actuales?") == DialogResult.Yes)
+                        {
+                            // A separate connection is opened with the same connection string. The
+                            // password is copied over because ConnectionString alone is not relied
+                            // on to carry it. The transaction and every object saved in it use
+                            // this connection, not pscConnection.
+                            PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
+                            pgSqlConnection.Password = this.pscConnection.Password;
+                            pgSqlConnection.Open();
+                            // factura1 serves only as a source of the customer's fiscal fields and
+                            // for the DEI requirement check. It is never saved.
+                            Galnelin.Core.Factura factura1 = new Galnelin.Core.Factura(ref pgSqlConnection);
+                            factura1.CuentaCredito = this.cEncabezadoFactura2.ClienteCredito;
+                            Galnelin.Core.Factura factura2 = null;
+                            try
+                            {
+                                // BuildFactura can throw NullReferenceException when required form
+                                // fields are empty. That case is reported as missing data instead
+                                // of reaching the generic handler.
+                                factura2 = this.BuildFactura(ref pgSqlConnection);
+                                factura2.NombreCliente = factura1.NombreCliente;
+                                factura2.RTN_Cliente = factura1.RTN_Cliente;
+                                factura2.CambiosFiscales_NombreyApellidoCliente = factura1.CambiosFiscales_NombreyApellidoCliente;
+                                factura2.CambiosFiscales_NumeroIdentificacionCliente = factura1.CambiosFiscales_NumeroIdentificacionCliente;
+                                factura2.CambiosFiscales_TipoDocumentoCliente = factura1.CambiosFiscales_TipoDocumentoCliente;
+                                factura2.DestinoFiscal = factura1.DestinoFiscal;
+                            }
+                            catch (NullReferenceException ex)
+                            {
+                                AlertasSistema.Error("No se puede facturar en este momento ya que faltan algunos campos indispensables, favor revise la factura y vuelva a intentar.\n" + ex.Message);
+                                return;
+                            }
+                            // An invoice with a total of zero or less is refused, even after the
+                            // subtotal check at the top of this method.
+                            if (factura2.Total > Decimal.Zero)
+                            {
+                                bool flag1 = false;
+                                // When TipoPago is 2, the commission is marked as pending and its
+                                // date is pushed 1000 years ahead. For example, a base date in
+                                // 2024 becomes 3024, so the entry never falls inside a normal
+                                // pay-period range.
+                                DateTime fc = Galnelin.Core.Tools.FacturacionDate(ref pgSqlConnection, this.soSucursal.NumSucursal);
+                                if ((int)this.cEncabezadoFactura2.TipoPago == 2)
+                                {
+                                    flag1 = true;
+                                    fc = fc.AddYears(1000);
+                                }
+                                decimal num1;
+                                // Only FormaPago 3 passes dCTC into the commission calculations;
+                                // every other payment method passes zero.
+                                if ((int)this.cEncabezadoFactura2.FormaPago == 3)
+                                    num1 = this.dCTC;
+                                else
+                                    num1 = Decimal.Zero;
+                                ComisionMecanico comisionMecanico = new ComisionMecanico(ref pgSqlConnection);
+                                bool flag2 = false;
+                                if (this.cOpcionesFactura1.CodigoMecanico.Trim() != "")
+                                {
+                                    Mecanico mecanico = new Mecanico(ref pgSqlConnection);
+                                    if (mecanico.RecuperarRegistro(this.cOpcionesFactura1.CodigoMecanico.Trim()))
+                                    {
+                                        decimal Comision = factura2.Detalle.CalcularComisionMecanico(mecanico.Comision, this.dISC, num1);
+                                        comisionMecanico.AgregarRegistro("", this.cOpcionesFactura1.CodigoMecanico.Trim(), fc, Comision, flag1, factura2.Sucursal);
+                                        // The mechanic commission counts as payable now only when
+                                        // it was not deferred by TipoPago 2.
+                                        flag2 = !flag1;
+                                    }
+                                }
+                                ComisionVendedor comisionVendedor = new ComisionVendedor(ref pgSqlConnection);
+                                decimal num2 = factura2.Detalle.CalcularComisionVendedor(this.soSucursal.NumSucursal, this.tFacturacion, this.dISC, num1, factura2.TipoFactura);
+                                comisionVendedor.AgregarRegistro("", this.cOpcionesFactura1.CodigoVendedor.Trim(), num2, fc, flag1);
+                                Cotizacion cotizacion = new Cotizacion(ref pgSqlConnection);
+                                // Done only when there is a quote number and the quote exists for
+                                // this branch. The quote is then flagged as invoiced; it is saved
+                                // only inside the transaction below.
+                                if (this.sNumeroCotizacion != "" && cotizacion.RecuperarRegistro(this.sNumeroCotizacion, this.soSucursal.NumSucursal))
+                                {
+                                    cotizacion.Facturada = true;
+                                    cotizacion.ModificarRegistro();
+                                }
+                                try
+                                {
+                                    string CodigoComis = "";
+                                    CodigoComis = this.cOpcionesFactura1.CodigoMecanico;
+                                    factura2.CodigoEmisorExtraFinanciamiento = this.cDetalleFactura1.CodigoEmisorExtraF;
+                                    factura2.TasaInteresExtraFinanciamientoComision = this.cDetalleFactura1.TasaInteresExtraF;
+                                    factura2.NumMesesExtraF = this.cDetalleFactura1.NumMesesExtraF;
+                                    factura2.CodigoVendedor = this.cOpcionesFactura1.CodigoVendedor.Trim();
+                                    // Consumer-final invoices of facturación type N go through the
+                                    // counter confirmation. It can change the payment method and
+                                    // replace the detail rows, and cancelling it aborts without
+                                    // saving anything.
+                                    if (factura2.Tipo_Factura == Galnelin.Core.Factura.Tipo_Factura_.Consumidor_Final && factura2.Tipo_Facturacion == Galnelin.Core.Factura.Tipo_Facturacion_.N)
+                                    {
+                                        factura2.CambiosFiscales_NumeroIdentificacionCliente = this.cOpcionesFactura1.rtnCliente.Text;
+                                        // Zero is used as the identification type when the combo
+                                        // has no value.
+                                        int SerieR = 0;
+                                        if (this.cOpcionesFactura1.cmbIdentificacion.Value != null)
+                                            SerieR = (int)this.cOpcionesFactura1.cmbIdentificacion.Value;
+                                        factura2.CambiosFiscales_TipoDocumentoCliente = SerieR;
+                                        factura2.NombreCliente = this.cEncabezadoFactura2.txtNombreCliente.Text;
+                                        frmOpcionesPreviasFormaPagoFacturacion pagoFacturacion = new frmOpcionesPreviasFormaPagoFacturacion();
+                                        TiposPago tiposPago = TiposPago.None;
+                                        // Closing the pre-selection dialog without OK passes
+                                        // TiposPago.None to the confirmation.
+                                        if (pagoFacturacion.ShowDialog() == DialogResult.OK)
+                                            tiposPago = pagoFacturacion.FormaPagoSeleccionado;
+                                        frmConfirmacionFacturaMostrador confirmacionFacturaMostrador = new frmConfirmacionFacturaMostrador(ref pgSqlConnection, tiposPago, factura2, this.dsCotizacion1.cotizacionesdetalle, this.soSucursal.NumSucursal, this.cEncabezadoFactura2.CodigoEmisorExtraF, this.cEncabezadoFactura2.NumMeses, this.cDetalleFactura1);
+                                        if (confirmacionFacturaMostrador.ShowDialog() != DialogResult.OK)
+                                            return;
+                                        this.cDetalleFactura1.TipoPago = confirmacionFacturaMostrador.FormaPagoDefinitiva;
+                                        // The final payment method is copied to the invoice and to
+                                        // the header combo. For ACREDITO, the bank and term chosen
+                                        // in the confirmation also become the extra-financing
+                                        // values.
+                                        switch (confirmacionFacturaMostrador.FormaPagoDefinitiva)
+                                        {
+                                            case TiposPago.Efectivo:
+                                                factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.Efectivo;
+                                                this.cEncabezadoFactura2.cmbFormaPago.Value = (object)1;
+                                                break;
+                                            case TiposPago.Cheque:
+                                                factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.Cheque;
+                                                this.cEncabezadoFactura2.cmbFormaPago.Value = (object)2;
+                                                break;
+                                            case TiposPago.Tarjeta:
+                                                factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.Tarjeta;
+                                                this.cEncabezadoFactura2.cmbFormaPago.Value = (object)3;
+                                                break;
+                                            case TiposPago.ACREDITO:
+                                                factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.ACREDITO;
+                                                this.cEncabezadoFactura2.cmbFormaPago.Value = (object)4;
+                                                this.cEncabezadoFactura2.CodigoEmisorExtraF = factura2.CodigoEmisorExtraFinanciamiento = confirmacionFacturaMostrador.ExtraFinanciamiento_CodigoBancoSeleccionado;
+                                                this.cEncabezadoFactura2.NumMeses = factura2.NumMesesExtraF = confirmacionFacturaMostrador.ExtraFinanciamiento_PlazoMeses;
+                                                break;
+                                        }
+                                        // The detail rows are replaced with the rows from the
+                                        // confirmation. The optional promotion columns go through
+                                        // AsignarColumn so that tables without them still load.
+                                        this.cDetalleFactura1.dsCotizacion1.cotizacionesdetalle.Clear();
+                                        if (confirmacionFacturaMostrador.FormaPagoDefinitiva == TiposPago.Efectivo)
+                                        {
+                                            foreach (dsCotizacion.cotizacionesdetalleRow cotizacionesdetalleRow in confirmacionFacturaMostrador.dsCotizacion1.cotizacionesdetalle.Rows)
+                                                this.cDetalleFactura1.dsCotizacion1.cotizacionesdetalle.Rows.Add(cotizacionesdetalleRow.numerotransaccion, cotizacionesdetalleRow.numerocotizacion, cotizacionesdetalleRow.sucursal, cotizacionesdetalleRow.codigoproducto, cotizacionesdetalleRow.cantidad, cotizacionesdetalleRow.descuento, cotizacionesdetalleRow.precioventa, cotizacionesdetalleRow.subtotal, cotizacionesdetalleRow.descripcion, cotizacionesdetalleRow.inventario, cotizacionesdetalleRow.tipo, cotizacionesdetalleRow.tipoprecioacordado, cotizacionesdetalleRow.permitir_cambio_precio, cotizacionesdetalleRow.permitir_cambio_descuento, cotizacionesdetalleRow.unidadventa, cotizacionesdetalleRow.porcentaje_descuento_obligatorio, this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["objeto_promocion"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["celda_padre"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["fila_padre_detalle"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["es_producto_promocional"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["objeto_detalle_promo"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["costo_producto_especial"]));
+                                        }
+                                        else
+                                        {
+                                            foreach (dsCotizacion.cotizacionesdetalleRow cotizacionesdetalleRow in confirmacionFacturaMostrador.dsCotizacion1.cotizacionesdetalle.Rows)
+                                                this.cDetalleFactura1.dsCotizacion1.cotizacionesdetalle.Rows.Add(cotizacionesdetalleRow.numerotransaccion, cotizacionesdetalleRow.numerocotizacion, cotizacionesdetalleRow.sucursal, cotizacionesdetalleRow.codigoproducto, cotizacionesdetalleRow.cantidad, cotizacionesdetalleRow.descuento, cotizacionesdetalleRow.precioventa, cotizacionesdetalleRow.subtotal, cotizacionesdetalleRow.descripcion, cotizacionesdetalleRow.inventario, cotizacionesdetalleRow.tipo, cotizacionesdetalleRow.tipoprecioacordado, cotizacionesdetalleRow.permitir_cambio_precio, cotizacionesdetalleRow.permitir_cambio_descuento, cotizacionesdetalleRow.unidadventa, cotizacionesdetalleRow.porcentaje_descuento_obligatorio, this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["objeto_promocion"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["celda_padre"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["fila_padre_detalle"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["es_producto_promocional"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["objeto_detalle_promo"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["costo_producto_especial"]));
+                                        }
+                                    }
+                                    // A re-invoice reuses the referenced invoice's fiscal identity
+                                    // for the DEI check, if that invoice is found. A normal
+                                    // invoice uses the RTN, identification type and name entered
+                                    // on the form.
+                                    if (this.EsRefacturacion)
+                                    {
+                                        Galnelin.Core.Factura factura3 = new Galnelin.Core.Factura(ref pgSqlConnection);
+                                        // The DEI check uses the subtotal after discount. A
+                                        // failure aborts before anything is saved.
+                                        if (factura3.RecuperarRegistro(this.NumeroFacturaReferenciaRefactura) && !factura1.ValidarRequisitosDEI(this.cDetalleFactura1.SubTotal - this.cDetalleFactura1.Descuento, factura3.CambiosFiscales_NumeroIdentificacionCliente, (object)factura3.CambiosFiscales_TipoDocumentoCliente, factura3.CambiosFiscales_NombreyApellidoCliente))
+                                            return;
+                                        factura2.Es_Refactura = this.EsRefacturacion;
+                                        factura2.Numero_Factura_Referencia = this.NumeroFacturaReferenciaRefactura;
+                                    }
+                                    else if (!factura1.ValidarRequisitosDEI(this.cDetalleFactura1.SubTotal - this.cDetalleFactura1.Descuento, this.cOpcionesFactura1.rtnCliente.Text.Trim(), (object)this.cOpcionesFactura1.cmbIdentificacion.Value, this.cEncabezadoFactura2.txtNombreCliente.Text.Trim()))
+                                        return;
+                                    try
+                                    {
+                                        // The invoice is rebuilt from the form because the
+                                        // counter-sale confirmation may have replaced the detail
+                                        // rows and payment method. The copy built earlier is used
+                                        // only for the checks and dialogs above.
+                                        factura2 = this.BuildFactura(ref pgSqlConnection);
+                                        factura2.CodigoVendedor = this.cOpcionesFactura1.CodigoVendedor.Trim();
+                                        factura2.NombreCliente = factura1.NombreCliente;
+                                        factura2.RTN_Cliente = factura1.RTN_Cliente;
+                                        factura2.CambiosFiscales_NombreyApellidoCliente = factura1.CambiosFiscales_NombreyApellidoCliente;
+                                        factura2.CambiosFiscales_NumeroIdentificacionCliente = factura1.CambiosFiscales_NumeroIdentificacionCliente;
+                                        factura2.CambiosFiscales_TipoDocumentoCliente = factura1.CambiosFiscales_TipoDocumentoCliente;
+                                        factura2.DestinoFiscal = factura1.DestinoFiscal;
+                                        factura2.TicketTeleventasAsociado = this.ticket_televentas;
+                                        factura2.NumMesesExtraF = this.cEncabezadoFactura2.NumMeses;
+                                        factura2.CodigoEmisorExtraFinanciamiento = this.cEncabezadoFactura2.CodigoEmisorExtraF;
+                                        // CCP data is written only when the branch allows CCP and
+                                        // this click passed every CCP check.
+                                        if (this.Pro_SucursalFacturaCCP && this.Pro_Es_Factura_CCP)
+                                        {
+                                            factura2.Es_CCP = this.Pro_Es_Factura_CCP;
+                                            factura2.CodigoVendedor_Aval = this.Pro_VendedorAval;
+                                            factura2.CCP_CodigoJefeComercial = this.Pro_JefeComercial_Autorizo;
+                                        }
+                                        if (this.EsRefacturacion)
+                                        {
+                                            factura2.Es_Refactura = this.EsRefacturacion;
+                                            factura2.Numero_Factura_Referencia = this.NumeroFacturaReferenciaRefactura;
+                                        }
+                                    }
+                                    catch (NullReferenceException ex)
+                                    {
+                                        AlertasSistema.Error("No se puede facturar en este momento ya que faltan algunos campos indispensables, favor revise la factura y vuelva a intentar.\n" + ex.Message);
+                                        return;
+                                    }
+                                    // Branch "80" is tagged as a web origin. At other branches,
+                                    // credit invoices are tagged as counter sales and the rest as
+                                    // email.
+                                    if (this.soSucursal.NumSucursal.Trim() != "80")
+                                    {
+                                        if (factura2.Tipo_Factura == Galnelin.Core.Factura.Tipo_Factura_.Credito)
+                                            factura2.Origen_Facturacion = Galnelin.Core.Factura.ORIGEN_FACTURACION.Mostrador;
+                                        else
+                                            factura2.Origen_Facturacion = Galnelin.Core.Factura.ORIGEN_FACTURACION.EMAIL;
+                                    }
+                                    else
+                                        factura2.Origen_Facturacion = Galnelin.Core.Factura.ORIGEN_FACTURACION.WEB;
+                                    // Date, pay flag and commissions are worked out again against
+                                    // the rebuilt invoice. The commission objects created earlier
+                                    // are replaced, so their totals reflect the final detail.
+                                    flag1 = false;
+                                    fc = Galnelin.Core.Tools.FacturacionDate(ref pgSqlConnection, this.soSucursal.NumSucursal);
+                                    if ((int)this.cEncabezadoFactura2.TipoPago == 2)
+                                    {
+                                        flag1 = true;
+                                        fc = fc.AddYears(1000);
+                                    }
+                                    num1 = (int)this.cEncabezadoFactura2.FormaPago == 3 ? this.dCTC : Decimal.Zero;
+                                    comisionMecanico = new ComisionMecanico(ref pgSqlConnection);
+                                    flag2 = false;
+                                    if (this.cOpcionesFactura1.CodigoMecanico.Trim() != "")
+                                    {
+                                        Mecanico mecanico = new Mecanico(ref pgSqlConnection);
+                                        if (mecanico.RecuperarRegistro(this.cOpcionesFactura1.CodigoMecanico.Trim()))
+                                        {
+                                            decimal Comision = factura2.Detalle.CalcularComisionMecanico(mecanico.Comision, this.dISC, num1);
+                                            comisionMecanico.AgregarRegistro("", this.cOpcionesFactura1.CodigoMecanico.Trim(), fc, Comision, flag1, factura2.Sucursal);
+                                            flag2 = !flag1;
+                                        }
+                                    }
+                                    comisionVendedor = new ComisionVendedor(ref pgSqlConnection);
+                                    num2 = factura2.Detalle.CalcularComisionVendedor(this.soSucursal.NumSucursal, this.tFacturacion, this.dISC, num1, factura2.TipoFactura);
+                                    comisionVendedor.AgregarRegistro("", this.cOpcionesFactura1.CodigoVendedor.Trim(), num2, fc, flag1);
+                                    cotizacion = new Cotizacion(ref pgSqlConnection);
+                                    if (this.sNumeroCotizacion != "" && cotizacion.RecuperarRegistro(this.sNumeroCotizacion, this.soSucursal.NumSucursal))
+                                    {
+                                        cotizacion.Facturada = true;
+                                        cotizacion.ModificarRegistro();
+                                    }
+                                    // Every object saved in the transaction is pointed at the same
+                                    // connection on which the transaction is opened.
+                                    factura2.Connection = pgSqlConnection;
+                                    comisionVendedor.Connection = pgSqlConnection;
+                                    comisionMecanico.Connection = pgSqlConnection;
+                                    cotizacion.Connection = pgSqlConnection;
+                                    // The invoice, its detail, the promotion headers, the seller
+                                    // commission, the quote and the commission function calls all
+                                    // run on this one transaction; nothing is kept unless every
+                                    // step succeeds and the saved invoice passes
+                                    // ValidadFacturaGrabacion.
+                                    var transaction = pgSqlConnection.BeginTransaction();
+                                    bool commit = false;
+                                    try
+                                    {
+                                        if (factura2.SalvarBaseDatos(this.mcCambio))
+                                        {
+                                            // The authorisation token is finalised right after the
+                                            // invoice row is saved and before the commit. It goes
+                                            // through pscConnection, not the transaction's
+                                            // connection, so a later rollback does not undo it.
+                                            AuthorizationApi.FinalizarToken(this.Pro_userToken, this.pscConnection);
+                                            this.Pro_userToken = null;
+                                            // The seller commission needs the invoice number,
+                                            // which exists only after the invoice row has been
+                                            // saved.
+                                            comisionVendedor.NumeroFactura = factura2.NumeroFactura;
+                                            this.cDetalleFactura1.CambiosFiscales_TipoDocumentoIdentificacionCliente = 0;
+                                            this.cDetalleFactura1.CambiosFiscales_Numero_documento = "";
+                                            this.cDetalleFactura1.CambiosFiscales_Nombre_y_Apellido = "";
+                                            this.cDetalleFactura1.LlegoATopeParaPedirDatosExtras = false;
+                                            // Each applied promotion is stamped with the new
+                                            // invoice number and saved on the transaction's
+                                            // connection.
+                                            foreach (FacturaPromocionTipo promosAplicada in this.cDetalleFactura1.CombosPromosAplicadosAFactura)
+                                            {
+                                                promosAplicada.NumeroFactura = factura2.NumeroFactura.Trim();
+                                                promosAplicada.GrabarEncabezadoTablaIntermedia(ref pgSqlConnection);
+                                            }
+                                            if (comisionVendedor.SalvarBaseDatos())
+                                            {
+                                                comisionMecanico.NumeroFactura = factura2.NumeroFactura;
+                                                if (cotizacion.SalvarBaseDatos())
+                                                {
+                                                    // Starts true and becomes false only if a commission
+                                                    // function throws. A false value aborts the whole
+                                                    // transaction even though the invoice itself was
+                                                    // saved.
+                                                    bool error = true;
+                                                    if (!string.IsNullOrEmpty(this.cOpcionesFactura1.CodigoMecanico))
+                                                        CodigoComis = this.cOpcionesFactura1.CodigoMecanico.Trim();
+                                                    // With a mechanic code, only the mechanic commission
+                                                    // function runs, and only when opcionGenerarComision
+                                                    // is checked. Without one, the seller commission
+                                                    // function runs instead. The two functions are never
+                                                    // both called.
+                                                    if (CodigoComis != "")
+                                                    {
+                                                        decimal num3 = 0;
+                                                        PgSqlCommand command = new PgSqlCommand("SELECT * FROM funciones.generar_comision_mecanico(:numerofactura, :sucursal, :codigomecanico);", pgSqlConnection);
+                                                        command.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = (object)factura2.NumeroFactura;
+                                                        command.Parameters.Add("sucursal", PgSqlType.Char).Value = (object)factura2.Sucursal;
+                                                        command.Parameters.Add("codigomecanico", PgSqlType.VarChar).Value = (object)CodigoComis;
+                                                        // Reset here so that, when the option is checked,
+                                                        // the commission handed to FacturaCommit depends
+                                                        // only on the database function's result, not on the
+                                                        // earlier local calculation.
+                                                        flag2 = false;
+                                                        if ((bool)this.cOpcionesFactura1.opcionGenerarComision.Value)
+                                                        {
+                                                            try
+                                                            {
+                                                                num3 = Convert.ToDecimal(command.ExecuteScalar());
+                                                            }
+                                                            catch (PgSqlException ex)
+                                                            {
+                                                                error = false;
+                                                                Console.WriteLine(ex.Message);
+                                                            }
+                                                            // A zero result from the function means no mechanic
+                                                            // commission, so the flag stays false.
+                                                            if (num3 != Decimal.Zero)
+                                                                flag2 = true;
+                                                            comisionMecanico.Comision = num3;
+                                                        }
+                                                    }
+                                                    else
+                                                    {
+                                                        decimal num3 = 0;
+                                                        // The same named parameter appears twice, so one
+                                                        // invoice number fills both positions of the
+                                                        // function call. This gives a range of a single
+                                                        // invoice.
+                                                        PgSqlCommand command = new PgSqlCommand("SELECT * FROM funciones.generar_comisiones(:numerofactura, :numerofactura, :sucursal);", pgSqlConnection);
+                                                        command.Parameters.Add("numerofactura", PgSqlType.Char).Value = (object)factura2.NumeroFactura;
+                                                        command.Parameters.Add("sucursal", PgSqlType.Char).Value = (object)factura2.Sucursal;
+                                                        try
+                                                        {
+                                                            num3 = Convert.ToDecimal(command.ExecuteScalar());
+                                                        }
+                                                        catch (PgSqlException ex)
+                                                        {
+                                                            error = false;
+                                                            Console.WriteLine(ex.Message);
+                                                        }
+                                                        comisionVendedor.Comision = num3;
+                                                    }
+                                                    // Loyalty points are reviewed inside the
+                                                    // transaction, so they are undone if a later step
+                                                    // fails.
+                                                    factura2.Revisar_Actualiza_Puntos_Lealtad_Factura_Credito_Cuenta_Acumula_Puntos(0, ref pgSqlConnection);
+                                                    if (error)
+                                                    {
+                                                        if (factura2.ValidadFacturaGrabacion(ref pgSqlConnection))
+                                                        {
+                                                            transaction.Commit();
+                                                            commit = true;
+                                                        }
+                                                        else
+                                                            throw new Exception("No se genero correctamente la factura, favor comunicarse con sistemas.");
+                                                    }
+                                                    else
+                                                        throw new Exception("No se pudo salvar el registro de la comisión del mecánico en la base de datos.");
+                                                }
+                                                else
+                                                    throw new Exception("No se pudo salvar la cotizacion.");
+                                            }
+                                            else
+                                                throw new Exception("No se pudo salvar comision del vendedor.");
+                                        }
+                                        else
+                                            throw new Exception("No se pudo salvar el registro de la factura y factura detalle en la base de datos.");
+                                        // Follow-up work (commit handling, credit refresh,
+                                        // customer update, requisitions, home service) runs only
+                                        // after a real commit. A failure here lands in the catch
+                                        // below and calls Rollback on a transaction that was
+                                        // already committed.
+                                        if (commit)
+                                        {
+                                            this.FacturaCommit(factura2, comisionVendedor, comisionMecanico, cotizacion, flag2, ref pgSqlConnection);
+                                            if (this.Pro_SucursalFacturaCCP)
+                                            {
+                                                this.ObtenerMontoCreditoCCPVendedor(this.Pro_CodigoVendedor, false);
+                                                if (this.pnlAplicaCCP.Visible)
+                                                    this.pnlAplicaCCP.Visible = false;
+                                            }
+                                            this.cDetalleFactura1.CombosPromosAplicadosAFactura.Clear();
+                                            // The update offered is for the exclusive customer
+                                            // when one is present, otherwise for the expert
+                                            // customer.
+                                            if(factura2.Cliente_Exclusivo_ID > 0 || factura2.Cliente_Experto_ID > 0)
+                                            {
+                                                var r = MessageBox.Show("¿Desea Actualizar los datos del Cliente?", "Confirmación",
+                                                           MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
+
+                                                if (r== DialogResult.Yes)
+                                                {
+                                                    if (factura2.Cliente_Exclusivo_ID > 0)
+                                                    {
+                                                        frmActualizarDatosClienteLealtadBoletos frmActualizarDatosClienteLealtad = new frmActualizarDatosClienteLealtadBoletos(factura2.Cliente_Exclusivo_ID, ref pgSqlConnection);
+                                                        frmActualizarDatosClienteLealtad.ShowDialog();
+                                                    }
+                                                    else
+                                                    {
+                                                        frmActualizarDatosClienteLealtadBoletos frmActualizarDatosClienteLealtad = new frmActualizarDatosClienteLealtadBoletos(factura2.Cliente_Experto_ID, ref pgSqlConnection);
+                                                        frmActualizarDatosClienteLealtad.ShowDialog();
+                                                    }
+                                                }
+                                            }
+                                            // Counter sales that have products with no stock, or
+                                            // that are set for branch delivery, open the automatic
+                                            // stock requisition for this invoice.
+                                            if (this.tFacturacion == TipoFacturacion.Mostrador)
+                                            {
+                                                if (this.verificarProductosSinInventarios(factura2.NumeroFactura) || this.chkEntregaSucursal.Checked)
+                                                {
+                                                    FrmRequisicionAutomaticaPorVenta requisicionAutomaticaPorVenta = new FrmRequisicionAutomaticaPorVenta();
+                                                    requisicionAutomaticaPorVenta.ConstruirControl(pgSqlConnection, this.soSucursal.NumSucursal, this.UserActual, this.cDetalleFactura1.grdDetalle, factura2.NumeroFactura, false);
+                                                    requisicionAutomaticaPorVenta.ShowDialog();
+                                                }
+                                            }
+                                            if (factura2.Cliente_Experto_ID > 0 && this.tFacturacion == TipoFacturacion.Mostrador)
+                                            {
+                                                FrmServicioADomicilioFactura servicioAdomicilioFactura = new FrmServicioADomicilioFactura();
+                                                servicioAdomicilioFactura.ConstruirControl(pgSqlConnection, factura2.Sucursal, this.UserActual.CodigoEmpleado, factura2.NumeroFactura);
+                                                servicioAdomicilioFactura.ShowDialog();
+                                            }
+                                            // The invoice connection is closed only on the commit
+                                            // path.
+                                            pgSqlConnection.Close();
+                                            pgSqlConnection.Dispose();
+                                            // Reception and internal invoicing close the form
+                                            // after the sale; counter sales clear it for the next
+                                            // invoice.
+                                            if (this.tFacturacion == TipoFacturacion.Recepcion || this.tFacturacion == TipoFacturacion.Interna)
+                                                this.Close();
+                                            this.Clear();
+                                        }
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        // Any exception after BeginTransaction rolls back the
+                                        // invoice, commissions, promotion headers and quote
+                                        // together, so none of them is left half-saved.
+                                        transaction.Rollback();
+                                        CajaDialogo.Error(ex.Message);
+                                    }
+                                }
+                                catch (Exception ex)
+                                {
+                                    // Errors raised before or outside the transaction are passed
+                                    // to FacturaRollback with all four objects. Note that factura2
+                                    // may hold either the first or the rebuilt invoice at this
+                                    // point.
+                                    this.FacturaRollback(factura2, comisionVendedor, comisionMecanico, cotizacion, "Error en la operación.\n" + ex.Message);
+                                }
+                            }
+                            else
+                                AlertasSistema.Fatal("No se puede facturar si el total de la factura es igual a 0, ingrese algun producto para poder crear la factura.");
+                        }
+                        // After a CCP attempt, the combos go back to TipoPago 1 and the original
+                        // payment method, whether or not the invoice was saved.
+                        if (this.Pro_SucursalFacturaCCP && this.Pro_Es_Factura_CCP)
+                        {
+                            this.cEncabezadoFactura2.TipoPago = (object)1;
+                            this.cEncabezadoFactura2.FormaPago = (object)num;
+                        }
+                    }
+                    else
+                        AlertasSistema.Error("Verifique los siguientes datos en la factura:\n1. Que no existan codigos troncales repetidos.\n2. Que no existan cantidades en cero.");
+                }
+                // pasar is reset so that a cancelled quick-invoicing dialog affects only this one
+                // click.
+                this.pasar = true;
+            }
+            catch (Exception ex)
+            {
+                AlertasSistema.Error(ex.Message);
+            }
+        }
+
+    }
+}

@@ -1,0 +1,6 @@
+namespace Galnelin.Bodega
+{
+    partial class frmCambioDevolucion
+    {
+    }
+}
