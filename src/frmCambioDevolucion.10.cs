@@ -5,7 +5,7 @@ using Galnelin.Bodega;
 using Galnelin.Core;
 using Devart.Data.PostgreSql;
 using Infragistics.Win.UltraWinGrid;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Seguridades;
 using Galnelin.Core.Facturacion.Base;
 

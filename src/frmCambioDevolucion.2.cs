@@ -5,7 +5,7 @@ using System.ComponentModel;
 using Devart.Data.PostgreSql;
 
 using Galnelin.Core;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Galnelin.Bodega.V2.Busqueda;
 using Galnelin.Bodega.V2.Facturacion.Forms;
 using Galnelin.Core.Users_Login;

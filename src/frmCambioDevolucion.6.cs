@@ -5,7 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 
 using Galnelin.Core;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 
 using Devart.Data.PostgreSql;
 

@@ -9,7 +9,7 @@ using Galnelin.Core;
 using Devart.Data.PostgreSql;
 using Infragistics.Win;
 using Galnelin.Bodega.V2.Facturacion.Models;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Devart.Data;
 using static Galnelin.Core.Tools.Consts;
 using Core.Clases.Miscelaneos;

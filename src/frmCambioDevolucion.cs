@@ -9,7 +9,7 @@ using Infragistics.Win.UltraWinGrid;
 using Devart.Data.PostgreSql;
 
 using Galnelin.Core;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 
 using Galnelin.Bodega.Busqueda;
 using Galnelin.Bodega.V2.Busqueda;

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Devart.Data.PostgreSql;
 
 using Galnelin.Core;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Galnelin.Core.Users_Login;
 using Galnelin.Bodega.V2.Core;
 

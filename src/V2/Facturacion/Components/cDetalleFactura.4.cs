@@ -6,7 +6,7 @@ using Galnelin.Core;
 using Galnelin.Core.Users_Login;
 using Devart.Data.PostgreSql;
 using Galnelin.Core.Cache;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Galnelin.Bodega.V2.Facturacion.Classes;
 using Galnelin.Core.SistemaUso;
 using SistemaLealtad.Clases.BolsonProductoEnPromocion;

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Galnelin.Core;
 using Galnelin.Core.Cache;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Devart.Data.PostgreSql;
 using Infragistics.Win.UltraWinGrid;
 using Galnelin.Bodega.V2.Facturacion.Forms;

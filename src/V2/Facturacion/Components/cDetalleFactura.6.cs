@@ -6,7 +6,7 @@ using System.Data;
 using System.Text;
 using Devart.Data.PostgreSql;
 using Infragistics.Win.UltraWinGrid;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Infragistics.Shared;
 using Infragistics.Win.UltraWinSchedule;
 using Galnelin.Core;

@@ -8,7 +8,7 @@ using Devart.Data.PostgreSql;
 using Infragistics.Win;
 using Galnelin.Core;
 using Galnelin.Core.Cache;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Infragistics.Win.UltraWinEditors;
 using SistemaLealtad.Clases;
 using Galnelin.Core.Facturacion.Detalle.V2;

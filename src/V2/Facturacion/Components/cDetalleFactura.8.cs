@@ -5,7 +5,7 @@ using System.Drawing;
 
 using Galnelin.Core;
 using Galnelin.Core.DBTools;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 
 using SistemaLealtad.Clases;
 using Galnelin.Bodega.Clases;

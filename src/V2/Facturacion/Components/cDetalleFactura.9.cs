@@ -8,7 +8,7 @@ using Galnelin.Core;
 using System.Data.Common;
 using Devart.Data.PostgreSql;
 using SistemaLealtad.Clases;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Galnelin.Core.Cache;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 using System.Security.Cryptography.X509Certificates;

@@ -2,7 +2,7 @@ using System;
 using Galnelin.Bodega.V2.Busqueda;
 using Galnelin.Bodega.V2.Facturacion.Forms;
 using Galnelin.Core;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Core.Lealtad.Clases;
 using Devart.Data.PostgreSql;
 using Infragistics.Win;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Galnelin.Bodega.V2.Facturacion.Components;
 using Galnelin.Core;
 using Galnelin.Core.InputBoxD;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Galnelin.Core.Televentas;
 using Core.Clases.CajaDialogo;
 using Core.Lealtad.Clases;

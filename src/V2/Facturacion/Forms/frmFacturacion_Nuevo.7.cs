@@ -3,7 +3,7 @@ using Galnelin.Bodega.V2.Busqueda.CotizadorRapido;
 using Galnelin.Bodega.V2.Facturacion.Components;
 using Galnelin.Bodega.V2.Facturacion.Entidades;
 using Galnelin.Core;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Core.Lealtad.Clases;
 using Devart.Data.PostgreSql;
 using GrapeCity.ActiveReports;

@@ -28,7 +28,7 @@ using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinGrid;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 
 #endregion
 

@@ -7,7 +7,7 @@ using Devart.Data.PostgreSql;
 using Galnelin.Core;
 using Galnelin.Bodega.V2.Catalogos;
 using Galnelin.Bodega.V2.Facturacion.Components;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Galnelin.Bodega.V2.Busqueda;
 using Galnelin.Bodega.V2.Facturacion.Methods;
 using Galnelin.Core.Contabilidad;

@@ -7,7 +7,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Galnelin.Bodega;
 using Galnelin.Core;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Infragistics.Win.UltraWinTabControl;
 using Ventas;
 using AlertasSistema = Galnelin.Core.Dialogos.Alertas;

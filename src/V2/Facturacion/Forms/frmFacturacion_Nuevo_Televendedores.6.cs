@@ -7,7 +7,7 @@ using Galnelin.Core;
 using Devart.Data.PostgreSql;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinExplorerBar;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Galnelin.Bodega.V2.Facturacion.Clases;
 using Galnelin.Bodega.V2.Facturacion.Clases.Asiento_Contable;
 using Core.Sistemas.Companias;

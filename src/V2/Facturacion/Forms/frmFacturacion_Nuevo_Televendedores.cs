@@ -13,7 +13,7 @@ using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinExplorerBar;
-using Galnelin.Core.Tools;
+using static Galnelin.Core.Tools;
 using Galnelin.Core.Taller;
 using Galnelin.Core.Organigrama;
 using Galnelin.Core.Preferencias;

@@ -1,0 +1,4 @@
+-- Rows the program needs to start: the branch of the settings and its city.
+
+insert into ciudades (codigociudad, descripcion) values ('01', 'San Pedro Sula');
+insert into sucursales (numsucursal, descripcion, codigociudad) values ('01', 'Sucursal Central', '01');

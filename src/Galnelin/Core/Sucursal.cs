@@ -1,0 +1,65 @@
+using Devart.Data.PostgreSql;
+
+namespace Galnelin.Core
+{
+	/// <summary>
+	/// A branch of the chain, read from <c>sucursales</c> with its city.
+	/// </summary>
+	public class Sucursal
+	{
+		private readonly PgSqlConnection pscConnection;
+		private string sNumSucursal = "";
+		private string sDescripcion = "";
+		private Ciudad cCiudad;
+		private string sMessage = "";
+
+		public Sucursal(PgSqlConnection pConnection)
+		{
+			this.pscConnection = pConnection;
+		}
+
+		public string NumSucursal
+		{
+			get { return this.sNumSucursal; }
+		}
+
+		public string Descripcion
+		{
+			get { return this.sDescripcion; }
+		}
+
+		public Ciudad CCiudad
+		{
+			get { return this.cCiudad; }
+		}
+
+		public string Message
+		{
+			get { return this.sMessage; }
+		}
+
+		public bool RecuperarRegistro(string psNumSucursal)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select s.numsucursal, s.descripcion, c.codigociudad, c.descripcion " +
+				"from sucursales s join ciudades c on c.codigociudad = s.codigociudad where s.numsucursal = :numsucursal", this.pscConnection);
+			pscCommand.Parameters.Add("numsucursal", PgSqlType.VarChar).Value = psNumSucursal.Trim();
+			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
+			try
+			{
+				if (!pdrReader.Read())
+				{
+					this.sMessage = "No existe la sucursal " + psNumSucursal;
+					return false;
+				}
+				this.sNumSucursal = pdrReader.GetString(0).Trim();
+				this.sDescripcion = pdrReader.GetString(1).Trim();
+				this.cCiudad = new Ciudad(pdrReader.GetString(2).Trim(), pdrReader.GetString(3).Trim());
+				return true;
+			}
+			finally
+			{
+				pdrReader.Close();
+			}
+		}
+	}
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Configuration;
+using System.Windows.Forms;
+
+using Galnelin.Core;
+using Galnelin.Core.Users_Login;
+using Devart.Data.PostgreSql;
+
+namespace Galnelin.Bodega
+{
+	/// <summary>
+	/// The main window: one menu entry for each screen, opened as an MDI child with the branch, the connection
+	/// and the user of the settings.
+	/// </summary>
+	public class frmPrincipal : System.Windows.Forms.Form
+	{
+		private readonly MenuStrip msMenu = new MenuStrip();
+		private readonly string sConnectionString;
+		private readonly string sSucursal;
+		private readonly PgSqlConnection pscConnection;
+		private readonly UsersLogin ulUsuario;
+
+		public frmPrincipal()
+		{
+			this.sConnectionString = ConfigurationManager.ConnectionStrings["Galnelin"].ConnectionString;
+			this.sSucursal = ConfigurationManager.AppSettings["sucursal"];
+			this.pscConnection = ConnectionPool.InstanceOf(this.sConnectionString).Open();
+			this.ulUsuario = new UsersLogin(ref this.pscConnection);
+			this.ulUsuario.CodigoEmpleado = ConfigurationManager.AppSettings["usuario"];
+
+			this.IsMdiContainer = true;
+			this.Text = "Galnelin Bodega - Facturación";
+			this.WindowState = FormWindowState.Maximized;
+			this.MainMenuStrip = this.msMenu;
+			this.Controls.Add(this.msMenu);
+
+			this.Agregar("Mecánicos", "Ingreso de Mecánicos", () => new frmIngresoMecanicos(this.sConnectionString, this.sSucursal));
+		}
+
+		/// <summary>
+		/// Adds an entry under its group; choosing it opens the screen as an MDI child.
+		/// </summary>
+		private void Agregar(string psGrupo, string psTexto, Func<Form> pfPantalla)
+		{
+			ToolStripMenuItem tsiGrupo = null;
+			foreach (ToolStripMenuItem tsiItem in this.msMenu.Items)
+			{
+				if (tsiItem.Text == psGrupo)
+				{
+					tsiGrupo = tsiItem;
+				}
+			}
+			if (tsiGrupo == null)
+			{
+				tsiGrupo = new ToolStripMenuItem(psGrupo);
+				this.msMenu.Items.Add(tsiGrupo);
+			}
+			tsiGrupo.DropDownItems.Add(psTexto, null, (sender, e) =>
+			{
+				Form fPantalla = pfPantalla();
+				fPantalla.MdiParent = this;
+				fPantalla.Show();
+			});
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			ConnectionPool.InstanceOf(this.sConnectionString).Close(this.pscConnection);
+			base.Dispose(disposing);
+		}
+	}
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Devart.Data.PostgreSql;
+using Galnelin.Bodega;
+
+namespace Galnelin.Bodega.Tests
+{
+	/// <summary>
+	/// Drives the program as a user does: opens a screen from the main window's menu, types into its controls,
+	/// fires their events and answers the message boxes it shows.
+	/// </summary>
+	public sealed class Pantallas : IDisposable
+	{
+		public readonly frmPrincipal Principal = new frmPrincipal();
+		public readonly List<string> Mensajes = new List<string>();
+
+		public Pantallas()
+		{
+			this.Principal.WindowState = FormWindowState.Normal;
+			this.Principal.Show();
+		}
+
+		public static PgSqlConnection Conexion()
+		{
+			PgSqlConnection pscConnection = new PgSqlConnection(ConfigurationManager.ConnectionStrings["Galnelin"].ConnectionString);
+			pscConnection.Open();
+			return pscConnection;
+		}
+
+		public static object Escalar(string psSql, params object[] pValores)
+		{
+			using (PgSqlConnection pscConnection = Conexion())
+			{
+				PgSqlCommand pscCommand = new PgSqlCommand(psSql, pscConnection);
+				for (int i = 0; i < pValores.Length; i++)
+				{
+					pscCommand.Parameters.AddWithValue("p" + i, pValores[i]);
+				}
+				return pscCommand.ExecuteScalar();
+			}
+		}
+
+		/// <summary>
+		/// Clicks the menu entry under its group and returns the MDI child it opened.
+		/// </summary>
+		public T Abrir<T>(string psGrupo, string psEntrada) where T : Form
+		{
+			ToolStripMenuItem tsiGrupo = this.Principal.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(i => i.Text == psGrupo);
+			tsiGrupo.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == psEntrada).PerformClick();
+			Application.DoEvents();
+			return this.Principal.MdiChildren.OfType<T>().Last();
+		}
+
+		public static T Control<T>(Form pForm, string psNombre)
+		{
+			return (T)pForm.GetType().GetField(psNombre, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(pForm);
+		}
+
+		/// <summary>
+		/// Raises a control's event through its protected On method, as the user's action would.
+		/// </summary>
+		public static void Evento(Control pControl, string psEvento, EventArgs e = null)
+		{
+			MethodInfo miMetodo = typeof(Control).GetMethod("On" + psEvento, BindingFlags.Instance | BindingFlags.NonPublic);
+			miMetodo.Invoke(pControl, new object[] { e ?? EventArgs.Empty });
+		}
+
+		public static void Tecla(Form pForm, Keys pTecla)
+		{
+			Evento(pForm, "KeyDown", new KeyEventArgs(pTecla));
+		}
+
+		/// <summary>
+		/// Runs the action and closes each message box it shows, keeping its text in Mensajes; the box is answered
+		/// with its default button.
+		/// </summary>
+		public void Responder(Action pAccion)
+		{
+			Timer tTimer = new Timer { Interval = 50 };
+			tTimer.Tick += (sender, e) =>
+			{
+				foreach (Form fForm in Application.OpenForms.Cast<Form>().ToList())
+				{
+					if (fForm.GetType().Name == "MessageBoxForm")
+					{
+						this.Mensajes.Add(string.Join("|", fForm.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+							.Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(fForm))));
+						fForm.Close();
+					}
+				}
+			};
+			tTimer.Start();
+			try
+			{
+				pAccion();
+			}
+			finally
+			{
+				tTimer.Stop();
+				tTimer.Dispose();
+			}
+		}
+
+		public void Dispose()
+		{
+			foreach (Form fForm in this.Principal.MdiChildren)
+			{
+				fForm.Close();
+			}
+			this.Principal.Close();
+			this.Principal.Dispose();
+		}
+	}
+}
