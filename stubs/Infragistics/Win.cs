@@ -23,7 +23,7 @@ namespace Infragistics.Win
 	/// <summary>
 	/// Holds what the designer code sets; the controls apply the colours, the font weight and an image.
 	/// </summary>
-	public class Appearance
+	public partial class Appearance
 	{
 		private readonly FontData fontData = new FontData();
 
