@@ -25,3 +25,13 @@ create table mecanicos (
 	codigociudad varchar(4) not null references ciudades,
 	activo boolean not null default true
 );
+
+-- Authorization levels of an employee (username = employee code) in a branch.
+create table autorizaciones_sistema (
+	username varchar(10) not null,
+	sucursal varchar(3) not null references sucursales,
+	nivelautorizacion int not null,
+	fechainicioautorizacion date not null default current_date,
+	fechacaducidadautorizacion date,
+	primary key (username, sucursal, nivelautorizacion)
+);
