@@ -2,3 +2,6 @@
 
 insert into ciudades (codigociudad, descripcion) values ('01', 'San Pedro Sula');
 insert into sucursales (numsucursal, descripcion, codigociudad) values ('01', 'Sucursal Central', '01');
+
+-- The start user's authorization levels in the branch: 15 annuls mechanic commissions.
+insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 15);

@@ -35,3 +35,179 @@ create table autorizaciones_sistema (
 	fechacaducidadautorizacion date,
 	primary key (username, sucursal, nivelautorizacion)
 );
+
+-- Commissions, reports and reprints
+
+create schema funciones;
+
+-- Products by family, category, class and subclass.
+create table productos (
+	codigoproducto varchar(20) primary key,
+	descripcion varchar(100) not null,
+	codigofamilia varchar(10),
+	codigocategoria varchar(10),
+	codigoclase varchar(10),
+	codigosubclase varchar(10)
+);
+
+-- Invoices; tipofactura 1 = cash, 2 = credit.
+create table facturas (
+	numerofactura varchar(20) not null,
+	sucursal varchar(3) not null references sucursales,
+	tipofactura int not null default 1,
+	fechaemision timestamp not null default now(),
+	codigocliente varchar(20),
+	cuentacredito varchar(20),
+	nombrecliente varchar(100),
+	subtotal numeric(14,2) not null default 0,
+	descuento numeric(14,2) not null default 0,
+	impuesto numeric(14,2) not null default 0,
+	total numeric(14,2) not null default 0,
+	nula boolean not null default false,
+	procesadocontablemente boolean not null default false,
+	ticketid int,
+	es_ccp boolean not null default false,
+	primary key (numerofactura, sucursal)
+);
+
+-- Invoice lines; comisionmecanico is the mechanic's commission rate on the line, in percent.
+create table facturasdetalle (
+	numerotransaccion serial primary key,
+	numerofactura varchar(20) not null,
+	sucursal varchar(3) not null,
+	codigoproducto varchar(20) not null,
+	descripcion varchar(100),
+	cantidad numeric(12,2) not null,
+	precioventa numeric(14,2) not null,
+	descuento numeric(14,2) not null default 0,
+	comisionvendedor numeric(6,2) not null default 0,
+	comisionmecanico numeric(6,2) not null default 0,
+	foreign key (numerofactura, sucursal) references facturas
+);
+
+create table cotizaciones (
+	numerocotizacion varchar(20) not null,
+	sucursal varchar(3) not null references sucursales,
+	fechaemision timestamp not null default now(),
+	codigocliente varchar(20),
+	cuentacredito varchar(20),
+	nombrecliente varchar(100),
+	total numeric(14,2) not null default 0,
+	ticketid int,
+	primary key (numerocotizacion, sucursal)
+);
+
+create table cotizacionesdetalle (
+	numerotransaccion serial primary key,
+	numerocotizacion varchar(20) not null,
+	sucursal varchar(3) not null,
+	codigoproducto varchar(20) not null,
+	descripcion varchar(100),
+	cantidad numeric(12,2) not null,
+	precioventa numeric(14,2) not null,
+	descuento numeric(14,2) not null default 0,
+	foreign key (numerocotizacion, sucursal) references cotizaciones
+);
+
+-- Charges (cargo) and payments (credito) on customers' credit accounts; numerodocumentoref is the invoice.
+create table movimientosclientes (
+	numerotransaccion serial primary key,
+	sucursal varchar(3) not null,
+	numerodocumento varchar(20),
+	numerodocumentoref varchar(20),
+	tipodocumento varchar(4),
+	cuentacredito varchar(20) not null,
+	cargo numeric(14,2) not null default 0,
+	credito numeric(14,2) not null default 0,
+	numeroorden varchar(20)
+);
+
+-- Exchanges and returns of an invoice (numerodocumentoref).
+create table cambiosdevoluciones (
+	numerodocumento varchar(20) not null,
+	sucursal varchar(3) not null references sucursales,
+	numerodocumentoref varchar(20),
+	fechaemision timestamp not null default now(),
+	nombrecliente varchar(100),
+	subtotal numeric(14,2) not null default 0,
+	descuento numeric(14,2) not null default 0,
+	impuesto numeric(14,2) not null default 0,
+	total numeric(14,2) not null default 0,
+	nula boolean not null default false,
+	procesadocontablemente boolean not null default false,
+	primary key (numerodocumento, sucursal)
+);
+
+-- Lines of an exchange/return; tipotransaccion tells a returned line from one taken in exchange.
+create table cambiosdevolucionesdetalle (
+	numerotransaccion serial primary key,
+	numerodocumento varchar(20) not null,
+	sucursal varchar(3) not null,
+	codigoproducto varchar(20) not null,
+	descripcion varchar(100),
+	cantidad numeric(12,2) not null,
+	precioventa numeric(14,2) not null,
+	descuento numeric(14,2) not null default 0,
+	tipotransaccion char(1) not null,
+	foreign key (numerodocumento, sucursal) references cambiosdevoluciones
+);
+
+-- The mechanic's commission on an invoice (numerofactura) or an exchange/return ("CD" + number); numerodocumento
+-- is the voucher's own number. The screens read the first columns by position.
+create sequence comisionmecanicos_numerodocumento_seq;
+create table comisionmecanicos (
+	numerodocumento varchar(20) not null default nextval('comisionmecanicos_numerodocumento_seq')::text,
+	numerofactura varchar(22) primary key,
+	codigomecanico varchar(10) not null references mecanicos,
+	fecha timestamp not null default now(),
+	comision numeric(14,2) not null default 0,
+	pendiente boolean not null default true,
+	pagado boolean not null default false,
+	fechapagado timestamp,
+	nula boolean not null default false,
+	sucursal varchar(3) not null
+);
+
+-- Customer banners: query lists the customer ids of each banner.
+create table facturas_banners (
+	id_banner int primary key,
+	query text not null
+);
+
+-- The mechanic's commission on an invoice of the branch: the sum of each line's net amount by its rate. The row
+-- is created, or its mechanic and amount rewritten while it is unpaid; returns the commission.
+create function funciones.generar_comision_mecanico(cnumerodocumento varchar, csucursal char, vmecanico varchar) returns numeric as $$
+declare
+	nComision numeric;
+begin
+	if not exists (select 1 from facturas where numerofactura = cnumerodocumento and sucursal = csucursal) then
+		raise exception 'La factura % no existe', cnumerodocumento;
+	end if;
+	select coalesce(sum(round((cantidad * precioventa - descuento) * comisionmecanico / 100, 2)), 0) into nComision
+		from facturasdetalle where numerofactura = cnumerodocumento and sucursal = csucursal;
+	insert into comisionmecanicos (numerofactura, codigomecanico, comision, sucursal)
+		values (cnumerodocumento, vmecanico, nComision, csucursal)
+		on conflict (numerofactura) do update set codigomecanico = excluded.codigomecanico, comision = excluded.comision,
+			nula = false, fecha = now()
+		where not comisionmecanicos.pagado;
+	return nComision;
+end;
+$$ language plpgsql;
+
+-- Recomputes from the invoice lines the unpaid commissions of the branch's invoices numbered from numerofactura1
+-- to numerofactura2; returns their total.
+create function funciones.generar_comisiones(numerofactura1 varchar, numerofactura2 varchar, sucursal char) returns numeric as $$
+declare
+	nTotal numeric;
+begin
+	if not exists (select 1 from facturas f where f.numerofactura between numerofactura1 and numerofactura2 and f.sucursal = $3) then
+		raise exception 'No existe la factura %', numerofactura1;
+	end if;
+	update comisionmecanicos cm set comision = (select coalesce(sum(round((d.cantidad * d.precioventa - d.descuento) * d.comisionmecanico / 100, 2)), 0)
+			from facturasdetalle d where d.numerofactura = cm.numerofactura and d.sucursal = cm.sucursal)
+		where cm.numerofactura between numerofactura1 and numerofactura2 and cm.sucursal = $3 and not cm.pagado and not cm.nula;
+	select coalesce(sum(comision), 0) into nTotal from comisionmecanicos cm
+		where cm.numerofactura between numerofactura1 and numerofactura2 and cm.sucursal = $3;
+	return nTotal;
+end;
+$$ language plpgsql;

@@ -1,0 +1,24 @@
+using System.Windows.Forms;
+using GrapeCity.ActiveReports;
+using GrapeCity.ActiveReports.Viewer.Win;
+
+namespace Galnelin.Reportes
+{
+	/// <summary>
+	/// The preview of a report: runs it and shows its pages in the viewer, whose toolbar prints them.
+	/// </summary>
+	public class frmReporteador : Form
+	{
+		private readonly Viewer vReporte = new Viewer();
+
+		public frmReporteador(SectionReport pReporte)
+		{
+			pReporte.Run();
+			this.vReporte.Dock = DockStyle.Fill;
+			this.vReporte.Document = pReporte.Document;
+			this.Controls.Add(this.vReporte);
+			this.Text = "Vista Previa";
+			this.Size = new System.Drawing.Size(800, 600);
+		}
+	}
+}
