@@ -1,6 +1,7 @@
-// Stand-in for Infragistics.Win.UltraWinEditors and UltraWinMaskedEdit: editors on a TextBox, taking text as typed.
+// Stand-in for Infragistics.Win.UltraWinEditors and UltraWinMaskedEdit: editors on their Windows Forms twins, taking text as typed.
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 
@@ -11,6 +12,11 @@ namespace Infragistics.Win.UltraWinEditors
 		private Appearance appearance = new Appearance();
 
 		public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
+		public bool FlatMode { get; set; }
+		public string NullText { get; set; }
+		public Appearance NullTextAppearance { get; set; }
+
+		public event EventHandler ValueChanged;
 
 		public ScrollBars Scrollbars
 		{
@@ -40,6 +46,157 @@ namespace Infragistics.Win.UltraWinEditors
 
 		public void EndInit()
 		{
+		}
+
+		protected override void OnTextChanged(EventArgs e)
+		{
+			base.OnTextChanged(e);
+			if (this.ValueChanged != null)
+			{
+				this.ValueChanged(this, e);
+			}
+		}
+	}
+
+	public enum NumericType { Integer, Double, Decimal }
+
+	/// <summary>
+	/// An amount typed as text: Value is the text read as a decimal (0 when empty), shown with FormatString on leaving.
+	/// </summary>
+	public class UltraCurrencyEditor : UltraTextEditor
+	{
+		public UltraCurrencyEditor()
+		{
+			this.TextAlign = HorizontalAlignment.Right;
+			this.Value = 0m;
+		}
+
+		public Appearance ButtonAppearance { get; set; }
+		public IFormatProvider FormatProvider { get; set; }
+		public string FormatString { get; set; }
+		public object MinValue { get; set; }
+
+		public new decimal Value
+		{
+			get
+			{
+				decimal valor;
+				return decimal.TryParse(this.Text.Trim(), NumberStyles.Any, this.FormatProvider ?? CultureInfo.CurrentCulture, out valor) ? valor : 0m;
+			}
+			set { this.Text = value.ToString(this.FormatString ?? "#,##0.00", this.FormatProvider ?? CultureInfo.CurrentCulture); }
+		}
+
+		protected override void OnLeave(EventArgs e)
+		{
+			base.OnLeave(e);
+			this.Value = this.Value;
+		}
+	}
+
+	/// <summary>
+	/// A number typed as text: Value is an int (a double with NumericType.Double), or DBNull when the text holds none.
+	/// </summary>
+	public class UltraNumericEditor : UltraTextEditor
+	{
+		public NumericType NumericType { get; set; }
+		public UltraWinMaskedEdit.MaskMode MaskClipMode { get; set; }
+		public UltraWinMaskedEdit.MaskMode MaskDisplayMode { get; set; }
+		public object MaxValue { get; set; }
+		public object MinValue { get; set; }
+		public char PromptChar { get; set; }
+
+		public new object Value
+		{
+			get
+			{
+				string texto = this.Text.Trim();
+				if (texto == "")
+				{
+					return DBNull.Value;
+				}
+				if (this.NumericType == NumericType.Integer)
+				{
+					return Convert.ToInt32(decimal.Parse(texto, NumberStyles.Any));
+				}
+				return this.NumericType == NumericType.Double ? (object)double.Parse(texto, NumberStyles.Any) : decimal.Parse(texto, NumberStyles.Any);
+			}
+			set { this.Text = value == null || value == DBNull.Value ? "" : Convert.ToString(value); }
+		}
+	}
+
+	public class UltraCheckEditor : CheckBox, ISupportInitialize
+	{
+		private Appearance appearance = new Appearance();
+
+		public DefaultableBoolean UseFlatMode { get; set; }
+
+		public new Appearance Appearance
+		{
+			get { return this.appearance; }
+			set
+			{
+				this.appearance = value;
+				value.AplicarA(this);
+			}
+		}
+
+		/// <summary>
+		/// The box's value: null while indeterminate.
+		/// </summary>
+		public object CheckedValue
+		{
+			get { return this.CheckState == CheckState.Indeterminate ? null : (object)this.Checked; }
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+	}
+
+	public class UltraColorPicker : Label, ISupportInitialize
+	{
+		public bool ReadOnly { get; set; }
+
+		public Color Color
+		{
+			get { return this.BackColor; }
+			set { this.BackColor = value; }
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+	}
+
+	public class UltraPictureBox : PictureBox
+	{
+		private Appearance appearance = new Appearance();
+
+		public Color BorderShadowColor { get; set; }
+		public new UIElementBorderStyle BorderStyle { get; set; }
+
+		public Appearance Appearance
+		{
+			get { return this.appearance; }
+			set
+			{
+				this.appearance = value;
+				value.AplicarA(this);
+			}
+		}
+
+		public new object Image
+		{
+			get { return base.Image; }
+			set { base.Image = value as Image; }
 		}
 	}
 
@@ -83,7 +240,8 @@ namespace Infragistics.Win.UltraWinEditors
 
 namespace Infragistics.Win.UltraWinMaskedEdit
 {
-	public enum EditAsType { UseSpecifiedMask, String, Integer, Int16, Int32, Int64, Double, Currency, Date, Time, DateTime }
+	public enum EditAsType { UseSpecifiedMask, String, Text, PromptedString, Integer, Int16, Int32, Int64, PositiveInteger, PositiveWholeNumber, TwoDigitForcedPositive, Double, Currency, Date, Time, DateTime }
+	public enum MaskMode { Raw, IncludeLiterals, IncludePromptChars, IncludeBoth, IncludeLiteralsWithPadding }
 
 	/// <summary>
 	/// The mask is held, not enforced: Value is the text as typed, as a number where EditAs asks for one.
@@ -92,13 +250,16 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 	{
 		public EditAsType EditAs { get; set; }
 		public string InputMask { get; set; }
+		public MaskMode DataMode { get; set; }
+		public MaskMode DisplayMode { get; set; }
+		public char PromptChar { get; set; }
 
 		public new object Value
 		{
 			get
 			{
 				string texto = this.Text.Trim();
-				if (this.EditAs == EditAsType.String || this.EditAs == EditAsType.UseSpecifiedMask)
+				if (this.EditAs == EditAsType.String || this.EditAs == EditAsType.UseSpecifiedMask || this.EditAs == EditAsType.Text || this.EditAs == EditAsType.PromptedString)
 				{
 					return this.Text;
 				}
@@ -110,7 +271,10 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 				{
 					case EditAsType.Int16: return Convert.ToInt16(texto);
 					case EditAsType.Int32:
-					case EditAsType.Integer: return Convert.ToInt32(texto);
+					case EditAsType.Integer:
+					case EditAsType.PositiveInteger:
+					case EditAsType.PositiveWholeNumber:
+					case EditAsType.TwoDigitForcedPositive: return Convert.ToInt32(texto);
 					case EditAsType.Int64: return Convert.ToInt64(texto);
 					case EditAsType.Double: return Convert.ToDouble(texto);
 					case EditAsType.Currency: return Convert.ToDecimal(texto);

@@ -1,4 +1,7 @@
-// Stand-in for Infragistics.Win.Misc: labels, buttons and group boxes on their Windows Forms twins.
+// Stand-in for Infragistics.Win.Misc: labels, buttons, group boxes, panels and splitters on their Windows Forms twins.
+using System;
+using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
@@ -6,6 +9,9 @@ namespace Infragistics.Win.Misc
 	public class UltraLabel : Label
 	{
 		private Appearance appearance = new Appearance();
+
+		public UIElementBorderStyle BorderStyleOuter { get; set; }
+		public bool WrapText { get; set; }
 
 		public Appearance Appearance
 		{
@@ -21,6 +27,15 @@ namespace Infragistics.Win.Misc
 	public class UltraButton : Button
 	{
 		private Appearance appearance = new Appearance();
+
+		public bool AcceptsFocus { get; set; }
+		public UIElementButtonStyle ButtonStyle { get; set; }
+		public bool FlatMode { get; set; }
+		public Size ImageSize { get; set; }
+		public Color ImageTransparentColor { get; set; }
+		public bool SupportThemes { get; set; }
+		public DefaultableBoolean UseFlatMode { get; set; }
+		public DefaultableBoolean UseOsThemes { get; set; }
 
 		public Appearance Appearance
 		{
@@ -50,5 +65,53 @@ namespace Infragistics.Win.Misc
 				this.ImageIndex = (int)this.appearance.Image;
 			}
 		}
+	}
+
+	public class UltraGroupBox : GroupBox, ISupportInitialize
+	{
+		private Appearance appearance = new Appearance();
+
+		public Appearance Appearance
+		{
+			get { return this.appearance; }
+			set
+			{
+				this.appearance = value;
+				value.AplicarA(this);
+			}
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+	}
+
+	/// <summary>
+	/// A panel whose child controls go into its ClientArea, a panel filling it.
+	/// </summary>
+	public class UltraPanel : Panel
+	{
+		private readonly Panel clientArea = new Panel();
+
+		public UltraPanel()
+		{
+			this.clientArea.Dock = DockStyle.Fill;
+			this.Controls.Add(this.clientArea);
+		}
+
+		public new UIElementBorderStyle BorderStyle { get; set; }
+
+		public Panel ClientArea { get { return this.clientArea; } }
+	}
+
+	public class UltraSplitter : Splitter
+	{
+		public int RestoreExtent { get; set; }
+
+		public event EventHandler CollapsedChanged;
 	}
 }

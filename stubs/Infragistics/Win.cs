@@ -1,14 +1,23 @@
-// Stand-in for Infragistics.Win (NetAdvantage): appearances and the enums the designer code sets.
+// Stand-in for Infragistics.Win (NetAdvantage): appearances, value lists and the enums the designer code sets.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace Infragistics.Win
 {
-	public enum EmbeddableElementDisplayStyle { Default, Standard, Flat, Office2000, OfficeXP, Office2003, VisualStudio2005, Office2007, WindowsVista, ScenicRibbon }
+	public enum EmbeddableElementDisplayStyle { Default, Standard, StandardAlternate, Flat, FlatBorderless, Office2000, OfficeXP, Office2003, Office2007, Office2007WithFullFocusRect, Office2010, VisualStudio2005, WindowsVista, WindowsVistaCalendar, ScenicRibbon }
 	public enum ButtonDisplayStyle { Always, Never, OnMouseEnter, OnMouseEnterOrFocus, OnFocus }
 	public enum HAlign { Default, Left, Center, Right }
 	public enum VAlign { Default, Top, Middle, Bottom }
 	public enum DefaultableBoolean { Default, True, False }
+	public enum GradientStyle { Default, None, Vertical, Horizontal }
+	public enum GradientAlignment { Default, Element, Client, Container, Form }
+	public enum TextTrimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
+	public enum UIElementBorderStyle { Default, None, Solid, Dotted, Dashed, Etched, Inset, Raised, InsetSoft, RaisedSoft, Rounded1, Rounded4 }
+	public enum UIElementButtonStyle { Default, Button, Button3D, FlatBorderless, FlatBorderlessButton, Office2003ToolbarButton, Office2010Button, WindowsXPCommandButton }
+	public enum DropDownStyle { Default, DropDown, DropDownList }
+	public enum HeaderStyle { Default, Standard, WindowsXPCommand, XPThemed }
 
 	public class FontData
 	{
@@ -18,6 +27,12 @@ namespace Infragistics.Win
 		public string UnderlineAsString { get; set; }
 		public string Name { get; set; }
 		public float SizeInPoints { get; set; }
+
+		public DefaultableBoolean Bold
+		{
+			get { return this.BoldAsString == "True" ? DefaultableBoolean.True : this.BoldAsString == "False" ? DefaultableBoolean.False : DefaultableBoolean.Default; }
+			set { this.BoldAsString = value == DefaultableBoolean.Default ? null : value.ToString(); }
+		}
 	}
 
 	/// <summary>
@@ -31,16 +46,36 @@ namespace Infragistics.Win
 		public Color ForeColor { get; set; }
 		public Color ForeColorDisabled { get; set; }
 		public Color BackColor { get; set; }
+		public Color BackColor2 { get; set; }
+		public Color BackColorDisabled { get; set; }
+		public Color BackColorDisabled2 { get; set; }
+		public Color BorderColor { get; set; }
+		public GradientStyle BackGradientStyle { get; set; }
+		public GradientAlignment BackGradientAlignment { get; set; }
+		public Cursor Cursor { get; set; }
 		public object Image { get; set; }
 		public HAlign ImageHAlign { get; set; }
 		public VAlign ImageVAlign { get; set; }
 		public HAlign TextHAlign { get; set; }
 		public VAlign TextVAlign { get; set; }
+		public TextTrimming TextTrimming { get; set; }
+
+		public string TextHAlignAsString
+		{
+			get { return this.TextHAlign.ToString(); }
+			set { this.TextHAlign = (HAlign)Enum.Parse(typeof(HAlign), value); }
+		}
+
+		public string TextVAlignAsString
+		{
+			get { return this.TextVAlign.ToString(); }
+			set { this.TextVAlign = (VAlign)Enum.Parse(typeof(VAlign), value); }
+		}
 
 		/// <summary>
 		/// Applies the plain parts to a Windows Forms control: colours and bold text.
 		/// </summary>
-		public void AplicarA(System.Windows.Forms.Control control)
+		public void AplicarA(Control control)
 		{
 			if (!this.ForeColor.IsEmpty)
 			{
@@ -55,14 +90,82 @@ namespace Infragistics.Win
 				control.Font = new Font(control.Font, FontStyle.Bold);
 			}
 			Image imagen = this.Image as Image;
-			if (imagen != null && control is System.Windows.Forms.ButtonBase)
+			if (imagen != null && control is ButtonBase)
 			{
-				((System.Windows.Forms.ButtonBase)control).Image = imagen;
+				((ButtonBase)control).Image = imagen;
 			}
-			else if (imagen != null && control is System.Windows.Forms.Label)
+			else if (imagen != null && control is Label)
 			{
-				((System.Windows.Forms.Label)control).Image = imagen;
+				((Label)control).Image = imagen;
 			}
+			else if (imagen != null && control is PictureBox)
+			{
+				((PictureBox)control).Image = imagen;
+			}
+		}
+	}
+
+	public class ValueListItem
+	{
+		public ValueListItem()
+		{
+		}
+
+		public ValueListItem(object dataValue, string displayText)
+		{
+			this.DataValue = dataValue;
+			this.DisplayText = displayText;
+		}
+
+		public object DataValue { get; set; }
+		public string DisplayText { get; set; }
+
+		public override string ToString()
+		{
+			return this.DisplayText ?? Convert.ToString(this.DataValue);
+		}
+	}
+
+	/// <summary>
+	/// The items of an option set or combo editor; the owner is told after each change to rebuild what it shows.
+	/// </summary>
+	public class ValueListItemsCollection
+	{
+		private readonly List<ValueListItem> items = new List<ValueListItem>();
+		private readonly Action cambio;
+
+		public ValueListItemsCollection(Action cambio)
+		{
+			this.cambio = cambio;
+		}
+
+		public int Count { get { return this.items.Count; } }
+
+		public ValueListItem this[int index] { get { return this.items[index]; } }
+
+		public ValueListItem Add(object dataValue, string displayText)
+		{
+			ValueListItem item = new ValueListItem(dataValue, displayText);
+			this.Add(item);
+			return item;
+		}
+
+		public void Add(ValueListItem item)
+		{
+			this.items.Add(item);
+			this.cambio();
+		}
+
+		public void AddRange(ValueListItem[] items)
+		{
+			this.items.AddRange(items);
+			this.cambio();
+		}
+
+		public void RemoveAt(int index)
+		{
+			this.items.RemoveAt(index);
+			this.cambio();
 		}
 	}
 }
