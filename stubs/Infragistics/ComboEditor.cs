@@ -11,7 +11,7 @@ namespace Infragistics.Win.UltraWinEditors
 	public class UltraComboEditor : ComboBox, ISupportInitialize
 	{
 		private readonly ValueListItemsCollection items;
-		private Appearance appearance = new Appearance();
+		private Appearance appearance;
 		private bool cargando;
 
 		public UltraComboEditor()
@@ -29,11 +29,10 @@ namespace Infragistics.Win.UltraWinEditors
 
 		public Appearance Appearance
 		{
-			get { return this.appearance; }
+			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
 			set
 			{
-				this.appearance = value;
-				value.AplicarA(this);
+				this.appearance = Appearance.Asignar(this, this.appearance, value);
 			}
 		}
 

@@ -9,7 +9,7 @@ namespace Infragistics.Win.UltraWinEditors
 {
 	public class UltraTextEditor : TextBox, ISupportInitialize
 	{
-		private Appearance appearance = new Appearance();
+		private Appearance appearance;
 
 		public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
 		public bool FlatMode { get; set; }
@@ -26,11 +26,10 @@ namespace Infragistics.Win.UltraWinEditors
 
 		public Appearance Appearance
 		{
-			get { return this.appearance; }
+			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
 			set
 			{
-				this.appearance = value;
-				value.AplicarA(this);
+				this.appearance = Appearance.Asignar(this, this.appearance, value);
 			}
 		}
 
@@ -126,17 +125,16 @@ namespace Infragistics.Win.UltraWinEditors
 
 	public class UltraCheckEditor : CheckBox, ISupportInitialize
 	{
-		private Appearance appearance = new Appearance();
+		private Appearance appearance;
 
 		public DefaultableBoolean UseFlatMode { get; set; }
 
 		public new Appearance Appearance
 		{
-			get { return this.appearance; }
+			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
 			set
 			{
-				this.appearance = value;
-				value.AplicarA(this);
+				this.appearance = Appearance.Asignar(this, this.appearance, value);
 			}
 		}
 
@@ -178,18 +176,17 @@ namespace Infragistics.Win.UltraWinEditors
 
 	public class UltraPictureBox : PictureBox
 	{
-		private Appearance appearance = new Appearance();
+		private Appearance appearance;
 
 		public Color BorderShadowColor { get; set; }
 		public new UIElementBorderStyle BorderStyle { get; set; }
 
 		public Appearance Appearance
 		{
-			get { return this.appearance; }
+			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
 			set
 			{
-				this.appearance = value;
-				value.AplicarA(this);
+				this.appearance = Appearance.Asignar(this, this.appearance, value);
 			}
 		}
 

@@ -8,25 +8,24 @@ namespace Infragistics.Win.Misc
 {
 	public class UltraLabel : Label
 	{
-		private Appearance appearance = new Appearance();
+		private Appearance appearance;
 
 		public UIElementBorderStyle BorderStyleOuter { get; set; }
 		public bool WrapText { get; set; }
 
 		public Appearance Appearance
 		{
-			get { return this.appearance; }
+			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
 			set
 			{
-				this.appearance = value;
-				value.AplicarA(this);
+				this.appearance = Appearance.Asignar(this, this.appearance, value);
 			}
 		}
 	}
 
 	public class UltraButton : Button
 	{
-		private Appearance appearance = new Appearance();
+		private Appearance appearance;
 
 		public bool AcceptsFocus { get; set; }
 		public UIElementButtonStyle ButtonStyle { get; set; }
@@ -39,11 +38,10 @@ namespace Infragistics.Win.Misc
 
 		public Appearance Appearance
 		{
-			get { return this.appearance; }
+			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
 			set
 			{
-				this.appearance = value;
-				value.AplicarA(this);
+				this.appearance = Appearance.Asignar(this, this.appearance, value);
 				this.AplicarImagen();
 			}
 		}
@@ -60,24 +58,23 @@ namespace Infragistics.Win.Misc
 
 		private void AplicarImagen()
 		{
-			if (this.appearance.Image is int && base.ImageList != null && (int)this.appearance.Image < base.ImageList.Images.Count)
+			if (this.Appearance.Image is int && base.ImageList != null && (int)this.Appearance.Image < base.ImageList.Images.Count)
 			{
-				this.ImageIndex = (int)this.appearance.Image;
+				this.ImageIndex = (int)this.Appearance.Image;
 			}
 		}
 	}
 
 	public class UltraGroupBox : GroupBox, ISupportInitialize
 	{
-		private Appearance appearance = new Appearance();
+		private Appearance appearance;
 
 		public Appearance Appearance
 		{
-			get { return this.appearance; }
+			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
 			set
 			{
-				this.appearance = value;
-				value.AplicarA(this);
+				this.appearance = Appearance.Asignar(this, this.appearance, value);
 			}
 		}
 

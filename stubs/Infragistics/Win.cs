@@ -41,11 +41,12 @@ namespace Infragistics.Win
 	public partial class Appearance
 	{
 		private readonly FontData fontData = new FontData();
+		private readonly List<Control> controles = new List<Control>();
+		private Color foreColor;
+		private Color backColor;
 
 		public FontData FontData { get { return this.fontData; } }
-		public Color ForeColor { get; set; }
 		public Color ForeColorDisabled { get; set; }
-		public Color BackColor { get; set; }
 		public Color BackColor2 { get; set; }
 		public Color BackColorDisabled { get; set; }
 		public Color BackColorDisabled2 { get; set; }
@@ -60,6 +61,26 @@ namespace Infragistics.Win
 		public VAlign TextVAlign { get; set; }
 		public TextTrimming TextTrimming { get; set; }
 
+		public Color ForeColor
+		{
+			get { return this.foreColor; }
+			set
+			{
+				this.foreColor = value;
+				this.controles.ForEach(this.AplicarA);
+			}
+		}
+
+		public Color BackColor
+		{
+			get { return this.backColor; }
+			set
+			{
+				this.backColor = value;
+				this.controles.ForEach(this.AplicarA);
+			}
+		}
+
 		public string TextHAlignAsString
 		{
 			get { return this.TextHAlign.ToString(); }
@@ -70,6 +91,20 @@ namespace Infragistics.Win
 		{
 			get { return this.TextVAlign.ToString(); }
 			set { this.TextVAlign = (VAlign)Enum.Parse(typeof(VAlign), value); }
+		}
+
+		/// <summary>
+		/// Gives a control a new appearance: its plain parts are applied now and again whenever a colour changes.
+		/// </summary>
+		public static Appearance Asignar(Control control, Appearance anterior, Appearance nueva)
+		{
+			if (anterior != null)
+			{
+				anterior.controles.Remove(control);
+			}
+			nueva.controles.Add(control);
+			nueva.AplicarA(control);
+			return nueva;
 		}
 
 		/// <summary>
