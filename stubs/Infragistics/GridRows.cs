@@ -1,0 +1,450 @@
+// Stand-in for Infragistics.Win.UltraWinGrid rows and cells: each row is an item of the bound list, each cell a value of it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Windows.Forms;
+
+namespace Infragistics.Win.UltraWinGrid
+{
+	public enum RefreshRow { RefreshDisplay, FireInitializeRow, ReloadData }
+
+	/// <summary>
+	/// The rows of the grid: the items of the list it is bound to, in the order the DataGridView shows them.
+	/// </summary>
+	public class RowsCollection : IEnumerable<UltraGridRow>
+	{
+		private readonly UltraGrid grid;
+		private UltraGridRow plantilla;
+
+		public RowsCollection(UltraGrid grid)
+		{
+			this.grid = grid;
+		}
+
+		public int Count
+		{
+			get
+			{
+				IList lista = this.grid.Lista;
+				return lista == null ? 0 : lista.Count;
+			}
+		}
+
+		public UltraGridRow this[int index]
+		{
+			get { return this.grid.Fila(this.grid.Lista[index]); }
+		}
+
+		/// <summary>
+		/// The row that adds an item to the list when one of its cells is given a value.
+		/// </summary>
+		public UltraGridRow TemplateAddRow
+		{
+			get
+			{
+				if (this.plantilla == null || this.plantilla.ListObject != null)
+				{
+					this.plantilla = new UltraGridRow(this.grid, null);
+				}
+				return this.plantilla;
+			}
+		}
+
+		public void Refresh(RefreshRow action)
+		{
+			if (action == RefreshRow.FireInitializeRow)
+			{
+				foreach (UltraGridRow fila in this)
+				{
+					this.grid.LanzarInitializeRow(fila, true);
+				}
+			}
+			this.grid.Refresh();
+		}
+
+		public IEnumerator<UltraGridRow> GetEnumerator()
+		{
+			List<UltraGridRow> filas = new List<UltraGridRow>();
+			for (int i = 0; i < this.Count; i++)
+			{
+				filas.Add(this[i]);
+			}
+			return filas.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
+		}
+	}
+
+	public class SelectedRowsCollection : IEnumerable
+	{
+		private readonly List<UltraGridRow> filas;
+
+		internal SelectedRowsCollection(List<UltraGridRow> filas)
+		{
+			this.filas = filas;
+		}
+
+		public int Count { get { return this.filas.Count; } }
+		public UltraGridRow this[int index] { get { return this.filas[index]; } }
+
+		public IEnumerator GetEnumerator()
+		{
+			return this.filas.GetEnumerator();
+		}
+	}
+
+	public class Selected
+	{
+		private readonly UltraGrid grid;
+
+		internal Selected(UltraGrid grid)
+		{
+			this.grid = grid;
+		}
+
+		public SelectedRowsCollection Rows
+		{
+			get
+			{
+				List<UltraGridRow> filas = new List<UltraGridRow>();
+				foreach (DataGridViewRow fila in this.grid.SelectedRows)
+				{
+					if (!fila.IsNewRow && fila.Index < this.grid.Rows.Count)
+					{
+						filas.Add(this.grid.Rows[fila.Index]);
+					}
+				}
+				return new SelectedRowsCollection(filas);
+			}
+		}
+	}
+
+	public class UltraGridRow
+	{
+		private readonly UltraGrid grid;
+		private object item;
+		private readonly CellsCollection cells;
+		private Activation activation;
+
+		internal UltraGridRow(UltraGrid grid, object item)
+		{
+			this.grid = grid;
+			this.item = item;
+			this.cells = new CellsCollection(this);
+		}
+
+		public UltraGrid Grid { get { return this.grid; } }
+		public CellsCollection Cells { get { return this.cells; } }
+		public UltraGridBand Band { get { return this.grid.DisplayLayout.Bands[0]; } }
+		public Appearance Appearance { get; set; }
+		public Appearance CellAppearance { get; set; } = new Appearance();
+
+		/// <summary>
+		/// The list item shown in the row (a DataRowView for a DataTable); null for the add row until it gets a value.
+		/// </summary>
+		public object ListObject { get { return this.item; } }
+
+		public int Index
+		{
+			get
+			{
+				IList lista = this.grid.Lista;
+				return this.item == null || lista == null ? -1 : lista.IndexOf(this.item);
+			}
+		}
+
+		public int VisibleIndex { get { return this.Index; } }
+
+		public bool IsAddRow
+		{
+			get { return this.item == null || (this.item is DataRowView && ((DataRowView)this.item).IsNew); }
+		}
+
+		public Activation Activation
+		{
+			get { return this.activation; }
+			set
+			{
+				this.activation = value;
+				DataGridViewRow fila = this.grid.FilaVista(this);
+				if (fila != null)
+				{
+					fila.ReadOnly = value != Activation.AllowEdit;
+				}
+			}
+		}
+
+		internal void Asignar(object nuevo)
+		{
+			this.item = nuevo;
+		}
+
+		internal object Valor(string columna)
+		{
+			if (this.item == null)
+			{
+				return this.cells.Suelto(columna);
+			}
+			PropertyDescriptor propiedad = this.grid.Propiedad(columna);
+			return propiedad == null ? this.cells.Suelto(columna) : propiedad.GetValue(this.item);
+		}
+
+		/// <summary>
+		/// Writes a value to the bound item (to its DataRow for a table), or holds it for an unbound column.
+		/// </summary>
+		internal void Escribir(string columna, object valor)
+		{
+			PropertyDescriptor propiedad = this.grid.Propiedad(columna);
+			if (propiedad == null)
+			{
+				this.cells.Guardar(columna, valor);
+				return;
+			}
+			if (this.item == null)
+			{
+				this.item = this.grid.NuevoItem();
+				this.grid.Recordar(this);
+			}
+			DataRowView vista = this.item as DataRowView;
+			if (vista != null)
+			{
+				vista.Row[columna] = valor ?? DBNull.Value;
+			}
+			else
+			{
+				propiedad.SetValue(this.item, valor);
+			}
+			this.grid.InvalidarFila(this);
+		}
+
+		public bool Update()
+		{
+			this.grid.EndEdit();
+			DataRowView vista = this.item as DataRowView;
+			if (vista != null && (vista.IsNew || vista.IsEdit))
+			{
+				vista.EndEdit();
+			}
+			return true;
+		}
+
+		public void CancelUpdate()
+		{
+			this.grid.CancelEdit();
+			DataRowView vista = this.item as DataRowView;
+			if (vista != null && (vista.IsNew || vista.IsEdit))
+			{
+				vista.CancelEdit();
+			}
+			if (this.item != null && this.IsAddRow)
+			{
+				this.item = null;
+			}
+		}
+
+		public bool Delete()
+		{
+			return this.Delete(true);
+		}
+
+		/// <summary>
+		/// Takes the item out of the list, raising BeforeRowsDeleted (which may cancel) and AfterRowsDeleted.
+		/// </summary>
+		public bool Delete(bool displayPrompt)
+		{
+			if (this.item == null)
+			{
+				return false;
+			}
+			BeforeRowsDeletedEventArgs antes = new BeforeRowsDeletedEventArgs(new UltraGridRow[] { this }, displayPrompt);
+			this.grid.LanzarBeforeRowsDeleted(antes);
+			if (antes.Cancel)
+			{
+				return false;
+			}
+			this.grid.EndEdit();
+			DataRowView vista = this.item as DataRowView;
+			if (vista != null)
+			{
+				vista.Delete();
+			}
+			else
+			{
+				this.grid.Lista.Remove(this.item);
+			}
+			this.item = null;
+			this.grid.LanzarAfterRowsDeleted();
+			return true;
+		}
+
+		public void Activate()
+		{
+			this.grid.ActiveRow = this;
+		}
+
+		public void Refresh()
+		{
+			this.grid.InvalidarFila(this);
+		}
+	}
+
+	public class CellsCollection : IEnumerable
+	{
+		private readonly UltraGridRow row;
+		private readonly Dictionary<string, UltraGridCell> cells = new Dictionary<string, UltraGridCell>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<string, object> sueltos = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+
+		internal CellsCollection(UltraGridRow row)
+		{
+			this.row = row;
+		}
+
+		public int Count { get { return this.row.Band.Columns.Count; } }
+
+		public UltraGridCell this[string key]
+		{
+			get { return this[this.row.Band.Columns[key]]; }
+		}
+
+		public UltraGridCell this[int index]
+		{
+			get { return this[this.row.Band.Columns[index]]; }
+		}
+
+		public UltraGridCell this[UltraGridColumn column]
+		{
+			get
+			{
+				UltraGridCell celda;
+				if (!this.cells.TryGetValue(column.Key, out celda))
+				{
+					celda = new UltraGridCell(this.row, column);
+					this.cells[column.Key] = celda;
+				}
+				return celda;
+			}
+		}
+
+		internal object Suelto(string columna)
+		{
+			object valor;
+			return this.sueltos.TryGetValue(columna, out valor) ? valor : DBNull.Value;
+		}
+
+		internal void Guardar(string columna, object valor)
+		{
+			this.sueltos[columna] = valor;
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			List<UltraGridCell> celdas = new List<UltraGridCell>();
+			foreach (UltraGridColumn columna in this.row.Band.Columns)
+			{
+				celdas.Add(this[columna]);
+			}
+			return celdas.GetEnumerator();
+		}
+	}
+
+	public class UltraGridCell
+	{
+		private readonly UltraGridRow row;
+		private readonly UltraGridColumn column;
+		private Appearance appearance;
+
+		internal UltraGridCell(UltraGridRow row, UltraGridColumn column)
+		{
+			this.row = row;
+			this.column = column;
+		}
+
+		public UltraGridRow Row { get { return this.row; } }
+		public UltraGridColumn Column { get { return this.column; } }
+		public UltraGridBand Band { get { return this.column.Band; } }
+		public Activation Activation { get; set; }
+		public bool IgnoreRowColActivation { get; set; }
+
+		public bool CanEnterEditMode
+		{
+			get { return this.Activation == Activation.AllowEdit && this.column.CellActivation == Activation.AllowEdit && this.row.Activation == Activation.AllowEdit; }
+		}
+
+		/// <summary>
+		/// Selecting a cell makes it the active one.
+		/// </summary>
+		public bool Selected
+		{
+			get { return this.row.Grid.ActiveCell == this; }
+			set
+			{
+				if (value)
+				{
+					this.Activate();
+				}
+			}
+		}
+		public ColumnStyle Style { get; set; }
+
+		public Appearance Appearance
+		{
+			get { return this.appearance ?? (this.appearance = new Appearance()); }
+			set { this.appearance = value; }
+		}
+
+		/// <summary>
+		/// The value of the bound item; setting it writes through and raises BeforeCellUpdate and AfterCellUpdate.
+		/// </summary>
+		public object Value
+		{
+			get
+			{
+				return this.row.Valor(this.column.Key);
+			}
+			set
+			{
+				UltraGrid grid = this.row.Grid;
+				BeforeCellUpdateEventArgs antes = new BeforeCellUpdateEventArgs(this, value);
+				grid.LanzarBeforeCellUpdate(antes);
+				if (antes.Cancel)
+				{
+					return;
+				}
+				this.row.Escribir(this.column.Key, value);
+				grid.LanzarAfterCellUpdate(this);
+			}
+		}
+
+		public string Text
+		{
+			get
+			{
+				UltraGrid grid = this.row.Grid;
+				if (grid.EnEdicion(this))
+				{
+					return grid.EditingControl.Text;
+				}
+				object valor = this.row.Valor(this.column.Key);
+				if (valor == null || valor == DBNull.Value)
+				{
+					return "";
+				}
+				if (!string.IsNullOrEmpty(this.column.Format) && valor is IFormattable)
+				{
+					return ((IFormattable)valor).ToString(this.column.Format, null);
+				}
+				return Convert.ToString(valor);
+			}
+		}
+
+		public void Activate()
+		{
+			this.row.Grid.ActiveCell = this;
+		}
+	}
+}
