@@ -19,10 +19,11 @@ namespace Infragistics.Win.UltraWinGrid
 		private readonly Dictionary<object, UltraGridRow> filas = new Dictionary<object, UltraGridRow>();
 		private readonly HashSet<Control> editores = new HashSet<Control>();
 		private IList lista;
+		private PropertyDescriptorCollection propiedades;
 		private UltraGridRow activa;
 		private UltraGridCell celdaActiva;
 		private int filaAnterior = -1;
-		private Keys teclaLanzada;
+		private bool enTecla;
 
 		public UltraGrid()
 		{
@@ -184,6 +185,7 @@ namespace Infragistics.Win.UltraWinGrid
 				((IBindingList)this.lista).ListChanged -= this.Lista_ListChanged;
 			}
 			this.lista = nueva;
+			this.propiedades = null;
 			this.filas.Clear();
 			this.filaAnterior = -1;
 			if (nueva == null)
@@ -216,9 +218,20 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private void EnlazarColumnas()
 		{
+			List<UltraGridColumn> enlazadas = new List<UltraGridColumn>();
 			foreach (UltraGridColumn columna in this.layout.Bands[0].Columns)
 			{
 				this.EnlazarColumna(columna);
+				if (columna.Columna != null)
+				{
+					enlazadas.Add(columna);
+				}
+			}
+			enlazadas.Sort((a, b) => a.Header.VisiblePosition != b.Header.VisiblePosition
+				? a.Header.VisiblePosition.CompareTo(b.Header.VisiblePosition) : a.Columna.DisplayIndex.CompareTo(b.Columna.DisplayIndex));
+			for (int i = 0; i < enlazadas.Count; i++)
+			{
+				enlazadas[i].Columna.DisplayIndex = i;
 			}
 			this.SelectionMode = this.layout.Override.CellClickAction == CellClickAction.RowSelect ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect;
 			this.ReadOnly = this.layout.Override.AllowUpdate == DefaultableBoolean.False;
@@ -238,9 +251,18 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
+		/// <summary>
+		/// A DataSet given without DataMember shows its first table, as the grid does.
+		/// </summary>
 		protected override void OnDataSourceChanged(EventArgs e)
 		{
 			base.OnDataSourceChanged(e);
+			DataSet datos = this.DataSource as DataSet;
+			if (datos != null && string.IsNullOrEmpty(this.DataMember) && datos.Tables.Count > 0)
+			{
+				this.DataMember = datos.Tables[0].TableName;
+				return;
+			}
 			this.Enlazar();
 		}
 
@@ -264,7 +286,12 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private void Lista_ListChanged(object sender, ListChangedEventArgs e)
 		{
-			if (e.ListChangedType == ListChangedType.Reset)
+			if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted
+				|| e.ListChangedType == ListChangedType.PropertyDescriptorChanged)
+			{
+				this.propiedades = null;
+			}
+			else if (e.ListChangedType == ListChangedType.Reset)
 			{
 				foreach (UltraGridRow fila in this.rows)
 				{
@@ -300,7 +327,15 @@ namespace Infragistics.Win.UltraWinGrid
 		internal PropertyDescriptor Propiedad(string columna)
 		{
 			IList lista = this.Lista;
-			return lista == null ? null : ListBindingHelper.GetListItemProperties(lista).Find(columna, true);
+			if (lista == null)
+			{
+				return null;
+			}
+			if (this.propiedades == null)
+			{
+				this.propiedades = ListBindingHelper.GetListItemProperties(lista);
+			}
+			return this.propiedades.Find(columna, true);
 		}
 
 		/// <summary>
@@ -391,7 +426,7 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			if (!e.Cancel && e.DisplayPromptMsg)
 			{
-				e.Cancel = MessageBox.Show("¿Desea borrar la fila seleccionada?", "Borrar filas", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
+				e.Cancel = MessageBox.Show("¿Desea borrar las " + e.Rows.Length + " filas seleccionadas?", "Borrar filas", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
 			}
 		}
 
@@ -447,7 +482,7 @@ namespace Infragistics.Win.UltraWinGrid
 				case UltraGridAction.LastRowInGrid:
 					return this.IrAFila(base.Rows.Count - 1, actual);
 				case UltraGridAction.DeleteRows:
-					this.DeleteSelectedRows();
+					this.DeleteSelectedRows(true);
 					return true;
 			}
 			return false;
@@ -505,12 +540,37 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		public void DeleteSelectedRows()
+		public void DeleteSelectedRows(bool displayPrompt)
 		{
+			List<UltraGridRow> filas = new List<UltraGridRow>();
 			foreach (UltraGridRow fila in this.Selected.Rows)
 			{
-				fila.Delete(true);
+				filas.Add(fila);
 			}
+			if (filas.Count > 0)
+			{
+				this.Borrar(filas.ToArray(), displayPrompt);
+			}
+		}
+
+		/// <summary>
+		/// Deletes rows from the bound list, raising BeforeRowsDeleted (which may cancel) and AfterRowsDeleted.
+		/// </summary>
+		internal bool Borrar(UltraGridRow[] filas, bool displayPrompt)
+		{
+			BeforeRowsDeletedEventArgs antes = new BeforeRowsDeletedEventArgs(filas, displayPrompt);
+			this.LanzarBeforeRowsDeleted(antes);
+			if (antes.Cancel)
+			{
+				return false;
+			}
+			this.EndEdit();
+			foreach (UltraGridRow fila in filas)
+			{
+				fila.Quitar();
+			}
+			this.LanzarAfterRowsDeleted();
+			return true;
 		}
 
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
@@ -585,9 +645,9 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private void Editor_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (this.KeyDown != null)
+			if (!this.enTecla)
 			{
-				this.KeyDown(this, e);
+				this.LanzarKeyDown(e);
 			}
 		}
 
@@ -608,20 +668,31 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
+		/// Raises KeyDown once for a key, whichever of the DataGridView's paths it comes by; false when a handler took it.
+		/// </summary>
+		private bool LanzarKeyDown(KeyEventArgs e)
+		{
+			if (this.KeyDown != null)
+			{
+				this.KeyDown(this, e);
+			}
+			return !e.Handled;
+		}
+
+		/// <summary>
 		/// Enter and Tab reach the handlers first; Enter commits the cell and stays on it, as the grid does.
 		/// </summary>
 		protected override bool ProcessDialogKey(Keys keyData)
 		{
 			Keys tecla = keyData & Keys.KeyCode;
-			if (tecla == Keys.Enter || tecla == Keys.Tab)
+			if (this.enTecla || (tecla != Keys.Enter && tecla != Keys.Tab))
 			{
-				KeyEventArgs e = new KeyEventArgs(keyData);
-				this.teclaLanzada = keyData;
-				if (this.KeyDown != null)
-				{
-					this.KeyDown(this, e);
-				}
-				if (e.Handled)
+				return base.ProcessDialogKey(keyData);
+			}
+			this.enTecla = true;
+			try
+			{
+				if (!this.LanzarKeyDown(new KeyEventArgs(keyData)))
 				{
 					return true;
 				}
@@ -630,20 +701,58 @@ namespace Infragistics.Win.UltraWinGrid
 					this.EndEdit();
 					return true;
 				}
+				return base.ProcessDialogKey(keyData);
 			}
-			return base.ProcessDialogKey(keyData);
+			finally
+			{
+				this.enTecla = false;
+			}
+		}
+
+		protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+		{
+			if (this.enTecla)
+			{
+				return e.KeyCode == Keys.Enter || base.ProcessDataGridViewKey(e);
+			}
+			this.enTecla = true;
+			try
+			{
+				if (!this.LanzarKeyDown(e))
+				{
+					return true;
+				}
+				if (e.KeyCode == Keys.Enter)
+				{
+					this.EndEdit();
+					return true;
+				}
+				return base.ProcessDataGridViewKey(e);
+			}
+			finally
+			{
+				this.enTecla = false;
+			}
 		}
 
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
-			if (this.teclaLanzada != e.KeyData && this.KeyDown != null)
-			{
-				this.KeyDown(this, e);
-			}
-			this.teclaLanzada = Keys.None;
-			if (!e.Handled && e.KeyCode != Keys.Enter)
+			if (this.enTecla)
 			{
 				base.OnKeyDown(e);
+				return;
+			}
+			this.enTecla = true;
+			try
+			{
+				if (this.LanzarKeyDown(e) && e.KeyCode != Keys.Enter)
+				{
+					base.OnKeyDown(e);
+				}
+			}
+			finally
+			{
+				this.enTecla = false;
 			}
 		}
 

@@ -106,7 +106,7 @@ namespace Infragistics.Win.UltraWinGrid
 			get
 			{
 				FilaCombo elegida = this.SelectedItem as FilaCombo;
-				if (elegida != null && elegida.Fila.Index >= 0)
+				if (elegida != null && elegida.Texto == this.Text && elegida.Fila.Index >= 0)
 				{
 					return elegida.Fila;
 				}

@@ -127,6 +127,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public Appearance ActiveRowAppearance { get; set; }
 		public AllowAddNew AllowAddNew { get; set; }
 		public AllowColMoving AllowColMoving { get; set; }
+		public DefaultableBoolean AllowRowFiltering { get; set; }
 		public DefaultableBoolean AllowDelete { get; set; }
 		public DefaultableBoolean AllowUpdate { get; set; }
 		public UIElementBorderStyle BorderStyleCell { get; set; }
@@ -143,6 +144,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public int MaxSelectedCells { get; set; }
 		public int MaxSelectedRows { get; set; }
 		public string NullText { get; set; }
+		public RowFilterMode RowFilterMode { get; set; }
 		public Appearance RowAppearance { get; set; }
 		public DefaultableBoolean RowSelectors { get; set; }
 		public RowSelectorNumberStyle RowSelectorNumberStyle { get; set; }
@@ -203,12 +205,16 @@ namespace Infragistics.Win.UltraWinGrid
 		private readonly UltraGridOverride over = new UltraGridOverride();
 		private readonly CardSettings cardSettings = new CardSettings();
 		private readonly SummarySettingsCollection summaries = new SummarySettingsCollection();
+		private readonly ColumnFiltersCollection columnFilters;
 
 		public UltraGridBand(string key, int parentIndex)
 		{
 			this.Key = key;
 			this.columns = new ColumnsCollection(this);
+			this.columnFilters = new ColumnFiltersCollection(this);
 		}
+
+		public ColumnFiltersCollection ColumnFilters { get { return this.columnFilters; } }
 
 		public string Key { get; set; }
 		public UltraGridLayout Layout { get; internal set; }
@@ -362,6 +368,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public UltraGridBand Band { get; internal set; }
 		public ColumnHeader Header { get { return this.header; } }
 		public RowLayoutColumnInfo RowLayoutColumnInfo { get { return this.rowLayoutColumnInfo; } }
+		public DefaultableBoolean AllowRowFiltering { get; set; }
 		public ColumnAutoSizeMode AutoSizeMode { get; set; }
 		public Appearance CellButtonAppearance { get; set; }
 		public CellClickAction CellClickAction { get; set; }

@@ -252,22 +252,16 @@ namespace Infragistics.Win.UltraWinGrid
 			return this.Delete(true);
 		}
 
-		/// <summary>
-		/// Takes the item out of the list, raising BeforeRowsDeleted (which may cancel) and AfterRowsDeleted.
-		/// </summary>
 		public bool Delete(bool displayPrompt)
 		{
-			if (this.item == null)
-			{
-				return false;
-			}
-			BeforeRowsDeletedEventArgs antes = new BeforeRowsDeletedEventArgs(new UltraGridRow[] { this }, displayPrompt);
-			this.grid.LanzarBeforeRowsDeleted(antes);
-			if (antes.Cancel)
-			{
-				return false;
-			}
-			this.grid.EndEdit();
+			return this.item != null && this.grid.Borrar(new UltraGridRow[] { this }, displayPrompt);
+		}
+
+		/// <summary>
+		/// Takes the item out of the bound list.
+		/// </summary>
+		internal void Quitar()
+		{
 			DataRowView vista = this.item as DataRowView;
 			if (vista != null)
 			{
@@ -278,8 +272,6 @@ namespace Infragistics.Win.UltraWinGrid
 				this.grid.Lista.Remove(this.item);
 			}
 			this.item = null;
-			this.grid.LanzarAfterRowsDeleted();
-			return true;
 		}
 
 		public void Activate()
