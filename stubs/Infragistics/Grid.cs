@@ -151,10 +151,25 @@ namespace Infragistics.Win.UltraWinGrid
 			return string.IsNullOrEmpty(columna.DataPropertyName) ? columna.Name : columna.DataPropertyName;
 		}
 
+		/// <summary>
+		/// The next visible column from a column index in a direction, or -1 at the end.
+		/// </summary>
+		private int Visible(int desde, int paso, bool porTab = false)
+		{
+			for (int i = desde + paso; i >= 0 && i < this.Columns.Count; i += paso)
+			{
+				UltraGridColumn columna = porTab ? this.layout.Bands[0].Columns.Buscar(Clave(this.Columns[i])) : null;
+				if (this.Columns[i].Visible && (columna == null || (columna.TabStop && columna.CellActivation != Activation.Disabled)))
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
 		private int PrimeraVisible()
 		{
-			DataGridViewColumn columna = this.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
-			return columna == null ? -1 : columna.Index;
+			return this.Visible(-1, 1);
 		}
 
 		/// <summary>
@@ -218,20 +233,9 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private void EnlazarColumnas()
 		{
-			List<UltraGridColumn> enlazadas = new List<UltraGridColumn>();
 			foreach (UltraGridColumn columna in this.layout.Bands[0].Columns)
 			{
 				this.EnlazarColumna(columna);
-				if (columna.Columna != null)
-				{
-					enlazadas.Add(columna);
-				}
-			}
-			enlazadas.Sort((a, b) => a.Header.VisiblePosition != b.Header.VisiblePosition
-				? a.Header.VisiblePosition.CompareTo(b.Header.VisiblePosition) : a.Columna.DisplayIndex.CompareTo(b.Columna.DisplayIndex));
-			for (int i = 0; i < enlazadas.Count; i++)
-			{
-				enlazadas[i].Columna.DisplayIndex = i;
 			}
 			this.SelectionMode = this.layout.Override.CellClickAction == CellClickAction.RowSelect ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect;
 			this.ReadOnly = this.layout.Override.AllowUpdate == DefaultableBoolean.False;
@@ -465,11 +469,13 @@ namespace Infragistics.Win.UltraWinGrid
 					}
 					return true;
 				case UltraGridAction.NextCell:
+					return this.Mover(actual, 1, false);
 				case UltraGridAction.NextCellByTab:
-					return this.Mover(actual, 1);
+					return this.Mover(actual, 1, true);
 				case UltraGridAction.PrevCell:
+					return this.Mover(actual, -1, false);
 				case UltraGridAction.PrevCellByTab:
-					return this.Mover(actual, -1);
+					return this.Mover(actual, -1, true);
 				case UltraGridAction.BelowCell:
 				case UltraGridAction.NextRow:
 					return this.IrAFila(actual == null ? 0 : actual.RowIndex + 1, actual);
@@ -488,7 +494,7 @@ namespace Infragistics.Win.UltraWinGrid
 			return false;
 		}
 
-		private bool Mover(DataGridViewCell actual, int paso)
+		private bool Mover(DataGridViewCell actual, int paso, bool porTab)
 		{
 			if (actual == null)
 			{
@@ -496,19 +502,17 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			this.EndEdit();
 			int fila = actual.RowIndex;
-			DataGridViewColumn columna = paso > 0
-				? this.Columns.GetNextColumn(this.Columns[actual.ColumnIndex], DataGridViewElementStates.Visible, DataGridViewElementStates.None)
-				: this.Columns.GetPreviousColumn(this.Columns[actual.ColumnIndex], DataGridViewElementStates.Visible, DataGridViewElementStates.None);
-			if (columna == null)
+			int columna = this.Visible(actual.ColumnIndex, paso, porTab);
+			if (columna < 0)
 			{
 				fila += paso;
-				columna = paso > 0 ? this.Columns.GetFirstColumn(DataGridViewElementStates.Visible) : this.Columns.GetLastColumn(DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+				columna = this.Visible(paso > 0 ? -1 : this.Columns.Count, paso, porTab);
 			}
-			if (fila < 0 || fila >= base.Rows.Count || columna == null)
+			if (fila < 0 || fila >= base.Rows.Count || columna < 0)
 			{
 				return false;
 			}
-			this.CurrentCell = base.Rows[fila].Cells[columna.Index];
+			this.CurrentCell = base.Rows[fila].Cells[columna];
 			return true;
 		}
 
