@@ -2,3 +2,7 @@
 
 insert into ciudades (codigociudad, descripcion) values ('01', 'San Pedro Sula');
 insert into sucursales (numsucursal, descripcion, codigociudad) values ('01', 'Sucursal Central', '01');
+
+-- The start user's employee row and the salesperson categories (issue 3).
+insert into planilla.empleados (codigoempleado, primernombre, primerapellido, sucursal) values ('0001', 'Administrador', 'Sistema', '01');
+insert into planilla.categorias_vendedores (descripcion) values ('Asesor Junior'), ('Asesor'), ('Asesor Senior');

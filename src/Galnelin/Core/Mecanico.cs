@@ -43,6 +43,12 @@ namespace Galnelin.Core
 			this.OperacionSql = Tools.OperacionSql.Insert;
 		}
 
+		public void InhabilitarRegistro()
+		{
+			this.Activo = false;
+			this.ModificarRegistro();
+		}
+
 		public bool RecuperarRegistro(string psCodigoMecanico)
 		{
 			PgSqlCommand pscCommand = new PgSqlCommand("select codigomecanico, nombre, fechaingreso, identidad, rtn, direccion, telefono, celular, " +

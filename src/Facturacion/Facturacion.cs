@@ -1,0 +1,4 @@
+// The namespace frmModificacionVendedores imports; nothing of it is used there.
+namespace Facturacion
+{
+}
