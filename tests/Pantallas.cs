@@ -89,7 +89,7 @@ namespace Galnelin.Bodega.Tests
 					{
 						this.Mensajes.Add(string.Join("|", fForm.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
 							.Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(fForm))));
-						fForm.Close();
+						fForm.AcceptButton.PerformClick();
 					}
 				}
 			};
