@@ -247,6 +247,10 @@ namespace Devart.Data.PostgreSql
 						: this.Inner.NpgsqlDbType == NpgsqlDbType.Date || this.Inner.NpgsqlDbType == NpgsqlDbType.Timestamp ? typeof(DateTime)
 						: typeof(decimal), System.Globalization.CultureInfo.CurrentCulture);
 				}
+				else if (valor is Enum && this.Inner.NpgsqlDbType == NpgsqlDbType.Boolean)
+				{
+					valor = Convert.ToBoolean(valor);
+				}
 				else if (!(valor is string) && valor != DBNull.Value && (this.Inner.NpgsqlDbType == NpgsqlDbType.Varchar
 					|| this.Inner.NpgsqlDbType == NpgsqlDbType.Char || this.Inner.NpgsqlDbType == NpgsqlDbType.Text))
 				{
@@ -283,6 +287,11 @@ namespace Devart.Data.PostgreSql
 		public PgSqlParameter Add(string name, PgSqlType type)
 		{
 			return this.Add(new PgSqlParameter(name, type));
+		}
+
+		public PgSqlParameter Add(string name, object value)
+		{
+			return this.AddWithValue(name, value);
 		}
 
 		public PgSqlParameter AddWithValue(string name, object value)
