@@ -9,3 +9,8 @@ insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) value
 -- The start user's employee row and the salesperson categories (issue 3).
 insert into planilla.empleados (codigoempleado, primernombre, primerapellido, sucursal) values ('0001', 'Administrador', 'Sistema', '01');
 insert into planilla.categorias_vendedores (descripcion) values ('Asesor Junior'), ('Asesor'), ('Asesor Senior');
+
+-- Documents and voiding: the start user authorizes exchanges/returns and pre-voids (level 12); the reasons.
+insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 12);
+insert into motivos_cd (descripcion, preanula_factura) values ('PRODUCTO DEFECTUOSO', false), ('PRODUCTO EQUIVOCADO', false),
+	('ERROR EN LA FACTURA', true), ('EL CLIENTE DESISTIO DE LA COMPRA', true), ('OTROS', true);

@@ -280,3 +280,162 @@ returns void as $$
 	insert into vendedoresmecanicos (codigovendedor, id_categoria) values (p_codigovendedor, p_categoria)
 	on conflict (codigovendedor) do update set id_categoria = excluded.id_categoria;
 $$ language sql;
+
+-- Documents and voiding
+
+create schema lealtad;
+create schema taller;
+create schema mayoreo;
+
+-- Invoices: the journal (numeropartida) they were posted in, the credit-note flag, pending and released, the
+-- workshop's work order (0 for none), loyalty points earned for the expert or exclusive customer, paid at the cash desk.
+alter table facturas
+	add column nc boolean not null default false,
+	add column numeropartida int,
+	add column facturapendiente boolean not null default false,
+	add column fechafacturaliberada timestamp,
+	add column tipofacturacion varchar(20),
+	add column ordentrabajoid int not null default 0,
+	add column correlativo_generado boolean not null default false,
+	add column cliente_experto_id int not null default 0,
+	add column cliente_exclusivo_id int not null default 0,
+	add column pagadaencaja boolean not null default false;
+
+alter table cambiosdevoluciones
+	add column numeropartida int,
+	add column cdpendiente boolean not null default false,
+	add column fechacdliberado timestamp,
+	add column tipofacturacion varchar(20);
+
+-- A commission not paid, or taken back, carries 1800-01-01 as its dates; comisionbackup keeps the amount taken back.
+alter table comisionmecanicos
+	alter column fechapagado set default '1800-01-01',
+	add column comisionbackup numeric(14,2) not null default 0;
+
+-- The documents are searched by words that may be part of their date.
+create function fecha_como_texto_like(timestamp, varchar) returns boolean as $$
+	select $1::text like $2;
+$$ language sql immutable;
+create operator ~~ (leftarg = timestamp, rightarg = varchar, function = fecha_como_texto_like);
+
+-- The employees' passwords (username = employee code), in Base64.
+create table usuarios_sistema (
+	username varchar(10) primary key,
+	password varchar(100) not null
+);
+
+-- Reasons to authorize an exchange/return; preanula_factura marks those that also pre-void an invoice.
+create table motivos_cd (
+	id serial primary key,
+	descripcion varchar(100) not null,
+	preanula_factura boolean not null default false
+);
+
+-- Invoices marked to be voided, with the reason and the employee who authorized it.
+create table facturas_preanuladas (
+	numerofactura varchar(20) not null,
+	sucursal varchar(3) not null,
+	motivoid int not null references motivos_cd,
+	observaciones varchar(250),
+	codigoempleadoautoriza varchar(10) not null,
+	fecha timestamp not null default now(),
+	primary key (numerofactura, sucursal),
+	foreign key (numerofactura, sucursal) references facturas
+);
+
+-- The employees who may authorize exchanges/returns (level 12) in the branch today.
+create function ft_carga_empleados_autoriza_cd(p_sucursal varchar) returns table (codigoempleado varchar, nombre varchar) as $$
+	select e.codigoempleado, (e.primernombre || ' ' || e.primerapellido)::varchar from planilla.empleados e
+	join autorizaciones_sistema a on a.username = e.codigoempleado and a.sucursal = p_sucursal and a.nivelautorizacion = 12
+		and current_date >= a.fechainicioautorizacion and (a.fechacaducidadautorizacion is null or current_date <= a.fechacaducidadautorizacion)
+	order by 2;
+$$ language sql stable;
+
+create function ft_cargar_motivos_cd() returns table (id int, descripcion varchar) as $$
+	select m.id, m.descripcion from motivos_cd m order by m.id;
+$$ language sql stable;
+
+create function ft_cargar_detalle_motivos_pre_anular_factura() returns table (id int, descripcion varchar) as $$
+	select m.id, m.descripcion from motivos_cd m where m.preanula_factura order by m.id;
+$$ language sql stable;
+
+-- Whether the mechanic's commission on the invoice (or "CD" + number) was paid.
+create function v2_dev_true_comision_pagada(p_numero varchar) returns boolean as $$
+	select exists (select 1 from comisionmecanicos cm where cm.numerofactura = p_numero and cm.pagado and not cm.nula);
+$$ language sql stable;
+
+-- The customer's name and the invoice of an exchange/return, as 'name*invoice'.
+create function funciones.nombre_cliente_sp(p_numerodocumento varchar, p_sucursal char) returns text as $$
+	select coalesce(c.nombrecliente, '') || '*' || c.numerodocumentoref from cambiosdevoluciones c
+	where c.numerodocumento = p_numerodocumento and c.sucursal = p_sucursal;
+$$ language sql stable;
+
+-- Voids an exchange/return not posted to accounting; returns the number of documents voided (0 or 1).
+create function anular_cambio_devolucion(cnumerodocumento char, csucursal char) returns integer as $$
+declare
+	nAnulados integer;
+begin
+	update cambiosdevoluciones set nula = true
+	where numerodocumento = trim(cnumerodocumento) and sucursal = trim(csucursal) and not nula and not procesadocontablemente;
+	get diagnostics nAnulados = row_count;
+	return nAnulados;
+end;
+$$ language plpgsql;
+
+-- Raffle tickets given with an invoice.
+create table lealtad.boletos (
+	boletoid serial primary key,
+	numerofactura varchar(20) not null,
+	clienteid int not null,
+	anulado boolean not null default false
+);
+
+-- Voids the raffle tickets of the invoice; true when it had any.
+create function lealtad.sp_anular_boletos(p_numero_factura varchar) returns boolean as $$
+begin
+	update lealtad.boletos set anulado = true where numerofactura = p_numero_factura and not anulado;
+	return found;
+end;
+$$ language plpgsql;
+
+-- Loyalty points given to (positive) or taken from (negative) a customer for a document.
+create table lealtad.movimientos_puntos (
+	movimientoid serial primary key,
+	clienteid int not null,
+	numerodocumento varchar(20) not null,
+	tipodocumento varchar(20) not null,
+	concepto varchar(40) not null,
+	puntos int not null,
+	descripcion varchar(100),
+	sucursal varchar(3) not null,
+	fecha timestamp not null default now()
+);
+
+-- The products of a workshop work order, and the invoice they were billed on.
+create table taller.ordentrabajodetalle (
+	numerotransaccion serial primary key,
+	ordentrabajoid int not null,
+	codigoproducto varchar(20) not null,
+	cantidad numeric(12,2) not null,
+	numerofactura varchar(20),
+	sucursal varchar(3)
+);
+
+-- Whether products billed on the invoice are still on the work order.
+create function taller.sp_factura_anular_esta_en_ordentrabajodetalle(p_numerofactura varchar, p_sucursal varchar, p_otid int) returns boolean as $$
+	select exists (select 1 from taller.ordentrabajodetalle d
+		where d.ordentrabajoid = p_otid and d.numerofactura = p_numerofactura and d.sucursal = p_sucursal);
+$$ language sql stable;
+
+-- The wholesale branch's invoices.
+create table mayoreo.facturas (
+	numerofactura varchar(20) not null,
+	sucursal varchar(3) not null,
+	total numeric(14,2) not null default 0,
+	primary key (numerofactura, sucursal)
+);
+
+-- Takes a voided invoice out of the wholesale records.
+create function mayoreo.sp_procedimiento_anulacion_factura(p_numerofactura varchar, p_sucursal varchar) returns void as $$
+	delete from mayoreo.facturas where numerofactura = p_numerofactura and sucursal = p_sucursal;
+$$ language sql;

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Galnelin.Core;
+using Users_Login = Galnelin.Core.Users_Login;
 using Galnelin.Bodega.V2.Busqueda;
 
 

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Devart.Data.PostgreSql;
 using Galnelin.Core;
+using Users_Login = Galnelin.Core.Users_Login;
 using Galnelin.Core.Util;
 using Caja;
 using Core.Lealtad.Clases;

@@ -11,6 +11,7 @@ namespace Galnelin.Bodega
     using Infragistics.Win.UltraWinEditors;
     using Infragistics.Win.UltraWinSchedule;
     using Infragistics.Win.UltraWinGrid;
+    using Galnelin.Core;
 
     public class frmFacturasPendientes : System.Windows.Forms.Form
     {

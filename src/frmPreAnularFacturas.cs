@@ -1,6 +1,7 @@
 using System;
 using System.Data.Common;
 using Devart.Data.PostgreSql;
+using Galnelin.Core;
 using Infragistics.Win.UltraWinGrid;
 using Core.Clases.CajaDialogo;
 using Core.Clases.DatosSistema;

@@ -35,6 +35,15 @@ namespace Galnelin.Bodega
 			this.Controls.Add(this.msMenu);
 
 			this.Agregar("Mecánicos", "Ingreso de Mecánicos", () => new frmIngresoMecanicos(this.sConnectionString, this.sSucursal));
+			this.Agregar("Documentos", "Mantenimiento de Facturas", () => new frmMantenimientoFacturas(this.sConnectionString));
+			this.Agregar("Documentos", "Número de Orden de Compra", () => new frmModificarNumeroOrdenCompra(this.pscConnection, this.sSucursal));
+			this.Agregar("Documentos", "Recuperación de Facturas", () => new frmRecuperacionDocumento(this.sConnectionString, this.sSucursal, true));
+			this.Agregar("Documentos", "Recuperación de Cotizaciones", () => new frmRecuperacionDocumento(this.sConnectionString, this.sSucursal, false));
+			this.Agregar("Documentos", "Facturas Pendientes", () => new frmFacturasPendientes(this.pscConnection, this.sSucursal, DateTime.Today));
+			this.Agregar("Documentos", "Descontabilizar Partida", () => new frmDescontabilizarPartida(this.sConnectionString));
+			this.Agregar("Anulaciones", "Anulación de Facturas", () => new frmAnulacionFacturas(this.sConnectionString, this.sSucursal, this.ulUsuario));
+			this.Agregar("Anulaciones", "Pre Anulación de Facturas", () => new frmPreAnularFacturas(this.pscConnection, this.sSucursal, this.ulUsuario));
+			this.Agregar("Anulaciones", "Anulación de Cambio Devolución", () => new frmAnulacionCambioDevolucion(this.sConnectionString, this.sSucursal, this.ulUsuario));
 		}
 
 		/// <summary>

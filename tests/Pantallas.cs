@@ -75,11 +75,12 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		/// <summary>
-		/// Runs the action and closes each message box it shows, keeping its text in Mensajes; the box is answered
-		/// with its default button.
+		/// Runs the action and closes each message box it shows, keeping its text in Mensajes; the boxes are answered
+		/// with the answers given, in turn, then with their default button.
 		/// </summary>
-		public void Responder(Action pAccion)
+		public void Responder(Action pAccion, params DialogResult[] pRespuestas)
 		{
+			Queue<DialogResult> qRespuestas = new Queue<DialogResult>(pRespuestas);
 			Timer tTimer = new Timer { Interval = 50 };
 			tTimer.Tick += (sender, e) =>
 			{
@@ -89,7 +90,9 @@ namespace Galnelin.Bodega.Tests
 					{
 						this.Mensajes.Add(string.Join("|", fForm.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
 							.Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(fForm))));
-						fForm.AcceptButton.PerformClick();
+						DialogResult drRespuesta = qRespuestas.Count > 0 ? qRespuestas.Dequeue() : DialogResult.None;
+						(fForm.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == drRespuesta.ToString()) ?? (Button)fForm.AcceptButton)
+							.PerformClick();
 					}
 				}
 			};

@@ -25,7 +25,7 @@ namespace Galnelin.Core
 		public bool RecuperarRegistro(string psNumeroFactura)
 		{
 			PgSqlCommand pscCommand = new PgSqlCommand("select numerodocumento, numerofactura, codigomecanico, fecha, comision, pagado, " +
-				"fechapagado, nula from comisionmecanicos where numerofactura = :numerofactura", this.pscConnection);
+				"fechapagado, nula, comisionbackup from comisionmecanicos where numerofactura = :numerofactura", this.pscConnection);
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = psNumeroFactura.Trim();
 			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
 			try
@@ -41,6 +41,7 @@ namespace Galnelin.Core
 					this.Pagado = pdrReader.GetBoolean(5);
 					this.FechaPagado = pdrReader.IsDBNull(6) ? DateTime.MinValue : pdrReader.GetDateTime(6);
 					this.Nula = pdrReader.GetBoolean(7);
+					this.ComisionBackup = pdrReader.GetDecimal(8);
 				}
 				return this.Recuperado;
 			}
@@ -74,5 +75,10 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
 			pscCommand.ExecuteNonQuery();
 		}
+
+		/// <summary>
+		/// The commission as it was before it was taken back to zero.
+		/// </summary>
+		public decimal ComisionBackup { get; set; }
 	}
 }

@@ -23,5 +23,17 @@ namespace Galnelin.Core
 			PgSqlCommand pscCommand = new PgSqlCommand("select localtimestamp", pscConnection);
 			return Convert.ToDateTime(pscCommand.ExecuteScalar());
 		}
+
+		public enum TiposPago
+		{
+		}
+
+		public enum TiposFactura
+		{
+		}
+
+		public enum TipoFacturacion
+		{
+		}
 	}
 }

@@ -21,6 +21,11 @@ namespace Core.Clases.CajaDialogo
 			MessageBox.Show(psMensaje, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
+		public static void Error(string psMensaje, System.Exception pError)
+		{
+			MessageBox.Show(psMensaje + "\n" + pError.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+		}
+
 		public static void Warning(string psMensaje)
 		{
 			MessageBox.Show(psMensaje, "Advertencia", MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -29,5 +29,23 @@ namespace Galnelin.Core.Users_Login
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal.Trim();
 			return System.Convert.ToInt64(pscCommand.ExecuteScalar()) > 0;
 		}
+
+		/// <summary>
+		/// The employee's password as stored in usuarios_sistema; empty when none is set.
+		/// </summary>
+		public string BuscarPass(string psCodigoEmpleado)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select password from usuarios_sistema where username = :username", this.pscConnection);
+			pscCommand.Parameters.Add("username", PgSqlType.VarChar).Value = psCodigoEmpleado.Trim();
+			return System.Convert.ToString(pscCommand.ExecuteScalar());
+		}
+
+		/// <summary>
+		/// A stored password in plain text: usuarios_sistema keeps it in Base64.
+		/// </summary>
+		public string DecryptPassword(string psPassword)
+		{
+			return System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(psPassword));
+		}
 	}
 }

@@ -1,0 +1,4 @@
+// The namespace frmAnulacionFacturas imports; nothing of it is used there.
+namespace Caja
+{
+}

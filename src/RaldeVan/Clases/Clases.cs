@@ -1,0 +1,4 @@
+// The namespace frmPreAnularFacturas imports; nothing of it is used there.
+namespace RaldeVan.Clases
+{
+}
