@@ -35,6 +35,16 @@ namespace Galnelin.Bodega
 			this.Controls.Add(this.msMenu);
 
 			this.Agregar("Mecánicos", "Ingreso de Mecánicos", () => new frmIngresoMecanicos(this.sConnectionString, this.sSucursal));
+			this.Agregar("Comisiones", "Generar o Modificar Comisión", () => new frmGenerarComision(this.sConnectionString, this.sSucursal));
+			this.Agregar("Comisiones", "Regenerar Comisión", () => new frmregenerarcomision(this.sConnectionString, this.sSucursal));
+			this.Agregar("Comisiones", "Anular Comisión", () => new frmAnulacionComision(this.sConnectionString, this.sSucursal, this.ulUsuario));
+			this.Agregar("Comisiones", "Pagar Comisión de Mecánicos", () => new frmPagarComisionMecanicos(this.sConnectionString, this.sSucursal));
+			this.Agregar("Comisiones", "Repetir Comprobante de Comisión", () => new frmRepeticionComprobantes(this.sConnectionString, this.sSucursal));
+			this.Agregar("Reportes", "Comisiones de Mecánicos Pagadas", () => new frmRptComisionMecanicosPagadas(this.sConnectionString, this.sSucursal));
+			this.Agregar("Reportes", "Ventas por Tipo", () => new frmRptVentasXTipo(this.sConnectionString, this.sSucursal));
+			this.Agregar("Reportes", "Repetir Cambio/Devolución", () => new frmRptRepeticionDevolucion(this.sConnectionString, this.sSucursal));
+			this.Agregar("Reportes", "Repetir Factura", () => new frmRepeticionFacturas(this.sConnectionString, this.sSucursal));
+			this.Agregar("Reportes", "Repetir Factura (Impresión Directa)", () => new frmRepeticionFacturasD(this.pscConnection, this.sSucursal, this.ulUsuario));
 		}
 
 		/// <summary>

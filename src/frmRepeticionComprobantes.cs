@@ -250,7 +250,7 @@ namespace Galnelin.Bodega
 			{
 				// Whatever the search dialog returns replaces the typed number, even when nothing
 				// was picked.
-				Galnelin.Core.frmBuscarDocumento frmBuscar = new Galnelin.Core.frmBuscarDocumento( pscConnection, sSucursal.NumSucursal, true);
+				frmBuscarDocumento frmBuscar = new frmBuscarDocumento( pscConnection, sSucursal.NumSucursal, true);
 				frmBuscar.ShowDialog();
 				txtNumeroFactura.Text = frmBuscar.NumeroSeleccionado;
 

@@ -216,7 +216,7 @@ namespace Galnelin.Bodega
 			{
 				// The search result replaces the typed number even if the dialog is closed without
 				// a choice.
-				Galnelin.Core.frmBuscarDocumento frmBuscar = new Galnelin.Core.frmBuscarDocumento( pscConnection, sSucursal.NumSucursal, true);
+				frmBuscarDocumento frmBuscar = new frmBuscarDocumento( pscConnection, sSucursal.NumSucursal, true);
 				frmBuscar.ShowDialog();
 				txtNumeroFactura.Text = frmBuscar.NumeroSeleccionado;
 

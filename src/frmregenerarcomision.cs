@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Galnelin.Core;
 using Devart.Data.PostgreSql;
-using Galnelin.Security;
 
 namespace Galnelin.Bodega
 {
