@@ -17,6 +17,10 @@ namespace Galnelin.Bodega.Tests
 	{
 		public readonly frmPrincipal Principal = new frmPrincipal();
 		public readonly List<string> Mensajes = new List<string>();
+		/// <summary>
+		/// The button that answers each message box; None closes it.
+		/// </summary>
+		public DialogResult Respuesta = DialogResult.None;
 
 		public Pantallas()
 		{
@@ -76,7 +80,7 @@ namespace Galnelin.Bodega.Tests
 
 		/// <summary>
 		/// Runs the action and closes each message box it shows, keeping its text in Mensajes; the boxes are answered
-		/// with the answers given, in turn, then with their default button.
+		/// with the answers given, in turn, then with Respuesta, or with their default button.
 		/// </summary>
 		public void Responder(Action pAccion, params DialogResult[] pRespuestas)
 		{
@@ -90,7 +94,7 @@ namespace Galnelin.Bodega.Tests
 					{
 						this.Mensajes.Add(string.Join("|", fForm.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
 							.Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(fForm))));
-						DialogResult drRespuesta = qRespuestas.Count > 0 ? qRespuestas.Dequeue() : DialogResult.None;
+						DialogResult drRespuesta = qRespuestas.Count > 0 ? qRespuestas.Dequeue() : this.Respuesta;
 						(fForm.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == drRespuesta.ToString()) ?? (Button)fForm.AcceptButton)
 							.PerformClick();
 					}
