@@ -93,7 +93,7 @@ namespace Infragistics.Win.UltraWinEditors
 	}
 
 	/// <summary>
-	/// A number typed as text: Value is an int (a double with NumericType.Double), or DBNull when the text holds none.
+	/// A number typed as text: Value is an int (a double with NumericType.Double), 0 when the text holds no number.
 	/// </summary>
 	public class UltraNumericEditor : UltraTextEditor
 	{
@@ -108,16 +108,13 @@ namespace Infragistics.Win.UltraWinEditors
 		{
 			get
 			{
-				string texto = this.Text.Trim();
-				if (texto == "")
-				{
-					return DBNull.Value;
-				}
+				decimal numero;
+				decimal.TryParse(this.Text.Trim(), NumberStyles.Any, CultureInfo.CurrentCulture, out numero);
 				if (this.NumericType == NumericType.Integer)
 				{
-					return Convert.ToInt32(decimal.Parse(texto, NumberStyles.Any));
+					return Convert.ToInt32(numero);
 				}
-				return this.NumericType == NumericType.Double ? (object)double.Parse(texto, NumberStyles.Any) : decimal.Parse(texto, NumberStyles.Any);
+				return this.NumericType == NumericType.Double ? (object)Convert.ToDouble(numero) : numero;
 			}
 			set { this.Text = value == null || value == DBNull.Value ? "" : Convert.ToString(value); }
 		}

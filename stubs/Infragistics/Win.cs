@@ -14,10 +14,8 @@ namespace Infragistics.Win
 	public enum GradientStyle { Default, None, Vertical, Horizontal }
 	public enum GradientAlignment { Default, Element, Client, Container, Form }
 	public enum TextTrimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
-	public enum UIElementBorderStyle { Default, None, Solid, Dotted, Dashed, Etched, Inset, Raised, InsetSoft, RaisedSoft, Rounded1, Rounded4 }
 	public enum UIElementButtonStyle { Default, Button, Button3D, FlatBorderless, FlatBorderlessButton, Office2003ToolbarButton, Office2010Button, WindowsXPCommandButton }
 	public enum DropDownStyle { Default, DropDown, DropDownList }
-	public enum HeaderStyle { Default, Standard, WindowsXPCommand, XPThemed }
 
 	public class FontData
 	{
