@@ -6,12 +6,20 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
+	/// <summary>
+	/// A label at least one line of its font high, since Mono draws no text in a shorter one.
+	/// </summary>
 	public class UltraLabel : Label
 	{
 		private Appearance appearance;
 
 		public UIElementBorderStyle BorderStyleOuter { get; set; }
 		public bool WrapText { get; set; }
+
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			base.SetBoundsCore(x, y, width, Math.Max(height, this.Font.Height + 1), specified);
+		}
 
 		public Appearance Appearance
 		{

@@ -106,10 +106,11 @@ namespace Infragistics.Win
 		}
 
 		/// <summary>
-		/// Applies the plain parts to a Windows Forms control: colours and bold text.
+		/// Applies the plain parts to a Windows Forms control: colours, bold text, text alignment and an image.
 		/// </summary>
 		public void AplicarA(Control control)
 		{
+			this.AlinearTexto(control);
 			if (!this.ForeColor.IsEmpty)
 			{
 				control.ForeColor = this.ForeColor;
@@ -134,6 +135,40 @@ namespace Infragistics.Win
 			else if (imagen != null && control is PictureBox)
 			{
 				((PictureBox)control).Image = imagen;
+			}
+		}
+
+		/// <summary>
+		/// Sets the text alignment the appearance names, keeping the control's own where it names none.
+		/// </summary>
+		private void AlinearTexto(Control control)
+		{
+			if (this.TextHAlign == HAlign.Default && this.TextVAlign == VAlign.Default)
+			{
+				return;
+			}
+			TextBox texto = control as TextBox;
+			if (texto != null)
+			{
+				if (this.TextHAlign != HAlign.Default)
+				{
+					texto.TextAlign = this.TextHAlign == HAlign.Left ? HorizontalAlignment.Left : this.TextHAlign == HAlign.Center ? HorizontalAlignment.Center : HorizontalAlignment.Right;
+				}
+				return;
+			}
+			Label etiqueta = control as Label;
+			ButtonBase boton = control as ButtonBase;
+			int actual = (int)Math.Log((int)(etiqueta != null ? etiqueta.TextAlign : boton != null ? boton.TextAlign : ContentAlignment.TopLeft), 2);
+			int h = this.TextHAlign == HAlign.Default ? actual % 4 : (int)this.TextHAlign - 1;
+			int v = this.TextVAlign == VAlign.Default ? actual / 4 : (int)this.TextVAlign - 1;
+			ContentAlignment alineacion = (ContentAlignment)(1 << (h + 4 * v));
+			if (etiqueta != null)
+			{
+				etiqueta.TextAlign = alineacion;
+			}
+			else if (boton != null)
+			{
+				boton.TextAlign = alineacion;
 			}
 		}
 	}
