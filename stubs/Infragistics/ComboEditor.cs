@@ -30,10 +30,7 @@ namespace Infragistics.Win.UltraWinEditors
 		public Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
-			set
-			{
-				this.appearance = Appearance.Asignar(this, this.appearance, value);
-			}
+			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 
 		public new DropDownStyle DropDownStyle

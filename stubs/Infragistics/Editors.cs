@@ -27,10 +27,7 @@ namespace Infragistics.Win.UltraWinEditors
 		public Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
-			set
-			{
-				this.appearance = Appearance.Asignar(this, this.appearance, value);
-			}
+			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 
 		public object Value
@@ -129,10 +126,7 @@ namespace Infragistics.Win.UltraWinEditors
 		public new Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
-			set
-			{
-				this.appearance = Appearance.Asignar(this, this.appearance, value);
-			}
+			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 
 		/// <summary>
@@ -181,10 +175,7 @@ namespace Infragistics.Win.UltraWinEditors
 		public Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
-			set
-			{
-				this.appearance = Appearance.Asignar(this, this.appearance, value);
-			}
+			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 
 		public new object Image

@@ -24,10 +24,7 @@ namespace Infragistics.Win.Misc
 		public Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
-			set
-			{
-				this.appearance = Appearance.Asignar(this, this.appearance, value);
-			}
+			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 	}
 
@@ -80,10 +77,7 @@ namespace Infragistics.Win.Misc
 		public Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
-			set
-			{
-				this.appearance = Appearance.Asignar(this, this.appearance, value);
-			}
+			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 
 		public void BeginInit()
