@@ -18,6 +18,9 @@ namespace Infragistics.Win.UltraWinGrid
 		private readonly GridEventManager eventManager = new GridEventManager();
 		private readonly Dictionary<object, UltraGridRow> filas = new Dictionary<object, UltraGridRow>();
 		private readonly HashSet<Control> editores = new HashSet<Control>();
+		private object dataSource;
+		private string dataMember = "";
+		private bool inicializando;
 		private IList lista;
 		private PropertyDescriptorCollection propiedades;
 		private UltraGridRow activa;
@@ -29,6 +32,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			this.layout = new UltraGridLayout(this);
 			this.rows = new RowsCollection(this);
+			this.VirtualMode = true;
 			this.AllowUserToAddRows = false;
 			this.AllowUserToDeleteRows = false;
 			this.RowHeadersWidth = 24;
@@ -68,18 +72,36 @@ namespace Infragistics.Win.UltraWinGrid
 		public new string Text { get; set; }
 
 		/// <summary>
-		/// The list the grid shows: the one the DataGridView's CurrencyManager holds, or the DataSource's own list.
+		/// The data shown; a DataSet given without DataMember shows its first table, as the grid does.
 		/// </summary>
+		public new object DataSource
+		{
+			get { return this.dataSource; }
+			set
+			{
+				this.dataSource = value;
+				DataSet datos = value as DataSet;
+				if (datos != null && this.dataMember == "" && datos.Tables.Count > 0)
+				{
+					this.dataMember = datos.Tables[0].TableName;
+				}
+				this.Enlazar();
+			}
+		}
+
+		public new string DataMember
+		{
+			get { return this.dataMember; }
+			set
+			{
+				this.dataMember = value ?? "";
+				this.Enlazar();
+			}
+		}
+
 		internal IList Lista
 		{
-			get
-			{
-				if (this.lista == null)
-				{
-					this.Enlazar();
-				}
-				return this.lista;
-			}
+			get { return this.lista; }
 		}
 
 		public UltraGridRow ActiveRow
@@ -87,9 +109,9 @@ namespace Infragistics.Win.UltraWinGrid
 			get
 			{
 				DataGridViewRow actual = this.CurrentRow;
-				if (actual != null && actual.Index < this.rows.Count)
+				if (actual != null)
 				{
-					return this.rows[actual.Index];
+					return this.FilaDe(actual.Index);
 				}
 				if (this.activa != null && (this.activa.ListObject == null || this.activa.Index >= 0))
 				{
@@ -105,7 +127,7 @@ namespace Infragistics.Win.UltraWinGrid
 					this.CurrentCell = null;
 					return;
 				}
-				int indice = value.Index;
+				int indice = this.IndiceVista(value);
 				if (indice >= 0 && indice < base.Rows.Count)
 				{
 					int columna = this.CurrentCell != null && this.Columns[this.CurrentCell.ColumnIndex].Visible ? this.CurrentCell.ColumnIndex : this.PrimeraVisible();
@@ -122,9 +144,9 @@ namespace Infragistics.Win.UltraWinGrid
 			get
 			{
 				DataGridViewCell actual = this.CurrentCell;
-				if (actual != null && actual.RowIndex < this.rows.Count)
+				if (actual != null)
 				{
-					return this.rows[actual.RowIndex].Cells[Clave(this.Columns[actual.ColumnIndex])];
+					return this.Celda(actual.RowIndex, actual.ColumnIndex);
 				}
 				return this.celdaActiva;
 			}
@@ -137,18 +159,13 @@ namespace Infragistics.Win.UltraWinGrid
 					return;
 				}
 				this.activa = value.Row;
-				int indice = value.Row.Index;
+				int indice = this.IndiceVista(value.Row);
 				DataGridViewColumn columna = value.Column.Columna;
 				if (indice >= 0 && indice < base.Rows.Count && columna != null && columna.Visible)
 				{
 					this.CurrentCell = base.Rows[indice].Cells[columna.Index];
 				}
 			}
-		}
-
-		private static string Clave(DataGridViewColumn columna)
-		{
-			return string.IsNullOrEmpty(columna.DataPropertyName) ? columna.Name : columna.DataPropertyName;
 		}
 
 		/// <summary>
@@ -158,7 +175,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			for (int i = desde + paso; i >= 0 && i < this.Columns.Count; i += paso)
 			{
-				UltraGridColumn columna = porTab ? this.layout.Bands[0].Columns.Buscar(Clave(this.Columns[i])) : null;
+				UltraGridColumn columna = porTab ? this.layout.Bands[0].Columns.Buscar(this.Columns[i].Name) : null;
 				if (this.Columns[i].Visible && (columna == null || (columna.TabStop && columna.CellActivation != Activation.Disabled)))
 				{
 					return i;
@@ -172,29 +189,30 @@ namespace Infragistics.Win.UltraWinGrid
 			return this.Visible(-1, 1);
 		}
 
+		private IList Resolver()
+		{
+			DataSet datos = this.dataSource as DataSet;
+			if (datos != null)
+			{
+				return datos.Tables.Contains(this.dataMember) ? datos.Tables[this.dataMember].DefaultView : null;
+			}
+			try
+			{
+				return this.dataSource == null ? null : ListBindingHelper.GetList(this.dataSource, this.dataMember) as IList;
+			}
+			catch (ArgumentException)
+			{
+				return null;
+			}
+		}
+
 		/// <summary>
-		/// Resolves the bound list, links the band's columns to it and raises InitializeLayout and InitializeRow.
+		/// Shows the bound list: the band takes its columns, InitializeLayout runs, then the DataGridView gets a column
+		/// for each (in VisiblePosition order) and a row for each item, plus the add row where AllowAddNew asks for one.
 		/// </summary>
 		private void Enlazar()
 		{
-			IList nueva = null;
-			IListSource fuente = this.DataSource as IListSource;
-			if (this.DataSource != null && (fuente == null || !fuente.ContainsListCollection || !string.IsNullOrEmpty(this.DataMember)))
-			{
-				try
-				{
-					nueva = this.BindingContext != null
-						? ((CurrencyManager)this.BindingContext[this.DataSource, this.DataMember]).List
-						: ListBindingHelper.GetList(this.DataSource, this.DataMember) as IList;
-				}
-				catch (ArgumentException)
-				{
-				}
-			}
-			if (nueva == this.lista)
-			{
-				return;
-			}
+			IList nueva = this.Resolver();
 			if (this.lista is IBindingList)
 			{
 				((IBindingList)this.lista).ListChanged -= this.Lista_ListChanged;
@@ -203,109 +221,150 @@ namespace Infragistics.Win.UltraWinGrid
 			this.propiedades = null;
 			this.filas.Clear();
 			this.filaAnterior = -1;
+			this.Columns.Clear();
+			UltraGridBand banda = this.layout.Bands[0];
+			foreach (UltraGridColumn columna in banda.Columns)
+			{
+				columna.Columna = null;
+			}
 			if (nueva == null)
 			{
+				this.RowCount = 0;
 				return;
 			}
 			if (nueva is IBindingList)
 			{
 				((IBindingList)nueva).ListChanged += this.Lista_ListChanged;
 			}
-			UltraGridBand banda = this.layout.Bands[0];
 			foreach (PropertyDescriptor propiedad in ListBindingHelper.GetListItemProperties(nueva))
 			{
-				if (banda.Columns.Buscar(propiedad.Name) == null)
+				if (!typeof(IList).IsAssignableFrom(propiedad.PropertyType) && banda.Columns.Buscar(propiedad.Name) == null)
 				{
 					banda.Columns.Add(propiedad.Name);
 				}
 			}
-			this.EnlazarColumnas();
-			if (this.Habilitado(GridEventIds.InitializeLayout) && this.InitializeLayout != null)
+			this.inicializando = true;
+			try
 			{
-				this.InitializeLayout(this, new InitializeLayoutEventArgs(this.layout));
+				if (this.Habilitado(GridEventIds.InitializeLayout) && this.InitializeLayout != null)
+				{
+					this.InitializeLayout(this, new InitializeLayoutEventArgs(this.layout));
+				}
 			}
-			this.EnlazarColumnas();
+			finally
+			{
+				this.inicializando = false;
+			}
+			List<UltraGridColumn> columnas = new List<UltraGridColumn>();
+			foreach (UltraGridColumn columna in banda.Columns)
+			{
+				columnas.Add(columna);
+			}
+			List<UltraGridColumn> ordenadas = new List<UltraGridColumn>(columnas);
+			ordenadas.Sort((a, b) => a.Header.VisiblePosition != b.Header.VisiblePosition
+				? a.Header.VisiblePosition.CompareTo(b.Header.VisiblePosition) : columnas.IndexOf(a).CompareTo(columnas.IndexOf(b)));
+			foreach (UltraGridColumn columna in ordenadas)
+			{
+				this.EnlazarColumna(columna);
+			}
+			this.AplicarLayout();
+			this.Contar();
 			foreach (UltraGridRow fila in this.rows)
 			{
 				this.LanzarInitializeRow(fila, false);
 			}
 		}
 
-		private void EnlazarColumnas()
+		internal void AplicarLayout()
 		{
-			foreach (UltraGridColumn columna in this.layout.Bands[0].Columns)
-			{
-				this.EnlazarColumna(columna);
-			}
-			this.SelectionMode = this.layout.Override.CellClickAction == CellClickAction.RowSelect ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect;
-			this.ReadOnly = this.layout.Override.AllowUpdate == DefaultableBoolean.False;
-			this.AllowUserToDeleteRows = this.layout.Override.AllowDelete == DefaultableBoolean.True;
+			UltraGridBand banda = this.layout.Bands[0];
+			this.SelectionMode = banda.CellClickAction == CellClickAction.RowSelect ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect;
+			this.EditMode = banda.CellClickAction == CellClickAction.RowSelect ? DataGridViewEditMode.EditProgrammatically : DataGridViewEditMode.EditOnKeystrokeOrF2;
+			this.AllowUserToDeleteRows = banda.Permite(banda.Override.AllowDelete, this.layout.Override.AllowDelete);
 			this.RowHeadersVisible = this.layout.Override.RowSelectors != DefaultableBoolean.False;
-		}
-
-		internal void EnlazarColumna(UltraGridColumn columna)
-		{
-			foreach (DataGridViewColumn vista in this.Columns)
+			foreach (UltraGridColumn columna in banda.Columns)
 			{
-				if (string.Equals(Clave(vista), columna.Key, StringComparison.OrdinalIgnoreCase))
-				{
-					columna.Columna = vista;
-					return;
-				}
+				columna.Aplicar();
 			}
 		}
 
 		/// <summary>
-		/// A DataSet given without DataMember shows its first table, as the grid does.
+		/// Gives a column of the band its DataGridView column: one of the list's, one the code adds, or an unbound one
+		/// the designer declares; a designer column the data lacks gets none.
 		/// </summary>
-		protected override void OnDataSourceChanged(EventArgs e)
+		internal void EnlazarColumna(UltraGridColumn columna)
 		{
-			base.OnDataSourceChanged(e);
-			DataSet datos = this.DataSource as DataSet;
-			if (datos != null && string.IsNullOrEmpty(this.DataMember) && datos.Tables.Count > 0)
+			if (this.lista == null || this.inicializando || columna.Columna != null)
 			{
-				this.DataMember = datos.Tables[0].TableName;
 				return;
 			}
-			this.Enlazar();
+			PropertyDescriptor propiedad = this.Propiedad(columna.Key);
+			if (propiedad == null && !columna.Suelta && columna.Declarada)
+			{
+				return;
+			}
+			Type tipo = propiedad != null ? propiedad.PropertyType : columna.DataType ?? typeof(object);
+			DataGridViewColumn vista = tipo == typeof(bool) ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+			vista.Name = columna.Key;
+			vista.HeaderText = columna.Key;
+			vista.ValueType = Nullable.GetUnderlyingType(tipo) ?? tipo;
+			vista.SortMode = DataGridViewColumnSortMode.NotSortable;
+			this.Columns.Add(vista);
+			columna.Columna = vista;
 		}
 
-		protected override void OnDataMemberChanged(EventArgs e)
+		/// <summary>
+		/// Shows as many rows as the list has items, and the add row under them where AllowAddNew asks for one.
+		/// </summary>
+		private void Contar()
 		{
-			base.OnDataMemberChanged(e);
-			this.Enlazar();
+			int cuenta = this.lista == null ? 0 : this.lista.Count + (this.ConPlantilla ? 1 : 0);
+			if (this.RowCount != cuenta)
+			{
+				this.RowCount = cuenta;
+			}
+			this.Invalidate();
 		}
 
-		protected override void OnBindingContextChanged(EventArgs e)
+		private bool ConPlantilla
 		{
-			base.OnBindingContextChanged(e);
-			this.Enlazar();
-		}
-
-		protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
-		{
-			this.EnlazarColumnas();
-			base.OnDataBindingComplete(e);
+			get
+			{
+				UltraGridBand banda = this.layout.Bands[0];
+				AllowAddNew agregar = banda.Override.AllowAddNew != AllowAddNew.Default ? banda.Override.AllowAddNew : this.layout.Override.AllowAddNew;
+				return agregar != AllowAddNew.Default && agregar != AllowAddNew.No && this.Columns.Count > 0;
+			}
 		}
 
 		private void Lista_ListChanged(object sender, ListChangedEventArgs e)
 		{
-			if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted
-				|| e.ListChangedType == ListChangedType.PropertyDescriptorChanged)
+			switch (e.ListChangedType)
 			{
-				this.propiedades = null;
-			}
-			else if (e.ListChangedType == ListChangedType.Reset)
-			{
-				foreach (UltraGridRow fila in this.rows)
-				{
-					this.LanzarInitializeRow(fila, true);
-				}
-			}
-			else if ((e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemChanged)
-				&& e.NewIndex >= 0 && e.NewIndex < this.lista.Count)
-			{
-				this.LanzarInitializeRow(this.rows[e.NewIndex], e.ListChangedType == ListChangedType.ItemChanged);
+				case ListChangedType.PropertyDescriptorAdded:
+				case ListChangedType.PropertyDescriptorDeleted:
+				case ListChangedType.PropertyDescriptorChanged:
+					this.propiedades = null;
+					break;
+				case ListChangedType.ItemChanged:
+					if (e.NewIndex >= 0 && e.NewIndex < this.lista.Count)
+					{
+						if (e.NewIndex < base.Rows.Count)
+						{
+							this.InvalidateRow(e.NewIndex);
+						}
+						this.LanzarInitializeRow(this.rows[e.NewIndex], true);
+					}
+					break;
+				case ListChangedType.ItemAdded:
+					this.Contar();
+					if (e.NewIndex >= 0 && e.NewIndex < this.lista.Count)
+					{
+						this.LanzarInitializeRow(this.rows[e.NewIndex], false);
+					}
+					break;
+				default:
+					this.Contar();
+					break;
 			}
 		}
 
@@ -314,58 +373,103 @@ namespace Infragistics.Win.UltraWinGrid
 			DataRowView vista = item as DataRowView;
 			object clave = vista != null ? vista.Row : item;
 			UltraGridRow fila;
-			if (!this.filas.TryGetValue(clave, out fila) || fila.ListObject != item)
+			if (!this.filas.TryGetValue(clave, out fila))
 			{
 				fila = new UltraGridRow(this, item);
 				this.filas[clave] = fila;
 			}
+			else if (fila.ListObject != item)
+			{
+				fila.Asignar(item);
+			}
 			return fila;
 		}
 
-		internal void Recordar(UltraGridRow fila)
+		/// <summary>
+		/// The grid row shown at a DataGridView row: an item of the list, or the add row under them.
+		/// </summary>
+		private UltraGridRow FilaDe(int indice)
 		{
-			DataRowView vista = fila.ListObject as DataRowView;
-			this.filas[vista != null ? vista.Row : fila.ListObject] = fila;
+			if (indice >= 0 && this.lista != null && indice < this.lista.Count)
+			{
+				return this.rows[indice];
+			}
+			return indice >= 0 && indice < base.Rows.Count ? this.rows.TemplateAddRow : null;
 		}
 
 		internal PropertyDescriptor Propiedad(string columna)
 		{
-			IList lista = this.Lista;
-			if (lista == null)
+			if (this.lista == null)
 			{
 				return null;
 			}
 			if (this.propiedades == null)
 			{
-				this.propiedades = ListBindingHelper.GetListItemProperties(lista);
+				this.propiedades = ListBindingHelper.GetListItemProperties(this.lista);
 			}
 			return this.propiedades.Find(columna, true);
 		}
 
 		/// <summary>
-		/// Adds an item to the bound list for the add row: a new DataRow added to the table behind a DataView.
+		/// Turns the add row into an item of the list (a new DataRow for a table), raising BeforeRowInsert and
+		/// AfterRowInsert; the row stays an add row until it is updated or left.
 		/// </summary>
-		internal object NuevoItem()
+		internal bool Agregar(UltraGridRow fila)
 		{
-			DataView vista = this.Lista as DataView;
+			if (this.lista == null)
+			{
+				return false;
+			}
+			BeforeRowInsertEventArgs antes = new BeforeRowInsertEventArgs(this.layout.Bands[0]);
+			if (this.BeforeRowInsert != null && this.Habilitado(GridEventIds.BeforeRowInsert))
+			{
+				this.BeforeRowInsert(this, antes);
+			}
+			if (antes.Cancel)
+			{
+				return false;
+			}
+			DataView vista = this.lista as DataView;
 			if (vista != null)
 			{
-				DataRow fila = vista.Table.NewRow();
-				vista.Table.Rows.Add(fila);
-				foreach (DataRowView item in vista)
+				DataRow nueva = vista.Table.NewRow();
+				this.filas[nueva] = fila;
+				vista.Table.Rows.Add(nueva);
+				foreach (DataRowView elemento in vista)
 				{
-					if (item.Row == fila)
+					if (elemento.Row == nueva)
 					{
-						return item;
+						fila.Asignar(elemento);
 					}
 				}
 			}
-			return ((IBindingList)this.Lista).AddNew();
+			else
+			{
+				object item = ((IBindingList)this.lista).AddNew();
+				((IEditableObject)item).EndEdit();
+				this.filas[item] = fila;
+				fila.Asignar(item);
+			}
+			fila.Agregada = true;
+			if (this.AfterRowInsert != null && this.Habilitado(GridEventIds.AfterRowInsert))
+			{
+				this.AfterRowInsert(this, new RowEventArgs(fila));
+			}
+			return true;
+		}
+
+		internal int IndiceVista(UltraGridRow fila)
+		{
+			if (fila.ListObject == null)
+			{
+				return this.ConPlantilla && fila == this.rows.TemplateAddRow ? this.lista.Count : -1;
+			}
+			return fila.Index;
 		}
 
 		internal DataGridViewRow FilaVista(UltraGridRow fila)
 		{
-			int indice = fila.Index;
+			int indice = this.IndiceVista(fila);
 			return indice >= 0 && indice < base.Rows.Count ? base.Rows[indice] : null;
 		}
 
@@ -381,7 +485,7 @@ namespace Infragistics.Win.UltraWinGrid
 		internal bool EnEdicion(UltraGridCell celda)
 		{
 			return this.IsCurrentCellInEditMode && this.EditingControl != null && this.CurrentCell != null
-				&& this.CurrentCell.RowIndex == celda.Row.Index && celda.Column.Columna != null && this.CurrentCell.ColumnIndex == celda.Column.Columna.Index;
+				&& this.CurrentCell.RowIndex == this.IndiceVista(celda.Row) && celda.Column.Columna != null && this.CurrentCell.ColumnIndex == celda.Column.Columna.Index;
 		}
 
 		private bool Habilitado(GridEventIds id)
@@ -391,11 +495,8 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private UltraGridCell Celda(int fila, int columna)
 		{
-			if (fila < 0 || columna < 0 || fila >= this.rows.Count)
-			{
-				return null;
-			}
-			return this.rows[fila].Cells[Clave(this.Columns[columna])];
+			UltraGridRow ultra = columna < 0 ? null : this.FilaDe(fila);
+			return ultra == null ? null : ultra.Cells[this.Columns[columna].Name];
 		}
 
 		internal void LanzarInitializeRow(UltraGridRow fila, bool reInitialize)
@@ -431,6 +532,18 @@ namespace Infragistics.Win.UltraWinGrid
 			if (!e.Cancel && e.DisplayPromptMsg)
 			{
 				e.Cancel = MessageBox.Show("¿Desea borrar las " + e.Rows.Length + " filas seleccionadas?", "Borrar filas", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
+			}
+		}
+
+		internal void LanzarCancelacion(UltraGridRow fila, bool despues)
+		{
+			if (!despues && this.BeforeRowCancelUpdate != null)
+			{
+				this.BeforeRowCancelUpdate(this, new CancelableRowEventArgs(fila));
+			}
+			else if (despues && this.AfterRowCancelUpdate != null)
+			{
+				this.AfterRowCancelUpdate(this, new RowEventArgs(fila));
 			}
 		}
 
@@ -581,25 +694,55 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			base.OnCellFormatting(e);
 			UltraGridRow fila;
-			IList lista = this.lista;
-			if (e.RowIndex >= 0 && lista != null && e.RowIndex < lista.Count
-				&& this.filas.TryGetValue(lista[e.RowIndex] is DataRowView ? ((DataRowView)lista[e.RowIndex]).Row : lista[e.RowIndex], out fila)
+			object item = e.RowIndex >= 0 && this.lista != null && e.RowIndex < this.lista.Count ? this.lista[e.RowIndex] : null;
+			if (item != null && this.filas.TryGetValue(item is DataRowView ? ((DataRowView)item).Row : item, out fila)
 				&& !fila.CellAppearance.BackColor.IsEmpty)
 			{
 				e.CellStyle.BackColor = fila.CellAppearance.BackColor;
 			}
 		}
 
-		protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+		protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)
 		{
-			base.OnCellValueChanged(e);
+			base.OnCellValueNeeded(e);
 			UltraGridCell celda = this.Celda(e.RowIndex, e.ColumnIndex);
 			if (celda != null)
 			{
+				e.Value = celda.Value;
+			}
+		}
+
+		/// <summary>
+		/// A value typed in a cell goes to the bound item (the add row becomes an item first), then AfterCellUpdate.
+		/// </summary>
+		protected override void OnCellValuePushed(DataGridViewCellValueEventArgs e)
+		{
+			base.OnCellValuePushed(e);
+			UltraGridCell celda = this.Celda(e.RowIndex, e.ColumnIndex);
+			if (celda != null && Convert.ToString(e.Value) != celda.TextoGuardado)
+			{
+				celda.Row.Escribir(celda.Column.Key, Convertir(e.Value, this.Columns[e.ColumnIndex].ValueType));
 				this.LanzarAfterCellUpdate(celda);
 			}
 		}
 
+		private static object Convertir(object valor, Type tipo)
+		{
+			if (valor == null || valor == DBNull.Value || (valor is string && (string)valor == "" && tipo != typeof(string)))
+			{
+				return DBNull.Value;
+			}
+			if (tipo == null || tipo == typeof(object) || tipo.IsInstanceOfType(valor))
+			{
+				return valor;
+			}
+			return Convert.ChangeType(valor, tipo, System.Globalization.CultureInfo.CurrentCulture);
+		}
+
+		/// <summary>
+		/// Leaving a cell being edited raises BeforeExitEditMode and, when the text changed, BeforeCellUpdate; text that
+		/// is not a value of the column's type keeps the cell in edit mode.
+		/// </summary>
 		protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
 		{
 			base.OnCellValidating(e);
@@ -618,12 +761,23 @@ namespace Infragistics.Win.UltraWinGrid
 					return;
 				}
 			}
-			if (this.IsCurrentCellDirty)
+			if (Convert.ToString(e.FormattedValue) == celda.TextoGuardado)
 			{
-				BeforeCellUpdateEventArgs antes = new BeforeCellUpdateEventArgs(celda, e.FormattedValue);
-				this.LanzarBeforeCellUpdate(antes);
-				e.Cancel = antes.Cancel;
+				return;
 			}
+			object valor;
+			try
+			{
+				valor = Convertir(e.FormattedValue, this.Columns[e.ColumnIndex].ValueType);
+			}
+			catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
+			{
+				e.Cancel = true;
+				return;
+			}
+			BeforeCellUpdateEventArgs antes = new BeforeCellUpdateEventArgs(celda, valor);
+			this.LanzarBeforeCellUpdate(antes);
+			e.Cancel = antes.Cancel;
 		}
 
 		protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
@@ -831,10 +985,15 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
+		/// <summary>
+		/// Leaving a changed row raises BeforeRowUpdate (which may keep the user on it) and AfterRowUpdate; an add row
+		/// left becomes a plain row.
+		/// </summary>
 		protected override void OnRowValidating(DataGridViewCellCancelEventArgs e)
 		{
 			base.OnRowValidating(e);
-			if (e.RowIndex < 0 || e.RowIndex >= this.rows.Count)
+			UltraGridRow fila = this.FilaDe(e.RowIndex);
+			if (fila == null)
 			{
 				return;
 			}
@@ -844,9 +1003,9 @@ namespace Infragistics.Win.UltraWinGrid
 				this.BeforeRowDeactivate(this, salida);
 				e.Cancel = salida.Cancel;
 			}
-			if (!e.Cancel && this.IsCurrentRowDirty && this.BeforeRowUpdate != null && this.Habilitado(GridEventIds.BeforeRowUpdate))
+			if (!e.Cancel && fila.Modificada && this.BeforeRowUpdate != null && this.Habilitado(GridEventIds.BeforeRowUpdate))
 			{
-				CancelableRowEventArgs antes = new CancelableRowEventArgs(this.rows[e.RowIndex]);
+				CancelableRowEventArgs antes = new CancelableRowEventArgs(fila);
 				this.BeforeRowUpdate(this, antes);
 				e.Cancel = antes.Cancel;
 			}
@@ -855,63 +1014,31 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnRowValidated(DataGridViewCellEventArgs e)
 		{
 			base.OnRowValidated(e);
-			if (this.AfterRowUpdate != null && e.RowIndex >= 0 && e.RowIndex < this.rows.Count)
-			{
-				this.AfterRowUpdate(this, new RowEventArgs(this.rows[e.RowIndex]));
-			}
-		}
-
-		protected override void OnCancelRowEdit(QuestionEventArgs e)
-		{
-			base.OnCancelRowEdit(e);
-			UltraGridRow fila = this.ActiveRow;
-			if (fila == null)
+			UltraGridRow fila = this.FilaDe(e.RowIndex);
+			if (fila == null || !fila.Modificada)
 			{
 				return;
 			}
-			if (this.BeforeRowCancelUpdate != null)
+			fila.Agregada = false;
+			fila.Modificada = false;
+			if (this.AfterRowUpdate != null)
 			{
-				this.BeforeRowCancelUpdate(this, new CancelableRowEventArgs(fila));
-			}
-			if (this.AfterRowCancelUpdate != null)
-			{
-				this.AfterRowCancelUpdate(this, new RowEventArgs(fila));
+				this.AfterRowUpdate(this, new RowEventArgs(fila));
 			}
 		}
 
-		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
-		{
-			base.OnUserAddedRow(e);
-			int indice = e.Row.Index - 1;
-			if (indice < 0 || indice >= this.rows.Count)
-			{
-				return;
-			}
-			if (this.BeforeRowInsert != null && this.Habilitado(GridEventIds.BeforeRowInsert))
-			{
-				this.BeforeRowInsert(this, new BeforeRowInsertEventArgs(this.layout.Bands[0]));
-			}
-			if (this.AfterRowInsert != null && this.Habilitado(GridEventIds.AfterRowInsert))
-			{
-				this.AfterRowInsert(this, new RowEventArgs(this.rows[indice]));
-			}
-		}
-
+		/// <summary>
+		/// The Delete key takes the row's item out of the list, after BeforeRowsDeleted.
+		/// </summary>
 		protected override void OnUserDeletingRow(DataGridViewRowCancelEventArgs e)
 		{
 			base.OnUserDeletingRow(e);
-			if (e.Row.Index >= 0 && e.Row.Index < this.rows.Count)
+			UltraGridRow fila = this.FilaDe(e.Row.Index);
+			e.Cancel = true;
+			if (fila != null && fila.ListObject != null)
 			{
-				BeforeRowsDeletedEventArgs antes = new BeforeRowsDeletedEventArgs(new UltraGridRow[] { this.rows[e.Row.Index] }, true);
-				this.LanzarBeforeRowsDeleted(antes);
-				e.Cancel = antes.Cancel;
+				this.Borrar(new UltraGridRow[] { fila }, true);
 			}
-		}
-
-		protected override void OnUserDeletedRow(DataGridViewRowEventArgs e)
-		{
-			base.OnUserDeletedRow(e);
-			this.LanzarAfterRowsDeleted();
 		}
 
 		protected override void OnCellClick(DataGridViewCellEventArgs e)

@@ -226,6 +226,21 @@ namespace Infragistics.Win.UltraWinGrid
 		public SummarySettingsCollection Summaries { get { return this.summaries; } }
 		public int Index { get { return 0; } }
 
+		internal bool Permite(DefaultableBoolean banda, DefaultableBoolean layout)
+		{
+			return (banda != DefaultableBoolean.Default ? banda : layout) != DefaultableBoolean.False;
+		}
+
+		internal bool Editable
+		{
+			get { return this.Layout == null || this.Permite(this.Override.AllowUpdate, this.Layout.Override.AllowUpdate); }
+		}
+
+		internal CellClickAction CellClickAction
+		{
+			get { return this.Override.CellClickAction != CellClickAction.Default || this.Layout == null ? this.Override.CellClickAction : this.Layout.Override.CellClickAction; }
+		}
+
 		/// <summary>
 		/// Adds an item to the bound list and makes its row the active one.
 		/// </summary>
@@ -233,8 +248,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			UltraGrid grid = this.Layout.Grid;
 			UltraGridRow fila = new UltraGridRow(grid, null);
-			fila.Asignar(grid.NuevoItem());
-			grid.Recordar(fila);
+			grid.Agregar(fila);
 			grid.ActiveRow = fila;
 			return fila;
 		}
@@ -297,6 +311,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public void Add(UltraGridColumn column)
 		{
 			column.Band = this.band;
+			column.Declarada = this.band.Layout == null || this.band.Layout.Grid == null || this.band.Layout.Grid.Lista == null;
 			this.columns.Add(column);
 			UltraGrid grid = this.band.Layout == null ? null : this.band.Layout.Grid;
 			if (grid != null)
@@ -351,20 +366,26 @@ namespace Infragistics.Win.UltraWinGrid
 			this.header = new ColumnHeader(this);
 		}
 
-		public UltraGridColumn(string key, int visiblePosition)
+		/// <summary>
+		/// A column the designer declares with no field behind it; the number is held.
+		/// </summary>
+		public UltraGridColumn(string key, int unboundIndex)
 			: this(key)
 		{
-			this.header.VisiblePosition = visiblePosition;
+			this.Suelta = true;
 		}
 
 		public UltraGridColumn(string key, int visiblePosition, object valueList, int sortIndex, SortIndicator sortIndicator, bool hidden)
-			: this(key, visiblePosition)
+			: this(key)
 		{
+			this.header.VisiblePosition = visiblePosition;
 			this.SortIndicator = sortIndicator;
 			this.hidden = hidden;
 		}
 
 		public string Key { get; set; }
+		internal bool Suelta { get; private set; }
+		internal bool Declarada { get; set; }
 		public UltraGridBand Band { get; internal set; }
 		public ColumnHeader Header { get { return this.header; } }
 		public RowLayoutColumnInfo RowLayoutColumnInfo { get { return this.rowLayoutColumnInfo; } }
@@ -459,7 +480,7 @@ namespace Infragistics.Win.UltraWinGrid
 				this.columna.HeaderText = this.header.Caption;
 			}
 			this.columna.DefaultCellStyle.Format = this.format;
-			this.columna.ReadOnly = this.cellActivation != Activation.AllowEdit;
+			this.columna.ReadOnly = this.cellActivation != Activation.AllowEdit || (this.Band != null && !this.Band.Editable);
 			if (!this.cellAppearance.BackColor.IsEmpty)
 			{
 				this.columna.DefaultCellStyle.BackColor = this.cellAppearance.BackColor;

@@ -160,10 +160,14 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public int VisibleIndex { get { return this.Index; } }
 
+		internal bool Modificada { get; set; }
+
 		public bool IsAddRow
 		{
-			get { return this.item == null || (this.item is DataRowView && ((DataRowView)this.item).IsNew); }
+			get { return this.item == null || this.Agregada; }
 		}
+
+		internal bool Agregada { get; set; }
 
 		public Activation Activation
 		{
@@ -205,11 +209,11 @@ namespace Infragistics.Win.UltraWinGrid
 				this.cells.Guardar(columna, valor);
 				return;
 			}
-			if (this.item == null)
+			if (this.item == null && !this.grid.Agregar(this))
 			{
-				this.item = this.grid.NuevoItem();
-				this.grid.Recordar(this);
+				return;
 			}
+			this.Modificada = true;
 			DataRowView vista = this.item as DataRowView;
 			if (vista != null)
 			{
@@ -225,26 +229,26 @@ namespace Infragistics.Win.UltraWinGrid
 		public bool Update()
 		{
 			this.grid.EndEdit();
-			DataRowView vista = this.item as DataRowView;
-			if (vista != null && (vista.IsNew || vista.IsEdit))
-			{
-				vista.EndEdit();
-			}
+			this.Agregada = false;
+			this.Modificada = false;
 			return true;
 		}
 
+		/// <summary>
+		/// Drops what is being typed; an add row not yet updated leaves the list again.
+		/// </summary>
 		public void CancelUpdate()
 		{
+			this.grid.LanzarCancelacion(this, false);
 			this.grid.CancelEdit();
-			DataRowView vista = this.item as DataRowView;
-			if (vista != null && (vista.IsNew || vista.IsEdit))
+			this.grid.EndEdit();
+			if (this.item != null && this.Agregada)
 			{
-				vista.CancelEdit();
+				this.Quitar();
 			}
-			if (this.item != null && this.IsAddRow)
-			{
-				this.item = null;
-			}
+			this.Agregada = false;
+			this.Modificada = false;
+			this.grid.LanzarCancelacion(this, true);
 		}
 
 		public bool Delete()
@@ -417,10 +421,17 @@ namespace Infragistics.Win.UltraWinGrid
 			get
 			{
 				UltraGrid grid = this.row.Grid;
-				if (grid.EnEdicion(this))
-				{
-					return grid.EditingControl.Text;
-				}
+				return grid.EnEdicion(this) ? grid.EditingControl.Text : this.TextoGuardado;
+			}
+		}
+
+		/// <summary>
+		/// The value held, as text in the column's format.
+		/// </summary>
+		internal string TextoGuardado
+		{
+			get
+			{
 				object valor = this.row.Valor(this.column.Key);
 				if (valor == null || valor == DBNull.Value)
 				{
