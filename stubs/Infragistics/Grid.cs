@@ -39,7 +39,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		public event InitializeLayoutEventHandler InitializeLayout;
-		public event InitializeRowEventHandler InitializeRow;
 		public event CellEventHandler AfterCellUpdate;
 		public event BeforeCellUpdateEventHandler BeforeCellUpdate;
 		public event CellEventHandler CellChange;
@@ -60,13 +59,13 @@ namespace Infragistics.Win.UltraWinGrid
 		public event RowEventHandler AfterRowInsert;
 		public event BeforeRowsDeletedEventHandler BeforeRowsDeleted;
 		public event EventHandler AfterRowsDeleted;
+		public event AfterRowFixedStateChangedEventHandler AfterRowFixedStateChanged;
 		public new event KeyEventHandler KeyDown;
 		public new event KeyPressEventHandler KeyPress;
 		public new event KeyEventHandler KeyUp;
 
 		public UltraGridLayout DisplayLayout { get { return this.layout; } }
 		public new RowsCollection Rows { get { return this.rows; } }
-		public Selected Selected { get { return new Selected(this); } }
 		public GridEventManager EventManager { get { return this.eventManager; } }
 		public UpdateMode UpdateMode { get; set; }
 		public new string Text { get; set; }
@@ -246,7 +245,7 @@ namespace Infragistics.Win.UltraWinGrid
 			this.inicializando = true;
 			try
 			{
-				if (this.Habilitado(GridEventIds.InitializeLayout) && this.InitializeLayout != null)
+				if (this.eventManager.AllEventsEnabled && this.InitializeLayout != null)
 				{
 					this.InitializeLayout(this, new InitializeLayoutEventArgs(this.layout));
 				}
@@ -269,10 +268,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			this.AplicarLayout();
 			this.Contar();
-			foreach (UltraGridRow fila in this.rows)
-			{
-				this.LanzarInitializeRow(fila, false);
-			}
 		}
 
 		internal void AplicarLayout()
@@ -346,20 +341,9 @@ namespace Infragistics.Win.UltraWinGrid
 					this.propiedades = null;
 					break;
 				case ListChangedType.ItemChanged:
-					if (e.NewIndex >= 0 && e.NewIndex < this.lista.Count)
+					if (e.NewIndex >= 0 && e.NewIndex < base.Rows.Count)
 					{
-						if (e.NewIndex < base.Rows.Count)
-						{
-							this.InvalidateRow(e.NewIndex);
-						}
-						this.LanzarInitializeRow(this.rows[e.NewIndex], true);
-					}
-					break;
-				case ListChangedType.ItemAdded:
-					this.Contar();
-					if (e.NewIndex >= 0 && e.NewIndex < this.lista.Count)
-					{
-						this.LanzarInitializeRow(this.rows[e.NewIndex], false);
+						this.InvalidateRow(e.NewIndex);
 					}
 					break;
 				default:
@@ -421,7 +405,7 @@ namespace Infragistics.Win.UltraWinGrid
 				return false;
 			}
 			BeforeRowInsertEventArgs antes = new BeforeRowInsertEventArgs(this.layout.Bands[0]);
-			if (this.BeforeRowInsert != null && this.Habilitado(GridEventIds.BeforeRowInsert))
+			if (this.BeforeRowInsert != null && this.eventManager.AllEventsEnabled)
 			{
 				this.BeforeRowInsert(this, antes);
 			}
@@ -499,17 +483,9 @@ namespace Infragistics.Win.UltraWinGrid
 			return ultra == null ? null : ultra.Cells[this.Columns[columna].Name];
 		}
 
-		internal void LanzarInitializeRow(UltraGridRow fila, bool reInitialize)
-		{
-			if (this.InitializeRow != null && this.Habilitado(GridEventIds.InitializeRow))
-			{
-				this.InitializeRow(this, new InitializeRowEventArgs(fila, reInitialize));
-			}
-		}
-
 		internal void LanzarBeforeCellUpdate(BeforeCellUpdateEventArgs e)
 		{
-			if (this.BeforeCellUpdate != null && this.Habilitado(GridEventIds.BeforeCellUpdate))
+			if (this.BeforeCellUpdate != null && this.eventManager.AllEventsEnabled)
 			{
 				this.BeforeCellUpdate(this, e);
 			}
@@ -537,11 +513,11 @@ namespace Infragistics.Win.UltraWinGrid
 
 		internal void LanzarCancelacion(UltraGridRow fila, bool despues)
 		{
-			if (!despues && this.BeforeRowCancelUpdate != null)
+			if (!despues && this.BeforeRowCancelUpdate != null && this.eventManager.AllEventsEnabled)
 			{
 				this.BeforeRowCancelUpdate(this, new CancelableRowEventArgs(fila));
 			}
-			else if (despues && this.AfterRowCancelUpdate != null)
+			else if (despues && this.AfterRowCancelUpdate != null && this.eventManager.AllEventsEnabled)
 			{
 				this.AfterRowCancelUpdate(this, new RowEventArgs(fila));
 			}
@@ -581,33 +557,19 @@ namespace Infragistics.Win.UltraWinGrid
 						((TextBoxBase)this.EditingControl).Cut();
 					}
 					return true;
-				case UltraGridAction.NextCell:
-					return this.Mover(actual, 1, false);
 				case UltraGridAction.NextCellByTab:
-					return this.Mover(actual, 1, true);
-				case UltraGridAction.PrevCell:
-					return this.Mover(actual, -1, false);
-				case UltraGridAction.PrevCellByTab:
-					return this.Mover(actual, -1, true);
+					return this.Mover(actual, 1);
 				case UltraGridAction.BelowCell:
-				case UltraGridAction.NextRow:
 					return this.IrAFila(actual == null ? 0 : actual.RowIndex + 1, actual);
-				case UltraGridAction.AboveCell:
-				case UltraGridAction.PrevRow:
 				case UltraGridAction.PrevRowFromCell:
 					return this.IrAFila(actual == null ? 0 : actual.RowIndex - 1, actual);
-				case UltraGridAction.FirstRowInGrid:
-					return this.IrAFila(0, actual);
 				case UltraGridAction.LastRowInGrid:
 					return this.IrAFila(base.Rows.Count - 1, actual);
-				case UltraGridAction.DeleteRows:
-					this.DeleteSelectedRows(true);
-					return true;
 			}
 			return false;
 		}
 
-		private bool Mover(DataGridViewCell actual, int paso, bool porTab)
+		private bool Mover(DataGridViewCell actual, int paso)
 		{
 			if (actual == null)
 			{
@@ -615,11 +577,11 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			this.EndEdit();
 			int fila = actual.RowIndex;
-			int columna = this.Visible(actual.ColumnIndex, paso, porTab);
+			int columna = this.Visible(actual.ColumnIndex, paso, true);
 			if (columna < 0)
 			{
 				fila += paso;
-				columna = this.Visible(paso > 0 ? -1 : this.Columns.Count, paso, porTab);
+				columna = this.Visible(paso > 0 ? -1 : this.Columns.Count, paso, true);
 			}
 			if (fila < 0 || fila >= base.Rows.Count || columna < 0)
 			{
@@ -660,9 +622,12 @@ namespace Infragistics.Win.UltraWinGrid
 		public void DeleteSelectedRows(bool displayPrompt)
 		{
 			List<UltraGridRow> filas = new List<UltraGridRow>();
-			foreach (UltraGridRow fila in this.Selected.Rows)
+			foreach (DataGridViewRow fila in this.SelectedRows)
 			{
-				filas.Add(fila);
+				if (fila.Index < this.rows.Count)
+				{
+					filas.Add(this.rows[fila.Index]);
+				}
 			}
 			if (filas.Count > 0)
 			{
@@ -751,9 +716,9 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				return;
 			}
-			if (this.BeforeExitEditMode != null)
+			if (this.BeforeExitEditMode != null && this.eventManager.AllEventsEnabled)
 			{
-				BeforeExitEditModeEventArgs salida = new BeforeExitEditModeEventArgs(false, false);
+				BeforeExitEditModeEventArgs salida = new BeforeExitEditModeEventArgs();
 				this.BeforeExitEditMode(this, salida);
 				if (salida.Cancel)
 				{
@@ -943,11 +908,11 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				return;
 			}
-			if (this.BeforeCellActivate != null && this.Habilitado(GridEventIds.BeforeCellActivate))
+			if (this.BeforeCellActivate != null && this.eventManager.AllEventsEnabled)
 			{
 				this.BeforeCellActivate(this, new CancelableCellEventArgs(celda));
 			}
-			if (this.AfterCellActivate != null && this.Habilitado(GridEventIds.AfterCellActivate))
+			if (this.AfterCellActivate != null && this.eventManager.AllEventsEnabled)
 			{
 				this.AfterCellActivate(this, EventArgs.Empty);
 			}
@@ -956,7 +921,7 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnCellLeave(DataGridViewCellEventArgs e)
 		{
 			base.OnCellLeave(e);
-			if (this.BeforeCellDeactivate != null && this.Celda(e.RowIndex, e.ColumnIndex) != null)
+			if (this.BeforeCellDeactivate != null && this.eventManager.AllEventsEnabled && this.Celda(e.RowIndex, e.ColumnIndex) != null)
 			{
 				this.BeforeCellDeactivate(this, new CancelEventArgs());
 			}
@@ -965,7 +930,7 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnRowEnter(DataGridViewCellEventArgs e)
 		{
 			base.OnRowEnter(e);
-			if (this.BeforeRowActivate != null && e.RowIndex >= 0 && e.RowIndex < this.rows.Count)
+			if (this.BeforeRowActivate != null && this.eventManager.AllEventsEnabled && e.RowIndex >= 0 && e.RowIndex < this.rows.Count)
 			{
 				this.BeforeRowActivate(this, new RowEventArgs(this.rows[e.RowIndex]));
 			}
@@ -978,7 +943,7 @@ namespace Infragistics.Win.UltraWinGrid
 			if (fila != this.filaAnterior && fila >= 0)
 			{
 				this.filaAnterior = fila;
-				if (this.AfterRowActivate != null && this.Habilitado(GridEventIds.AfterRowActivate))
+				if (this.AfterRowActivate != null && this.eventManager.AllEventsEnabled)
 				{
 					this.AfterRowActivate(this, EventArgs.Empty);
 				}
@@ -997,13 +962,13 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				return;
 			}
-			if (this.BeforeRowDeactivate != null)
+			if (this.BeforeRowDeactivate != null && this.eventManager.AllEventsEnabled)
 			{
 				CancelEventArgs salida = new CancelEventArgs();
 				this.BeforeRowDeactivate(this, salida);
 				e.Cancel = salida.Cancel;
 			}
-			if (!e.Cancel && fila.Modificada && this.BeforeRowUpdate != null && this.Habilitado(GridEventIds.BeforeRowUpdate))
+			if (!e.Cancel && fila.Modificada && this.BeforeRowUpdate != null && this.eventManager.AllEventsEnabled)
 			{
 				CancelableRowEventArgs antes = new CancelableRowEventArgs(fila);
 				this.BeforeRowUpdate(this, antes);
@@ -1021,7 +986,7 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			fila.Agregada = false;
 			fila.Modificada = false;
-			if (this.AfterRowUpdate != null)
+			if (this.AfterRowUpdate != null && this.eventManager.AllEventsEnabled)
 			{
 				this.AfterRowUpdate(this, new RowEventArgs(fila));
 			}
@@ -1049,12 +1014,12 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				return;
 			}
-			if (this.ClickCell != null && this.Habilitado(GridEventIds.ClickCell))
+			if (this.ClickCell != null && this.eventManager.AllEventsEnabled)
 			{
 				this.ClickCell(this, new ClickCellEventArgs(celda));
 			}
 			ColumnStyle estilo = celda.Style != ColumnStyle.Default ? celda.Style : celda.Column.Style;
-			if ((estilo == ColumnStyle.Button || estilo == ColumnStyle.EditButton) && this.ClickCellButton != null && this.Habilitado(GridEventIds.ClickCellButton))
+			if (estilo == ColumnStyle.Button && this.ClickCellButton != null && this.eventManager.AllEventsEnabled)
 			{
 				this.ClickCellButton(this, new CellEventArgs(celda));
 			}

@@ -101,7 +101,7 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>
 		/// The chosen row, or the row whose display text is the text typed.
 		/// </summary>
-		public UltraGridRow SelectedRow
+		private UltraGridRow FilaElegida
 		{
 			get
 			{
@@ -120,20 +120,13 @@ namespace Infragistics.Win.UltraWinGrid
 				}
 				return null;
 			}
-			set { this.Value = value == null ? null : this.Leer(value, this.ValueMember); }
-		}
-
-		public UltraGridRow ActiveRow
-		{
-			get { return this.SelectedRow; }
-			set { this.SelectedRow = value; }
 		}
 
 		public object Value
 		{
 			get
 			{
-				UltraGridRow fila = this.SelectedRow;
+				UltraGridRow fila = this.FilaElegida;
 				if (fila != null)
 				{
 					return this.Leer(fila, this.ValueMember);

@@ -5,8 +5,8 @@ using System.Collections.Generic;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-	public enum UltraGridAction { EnterEditMode, ExitEditMode, NextCell, NextCellByTab, PrevCell, PrevCellByTab, AboveCell, BelowCell, NextRow, PrevRow, PrevRowFromCell, FirstRowInGrid, LastRowInGrid, UpdateData, Cut, Copy, Paste, DeleteRows, UndoCell, UndoRow }
-	public enum GridEventIds { AfterCellActivate, AfterCellListCloseUp, AfterCellUpdate, AfterRowActivate, AfterRowInsert, AfterRowsDeleted, AfterRowUpdate, BeforeCellActivate, BeforeCellUpdate, BeforeDataFilled, BeforeRowInsert, BeforeRowsCollectionChanged, BeforeRowsDeleted, BeforeRowUpdate, CellChange, CellDataError, ClickCell, ClickCellButton, InitializeLayout, InitializeRow }
+	public enum UltraGridAction { EnterEditMode, ExitEditMode, NextCellByTab, BelowCell, PrevRowFromCell, LastRowInGrid, UpdateData, Cut }
+	public enum GridEventIds { AfterCellListCloseUp, AfterCellUpdate, AfterRowInsert, AfterRowsDeleted, BeforeDataFilled, BeforeRowsCollectionChanged, BeforeRowsDeleted, CellChange, CellDataError }
 
 	/// <summary>
 	/// Turns the grid's events off and on, one by one or all together.
@@ -29,7 +29,7 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		public bool IsEnabled(GridEventIds eventId)
+		internal bool IsEnabled(GridEventIds eventId)
 		{
 			return this.AllEventsEnabled && !this.apagados.Contains(eventId);
 		}
@@ -43,18 +43,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		public UltraGridLayout Layout { get; private set; }
-	}
-
-	public class InitializeRowEventArgs : EventArgs
-	{
-		public InitializeRowEventArgs(UltraGridRow row, bool reInitialize)
-		{
-			this.Row = row;
-			this.ReInitialize = reInitialize;
-		}
-
-		public UltraGridRow Row { get; private set; }
-		public bool ReInitialize { get; private set; }
 	}
 
 	public class CellEventArgs : EventArgs
@@ -140,18 +128,20 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public class BeforeExitEditModeEventArgs : CancelEventArgs
 	{
-		public BeforeExitEditModeEventArgs(bool forceExit, bool cancellingEditOperation)
-		{
-			this.ForceExit = forceExit;
-			this.CancellingEditOperation = cancellingEditOperation;
-		}
+	}
 
-		public bool ForceExit { get; private set; }
-		public bool CancellingEditOperation { get; private set; }
+	/// <summary>
+	/// Rows are never fixed in the stand-in, so this is not raised.
+	/// </summary>
+	public class AfterRowFixedStateChangedEventArgs : RowEventArgs
+	{
+		public AfterRowFixedStateChangedEventArgs(UltraGridRow row)
+			: base(row)
+		{
+		}
 	}
 
 	public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
-	public delegate void InitializeRowEventHandler(object sender, InitializeRowEventArgs e);
 	public delegate void CellEventHandler(object sender, CellEventArgs e);
 	public delegate void ClickCellEventHandler(object sender, ClickCellEventArgs e);
 	public delegate void CancelableCellEventHandler(object sender, CancelableCellEventArgs e);
@@ -161,4 +151,5 @@ namespace Infragistics.Win.UltraWinGrid
 	public delegate void BeforeRowInsertEventHandler(object sender, BeforeRowInsertEventArgs e);
 	public delegate void BeforeRowsDeletedEventHandler(object sender, BeforeRowsDeletedEventArgs e);
 	public delegate void BeforeExitEditModeEventHandler(object sender, BeforeExitEditModeEventArgs e);
+	public delegate void AfterRowFixedStateChangedEventHandler(object sender, AfterRowFixedStateChangedEventArgs e);
 }

@@ -7,26 +7,26 @@ using System.Windows.Forms;
 namespace Infragistics.Win.UltraWinGrid
 {
 	public enum Activation { AllowEdit, ActivateOnly, NoEdit, Disabled }
-	public enum AllowAddNew { Default, Yes, No, TemplateOnBottom, TemplateOnTop, FixedAddRowOnTop, FixedAddRowOnBottom, TemplateOnTopWithTabRepeat }
-	public enum AllowColMoving { Default, NotAllowed, WithinBand, WithinGroup }
-	public enum AutoFitStyle { None, ResizeAllColumns, ExtendLastColumn }
-	public enum CardStyle { MergedLabels, StandardLabels, VariableHeight, Compressed }
-	public enum CellClickAction { Default, Edit, RowSelect, CellSelect, EditAndSelectText }
-	public enum ColumnAutoSizeMode { Default, None, VisibleRows, SiblingRowsOnly, AllRowsInBand }
-	public enum ColumnStyle { Default, Edit, EditButton, CheckBox, DropDown, DropDownList, DropDownValidate, Button, DropDownCalendar, Date, Time, DateTime, Double, Integer, Currency, TriStateCheckBox }
-	public enum HeaderClickAction { Default, Select, SortSingle, SortMulti, ExternalSortSingle, ExternalSortMulti }
-	public enum RowLayoutStyle { None, ColumnLayout, GroupLayout }
-	public enum RowSelectorNumberStyle { None, RowIndex, ListIndex, VisibleIndex }
-	public enum ScrollBounds { Default, ScrollToLastItem, ScrollToFill }
-	public enum ScrollStyle { Default, Deferred, Immediate }
-	public enum SelectType { Default, None, Single, Extended, SingleAutoDrag, ExtendedAutoDrag }
-	public enum SortIndicator { None, Ascending, Descending, Disabled }
-	public enum SummaryType { Average, Count, Custom, Formula, Maximum, Minimum, Sum }
-	public enum TabNavigation { NextCell, NextControl, NextControlOnLastCell }
-	public enum TipStyle { Default, Show, Hide }
-	public enum UpdateMode { OnRowChange, OnCellChange, OnUpdate, OnRowChangeOrLostFocus, OnCellChangeOrLostFocus }
-	public enum ViewStyle { SingleBand, MultiBand }
-	public enum ViewStyleBand { Vertical, Horizontal, OutlookGroupBy }
+	public enum AllowAddNew { Default, No, FixedAddRowOnTop }
+	public enum AllowColMoving { Default, WithinGroup }
+	public enum AutoFitStyle { None, ResizeAllColumns }
+	public enum CardStyle { MergedLabels, StandardLabels }
+	public enum CellClickAction { Default, RowSelect, CellSelect, EditAndSelectText }
+	public enum ColumnAutoSizeMode { Default, AllRowsInBand }
+	public enum ColumnStyle { Default, Button }
+	public enum HeaderClickAction { Default, SortSingle, SortMulti }
+	public enum RowLayoutStyle { None, ColumnLayout }
+	public enum RowSelectorNumberStyle { None, VisibleIndex }
+	public enum ScrollBounds { Default, ScrollToFill }
+	public enum ScrollStyle { Default, Immediate }
+	public enum SelectType { Default, None, Single }
+	public enum SortIndicator { None, Descending, Disabled }
+	public enum SummaryType { Sum }
+	public enum TabNavigation { NextCell, NextControl }
+	public enum TipStyle { Default, Hide }
+	public enum UpdateMode { OnRowChange, OnRowChangeOrLostFocus, OnCellChangeOrLostFocus }
+	public enum ViewStyle { MultiBand, SingleBand }
+	public enum ViewStyleBand { Vertical, OutlookGroupBy }
 
 	/// <summary>
 	/// The grid's layout: its bands and the settings shared by them.
@@ -93,12 +93,6 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			get { return this.AutoFitStyle == AutoFitStyle.ResizeAllColumns; }
 			set { this.AutoFitStyle = value ? AutoFitStyle.ResizeAllColumns : AutoFitStyle.None; }
-		}
-
-		public bool AutoFit
-		{
-			get { return this.AutoFitColumns; }
-			set { this.AutoFitColumns = value; }
 		}
 	}
 
@@ -536,26 +530,18 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public class SummarySettings
 	{
-		public SummaryType SummaryType { get; set; }
-		public UltraGridColumn SourceColumn { get; set; }
 		public string DisplayFormat { get; set; }
-		public Appearance Appearance { get; set; }
+		public Appearance Appearance { get; } = new Appearance();
 	}
 
-	public class SummarySettingsCollection : IEnumerable
+	/// <summary>
+	/// Summaries are held, not shown.
+	/// </summary>
+	public class SummarySettingsCollection
 	{
-		private readonly List<SummarySettings> summaries = new List<SummarySettings>();
-
 		public SummarySettings Add(SummaryType summaryType, UltraGridColumn sourceColumn)
 		{
-			SummarySettings summary = new SummarySettings { SummaryType = summaryType, SourceColumn = sourceColumn };
-			this.summaries.Add(summary);
-			return summary;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return this.summaries.GetEnumerator();
+			return new SummarySettings();
 		}
 	}
 }

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-	public enum RefreshRow { RefreshDisplay, FireInitializeRow, ReloadData }
+	public enum RefreshRow { RefreshDisplay }
 
 	/// <summary>
 	/// The rows of the grid: the items of the list it is bound to, in the order the DataGridView shows them.
@@ -54,14 +54,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public void Refresh(RefreshRow action)
 		{
-			if (action == RefreshRow.FireInitializeRow)
-			{
-				foreach (UltraGridRow fila in this)
-				{
-					this.grid.LanzarInitializeRow(fila, true);
-				}
-			}
-			this.grid.Refresh();
+			this.grid.Invalidate();
 		}
 
 		public IEnumerator<UltraGridRow> GetEnumerator()
@@ -77,50 +70,6 @@ namespace Infragistics.Win.UltraWinGrid
 		IEnumerator IEnumerable.GetEnumerator()
 		{
 			return this.GetEnumerator();
-		}
-	}
-
-	public class SelectedRowsCollection : IEnumerable
-	{
-		private readonly List<UltraGridRow> filas;
-
-		internal SelectedRowsCollection(List<UltraGridRow> filas)
-		{
-			this.filas = filas;
-		}
-
-		public int Count { get { return this.filas.Count; } }
-		public UltraGridRow this[int index] { get { return this.filas[index]; } }
-
-		public IEnumerator GetEnumerator()
-		{
-			return this.filas.GetEnumerator();
-		}
-	}
-
-	public class Selected
-	{
-		private readonly UltraGrid grid;
-
-		internal Selected(UltraGrid grid)
-		{
-			this.grid = grid;
-		}
-
-		public SelectedRowsCollection Rows
-		{
-			get
-			{
-				List<UltraGridRow> filas = new List<UltraGridRow>();
-				foreach (DataGridViewRow fila in this.grid.SelectedRows)
-				{
-					if (!fila.IsNewRow && fila.Index < this.grid.Rows.Count)
-					{
-						filas.Add(this.grid.Rows[fila.Index]);
-					}
-				}
-				return new SelectedRowsCollection(filas);
-			}
 		}
 	}
 
@@ -147,7 +96,7 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>
 		/// The list item shown in the row (a DataRowView for a DataTable); null for the add row until it gets a value.
 		/// </summary>
-		public object ListObject { get { return this.item; } }
+		internal object ListObject { get { return this.item; } }
 
 		public int Index
 		{
