@@ -693,7 +693,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private static object Convertir(object valor, Type tipo)
 		{
-			if (valor == null || valor == DBNull.Value || (valor is string && (string)valor == "" && tipo != typeof(string)))
+			if (valor == null || valor == DBNull.Value || (valor is string && (string)valor == ""))
 			{
 				return DBNull.Value;
 			}
