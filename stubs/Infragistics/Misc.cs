@@ -6,6 +6,9 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
+	/// <summary>
+	/// A label at least one line of its font high, since Mono draws no text in a shorter one.
+	/// </summary>
 	public class UltraLabel : Label
 	{
 		private Appearance appearance;
@@ -13,13 +16,15 @@ namespace Infragistics.Win.Misc
 		public UIElementBorderStyle BorderStyleOuter { get; set; }
 		public bool WrapText { get; set; }
 
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			base.SetBoundsCore(x, y, width, Math.Max(height, this.Font.Height + 1), specified);
+		}
+
 		public Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
-			set
-			{
-				this.appearance = Appearance.Asignar(this, this.appearance, value);
-			}
+			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 	}
 
@@ -72,10 +77,7 @@ namespace Infragistics.Win.Misc
 		public Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
-			set
-			{
-				this.appearance = Appearance.Asignar(this, this.appearance, value);
-			}
+			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 
 		public void BeginInit()
