@@ -118,6 +118,15 @@ namespace Devart.Data.PostgreSql
 			}
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				this.Close();
+			}
+			base.Dispose(disposing);
+		}
+
 		public new PgSqlTransaction BeginTransaction()
 		{
 			this.transaction = new PgSqlTransaction(this, this.Inner.BeginTransaction());
