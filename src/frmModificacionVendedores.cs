@@ -108,11 +108,6 @@ namespace Galnelin.Bodega
             sSucursal = new Sucursal(pscConnection);
             sSucursal.RecuperarRegistro(psSucursal);
             vVendedor = new Vendedor(ref pscConnection);
-            //Creamos el formato de nuestro combo.
-            DataTable vDt = ((DataSet) cbxCodigo.DataSource).Tables.Add("Vendedores");
-            vDt.Columns.Add("Código", typeof (String));
-            vDt.Columns.Add("Nombre", typeof (String));
-            cbxCodigo.DataMember = "Vendedores";
 
             //Llenamos el combo de vendedores.
             CargarComboVendedores("", true);
@@ -602,10 +597,6 @@ namespace Galnelin.Bodega
             // 
             this.ilImagenes.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("ilImagenes.ImageStream")));
             this.ilImagenes.TransparentColor = System.Drawing.Color.Transparent;
-            this.ilImagenes.Images.SetKeyName(0, "");
-            this.ilImagenes.Images.SetKeyName(1, "");
-            this.ilImagenes.Images.SetKeyName(2, "");
-            this.ilImagenes.Images.SetKeyName(3, "");
             // 
             // cmdInhabilitar
             // 
@@ -1220,6 +1211,7 @@ namespace Galnelin.Bodega
                         chkHabilitadoParaCallCenter.Checked = vVendedor.Es_Vendedor_virtual;
                         cbxSucursal.Value = vVendedor.Sucursal;
                         opVendedorActivo.Value = vVendedor.Activo;
+                        cmbCategoriaAsesor.Value = vVendedor.IdCategoria;
 
                         cmdModificar.Enabled = true;
                         cmdInhabilitar.Enabled = true;
@@ -1320,7 +1312,7 @@ namespace Galnelin.Bodega
                             vVendedor.Commit();
                             CajaDialogo.Information("Vendedor Modificado Satisfactoriamente");
                             //Llenamos el combo.
-                            LlenarComboBox();
+                            CargarComboVendedores("", chkMostrarInactivos.Checked);
                             //Esto hace el cambio de fila.
                             cmdCancelar_Click(sender, e);
                         }
@@ -1549,7 +1541,7 @@ namespace Galnelin.Bodega
                                 // revisar si la vigencia es valida y la fecha de caducidad es
                                 if (vRegistro.GetDateTime(2) >= vRegistro.GetDateTime(3))
                                 {
-                                    if (vRegistro.GetDateTime(2) <= vRegistro.GetDateTime(4) || vRegistro.IsDBNull(4))
+                                    if (vRegistro.IsDBNull(4) || vRegistro.GetDateTime(2) <= vRegistro.GetDateTime(4))
                                     {
                                         chkPermisoAutorizarRequisiciones.Checked = true;
                                     }
@@ -1560,7 +1552,7 @@ namespace Galnelin.Bodega
                                 // revisar si la vigencia es valida y la fecha de caducidad es
                                 if (vRegistro.GetDateTime(2) >= vRegistro.GetDateTime(3))
                                 {
-                                    if (vRegistro.GetDateTime(2) <= vRegistro.GetDateTime(4) || vRegistro.IsDBNull(4))
+                                    if (vRegistro.IsDBNull(4) || vRegistro.GetDateTime(2) <= vRegistro.GetDateTime(4))
                                     {
                                         chkPermisoSolicitarRequisiciones.Checked = true;
                                     }
@@ -1614,7 +1606,7 @@ namespace Galnelin.Bodega
                                 // revisar si la vigencia es valida y la fecha de caducidad es
                                 if (vRegistro.GetDateTime(2) >= vRegistro.GetDateTime(3))
                                 {
-                                    if (vRegistro.GetDateTime(2) <= vRegistro.GetDateTime(4) || vRegistro.IsDBNull(4))
+                                    if (vRegistro.IsDBNull(4) || vRegistro.GetDateTime(2) <= vRegistro.GetDateTime(4))
                                     {
                                         chkPermisoAutorizarRequisiciones.Checked = true;
                                     }
@@ -1625,7 +1617,7 @@ namespace Galnelin.Bodega
                                 // revisar si la vigencia es valida y la fecha de caducidad es
                                 if (vRegistro.GetDateTime(2) >= vRegistro.GetDateTime(3))
                                 {
-                                    if (vRegistro.GetDateTime(2) <= vRegistro.GetDateTime(4) || vRegistro.IsDBNull(4))
+                                    if (vRegistro.IsDBNull(4) || vRegistro.GetDateTime(2) <= vRegistro.GetDateTime(4))
                                     {
                                         chkPermisoSolicitarRequisiciones.Checked = true;
                                     }

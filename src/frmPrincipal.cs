@@ -35,6 +35,12 @@ namespace Galnelin.Bodega
 			this.Controls.Add(this.msMenu);
 
 			this.Agregar("Mecánicos", "Ingreso de Mecánicos", () => new frmIngresoMecanicos(this.sConnectionString, this.sSucursal));
+			this.Agregar("Mecánicos", "Modificación de Mecánicos", () => new frmModificacionMecanicos(this.sConnectionString, this.sSucursal));
+			this.Agregar("Mecánicos", "Inhabilitación de Mecánicos", () => new frmInhabilitacionMecanicos(this.sConnectionString, this.sSucursal));
+			this.Agregar("Mecánicos", "Mecánicos por Tipo de Cliente", () => new ModuloMecanicos.frmMantenimientoMecanicosTipoCliente());
+			this.Agregar("Vendedores", "Ingreso de Vendedores", () => new frmIngresoVendedores(this.sConnectionString, this.sSucursal));
+			this.Agregar("Vendedores", "Modificación de Vendedores", () => new frmModificacionVendedores(this.pscConnection, this.sSucursal));
+			this.Agregar("Vendedores", "Inhabilitación de Vendedores", () => new frmInhabilitacionVendedores(this.sConnectionString, this.sSucursal));
 		}
 
 		/// <summary>
