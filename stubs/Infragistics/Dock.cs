@@ -10,7 +10,7 @@ namespace Infragistics.Win.UltraWinDock
 
 	public delegate void BeforeDockChangeEventHandler(object sender, BeforeDockChangeEventArgs e);
 
-	public class UltraDockManager : Component, ISupportInitialize
+	public class UltraDockManager : Component
 	{
 		public UltraDockManager()
 		{
@@ -21,17 +21,7 @@ namespace Infragistics.Win.UltraWinDock
 			container.Add(this);
 		}
 
-		public Control HostControl { get; set; }
-
 		public event BeforeDockChangeEventHandler BeforeDockChange;
-
-		public void BeginInit()
-		{
-		}
-
-		public void EndInit()
-		{
-		}
 	}
 
 	public class UnpinnedTabArea : Panel

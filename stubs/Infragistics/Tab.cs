@@ -38,8 +38,6 @@ namespace Infragistics.Win.UltraWinTabControl
 
 		public UltraTab this[int index] { get { return this.tabs[index]; } }
 
-		public UltraTab this[string key] { get { return this.tabs.Find(t => t.Key == key); } }
-
 		public int Count { get { return this.tabs.Count; } }
 
 		public void AddRange(UltraTab[] tabs)
@@ -51,13 +49,11 @@ namespace Infragistics.Win.UltraWinTabControl
 
 	public class SelectedTabChangedEventArgs : EventArgs
 	{
-		public SelectedTabChangedEventArgs(UltraTab previousSelectedTab, UltraTab tab)
+		public SelectedTabChangedEventArgs(UltraTab tab)
 		{
-			this.PreviousSelectedTab = previousSelectedTab;
 			this.Tab = tab;
 		}
 
-		public UltraTab PreviousSelectedTab { get; private set; }
 		public UltraTab Tab { get; private set; }
 	}
 
@@ -69,7 +65,7 @@ namespace Infragistics.Win.UltraWinTabControl
 	public class UltraTabControl : TabControl, ISupportInitialize
 	{
 		private readonly List<Control> sharedControls = new List<Control>();
-		private UltraTabsCollection tabs;
+		private readonly UltraTabsCollection tabs;
 		private UltraTab selectedTab;
 
 		public UltraTabControl()
@@ -138,7 +134,7 @@ namespace Infragistics.Win.UltraWinTabControl
 			}
 			if (this.SelectedTabChanged != null)
 			{
-				this.SelectedTabChanged(this, new SelectedTabChangedEventArgs(anterior, this.selectedTab));
+				this.SelectedTabChanged(this, new SelectedTabChangedEventArgs(this.selectedTab));
 			}
 		}
 
