@@ -11,7 +11,7 @@ namespace Infragistics.Win.UltraWinGrid
 	/// <summary>
 	/// Rows and cells read and write the bound list; user edits on the DataGridView raise the matching grid events.
 	/// </summary>
-	public class UltraGrid : DataGridView
+	public class UltraGrid : DataGridView, ISupportInitialize
 	{
 		private readonly UltraGridLayout layout;
 		private readonly RowsCollection rows;
@@ -21,6 +21,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private object dataSource;
 		private string dataMember = "";
 		private bool inicializando;
+		private bool iniciando;
 		private IList lista;
 		private PropertyDescriptorCollection propiedades;
 		private UltraGridRow activa;
@@ -211,6 +212,10 @@ namespace Infragistics.Win.UltraWinGrid
 		/// </summary>
 		private void Enlazar()
 		{
+			if (this.iniciando)
+			{
+				return;
+			}
 			IList nueva = this.Resolver();
 			if (this.lista is IBindingList)
 			{
@@ -235,16 +240,16 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				((IBindingList)nueva).ListChanged += this.Lista_ListChanged;
 			}
-			foreach (PropertyDescriptor propiedad in ListBindingHelper.GetListItemProperties(nueva))
-			{
-				if (!typeof(IList).IsAssignableFrom(propiedad.PropertyType) && banda.Columns.Buscar(propiedad.Name) == null)
-				{
-					banda.Columns.Add(propiedad.Name);
-				}
-			}
 			this.inicializando = true;
 			try
 			{
+				foreach (PropertyDescriptor propiedad in ListBindingHelper.GetListItemProperties(nueva))
+				{
+					if (!typeof(IList).IsAssignableFrom(propiedad.PropertyType) && banda.Columns.Buscar(propiedad.Name) == null)
+					{
+						banda.Columns.Add(propiedad.Name);
+					}
+				}
 				if (this.eventManager.AllEventsEnabled && this.InitializeLayout != null)
 				{
 					this.InitializeLayout(this, new InitializeLayoutEventArgs(this.layout));
@@ -260,14 +265,29 @@ namespace Infragistics.Win.UltraWinGrid
 				columnas.Add(columna);
 			}
 			List<UltraGridColumn> ordenadas = new List<UltraGridColumn>(columnas);
-			ordenadas.Sort((a, b) => a.Header.VisiblePosition != b.Header.VisiblePosition
-				? a.Header.VisiblePosition.CompareTo(b.Header.VisiblePosition) : columnas.IndexOf(a).CompareTo(columnas.IndexOf(b)));
+			ordenadas.Sort((a, b) => a.Header.Orden != b.Header.Orden
+				? a.Header.Orden.CompareTo(b.Header.Orden) : columnas.IndexOf(a).CompareTo(columnas.IndexOf(b)));
 			foreach (UltraGridColumn columna in ordenadas)
 			{
 				this.EnlazarColumna(columna);
 			}
 			this.AplicarLayout();
 			this.Contar();
+		}
+
+		/// <summary>
+		/// The designer code sets the data, the bands and the handlers between BeginInit and EndInit; the grid binds at
+		/// EndInit, when all of them are in place.
+		/// </summary>
+		void ISupportInitialize.BeginInit()
+		{
+			this.iniciando = true;
+		}
+
+		void ISupportInitialize.EndInit()
+		{
+			this.iniciando = false;
+			this.Enlazar();
 		}
 
 		internal void AplicarLayout()

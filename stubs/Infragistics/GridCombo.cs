@@ -277,10 +277,13 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public void BeginInit()
 		{
+			((ISupportInitialize)this.filas).BeginInit();
 		}
 
 		public void EndInit()
 		{
+			((ISupportInitialize)this.filas).EndInit();
+			this.Recargar();
 		}
 
 		private class FilaCombo

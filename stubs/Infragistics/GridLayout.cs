@@ -176,14 +176,22 @@ namespace Infragistics.Win.UltraWinGrid
 				if (index == 0 && this.bands.Count == 0)
 				{
 					this.Add(new UltraGridBand("", -1));
+					this.bands[0].Automatica = true;
 				}
 				return this.bands[index];
 			}
 		}
 
+		/// <summary>
+		/// A band the designer adds takes the place of one made up before it came.
+		/// </summary>
 		public void Add(UltraGridBand band)
 		{
 			band.Layout = this.layout;
+			if (this.bands.Count == 1 && this.bands[0].Automatica)
+			{
+				this.bands.Clear();
+			}
 			this.bands.Add(band);
 		}
 
@@ -211,6 +219,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public ColumnFiltersCollection ColumnFilters { get { return this.columnFilters; } }
 
 		public string Key { get; set; }
+		internal bool Automatica { get; set; }
 		public UltraGridLayout Layout { get; internal set; }
 		public ColumnsCollection Columns { get { return this.columns; } }
 		public UltraGridOverride Override { get { return this.over; } }
@@ -498,6 +507,7 @@ namespace Infragistics.Win.UltraWinGrid
 	{
 		private readonly UltraGridColumn column;
 		private string caption;
+		private int? visiblePosition;
 
 		public ColumnHeader(UltraGridColumn column)
 		{
@@ -506,7 +516,20 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public UltraGridColumn Column { get { return this.column; } }
 		public Appearance Appearance { get; set; }
-		public int VisiblePosition { get; set; }
+
+		/// <summary>
+		/// Where the column shows; a column nobody placed goes after the placed ones.
+		/// </summary>
+		public int VisiblePosition
+		{
+			get { return this.visiblePosition ?? 0; }
+			set { this.visiblePosition = value; }
+		}
+
+		internal int Orden
+		{
+			get { return this.visiblePosition ?? int.MaxValue; }
+		}
 
 		public string Caption
 		{
