@@ -499,7 +499,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private UltraGridCell Celda(int fila, int columna)
 		{
-			UltraGridRow ultra = columna < 0 ? null : this.FilaDe(fila);
+			UltraGridRow ultra = columna < 0 || columna >= this.Columns.Count ? null : this.FilaDe(fila);
 			return ultra == null ? null : ultra.Cells[this.Columns[columna].Name];
 		}
 

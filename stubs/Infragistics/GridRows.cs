@@ -1,5 +1,6 @@
 // Stand-in for Infragistics.Win.UltraWinGrid rows and cells: each row is an item of the bound list, each cell a value of it.
 using System;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -343,7 +344,8 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// The value of the bound item; setting it writes through and raises BeforeCellUpdate and AfterCellUpdate.
+		/// The value of the bound item; setting another value writes through and raises BeforeCellUpdate and
+		/// AfterCellUpdate.
 		/// </summary>
 		public object Value
 		{
@@ -353,6 +355,12 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			set
 			{
+				object actual = this.Value;
+				if (actual != null && actual != DBNull.Value && value != null
+					&& Convert.ToString(actual, CultureInfo.InvariantCulture) == Convert.ToString(value, CultureInfo.InvariantCulture))
+				{
+					return;
+				}
 				UltraGrid grid = this.row.Grid;
 				BeforeCellUpdateEventArgs antes = new BeforeCellUpdateEventArgs(this, value);
 				grid.LanzarBeforeCellUpdate(antes);
