@@ -439,3 +439,170 @@ create table mayoreo.facturas (
 create function mayoreo.sp_procedimiento_anulacion_factura(p_numerofactura varchar, p_sucursal varchar) returns void as $$
 	delete from mayoreo.facturas where numerofactura = p_numerofactura and sucursal = p_sucursal;
 $$ language sql;
+
+-- Classic billing
+
+-- Currencies: tasacambio is what one unit of the base currency (the one prices are kept in) is worth in this one;
+-- each branch bills in its own.
+create table monedas (
+	codigomoneda int primary key,
+	descripcion varchar(40) not null,
+	tasacambio numeric(12,4) not null default 1
+);
+alter table sucursales add column codigomoneda int not null default 1;
+
+-- Rates as fractions: sales tax, tax withheld on commissions, surcharge on card payments.
+create table utilitarios (
+	impuestosobreventas numeric(6,4) not null,
+	impuestosobrecomisiones numeric(6,4) not null,
+	comisiontarjetascredito numeric(6,4) not null
+);
+
+-- Stock and prices (base currency) of each product in each branch; preciooferta 0 is no offer.
+create table inventarios (
+	codigoproducto varchar(20) not null references productos,
+	sucursal varchar(3) not null references sucursales,
+	existencia numeric(12,2) not null default 0,
+	precioventa numeric(14,2) not null default 0,
+	precioflota numeric(14,2) not null default 0,
+	preciomayorista numeric(14,2) not null default 0,
+	preciooferta numeric(14,2) not null default 0,
+	primary key (codigoproducto, sucursal)
+);
+
+-- What each document took out of (negative) or put into the stock of a branch.
+create table movimientosinventario (
+	numerotransaccion serial primary key,
+	sucursal varchar(3) not null,
+	codigoproducto varchar(20) not null,
+	tipodocumento varchar(4) not null,
+	numerodocumento varchar(20) not null,
+	cantidad numeric(12,2) not null,
+	fecha timestamp not null default now()
+);
+
+-- The greatest discount, in percent of the price, a clerk may give by billing type and payment type.
+create table descuentospermitidos (
+	tipofacturacion varchar(20) not null,
+	tipopago varchar(20) not null,
+	porcentaje numeric(5,2) not null,
+	primary key (tipofacturacion, tipopago)
+);
+
+-- The last number given to each kind of document of a branch (FAC invoice, COT quote).
+create table correlativos (
+	sucursal varchar(3) not null references sucursales,
+	tipodocumento varchar(4) not null,
+	ultimo int not null default 0,
+	primary key (sucursal, tipodocumento)
+);
+
+create table clientes (
+	codigocliente varchar(20) primary key,
+	primernombre varchar(40) not null,
+	segundonombre varchar(40) not null default '',
+	primerapellido varchar(40) not null default '',
+	segundoapellido varchar(40) not null default '',
+	telefono1 varchar(20) not null default '',
+	telefono2 varchar(20) not null default '',
+	fax varchar(20) not null default '',
+	celular varchar(20) not null default '',
+	correoelectronico varchar(60) not null default '',
+	activo boolean not null default true
+);
+
+-- A customer's credit account, in the city it may be billed in.
+create table clientescredito (
+	cuentacredito varchar(20) primary key,
+	codigocliente varchar(20) not null references clientes,
+	nombre varchar(100) not null,
+	codigociudad varchar(4) not null references ciudades,
+	telefono1 varchar(20) not null default '',
+	telefono2 varchar(20) not null default '',
+	fax varchar(20) not null default '',
+	activo boolean not null default true
+);
+
+-- A charge is due on fechavencimiento.
+alter table movimientosclientes
+	add column fecha timestamp not null default now(),
+	add column fechavencimiento date;
+
+create function ft_get_nombres_clientes_activos() returns table (codigo varchar, nombre varchar) as $$
+	select c.codigocliente, trim(c.primernombre || ' ' || c.segundonombre || ' ' || c.primerapellido || ' ' || c.segundoapellido)::varchar
+	from clientes c where c.activo order by c.codigocliente;
+$$ language sql stable;
+
+create function ft_get_clientescredito_by_codigociudad(p_codigociudad varchar) returns table (cuenta varchar, nombre varchar) as $$
+	select cc.cuentacredito, cc.nombre from clientescredito cc where cc.activo and cc.codigociudad = p_codigociudad order by cc.cuentacredito;
+$$ language sql stable;
+
+-- The mechanic's commission rate in percent; the commission's due date (far off while a credit invoice is unpaid).
+alter table mecanicos add column comision numeric(5,2) not null default 0;
+alter table comisionmecanicos
+	add column fechavencimiento timestamp,
+	add column credito boolean not null default false;
+
+-- The seller's commission rate in percent on the sales of a branch, by billing type and invoice type (1 cash, 2 credit).
+create table porcentajescomisionvendedor (
+	sucursal varchar(3) not null references sucursales,
+	tipofacturacion varchar(20) not null,
+	tipofactura int not null,
+	porcentaje numeric(5,2) not null,
+	primary key (sucursal, tipofacturacion, tipofactura)
+);
+
+-- The seller's commission on an invoice.
+create table comisionvendedores (
+	numerodocumento serial primary key,
+	numerofactura varchar(20) not null,
+	sucursal varchar(3) not null,
+	codigovendedor varchar(10) not null references vendedores,
+	fecha timestamp not null default now(),
+	fechavencimiento timestamp not null,
+	comision numeric(14,2) not null default 0,
+	credito boolean not null default false,
+	pagado boolean not null default false
+);
+
+-- Invoices: purchase and work orders, exemption card and document, credit days and due date, the quote billed,
+-- the customer's contact data and the payment type (1 cash, 2 cheque, 3 card).
+alter table facturas
+	add column ordencompra varchar(20) not null default '',
+	add column ordentrabajo varchar(20) not null default '',
+	add column carnetexoneracion varchar(20) not null default '',
+	add column tipodocumentoexonerado varchar(30) not null default 'NoAplica',
+	add column diascredito int not null default 0,
+	add column fechavencimiento timestamp,
+	add column numerocotizacion varchar(20) not null default '',
+	add column observaciones varchar(250) not null default '',
+	add column atencion varchar(100) not null default '',
+	add column formapago int not null default 1,
+	add column telefono1 varchar(20) not null default '',
+	add column telefono2 varchar(20) not null default '',
+	add column fax varchar(20) not null default '',
+	add column celular varchar(20) not null default '',
+	add column correoelectronico varchar(60) not null default '';
+
+-- Quotes: as invoices, with the seller, a due date and whether it was billed; the lines' discount is per unit.
+alter table cotizaciones
+	add column tipofactura int not null default 1,
+	add column carnetexoneracion varchar(20) not null default '',
+	add column fechavencimiento timestamp,
+	add column subtotal numeric(14,2) not null default 0,
+	add column descuento numeric(14,2) not null default 0,
+	add column impuesto numeric(14,2) not null default 0,
+	add column observaciones varchar(250) not null default '',
+	add column atencion varchar(100) not null default '',
+	add column codigovendedor varchar(10) not null default '',
+	add column formapago int not null default 1,
+	add column telefono1 varchar(20) not null default '',
+	add column telefono2 varchar(20) not null default '',
+	add column fax varchar(20) not null default '',
+	add column celular varchar(20) not null default '',
+	add column correoelectronico varchar(60) not null default '',
+	add column facturada boolean not null default false,
+	add column tipofacturacion varchar(20);
+
+-- The employee's permissions, one flag (0/1) per position, as ValidacionFormulario.Permisos builds them.
+alter table usuarios_sistema add column permisos varchar(8) not null default '00000000';

@@ -1,3 +1,4 @@
+using Galnelin.Core;
 using Galnelin.Core.Users_Login;
 using System;
 using System.Windows.Forms;

@@ -1480,6 +1480,7 @@ namespace Galnelin.Bodega
                     drRow["Nombre"] = pdrDataReader.GetString(1);
                     dtTemporal.Rows.Add(drRow);
                 }
+                pdrDataReader.Close();
             }
             catch (Exception ex)
             {
@@ -1493,7 +1494,8 @@ namespace Galnelin.Bodega
         private void frmFacturacion_Load(object sender, System.EventArgs e)
         {
 
-            this.pscConnection.Open();
+            if (this.pscConnection.State != ConnectionState.Open)
+                this.pscConnection.Open();
             LlenarComboBox("Vendedores");
             LlenarComboBox("Mecanicos");
             LlenarComboBox("Clientes");

@@ -60,6 +60,12 @@ namespace Galnelin.Bodega
 			this.Agregar("Anulaciones", "Anulación de Facturas", () => new frmAnulacionFacturas(this.sConnectionString, this.sSucursal, this.ulUsuario));
 			this.Agregar("Anulaciones", "Pre Anulación de Facturas", () => new frmPreAnularFacturas(this.pscConnection, this.sSucursal, this.ulUsuario));
 			this.Agregar("Anulaciones", "Anulación de Cambio Devolución", () => new frmAnulacionCambioDevolucion(this.sConnectionString, this.sSucursal, this.ulUsuario));
+			this.Agregar("Facturación", "Venta Detallista", () => new frmFacturacion(this.sConnectionString, this.sSucursal, Tools.TipoFacturacion.Detallista,
+				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
+			this.Agregar("Facturación", "Venta Flota", () => new frmFacturacion(this.sConnectionString, this.sSucursal, Tools.TipoFacturacion.Flota,
+				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
+			this.Agregar("Facturación", "Venta Mayorista", () => new frmFacturacion(this.sConnectionString, this.sSucursal, Tools.TipoFacturacion.Mayorista,
+				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 		}
 
 		/// <summary>

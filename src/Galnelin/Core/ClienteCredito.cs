@@ -23,5 +23,54 @@ namespace Galnelin.Core
 		{
 			throw new NotSupportedException();
 		}
+
+		public string CodigoCliente { get; private set; }
+		public string Nombre { get; private set; }
+		public string CodigoCiudad { get; private set; }
+		public string Telefono1 { get; private set; }
+		public string Telefono2 { get; private set; }
+		public string Fax { get; private set; }
+
+		/// <summary>
+		/// Reads the account, table <c>clientescredito</c>.
+		/// </summary>
+		public bool RecuperarRegistro(string psCuentaCredito)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select cuentacredito, codigocliente, nombre, codigociudad, telefono1, telefono2, fax " +
+				"from clientescredito where cuentacredito = :cuentacredito", this.pscConnection);
+			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = psCuentaCredito.Trim();
+			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
+			try
+			{
+				this.Recuperado = pdrReader.Read();
+				if (this.Recuperado)
+				{
+					this.CuentaCredito = pdrReader.GetString(0).Trim();
+					this.CodigoCliente = pdrReader.GetString(1).Trim();
+					this.Nombre = pdrReader.GetString(2);
+					this.CodigoCiudad = pdrReader.GetString(3).Trim();
+					this.Telefono1 = pdrReader.GetString(4);
+					this.Telefono2 = pdrReader.GetString(5);
+					this.Fax = pdrReader.GetString(6);
+				}
+				return this.Recuperado;
+			}
+			finally
+			{
+				pdrReader.Close();
+			}
+		}
+
+		/// <summary>
+		/// Whether part of the balance is past due: payments go to the oldest charges first, so what the balance holds
+		/// beyond the charges not yet due (or with no due date) is overdue.
+		/// </summary>
+		public bool SaldoVencido()
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select coalesce(sum(cargo - credito), 0) - coalesce(sum(cargo) filter (where " +
+				"fechavencimiento is null or fechavencimiento >= current_date), 0) from movimientosclientes where cuentacredito = :cuentacredito", this.pscConnection);
+			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = this.CuentaCredito;
+			return Convert.ToDecimal(pscCommand.ExecuteScalar()) > 0;
+		}
 	}
 }

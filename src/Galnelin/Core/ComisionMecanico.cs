@@ -61,7 +61,15 @@ namespace Galnelin.Core
 
 		protected override void Insertar(PgSqlTransaction ptTransaccion)
 		{
-			throw new NotSupportedException();
+			PgSqlCommand pscCommand = this.Comando("insert into comisionmecanicos (numerofactura, codigomecanico, comision, sucursal, fechavencimiento, " +
+				"credito) values (:numerofactura, :codigomecanico, :comision, :sucursal, :fechavencimiento, :credito) returning numerodocumento", ptTransaccion);
+			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
+			pscCommand.Parameters.Add("codigomecanico", PgSqlType.VarChar).Value = this.CodigoMecanico;
+			pscCommand.Parameters.Add("comision", PgSqlType.Numeric).Value = this.Comision;
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
+			pscCommand.Parameters.Add("fechavencimiento", PgSqlType.TimeStamp).Value = this.FechaVencimiento;
+			pscCommand.Parameters.Add("credito", PgSqlType.Boolean).Value = this.Credito;
+			this.NumeroDocumento = System.Convert.ToString(pscCommand.ExecuteScalar());
 		}
 
 		protected override void Actualizar(PgSqlTransaction ptTransaccion)
@@ -80,5 +88,28 @@ namespace Galnelin.Core
 		/// The commission as it was before it was taken back to zero.
 		/// </summary>
 		public decimal ComisionBackup { get; set; }
+
+		public string Sucursal { get; set; }
+
+		/// <summary>
+		/// When the commission may be paid; on a credit invoice it waits for the customer's payment.
+		/// </summary>
+		public DateTime FechaVencimiento { get; private set; }
+		public bool Credito { get; private set; }
+
+		/// <summary>
+		/// Sets up the commission of the mechanic; NumeroFactura is set before SalvarBaseDatos writes it.
+		/// </summary>
+		public void AgregarRegistro(string psNumeroFactura, string psCodigoMecanico, DateTime pdFechaVencimiento, decimal pdComision, bool pbCredito,
+			string psSucursal)
+		{
+			this.NumeroFactura = psNumeroFactura;
+			this.CodigoMecanico = psCodigoMecanico.Trim();
+			this.FechaVencimiento = pdFechaVencimiento;
+			this.Comision = pdComision;
+			this.Credito = pbCredito;
+			this.Sucursal = psSucursal;
+			this.OperacionSql = Tools.OperacionSql.Insert;
+		}
 	}
 }

@@ -39,12 +39,183 @@ namespace Galnelin.Core
 
 		protected override void Insertar(PgSqlTransaction ptTransaccion)
 		{
-			throw new NotSupportedException();
+			if (string.IsNullOrEmpty(this.NumeroCotizacion))
+			{
+				this.NumeroCotizacion = Tools.SiguienteNumero(this.pscConnection, ptTransaccion, "C", this.Sucursal, "COT");
+			}
+			PgSqlCommand pscCommand = this.Comando("insert into cotizaciones (numerocotizacion, sucursal, fechaemision, codigocliente, cuentacredito, " +
+				"nombrecliente, tipofactura, carnetexoneracion, fechavencimiento, subtotal, descuento, impuesto, total, observaciones, atencion, " +
+				"codigovendedor, formapago, telefono1, telefono2, fax, celular, correoelectronico, facturada, tipofacturacion) values (:numerocotizacion, " +
+				":sucursal, :fechaemision, :codigocliente, :cuentacredito, :nombrecliente, :tipofactura, :carnetexoneracion, :fechavencimiento, :subtotal, " +
+				":descuento, :impuesto, :total, :observaciones, :atencion, :codigovendedor, :formapago, :telefono1, :telefono2, :fax, :celular, " +
+				":correoelectronico, :facturada, :tipofacturacion)", ptTransaccion);
+			pscCommand.Parameters.Add("numerocotizacion", PgSqlType.VarChar).Value = this.NumeroCotizacion;
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
+			pscCommand.Parameters.Add("fechaemision", PgSqlType.TimeStamp).Value = this.FechaEmision;
+			pscCommand.Parameters.Add("codigocliente", PgSqlType.VarChar).Value = this.CodigoCliente;
+			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = this.CuentaCredito;
+			pscCommand.Parameters.Add("nombrecliente", PgSqlType.VarChar).Value = this.NombreCliente;
+			pscCommand.Parameters.Add("tipofactura", PgSqlType.Int).Value = this.TipoFactura;
+			pscCommand.Parameters.Add("carnetexoneracion", PgSqlType.VarChar).Value = this.CarnetExoneracionImpuesto;
+			pscCommand.Parameters.Add("fechavencimiento", PgSqlType.TimeStamp).Value = this.FechaVencimiento;
+			pscCommand.Parameters.Add("subtotal", PgSqlType.Numeric).Value = this.SubTotal;
+			pscCommand.Parameters.Add("descuento", PgSqlType.Numeric).Value = this.Descuento;
+			pscCommand.Parameters.Add("impuesto", PgSqlType.Numeric).Value = this.Impuesto;
+			pscCommand.Parameters.Add("total", PgSqlType.Numeric).Value = this.Total;
+			pscCommand.Parameters.Add("observaciones", PgSqlType.VarChar).Value = this.Observaciones;
+			pscCommand.Parameters.Add("atencion", PgSqlType.VarChar).Value = this.Atencion;
+			pscCommand.Parameters.Add("codigovendedor", PgSqlType.VarChar).Value = this.CodigoVendedor;
+			pscCommand.Parameters.Add("formapago", PgSqlType.Int).Value = this.FormaPago;
+			pscCommand.Parameters.Add("telefono1", PgSqlType.VarChar).Value = this.Telefono1;
+			pscCommand.Parameters.Add("telefono2", PgSqlType.VarChar).Value = this.Telefono2;
+			pscCommand.Parameters.Add("fax", PgSqlType.VarChar).Value = this.Fax;
+			pscCommand.Parameters.Add("celular", PgSqlType.VarChar).Value = this.Celular;
+			pscCommand.Parameters.Add("correoelectronico", PgSqlType.VarChar).Value = this.CorreoElectronico;
+			pscCommand.Parameters.Add("facturada", PgSqlType.Boolean).Value = this.Facturada;
+			pscCommand.Parameters.Add("tipofacturacion", PgSqlType.VarChar).Value = this.TipoFacturacion;
+			pscCommand.ExecuteNonQuery();
+			if (!this.Detalle.SalvarBaseDatos(this.NumeroCotizacion, ptTransaccion))
+			{
+				throw new GalnelinException("No se pudo guardar el detalle de la cotización.");
+			}
 		}
 
+		/// <summary>
+		/// Marks whether the quote was billed.
+		/// </summary>
 		protected override void Actualizar(PgSqlTransaction ptTransaccion)
 		{
-			throw new NotSupportedException();
+			PgSqlCommand pscCommand = this.Comando("update cotizaciones set facturada = :facturada where numerocotizacion = :numerocotizacion " +
+				"and sucursal = :sucursal", ptTransaccion);
+			pscCommand.Parameters.Add("facturada", PgSqlType.Boolean).Value = this.Facturada;
+			pscCommand.Parameters.Add("numerocotizacion", PgSqlType.VarChar).Value = this.NumeroCotizacion;
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
+			pscCommand.ExecuteNonQuery();
+		}
+
+		public string CodigoCliente { get; private set; }
+		public string CuentaCredito { get; private set; }
+		public string NombreCliente { get; private set; }
+		public int TipoFactura { get; private set; }
+		public string CarnetExoneracionImpuesto { get; private set; }
+		public DateTime FechaEmision { get; private set; }
+		public DateTime FechaVencimiento { get; private set; }
+		public decimal SubTotal { get; private set; }
+		public decimal Descuento { get; private set; }
+		public decimal Impuesto { get; private set; }
+		public decimal Total { get; private set; }
+		public string Observaciones { get; private set; }
+		public string Atencion { get; private set; }
+		public string CodigoVendedor { get; private set; }
+		public int FormaPago { get; private set; }
+		public string Telefono1 { get; private set; }
+		public string Telefono2 { get; private set; }
+		public string Fax { get; private set; }
+		public string Celular { get; private set; }
+		public string CorreoElectronico { get; private set; }
+		public bool Facturada { get; set; }
+		public string TipoFacturacion { get; set; }
+
+		/// <summary>
+		/// The lines; null until the quote is recovered or added.
+		/// </summary>
+		public CotizacionDetalleCollection Detalle { get; private set; }
+
+		/// <summary>
+		/// Sets up a new quote (an empty number takes the branch's next one) with its lines; SalvarBaseDatos writes it.
+		/// </summary>
+		public void AgregarRegistro(string psNumeroCotizacion, string psSucursal, Cliente pCliente, ClienteCredito pCuentaCredito, string psNombreCliente,
+			int piTipoFactura, string psCarnetExoneracion, DateTime pdFechaEmision, DateTime pdFechaVencimiento, decimal pdSubTotal, decimal pdDescuento,
+			decimal pdImpuesto, decimal pdTotal, string psObservaciones, string psAtencion, string psCodigoVendedor, CotizacionDetalleCollection pDetalle,
+			bool pbFacturada, int piFormaPago, string psTelefono1, string psTelefono2, string psFax, string psCelular, string psCorreoElectronico,
+			bool pbModificar)
+		{
+			this.NumeroCotizacion = psNumeroCotizacion.Trim();
+			this.Sucursal = psSucursal.Trim();
+			this.CodigoCliente = piTipoFactura == 2 ? pCuentaCredito.CodigoCliente : pCliente.CodigoCliente;
+			this.CuentaCredito = piTipoFactura == 2 ? pCuentaCredito.CuentaCredito : "";
+			this.NombreCliente = psNombreCliente;
+			this.TipoFactura = piTipoFactura;
+			this.CarnetExoneracionImpuesto = psCarnetExoneracion.Trim();
+			this.FechaEmision = pdFechaEmision;
+			this.FechaVencimiento = pdFechaVencimiento;
+			this.SubTotal = pdSubTotal;
+			this.Descuento = pdDescuento;
+			this.Impuesto = pdImpuesto;
+			this.Total = pdTotal;
+			this.Observaciones = psObservaciones;
+			this.Atencion = psAtencion;
+			this.CodigoVendedor = psCodigoVendedor.Trim();
+			this.Detalle = pDetalle;
+			this.Facturada = pbFacturada;
+			this.FormaPago = piFormaPago;
+			this.Telefono1 = psTelefono1;
+			this.Telefono2 = psTelefono2;
+			this.Fax = psFax;
+			this.Celular = psCelular;
+			this.CorreoElectronico = psCorreoElectronico;
+			this.OperacionSql = Tools.OperacionSql.Insert;
+		}
+
+		/// <summary>
+		/// Reads the quote of the branch with its lines.
+		/// </summary>
+		public bool RecuperarRegistro(string psNumeroCotizacion, string psSucursal)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select numerocotizacion, sucursal, coalesce(codigocliente, ''), coalesce(cuentacredito, ''), " +
+				"coalesce(nombrecliente, ''), tipofactura, carnetexoneracion, fechaemision, coalesce(fechavencimiento, fechaemision), subtotal, descuento, " +
+				"impuesto, total, observaciones, atencion, codigovendedor, formapago, telefono1, telefono2, fax, celular, correoelectronico, facturada, " +
+				"coalesce(tipofacturacion, '') from cotizaciones where numerocotizacion = :numerocotizacion and sucursal = :sucursal", this.pscConnection);
+			pscCommand.Parameters.Add("numerocotizacion", PgSqlType.VarChar).Value = psNumeroCotizacion.Trim();
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal.Trim();
+			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
+			try
+			{
+				this.Recuperado = pdrReader.Read();
+				if (!this.Recuperado)
+				{
+					return false;
+				}
+				this.NumeroCotizacion = pdrReader.GetString(0).Trim();
+				this.Sucursal = pdrReader.GetString(1).Trim();
+				this.CodigoCliente = pdrReader.GetString(2).Trim();
+				this.CuentaCredito = pdrReader.GetString(3).Trim();
+				this.NombreCliente = pdrReader.GetString(4);
+				this.TipoFactura = pdrReader.GetInt32(5);
+				this.CarnetExoneracionImpuesto = pdrReader.GetString(6).Trim();
+				this.FechaEmision = pdrReader.GetDateTime(7);
+				this.FechaVencimiento = pdrReader.GetDateTime(8);
+				this.SubTotal = pdrReader.GetDecimal(9);
+				this.Descuento = pdrReader.GetDecimal(10);
+				this.Impuesto = pdrReader.GetDecimal(11);
+				this.Total = pdrReader.GetDecimal(12);
+				this.Observaciones = pdrReader.GetString(13);
+				this.Atencion = pdrReader.GetString(14);
+				this.CodigoVendedor = pdrReader.GetString(15).Trim();
+				this.FormaPago = pdrReader.GetInt32(16);
+				this.Telefono1 = pdrReader.GetString(17);
+				this.Telefono2 = pdrReader.GetString(18);
+				this.Fax = pdrReader.GetString(19);
+				this.Celular = pdrReader.GetString(20);
+				this.CorreoElectronico = pdrReader.GetString(21);
+				this.Facturada = pdrReader.GetBoolean(22);
+				this.TipoFacturacion = pdrReader.GetString(23);
+			}
+			finally
+			{
+				pdrReader.Close();
+			}
+			this.Detalle = new CotizacionDetalleCollection(this.pscConnection);
+			this.Detalle.RecuperarDetalle(this.NumeroCotizacion, this.Sucursal);
+			return true;
+		}
+
+		/// <summary>
+		/// Writes the marked operation on the connection's open transaction.
+		/// </summary>
+		public bool SalvarBaseDatos()
+		{
+			return this.SalvarBaseDatos(null);
 		}
 	}
 }

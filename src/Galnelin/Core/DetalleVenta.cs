@@ -12,5 +12,17 @@ namespace Galnelin.Core
 		}
 
 		public string Sucursal { get; set; }
+
+		public virtual decimal PrecioVenta { get; set; }
+
+		/// <summary>
+		/// The discount on each unit.
+		/// </summary>
+		public virtual decimal Descuento { get; set; }
+
+		/// <summary>
+		/// The product's normal price when the line was entered: the price checks compare against it.
+		/// </summary>
+		public decimal PrecioVentaOriginal { get; set; }
 	}
 }

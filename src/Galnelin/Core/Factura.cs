@@ -95,9 +95,67 @@ namespace Galnelin.Core
 			return GrapeCity.ActiveReports.PrintExtension.Print(srReporte.Document, false, false);
 		}
 
+		/// <summary>
+		/// Writes the invoice (an empty number takes the branch's next one), its lines, what they take out of stock and,
+		/// for a credit invoice, the charge on the customer's account.
+		/// </summary>
 		protected override void Insertar(PgSqlTransaction ptTransaccion)
 		{
-			throw new NotSupportedException();
+			if (string.IsNullOrEmpty(this.NumeroFactura))
+			{
+				this.NumeroFactura = Tools.SiguienteNumero(this.pscConnection, ptTransaccion, "", this.Sucursal, "FAC");
+			}
+			PgSqlCommand pscCommand = this.Comando("insert into facturas (numerofactura, sucursal, tipofactura, fechaemision, codigocliente, cuentacredito, " +
+				"nombrecliente, subtotal, descuento, impuesto, total, nula, tipofacturacion, ordencompra, ordentrabajo, carnetexoneracion, " +
+				"tipodocumentoexonerado, diascredito, fechavencimiento, numerocotizacion, observaciones, atencion, formapago, telefono1, telefono2, fax, " +
+				"celular, correoelectronico) values (:numerofactura, :sucursal, :tipofactura, :fechaemision, :codigocliente, :cuentacredito, " +
+				":nombrecliente, :subtotal, :descuento, :impuesto, :total, :nula, :tipofacturacion, :ordencompra, :ordentrabajo, :carnetexoneracion, " +
+				":tipodocumentoexonerado, :diascredito, :fechavencimiento, :numerocotizacion, :observaciones, :atencion, :formapago, :telefono1, " +
+				":telefono2, :fax, :celular, :correoelectronico)", ptTransaccion);
+			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
+			pscCommand.Parameters.Add("tipofactura", PgSqlType.Int).Value = this.TipoFactura;
+			pscCommand.Parameters.Add("fechaemision", PgSqlType.TimeStamp).Value = this.FechaEmision;
+			pscCommand.Parameters.Add("codigocliente", PgSqlType.VarChar).Value = this.Cliente.CodigoCliente;
+			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = this.CuentaCredito.CuentaCredito;
+			pscCommand.Parameters.Add("nombrecliente", PgSqlType.VarChar).Value = this.NombreCliente;
+			pscCommand.Parameters.Add("subtotal", PgSqlType.Numeric).Value = this.SubTotal;
+			pscCommand.Parameters.Add("descuento", PgSqlType.Numeric).Value = this.Descuento;
+			pscCommand.Parameters.Add("impuesto", PgSqlType.Numeric).Value = this.Impuesto;
+			pscCommand.Parameters.Add("total", PgSqlType.Numeric).Value = this.Total;
+			pscCommand.Parameters.Add("nula", PgSqlType.Boolean).Value = this.Nula;
+			pscCommand.Parameters.Add("tipofacturacion", PgSqlType.VarChar).Value = this.TipoFacturacion;
+			pscCommand.Parameters.Add("ordencompra", PgSqlType.VarChar).Value = this.OrdenCompra;
+			pscCommand.Parameters.Add("ordentrabajo", PgSqlType.VarChar).Value = this.OrdenTrabajo;
+			pscCommand.Parameters.Add("carnetexoneracion", PgSqlType.VarChar).Value = this.CarnetExoneracionImpuesto;
+			pscCommand.Parameters.Add("tipodocumentoexonerado", PgSqlType.VarChar).Value = this.TipoDocumentoExonerado.ToString();
+			pscCommand.Parameters.Add("diascredito", PgSqlType.Int).Value = this.DiasCredito;
+			pscCommand.Parameters.Add("fechavencimiento", PgSqlType.TimeStamp).Value = this.FechaEmision.AddDays(this.DiasCredito);
+			pscCommand.Parameters.Add("numerocotizacion", PgSqlType.VarChar).Value = this.NumeroCotizacion;
+			pscCommand.Parameters.Add("observaciones", PgSqlType.VarChar).Value = this.Observaciones;
+			pscCommand.Parameters.Add("atencion", PgSqlType.VarChar).Value = this.Atencion;
+			pscCommand.Parameters.Add("formapago", PgSqlType.Int).Value = this.FormaPago;
+			pscCommand.Parameters.Add("telefono1", PgSqlType.VarChar).Value = this.Telefono1;
+			pscCommand.Parameters.Add("telefono2", PgSqlType.VarChar).Value = this.Telefono2;
+			pscCommand.Parameters.Add("fax", PgSqlType.VarChar).Value = this.Fax;
+			pscCommand.Parameters.Add("celular", PgSqlType.VarChar).Value = this.Celular;
+			pscCommand.Parameters.Add("correoelectronico", PgSqlType.VarChar).Value = this.CorreoElectronico;
+			pscCommand.ExecuteNonQuery();
+			this.Detalle.Insertar(this.NumeroFactura, this.Sucursal, ptTransaccion);
+			if (this.TipoFactura == 2)
+			{
+				pscCommand = this.Comando("insert into movimientosclientes (sucursal, numerodocumento, numerodocumentoref, tipodocumento, cuentacredito, " +
+					"cargo, numeroorden, fecha, fechavencimiento) values (:sucursal, :numerofactura, :numerofactura, 'FAC', :cuentacredito, :total, " +
+					":ordencompra, :fechaemision, :fechavencimiento)", ptTransaccion);
+				pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
+				pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
+				pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = this.CuentaCredito.CuentaCredito;
+				pscCommand.Parameters.Add("total", PgSqlType.Numeric).Value = this.Total;
+				pscCommand.Parameters.Add("ordencompra", PgSqlType.VarChar).Value = this.OrdenCompra;
+				pscCommand.Parameters.Add("fechaemision", PgSqlType.TimeStamp).Value = this.FechaEmision;
+				pscCommand.Parameters.Add("fechavencimiento", PgSqlType.Date).Value = this.FechaEmision.AddDays(this.DiasCredito).Date;
+				pscCommand.ExecuteNonQuery();
+			}
 		}
 
 		protected override void Actualizar(PgSqlTransaction ptTransaccion)
@@ -192,6 +250,63 @@ namespace Galnelin.Core
 				this.Message = e.Message;
 				return false;
 			}
+		}
+
+		public string TipoFacturacion { get; set; }
+		public string OrdenCompra { get; private set; }
+		public string OrdenTrabajo { get; private set; }
+		public string CarnetExoneracionImpuesto { get; private set; }
+		public Tools.TipoDocumentosExonerados TipoDocumentoExonerado { get; private set; }
+		public int DiasCredito { get; private set; }
+		public decimal Impuesto { get; private set; }
+		public string NumeroCotizacion { get; private set; }
+		public string Observaciones { get; private set; }
+		public string Atencion { get; private set; }
+		public int FormaPago { get; private set; }
+		public string Telefono1 { get; private set; }
+		public string Telefono2 { get; private set; }
+		public string Fax { get; private set; }
+		public string Celular { get; private set; }
+		public string CorreoElectronico { get; private set; }
+
+		/// <summary>
+		/// Sets up a new invoice of the customer (cash, type 1) or of the credit account (type 2) with its lines; an
+		/// empty number takes the branch's next one when SalvarBaseDatos writes it.
+		/// </summary>
+		public void AgregarRegistro(string psNumeroFactura, string psSucursal, Cliente pCliente, ClienteCredito pCuentaCredito, string psNombreCliente,
+			int piTipoFactura, string psOrdenCompra, string psOrdenTrabajo, string psCarnetExoneracion, Tools.TipoDocumentosExonerados pTipoDocumentoExonerado,
+			DateTime pdFechaEmision, int piDiasCredito, decimal pdSubTotal, decimal pdDescuento, decimal pdImpuesto, decimal pdTotal,
+			string psNumeroCotizacion, string psObservaciones, bool pbNula, string psAtencion, int piFormaPago, string psTelefono1, string psTelefono2,
+			string psFax, string psCelular, string psCorreoElectronico, FacturaDetalleCollection pDetalle)
+		{
+			this.NumeroFactura = psNumeroFactura.Trim();
+			this.Sucursal = psSucursal.Trim();
+			this.TipoFactura = piTipoFactura;
+			this.Cliente = new Cliente(this.pscConnection) { CodigoCliente = piTipoFactura == 2 ? pCuentaCredito.CodigoCliente : pCliente.CodigoCliente };
+			this.CuentaCredito = new ClienteCredito(this.pscConnection) { CuentaCredito = piTipoFactura == 2 ? pCuentaCredito.CuentaCredito : "" };
+			this.NombreCliente = psNombreCliente;
+			this.OrdenCompra = psOrdenCompra;
+			this.OrdenTrabajo = psOrdenTrabajo;
+			this.CarnetExoneracionImpuesto = psCarnetExoneracion;
+			this.TipoDocumentoExonerado = pTipoDocumentoExonerado;
+			this.FechaEmision = pdFechaEmision;
+			this.DiasCredito = piDiasCredito;
+			this.SubTotal = pdSubTotal;
+			this.Descuento = pdDescuento;
+			this.Impuesto = pdImpuesto;
+			this.Total = pdTotal;
+			this.NumeroCotizacion = psNumeroCotizacion;
+			this.Observaciones = psObservaciones;
+			this.Nula = pbNula;
+			this.Atencion = psAtencion;
+			this.FormaPago = piFormaPago;
+			this.Telefono1 = psTelefono1;
+			this.Telefono2 = psTelefono2;
+			this.Fax = psFax;
+			this.Celular = psCelular;
+			this.CorreoElectronico = psCorreoElectronico;
+			this.fdcDetalle = pDetalle;
+			this.OperacionSql = Tools.OperacionSql.Insert;
 		}
 	}
 }

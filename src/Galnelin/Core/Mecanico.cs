@@ -114,5 +114,19 @@ namespace Galnelin.Core
 			this.Parametros(pscCommand);
 			pscCommand.ExecuteNonQuery();
 		}
+
+		/// <summary>
+		/// The mechanic's commission rate, in percent of the net amount of the invoices the mechanic brings.
+		/// </summary>
+		public decimal Comision
+		{
+			get
+			{
+				PgSqlCommand pscCommand = new PgSqlCommand("select comision from mecanicos where codigomecanico = :codigomecanico", this.pscConnection);
+				pscCommand.Parameters.Add("codigomecanico", PgSqlType.VarChar).Value = this.CodigoMecanico;
+				object oComision = pscCommand.ExecuteScalar();
+				return oComision == null ? 0m : Convert.ToDecimal(oComision);
+			}
+		}
 	}
 }

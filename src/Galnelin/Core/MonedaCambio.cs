@@ -1,3 +1,6 @@
+using System;
+using Devart.Data.PostgreSql;
+
 namespace Galnelin.Core
 {
 	/// <summary>
@@ -5,5 +8,34 @@ namespace Galnelin.Core
 	/// </summary>
 	public class MonedaCambio
 	{
+		private decimal dTasaCambio = 1m;
+
+		/// <summary>
+		/// The rate of the branch's currency, table <c>monedas</c>.
+		/// </summary>
+		public MonedaCambio(PgSqlConnection pConnection, Sucursal pSucursal)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select m.tasacambio from sucursales s join monedas m on m.codigomoneda = s.codigomoneda " +
+				"where s.numsucursal = :numsucursal", pConnection);
+			pscCommand.Parameters.Add("numsucursal", PgSqlType.VarChar).Value = pSucursal.NumSucursal;
+			object oTasa = pscCommand.ExecuteScalar();
+			if (oTasa != null && oTasa != DBNull.Value)
+			{
+				this.dTasaCambio = Convert.ToDecimal(oTasa);
+			}
+		}
+
+		public decimal TasaCambio
+		{
+			get { return this.dTasaCambio; }
+		}
+
+		/// <summary>
+		/// An amount of the base currency in the branch's currency.
+		/// </summary>
+		public decimal CambioBaseLocal(decimal pdValor)
+		{
+			return pdValor * this.dTasaCambio;
+		}
 	}
 }

@@ -26,14 +26,55 @@ namespace Galnelin.Core
 
 		public enum TiposPago
 		{
+			Efectivo,
+			Cheque,
+			TarjetaCredito
 		}
 
 		public enum TiposFactura
 		{
+			Contado,
+			Credito
 		}
 
+		/// <summary>
+		/// The price list a sale is billed at: retail, fleet or wholesale.
+		/// </summary>
 		public enum TipoFacturacion
 		{
+			Detallista,
+			Flota,
+			Mayorista
+		}
+
+		/// <summary>
+		/// The document a tax-exempt invoice rests on.
+		/// </summary>
+		public enum TipoDocumentosExonerados
+		{
+			NoAplica
+		}
+
+		/// <summary>
+		/// The date and time a document of the branch is billed at: the database clock.
+		/// </summary>
+		public static DateTime FacturacionDate(ref PgSqlConnection pscConnection, string psSucursal)
+		{
+			return Now(pscConnection);
+		}
+
+		/// <summary>
+		/// The next number of a kind of document of the branch (FAC invoice, COT quote), as prefix + branch + "-" +
+		/// eight digits, taken inside the transaction that writes the document.
+		/// </summary>
+		public static string SiguienteNumero(PgSqlConnection pscConnection, PgSqlTransaction ptTransaccion, string psPrefijo, string psSucursal,
+			string psTipoDocumento)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("insert into correlativos (sucursal, tipodocumento, ultimo) values (:sucursal, :tipodocumento, 1) " +
+				"on conflict (sucursal, tipodocumento) do update set ultimo = correlativos.ultimo + 1 returning ultimo", pscConnection, ptTransaccion);
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal.Trim();
+			pscCommand.Parameters.Add("tipodocumento", PgSqlType.VarChar).Value = psTipoDocumento;
+			return psPrefijo + psSucursal.Trim() + "-" + Convert.ToInt32(pscCommand.ExecuteScalar()).ToString("D8");
 		}
 	}
 }

@@ -14,7 +14,7 @@ using Galnelin.Core.Crm;
 using Galnelin.Core.Descuentos;
 using Galnelin.Core.Facturacion;
 using Galnelin.Core.FacturacionElectronica;
-using Galnelin.Core.Inventario;
+using static Galnelin.Core.Inventario;
 using Galnelin.Core.Inventario.Data;
 using Galnelin.Core.Lealtad;
 using Galnelin.Core.Lealtad.OrdenesERP;

@@ -1,0 +1,63 @@
+using Devart.Data.PostgreSql;
+
+namespace Galnelin.Core
+{
+	/// <summary>
+	/// A product, table <c>productos</c>, and its price from a branch's inventory by billing type.
+	/// </summary>
+	public class Producto
+	{
+		private readonly PgSqlConnection pscConnection;
+
+		public Producto(PgSqlConnection pConnection)
+		{
+			this.pscConnection = pConnection;
+		}
+
+		public string CodigoProducto { get; private set; }
+		public string Descripcion { get; private set; }
+
+		public bool RecuperarRegistro(string psCodigoProducto)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select codigoproducto, descripcion from productos where codigoproducto = :codigoproducto",
+				this.pscConnection);
+			pscCommand.Parameters.Add("codigoproducto", PgSqlType.VarChar).Value = psCodigoProducto.Trim();
+			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
+			try
+			{
+				if (!pdrReader.Read())
+				{
+					return false;
+				}
+				this.CodigoProducto = pdrReader.GetString(0).Trim();
+				this.Descripcion = pdrReader.GetString(1).Trim();
+				return true;
+			}
+			finally
+			{
+				pdrReader.Close();
+			}
+		}
+
+		/// <summary>
+		/// The retail price; the offer price where there is one below it, which sets pbOferta.
+		/// </summary>
+		public decimal CalcularPrecio(Inventario pInventario, ref bool pbOferta)
+		{
+			pbOferta = pInventario.PrecioOferta > 0 && pInventario.PrecioOferta < pInventario.PrecioVenta;
+			return pbOferta ? pInventario.PrecioOferta : pInventario.PrecioVenta;
+		}
+
+		public decimal CalcularPrecioFlota(Inventario pInventario, ref bool pbOferta)
+		{
+			pbOferta = false;
+			return pInventario.PrecioFlota;
+		}
+
+		public decimal CalcularPrecioMayorista(Inventario pInventario, ref bool pbOferta)
+		{
+			pbOferta = false;
+			return pInventario.PrecioMayorista;
+		}
+	}
+}
