@@ -675,15 +675,41 @@ namespace Infragistics.Win.UltraWinGrid
 			return true;
 		}
 
+		/// <summary>
+		/// Colours set on a row's CellAppearance or on a cell's Appearance show on the cell.
+		/// </summary>
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
 		{
 			base.OnCellFormatting(e);
 			UltraGridRow fila;
 			object item = e.RowIndex >= 0 && this.lista != null && e.RowIndex < this.lista.Count ? this.lista[e.RowIndex] : null;
-			if (item != null && this.filas.TryGetValue(item is DataRowView ? ((DataRowView)item).Row : item, out fila)
-				&& !fila.CellAppearance.BackColor.IsEmpty)
+			if (item == null || e.ColumnIndex < 0 || !this.filas.TryGetValue(item is DataRowView ? ((DataRowView)item).Row : item, out fila))
+			{
+				return;
+			}
+			UltraGridCell celda = fila.Cells.Existente(this.Columns[e.ColumnIndex].Name);
+			Appearance apariencia = celda == null ? null : celda.AppearanceDada;
+			if (apariencia != null && !apariencia.BackColor.IsEmpty)
+			{
+				e.CellStyle.BackColor = apariencia.BackColor;
+			}
+			else if (!fila.CellAppearance.BackColor.IsEmpty)
 			{
 				e.CellStyle.BackColor = fila.CellAppearance.BackColor;
+			}
+			if (apariencia != null && !apariencia.ForeColor.IsEmpty)
+			{
+				e.CellStyle.ForeColor = apariencia.ForeColor;
+			}
+		}
+
+		protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
+		{
+			base.OnCellBeginEdit(e);
+			UltraGridCell celda = this.Celda(e.RowIndex, e.ColumnIndex);
+			if (celda != null && !celda.CanEnterEditMode)
+			{
+				e.Cancel = true;
 			}
 		}
 

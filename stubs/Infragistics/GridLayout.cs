@@ -483,7 +483,6 @@ namespace Infragistics.Win.UltraWinGrid
 				this.columna.HeaderText = this.header.Caption;
 			}
 			this.columna.DefaultCellStyle.Format = this.format;
-			this.columna.ReadOnly = this.cellActivation != Activation.AllowEdit || (this.Band != null && !this.Band.Editable);
 			if (!this.cellAppearance.BackColor.IsEmpty)
 			{
 				this.columna.DefaultCellStyle.BackColor = this.cellAppearance.BackColor;

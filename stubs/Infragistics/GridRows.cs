@@ -78,7 +78,6 @@ namespace Infragistics.Win.UltraWinGrid
 		private readonly UltraGrid grid;
 		private object item;
 		private readonly CellsCollection cells;
-		private Activation activation;
 
 		internal UltraGridRow(UltraGrid grid, object item)
 		{
@@ -118,19 +117,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		internal bool Agregada { get; set; }
 
-		public Activation Activation
-		{
-			get { return this.activation; }
-			set
-			{
-				this.activation = value;
-				DataGridViewRow fila = this.grid.FilaVista(this);
-				if (fila != null)
-				{
-					fila.ReadOnly = value != Activation.AllowEdit;
-				}
-			}
-		}
+		public Activation Activation { get; set; }
 
 		internal void Asignar(object nuevo)
 		{
@@ -275,6 +262,12 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
+		internal UltraGridCell Existente(string columna)
+		{
+			UltraGridCell celda;
+			return this.cells.TryGetValue(columna, out celda) ? celda : null;
+		}
+
 		internal object Suelto(string columna)
 		{
 			object valor;
@@ -315,9 +308,21 @@ namespace Infragistics.Win.UltraWinGrid
 		public Activation Activation { get; set; }
 		public bool IgnoreRowColActivation { get; set; }
 
+		/// <summary>
+		/// The cell's own activation, and its row's and column's unless it ignores them, must allow editing.
+		/// </summary>
 		public bool CanEnterEditMode
 		{
-			get { return this.Activation == Activation.AllowEdit && this.column.CellActivation == Activation.AllowEdit && this.row.Activation == Activation.AllowEdit; }
+			get
+			{
+				return this.Activation == Activation.AllowEdit && (this.column.Band == null || this.column.Band.Editable)
+					&& (this.IgnoreRowColActivation || (this.column.CellActivation == Activation.AllowEdit && this.row.Activation == Activation.AllowEdit));
+			}
+		}
+
+		internal Appearance AppearanceDada
+		{
+			get { return this.appearance; }
 		}
 
 		/// <summary>
