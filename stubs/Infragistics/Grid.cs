@@ -1,4 +1,4 @@
-// Stand-in for Infragistics.Win.UltraWinGrid.UltraGrid: a DataGridView bound to the same DataSource, raising the grid's events.
+// Stand-in for Infragistics.Win.UltraWinGrid.UltraGrid: a DataGridView showing the list of the same DataSource, raising the grid's events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,7 +21,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private object dataSource;
 		private string dataMember = "";
 		private bool inicializando;
-		private bool iniciando;
+		private bool diferido;
 		private IList lista;
 		private PropertyDescriptorCollection propiedades;
 		private UltraGridRow activa;
@@ -212,7 +212,7 @@ namespace Infragistics.Win.UltraWinGrid
 		/// </summary>
 		private void Enlazar()
 		{
-			if (this.iniciando)
+			if (this.diferido)
 			{
 				return;
 			}
@@ -225,6 +225,8 @@ namespace Infragistics.Win.UltraWinGrid
 			this.propiedades = null;
 			this.filas.Clear();
 			this.filaAnterior = -1;
+			this.CancelEdit();
+			this.CurrentCell = null;
 			this.Columns.Clear();
 			UltraGridBand banda = this.layout.Bands[0];
 			foreach (UltraGridColumn columna in banda.Columns)
@@ -281,12 +283,12 @@ namespace Infragistics.Win.UltraWinGrid
 		/// </summary>
 		void ISupportInitialize.BeginInit()
 		{
-			this.iniciando = true;
+			this.diferido = true;
 		}
 
 		void ISupportInitialize.EndInit()
 		{
-			this.iniciando = false;
+			this.diferido = false;
 			this.Enlazar();
 		}
 
@@ -415,10 +417,10 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// Turns the add row into an item of the list (a new DataRow for a table), raising BeforeRowInsert and
-		/// AfterRowInsert; the row stays an add row until it is updated or left.
+		/// Turns the add row into an item of the list (a new DataRow for a table, holding the first value given to it),
+		/// raising BeforeRowInsert and AfterRowInsert; the row stays an add row until it is updated or left.
 		/// </summary>
-		internal bool Agregar(UltraGridRow fila)
+		internal bool Agregar(UltraGridRow fila, string columna, object valor)
 		{
 			if (this.lista == null)
 			{
@@ -437,6 +439,10 @@ namespace Infragistics.Win.UltraWinGrid
 			if (vista != null)
 			{
 				DataRow nueva = vista.Table.NewRow();
+				if (columna != null && vista.Table.Columns.Contains(columna))
+				{
+					nueva[columna] = valor ?? DBNull.Value;
+				}
 				this.filas[nueva] = fila;
 				vista.Table.Rows.Add(nueva);
 				foreach (DataRowView elemento in vista)
@@ -527,7 +533,7 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			if (!e.Cancel && e.DisplayPromptMsg)
 			{
-				e.Cancel = MessageBox.Show("¿Desea borrar las " + e.Rows.Length + " filas seleccionadas?", "Borrar filas", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
+				e.Cancel = MessageBox.Show("Ha seleccionado " + e.Rows.Length + " fila(s) para borrar. ¿Desea borrarlas?", "Borrar filas", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
 			}
 		}
 
@@ -628,14 +634,15 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// Commits the cell being edited and the current row to the bound list.
+		/// Commits the cell being edited; every row is then updated (the list already holds their values).
 		/// </summary>
 		public void UpdateData()
 		{
 			this.EndEdit();
-			if (this.BindingContext != null && this.DataSource != null && this.lista != null)
+			foreach (UltraGridRow fila in this.filas.Values)
 			{
-				this.BindingContext[this.DataSource, this.DataMember].EndCurrentEdit();
+				fila.Agregada = false;
+				fila.Modificada = false;
 			}
 		}
 

@@ -251,7 +251,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			UltraGrid grid = this.Layout.Grid;
 			UltraGridRow fila = new UltraGridRow(grid, null);
-			grid.Agregar(fila);
+			grid.Agregar(fila, null, null);
 			grid.ActiveRow = fila;
 			return fila;
 		}

@@ -145,7 +145,7 @@ namespace Infragistics.Win.UltraWinGrid
 				this.cells.Guardar(columna, valor);
 				return;
 			}
-			if (this.item == null && !this.grid.Agregar(this))
+			if (this.item == null && !this.grid.Agregar(this, columna, valor))
 			{
 				return;
 			}
@@ -309,13 +309,15 @@ namespace Infragistics.Win.UltraWinGrid
 		public bool IgnoreRowColActivation { get; set; }
 
 		/// <summary>
-		/// The cell's own activation, and its row's and column's unless it ignores them, must allow editing.
+		/// The cell's own activation, and its row's and column's unless it ignores them, must allow editing; a button
+		/// cell does not edit.
 		/// </summary>
 		public bool CanEnterEditMode
 		{
 			get
 			{
 				return this.Activation == Activation.AllowEdit && (this.column.Band == null || this.column.Band.Editable)
+					&& this.Style != ColumnStyle.Button && this.column.Style != ColumnStyle.Button
 					&& (this.IgnoreRowColActivation || (this.column.CellActivation == Activation.AllowEdit && this.row.Activation == Activation.AllowEdit));
 			}
 		}
