@@ -426,7 +426,7 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				return false;
 			}
-			BeforeRowInsertEventArgs antes = new BeforeRowInsertEventArgs(this.layout.Bands[0]);
+			BeforeRowInsertEventArgs antes = new BeforeRowInsertEventArgs();
 			if (this.BeforeRowInsert != null && this.eventManager.AllEventsEnabled)
 			{
 				this.BeforeRowInsert(this, antes);

@@ -106,12 +106,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public class BeforeRowInsertEventArgs : CancelEventArgs
 	{
-		public BeforeRowInsertEventArgs(UltraGridBand band)
-		{
-			this.Band = band;
-		}
-
-		public UltraGridBand Band { get; private set; }
 	}
 
 	public class BeforeRowsDeletedEventArgs : CancelEventArgs

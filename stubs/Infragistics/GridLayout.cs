@@ -389,7 +389,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public string Key { get; set; }
 		internal bool Suelta { get; private set; }
 		internal bool Declarada { get; set; }
-		public UltraGridBand Band { get; internal set; }
+		internal UltraGridBand Band { get; set; }
 		public ColumnHeader Header { get { return this.header; } }
 		public RowLayoutColumnInfo RowLayoutColumnInfo { get { return this.rowLayoutColumnInfo; } }
 		public DefaultableBoolean AllowRowFiltering { get; set; }

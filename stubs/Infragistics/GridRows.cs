@@ -88,7 +88,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public UltraGrid Grid { get { return this.grid; } }
 		public CellsCollection Cells { get { return this.cells; } }
-		public UltraGridBand Band { get { return this.grid.DisplayLayout.Bands[0]; } }
+		internal UltraGridBand Band { get { return this.grid.DisplayLayout.Bands[0]; } }
 		public Appearance Appearance { get; set; }
 		public Appearance CellAppearance { get; set; } = new Appearance();
 
@@ -304,7 +304,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public UltraGridRow Row { get { return this.row; } }
 		public UltraGridColumn Column { get { return this.column; } }
-		public UltraGridBand Band { get { return this.column.Band; } }
 		public Activation Activation { get; set; }
 		public bool IgnoreRowColActivation { get; set; }
 
