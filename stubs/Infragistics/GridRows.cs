@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-	public enum RefreshRow { RefreshDisplay, FireInitializeRow, ReloadData }
+	public enum RefreshRow { RefreshDisplay }
 
 	/// <summary>
 	/// The rows of the grid: the items of the list it is bound to, in the order the DataGridView shows them.
@@ -54,14 +54,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public void Refresh(RefreshRow action)
 		{
-			if (action == RefreshRow.FireInitializeRow)
-			{
-				foreach (UltraGridRow fila in this)
-				{
-					this.grid.LanzarInitializeRow(fila, true);
-				}
-			}
-			this.grid.Refresh();
+			this.grid.Invalidate();
 		}
 
 		public IEnumerator<UltraGridRow> GetEnumerator()
@@ -80,56 +73,11 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	public class SelectedRowsCollection : IEnumerable
-	{
-		private readonly List<UltraGridRow> filas;
-
-		internal SelectedRowsCollection(List<UltraGridRow> filas)
-		{
-			this.filas = filas;
-		}
-
-		public int Count { get { return this.filas.Count; } }
-		public UltraGridRow this[int index] { get { return this.filas[index]; } }
-
-		public IEnumerator GetEnumerator()
-		{
-			return this.filas.GetEnumerator();
-		}
-	}
-
-	public class Selected
-	{
-		private readonly UltraGrid grid;
-
-		internal Selected(UltraGrid grid)
-		{
-			this.grid = grid;
-		}
-
-		public SelectedRowsCollection Rows
-		{
-			get
-			{
-				List<UltraGridRow> filas = new List<UltraGridRow>();
-				foreach (DataGridViewRow fila in this.grid.SelectedRows)
-				{
-					if (!fila.IsNewRow && fila.Index < this.grid.Rows.Count)
-					{
-						filas.Add(this.grid.Rows[fila.Index]);
-					}
-				}
-				return new SelectedRowsCollection(filas);
-			}
-		}
-	}
-
 	public class UltraGridRow
 	{
 		private readonly UltraGrid grid;
 		private object item;
 		private readonly CellsCollection cells;
-		private Activation activation;
 
 		internal UltraGridRow(UltraGrid grid, object item)
 		{
@@ -147,7 +95,7 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>
 		/// The list item shown in the row (a DataRowView for a DataTable); null for the add row until it gets a value.
 		/// </summary>
-		public object ListObject { get { return this.item; } }
+		internal object ListObject { get { return this.item; } }
 
 		public int Index
 		{
@@ -160,24 +108,16 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public int VisibleIndex { get { return this.Index; } }
 
+		internal bool Modificada { get; set; }
+
 		public bool IsAddRow
 		{
-			get { return this.item == null || (this.item is DataRowView && ((DataRowView)this.item).IsNew); }
+			get { return this.item == null || this.Agregada; }
 		}
 
-		public Activation Activation
-		{
-			get { return this.activation; }
-			set
-			{
-				this.activation = value;
-				DataGridViewRow fila = this.grid.FilaVista(this);
-				if (fila != null)
-				{
-					fila.ReadOnly = value != Activation.AllowEdit;
-				}
-			}
-		}
+		internal bool Agregada { get; set; }
+
+		public Activation Activation { get; set; }
 
 		internal void Asignar(object nuevo)
 		{
@@ -205,11 +145,11 @@ namespace Infragistics.Win.UltraWinGrid
 				this.cells.Guardar(columna, valor);
 				return;
 			}
-			if (this.item == null)
+			if (this.item == null && !this.grid.Agregar(this))
 			{
-				this.item = this.grid.NuevoItem();
-				this.grid.Recordar(this);
+				return;
 			}
+			this.Modificada = true;
 			DataRowView vista = this.item as DataRowView;
 			if (vista != null)
 			{
@@ -225,26 +165,26 @@ namespace Infragistics.Win.UltraWinGrid
 		public bool Update()
 		{
 			this.grid.EndEdit();
-			DataRowView vista = this.item as DataRowView;
-			if (vista != null && (vista.IsNew || vista.IsEdit))
-			{
-				vista.EndEdit();
-			}
+			this.Agregada = false;
+			this.Modificada = false;
 			return true;
 		}
 
+		/// <summary>
+		/// Drops what is being typed; an add row not yet updated leaves the list again.
+		/// </summary>
 		public void CancelUpdate()
 		{
+			this.grid.LanzarCancelacion(this, false);
 			this.grid.CancelEdit();
-			DataRowView vista = this.item as DataRowView;
-			if (vista != null && (vista.IsNew || vista.IsEdit))
+			this.grid.EndEdit();
+			if (this.item != null && this.Agregada)
 			{
-				vista.CancelEdit();
+				this.Quitar();
 			}
-			if (this.item != null && this.IsAddRow)
-			{
-				this.item = null;
-			}
+			this.Agregada = false;
+			this.Modificada = false;
+			this.grid.LanzarCancelacion(this, true);
 		}
 
 		public bool Delete()
@@ -322,6 +262,12 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
+		internal UltraGridCell Existente(string columna)
+		{
+			UltraGridCell celda;
+			return this.cells.TryGetValue(columna, out celda) ? celda : null;
+		}
+
 		internal object Suelto(string columna)
 		{
 			object valor;
@@ -362,9 +308,21 @@ namespace Infragistics.Win.UltraWinGrid
 		public Activation Activation { get; set; }
 		public bool IgnoreRowColActivation { get; set; }
 
+		/// <summary>
+		/// The cell's own activation, and its row's and column's unless it ignores them, must allow editing.
+		/// </summary>
 		public bool CanEnterEditMode
 		{
-			get { return this.Activation == Activation.AllowEdit && this.column.CellActivation == Activation.AllowEdit && this.row.Activation == Activation.AllowEdit; }
+			get
+			{
+				return this.Activation == Activation.AllowEdit && (this.column.Band == null || this.column.Band.Editable)
+					&& (this.IgnoreRowColActivation || (this.column.CellActivation == Activation.AllowEdit && this.row.Activation == Activation.AllowEdit));
+			}
+		}
+
+		internal Appearance AppearanceDada
+		{
+			get { return this.appearance; }
 		}
 
 		/// <summary>
@@ -417,10 +375,17 @@ namespace Infragistics.Win.UltraWinGrid
 			get
 			{
 				UltraGrid grid = this.row.Grid;
-				if (grid.EnEdicion(this))
-				{
-					return grid.EditingControl.Text;
-				}
+				return grid.EnEdicion(this) ? grid.EditingControl.Text : this.TextoGuardado;
+			}
+		}
+
+		/// <summary>
+		/// The value held, as text in the column's format.
+		/// </summary>
+		internal string TextoGuardado
+		{
+			get
+			{
 				object valor = this.row.Valor(this.column.Key);
 				if (valor == null || valor == DBNull.Value)
 				{
