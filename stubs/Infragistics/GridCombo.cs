@@ -262,6 +262,15 @@ namespace Infragistics.Win.UltraWinGrid
 			this.AvisarValor();
 		}
 
+		/// <summary>
+		/// Mono hands each key to the combo, whose form previews it, and then to the combo's inner text box, which would
+		/// have the form preview it again: the form sees it once.
+		/// </summary>
+		protected override bool ProcessKeyPreview(ref Message m)
+		{
+			return false;
+		}
+
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
 			if (this.CharacterCasing == CharacterCasing.Upper && char.IsLower(e.KeyChar))
