@@ -33,6 +33,7 @@ namespace Galnelin.Reportes
 			this.Controls.Add(this.txtBuscar);
 			this.Controls.Add(this.cmdAceptar);
 			this.AcceptButton = this.cmdAceptar;
+			this.ActiveControl = this.txtBuscar;
 			this.txtBuscar.TextChanged += new EventHandler(this.txtBuscar_TextChanged);
 			this.txtBuscar.KeyDown += new KeyEventHandler(this.txtBuscar_KeyDown);
 			this.grdDatos.CellDoubleClick += new DataGridViewCellEventHandler(this.grdDatos_CellDoubleClick);
