@@ -1522,7 +1522,7 @@ namespace Galnelin.Bodega
                                          pscConnection);
                     vComando.Parameters.Add("codigoempleado", PgSqlType.VarChar).Value =
                         txtCodigoEmpleado.Value.ToString().Trim();
-                    vComando.Parameters.Add("sucursal", PgSqlType.VarChar).Value = sSucursal.NumSucursal;
+                    vComando.Parameters.Add("sucursal", PgSqlType.VarChar).Value = cbxSucursal.Text.Trim();
                     PgSqlDataReader vRegistro = vComando.ExecuteReader();
                     // Both checkboxes are cleared before reading, so an employee with no rows for
                     // levels 1 or 2 ends with both unchecked.
@@ -1592,7 +1592,7 @@ namespace Galnelin.Bodega
                                          pscConnection);
                     vComando.Parameters.Add("codigoempleado", PgSqlType.VarChar).Value =
                         txtCodigoEmpleado.Value.ToString().Trim();
-                    vComando.Parameters.Add("sucursal", PgSqlType.VarChar).Value = sSucursal.NumSucursal;
+                    vComando.Parameters.Add("sucursal", PgSqlType.VarChar).Value = cbxSucursal.Text.Trim();
                     PgSqlDataReader vRegistro = vComando.ExecuteReader();
                     chkPermisoAutorizarRequisiciones.Checked = false;
                     chkPermisoSolicitarRequisiciones.Checked = false;

@@ -305,6 +305,11 @@ namespace Galnelin.Bodega.Tests
 					"from vendedores v join vendedoresmecanicos vm using (codigovendedor) where codigovendedor = '72-03'"));
 				Assert.Equal("1,2", Pantallas.Escalar("select string_agg(nivelautorizacion::text, ',' order by nivelautorizacion) from autorizaciones_sistema " +
 					"where username = '0703' and sucursal = '02'"));
+
+				cbxCodigo.Text = "72-03";
+				Pantallas.Evento(cbxCodigo, "Leave");
+				Pantallas.Evento(cbxCodigo, "Validating", new CancelEventArgs());
+				Assert.True(Pantallas.Control<UltraCheckEditor>(f, "chkPermisoAutorizarRequisiciones").Checked);
 			}
 		}
 
