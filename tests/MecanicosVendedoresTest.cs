@@ -134,6 +134,7 @@ namespace Galnelin.Bodega.Tests
 			Mecanico("715", "Pedro Baja", true, "01");
 			using (Pantallas p = new Pantallas())
 			{
+				p.Respuesta = DialogResult.Yes;
 				frmModificacionMecanicos f = p.Abrir<frmModificacionMecanicos>("Mecánicos", "Modificación de Mecánicos");
 				UltraCombo cbxCodigo = Pantallas.Control<UltraCombo>(f, "cbxCodigo");
 				cbxCodigo.Text = "715";
@@ -164,6 +165,7 @@ namespace Galnelin.Bodega.Tests
 			Mecanico("717", "Jorge Retiro", true, "01");
 			using (Pantallas p = new Pantallas())
 			{
+				p.Respuesta = DialogResult.Yes;
 				frmInhabilitacionMecanicos f = p.Abrir<frmInhabilitacionMecanicos>("Mecánicos", "Inhabilitación de Mecánicos");
 				UltraCombo cbxCodigo = Pantallas.Control<UltraCombo>(f, "cbxCodigo");
 				cbxCodigo.Text = "717";
@@ -213,6 +215,7 @@ namespace Galnelin.Bodega.Tests
 			Vendedor("71-02", "Ana Previa", true, "01", "");
 			using (Pantallas p = new Pantallas())
 			{
+				p.Respuesta = DialogResult.Yes;
 				frmIngresoVendedores f = p.Abrir<frmIngresoVendedores>("Vendedores", "Ingreso de Vendedores");
 				UltraMaskedEdit txtCodigo = Pantallas.Control<UltraMaskedEdit>(f, "txtCodigo");
 				txtCodigo.Text = "71-02";
@@ -233,6 +236,7 @@ namespace Galnelin.Bodega.Tests
 			Vendedor("71-04", "Otro", true, "01", "");
 			using (Pantallas p = new Pantallas())
 			{
+				p.Respuesta = DialogResult.Yes;
 				frmIngresoVendedores f = p.Abrir<frmIngresoVendedores>("Vendedores", "Ingreso de Vendedores");
 				UltraMaskedEdit txtCodigo = Pantallas.Control<UltraMaskedEdit>(f, "txtCodigo");
 				txtCodigo.Text = "";
@@ -319,6 +323,7 @@ namespace Galnelin.Bodega.Tests
 			Vendedor("72-04", "Baja Vendedor", true, "01", "");
 			using (Pantallas p = new Pantallas())
 			{
+				p.Respuesta = DialogResult.Yes;
 				frmModificacionVendedores f = p.Abrir<frmModificacionVendedores>("Vendedores", "Modificación de Vendedores");
 				UltraCombo cbxCodigo = Pantallas.Control<UltraCombo>(f, "cbxCodigo");
 				cbxCodigo.Text = "72-04";
@@ -361,6 +366,7 @@ namespace Galnelin.Bodega.Tests
 			Vendedor("73-01", "Luis Salida", true, "01", "");
 			using (Pantallas p = new Pantallas())
 			{
+				p.Respuesta = DialogResult.Yes;
 				frmInhabilitacionVendedores f = p.Abrir<frmInhabilitacionVendedores>("Vendedores", "Inhabilitación de Vendedores");
 				UltraCombo cbxCodigo = Pantallas.Control<UltraCombo>(f, "cbxCodigo");
 				Assert.Contains("73-01", Lista(cbxCodigo).Rows.Cast<DataRow>().Select(r => (string)r[0]));

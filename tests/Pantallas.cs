@@ -17,6 +17,10 @@ namespace Galnelin.Bodega.Tests
 	{
 		public readonly frmPrincipal Principal = new frmPrincipal();
 		public readonly List<string> Mensajes = new List<string>();
+		/// <summary>
+		/// The button that answers each message box; None closes it.
+		/// </summary>
+		public DialogResult Respuesta = DialogResult.None;
 
 		public Pantallas()
 		{
@@ -76,7 +80,7 @@ namespace Galnelin.Bodega.Tests
 
 		/// <summary>
 		/// Runs the action and closes each message box it shows, keeping its text in Mensajes; the box is answered
-		/// with its default button.
+		/// with Respuesta, or closed.
 		/// </summary>
 		public void Responder(Action pAccion)
 		{
@@ -89,7 +93,11 @@ namespace Galnelin.Bodega.Tests
 					{
 						this.Mensajes.Add(string.Join("|", fForm.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
 							.Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(fForm))));
-						fForm.AcceptButton.PerformClick();
+						if (this.Respuesta != DialogResult.None)
+						{
+							fForm.DialogResult = this.Respuesta;
+						}
+						fForm.Close();
 					}
 				}
 			};
