@@ -88,7 +88,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public UltraGrid Grid { get { return this.grid; } }
 		public CellsCollection Cells { get { return this.cells; } }
-		public UltraGridBand Band { get { return this.grid.DisplayLayout.Bands[0]; } }
+		internal UltraGridBand Band { get { return this.grid.DisplayLayout.Bands[0]; } }
 		public Appearance Appearance { get; set; }
 		public Appearance CellAppearance { get; set; } = new Appearance();
 
@@ -145,7 +145,7 @@ namespace Infragistics.Win.UltraWinGrid
 				this.cells.Guardar(columna, valor);
 				return;
 			}
-			if (this.item == null && !this.grid.Agregar(this))
+			if (this.item == null && !this.grid.Agregar(this, columna, valor))
 			{
 				return;
 			}
@@ -304,18 +304,19 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public UltraGridRow Row { get { return this.row; } }
 		public UltraGridColumn Column { get { return this.column; } }
-		public UltraGridBand Band { get { return this.column.Band; } }
 		public Activation Activation { get; set; }
 		public bool IgnoreRowColActivation { get; set; }
 
 		/// <summary>
-		/// The cell's own activation, and its row's and column's unless it ignores them, must allow editing.
+		/// The cell's own activation, and its row's and column's unless it ignores them, must allow editing; a button
+		/// cell does not edit.
 		/// </summary>
 		public bool CanEnterEditMode
 		{
 			get
 			{
 				return this.Activation == Activation.AllowEdit && (this.column.Band == null || this.column.Band.Editable)
+					&& this.Style != ColumnStyle.Button && this.column.Style != ColumnStyle.Button
 					&& (this.IgnoreRowColActivation || (this.column.CellActivation == Activation.AllowEdit && this.row.Activation == Activation.AllowEdit));
 			}
 		}
