@@ -61,5 +61,150 @@ namespace Galnelin.Bodega.Tests
 				Assert.Contains("20.00", sPaginas);
 			}
 		}
+
+		[Fact]
+		public void ModificarComisionLaReescribeSalvoVaciaSinComisionOPagada()
+		{
+			Factura("4002", 1, "15");
+			Factura("4003");
+			using (Pantallas p = new Pantallas())
+			{
+				frmGenerarComision f = p.Abrir<frmGenerarComision>("Comisiones", "Generar o Modificar Comisión");
+				Pantallas.Evento(Pantallas.Control<UltraMaskedEdit>(f, "txtCodigoMecanico"), "KeyDown", new KeyEventArgs(Keys.Return));
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdGenerar").PerformClick());
+				Pantallas.Control<RadioButton>(f, "rbxModificar").Checked = true;
+				UltraMaskedEdit txtNumeroFactura2 = Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroFactura2");
+				TextBox txtComision = Pantallas.Control<TextBox>(f, "txtComision");
+				txtNumeroFactura2.Text = "4003";
+				p.Responder(() => Pantallas.Evento(txtNumeroFactura2, "KeyDown", new KeyEventArgs(Keys.Return)));
+				txtNumeroFactura2.Text = "4002";
+				Pantallas.Evento(txtNumeroFactura2, "KeyDown", new KeyEventArgs(Keys.Return));
+				Assert.Equal("801|15.00", Pantallas.Control<TextBox>(f, "txtCodMecanico").Text + "|" + txtComision.Text);
+				txtComision.Text = "18";
+				Pantallas.Evento(txtComision, "KeyDown", new KeyEventArgs(Keys.Return));
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdGenerar").PerformClick());
+				Assert.Equal("18.00", Pantallas.Escalar("select comision::text from comisionmecanicos where numerofactura = '4002'"));
+
+				Pantallas.Escalar("update comisionmecanicos set pagado = true where numerofactura = '4002'");
+				txtNumeroFactura2.Text = "4002";
+				Pantallas.Evento(txtNumeroFactura2, "KeyDown", new KeyEventArgs(Keys.Return));
+				txtComision.Text = "30";
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdGenerar").PerformClick());
+				Assert.Equal("18.00", Pantallas.Escalar("select comision::text from comisionmecanicos where numerofactura = '4002'"));
+				Assert.Equal(new[] { "No ha Ingresado Datos", "Esta Factura No tiene Comisión", "Se ha Realizado la Modificación con Exito!", "ya fue pagada" },
+					p.Mensajes.Select(m => m.Contains("ya fue pagada") ? "ya fue pagada" : m.Split('|').First(t => t.Length > 3)));
+			}
+		}
+
+		[Fact]
+		public void RegenerarComisionLaRecalculaDeLasLineasYAvisaSiNoHayFactura()
+		{
+			Factura("4004", 1, "5");
+			using (Pantallas p = new Pantallas())
+			{
+				frmregenerarcomision f = p.Abrir<frmregenerarcomision>("Comisiones", "Regenerar Comisión");
+				UltraTextEditor txtNumero = Pantallas.Control<UltraTextEditor>(f, "ultraTextEditor1");
+				txtNumero.Text = "4004";
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdNuevo").PerformClick());
+				Assert.Equal("20.00", Pantallas.Escalar("select comision::text from comisionmecanicos where numerofactura = '4004'"));
+				txtNumero.Text = "4999";
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdNuevo").PerformClick());
+				Assert.Contains("guardados", p.Mensajes[0]);
+				Assert.Contains("No se Pudo Regenerar la Comision", p.Mensajes[1]);
+			}
+		}
+
+		[Fact]
+		public void AnularComisionMuestraElComprobanteYLaAnulaConAutorizacion()
+		{
+			Factura("4005", 1, "20");
+			Pantallas.Escalar("delete from comisionmecanicos where numerofactura = 'CD4005'; delete from cambiosdevoluciones where numerodocumento = '4005'; " +
+				"insert into cambiosdevoluciones (numerodocumento, sucursal, numerodocumentoref) values ('4005', '01', '4005'); " +
+				"insert into comisionmecanicos (numerofactura, codigomecanico, comision, sucursal) values ('CD4005', '801', -5, '01')");
+			using (Pantallas p = new Pantallas())
+			{
+				frmAnulacionComision f = p.Abrir<frmAnulacionComision>("Comisiones", "Anular Comisión");
+				UltraMaskedEdit txtNumero = Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroFactura");
+				txtNumero.Text = "4005";
+				Pantallas.Evento(txtNumero, "KeyDown", new KeyEventArgs(Keys.Return));
+				Assert.Contains("Pedro Mecánico", Paginas(f, "vPreview"));
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdAnular").PerformClick());
+				Assert.Equal("true|false|1800", Pantallas.Escalar("select nula || '|' || pagado || '|' || extract(year from fecha) from comisionmecanicos where numerofactura = '4005'"));
+				txtNumero.Text = "4005";
+				p.Responder(() => Pantallas.Evento(txtNumero, "KeyDown", new KeyEventArgs(Keys.Return)));
+				Assert.Contains("Esta comision ya fue anulada!", p.Mensajes.Last());
+				txtNumero.Text = "4998";
+				p.Responder(() => Pantallas.Evento(txtNumero, "KeyDown", new KeyEventArgs(Keys.Return)));
+				Assert.Contains("El número de factura no existe", p.Mensajes.Last());
+
+				Pantallas.Control<RadioButton>(f, "rbxCambioDevolucion").Checked = true;
+				txtNumero.Text = "4005";
+				Pantallas.Evento(txtNumero, "KeyDown", new KeyEventArgs(Keys.Return));
+				Assert.Contains("-5.00", Paginas(f, "vPreview"));
+				Pantallas.Escalar("delete from autorizaciones_sistema where username = '0001' and nivelautorizacion = 15");
+				try
+				{
+					p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdAnular").PerformClick());
+				}
+				finally
+				{
+					Pantallas.Escalar("insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 15)");
+				}
+				Assert.Contains("no tiene autorización para Anular Comisiones", p.Mensajes.Last());
+				Assert.Equal(false, Pantallas.Escalar("select nula from comisionmecanicos where numerofactura = 'CD4005'"));
+			}
+		}
+
+		[Fact]
+		public void PagarComisionLaMarcaPagadaSiLaFacturaCreditoEstaSaldada()
+		{
+			Factura("4006", 2, "20");
+			Pantallas.Escalar("insert into movimientosclientes (sucursal, numerodocumentoref, cuentacredito, cargo, credito) values ('01', '4006', 'CR01', 345, 300)");
+			using (Pantallas p = new Pantallas())
+			{
+				frmPagarComisionMecanicos f = p.Abrir<frmPagarComisionMecanicos>("Comisiones", "Pagar Comisión de Mecánicos");
+				UltraTextEditor txtNumero = Pantallas.Control<UltraTextEditor>(f, "txtNumeroFactura");
+				txtNumero.Text = "4997";
+				p.Responder(() => Pantallas.Evento(txtNumero, "Validated"));
+				txtNumero.Text = "4006";
+				Pantallas.Evento(txtNumero, "Validated");
+				Assert.Equal("801|Pedro Mecánico", Pantallas.Control<UltraTextEditor>(f, "txtCodigoMecanico").Text + "|" + Pantallas.Control<UltraTextEditor>(f, "txtNombreMecanico").Text);
+				Pantallas.Control<UltraCheckEditor>(f, "chkPagado").Checked = true;
+				Pantallas.Control<UltraDateTimeEditor>(f, "cbxFechaPago").Value = new DateTime(2026, 12, 10);
+				UltraButton cmdGuardar = Pantallas.Control<UltraButton>(f, "cmdGuardar");
+				p.Responder(() => cmdGuardar.PerformClick());
+				Assert.Equal(false, Pantallas.Escalar("select pagado from comisionmecanicos where numerofactura = '4006'"));
+
+				Pantallas.Escalar("insert into movimientosclientes (sucursal, numerodocumentoref, cuentacredito, cargo, credito) values ('01', '4006', 'CR01', 0, 45)");
+				p.Responder(() => cmdGuardar.PerformClick());
+				Assert.Equal("true|2026-12-10", Pantallas.Escalar("select pagado || '|' || fechapagado::date from comisionmecanicos where numerofactura = '4006'"));
+				txtNumero.Text = "4006";
+				p.Responder(() => Pantallas.Evento(txtNumero, "Validated"));
+				Assert.Equal(new[] { "No se encuentra ninguna comision", "no se ha ternimado de pagar", "Se ha guardado la comision con exito.", "Ya fue cancelado." },
+					p.Mensajes.Select(m => new[] { "No se encuentra ninguna comision", "no se ha ternimado de pagar", "Se ha guardado la comision con exito.", "Ya fue cancelado." }
+						.First(m.Contains)));
+				txtNumero.Text = "";
+			}
+		}
+
+		[Fact]
+		public void RepetirComprobanteMuestraElDeLaFacturaYElDelCambioYLoImprimeEnUnArchivo()
+		{
+			Factura("4007", 1, "20");
+			using (Pantallas p = new Pantallas())
+			{
+				frmRepeticionComprobantes f = p.Abrir<frmRepeticionComprobantes>("Comisiones", "Repetir Comprobante de Comisión");
+				Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroFactura").Text = "4007";
+				Pantallas.Tecla(f, Keys.F11);
+				frmReporteador fr = p.Principal.MdiChildren.OfType<frmReporteador>().Single();
+				Assert.Contains("Documento:      4007", Paginas(fr));
+				string sCarpeta = System.Configuration.ConfigurationManager.AppSettings["carpeta_impresiones"];
+				int iAntes = System.IO.Directory.Exists(sCarpeta) ? System.IO.Directory.GetFiles(sCarpeta).Length : 0;
+				Pantallas.Control<Viewer>(fr, "vReporte").Toolbar.Items[0].PerformClick();
+				string sArchivo = System.IO.Directory.GetFiles(sCarpeta).OrderBy(a => System.IO.File.GetLastWriteTime(a)).Last();
+				Assert.Equal(iAntes + 1, System.IO.Directory.GetFiles(sCarpeta).Length);
+				Assert.Contains("COMPROBANTE DE COMISIÓN DE MECÁNICO", System.IO.File.ReadAllText(sArchivo));
+			}
+		}
 	}
 }
