@@ -84,8 +84,7 @@ namespace Galnelin.Bodega.Tests
 		/// </summary>
 		public void Responder(Action pAccion)
 		{
-			Timer tTimer = new Timer { Interval = 50 };
-			tTimer.Tick += (sender, e) =>
+			Mientras(pAccion, (sender, e) =>
 			{
 				foreach (Form fForm in Application.OpenForms.Cast<Form>().ToList())
 				{
@@ -100,7 +99,32 @@ namespace Galnelin.Bodega.Tests
 						fForm.Close();
 					}
 				}
-			};
+			});
+		}
+
+		/// <summary>
+		/// Runs the action; once the modal dialog of type T is open, works it with pEnDialogo.
+		/// </summary>
+		public static void EnDialogo<T>(Action pAccion, Action<T> pEnDialogo) where T : Form
+		{
+			Mientras(pAccion, (sender, e) =>
+			{
+				T fDialogo = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Modal);
+				if (fDialogo != null)
+				{
+					((Timer)sender).Stop();
+					pEnDialogo(fDialogo);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Runs the action while a timer calls pTick, so the tick can work the boxes and dialogs the action opens.
+		/// </summary>
+		private static void Mientras(Action pAccion, EventHandler pTick)
+		{
+			Timer tTimer = new Timer { Interval = 50 };
+			tTimer.Tick += pTick;
 			tTimer.Start();
 			try
 			{

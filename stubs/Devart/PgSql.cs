@@ -25,6 +25,7 @@ namespace Devart.Data.PostgreSql
 		private string connectionString;
 		private NpgsqlConnection inner;
 		private PgSqlTransaction transaction;
+		internal PgSqlDataReader lector;
 
 		public PgSqlConnection()
 		{
@@ -396,6 +397,10 @@ namespace Devart.Data.PostgreSql
 
 		private NpgsqlCommand Preparar()
 		{
+			if (this.connection.lector != null && !this.connection.lector.IsClosed)
+			{
+				this.connection.lector.Desprender();
+			}
 			this.inner.Connection = this.connection.Inner;
 			return this.inner;
 		}
@@ -438,7 +443,8 @@ namespace Devart.Data.PostgreSql
 		{
 			try
 			{
-				return new PgSqlDataReader(this.Preparar().ExecuteReader(behavior));
+				NpgsqlCommand npgCommand = this.Preparar();
+				return this.connection.lector = new PgSqlDataReader(npgCommand.ExecuteReader(behavior));
 			}
 			catch (NpgsqlException e)
 			{
@@ -466,13 +472,44 @@ namespace Devart.Data.PostgreSql
 		}
 	}
 
+	/// <summary>
+	/// Like Devart's, whose readers fetch all rows: a reader still open when another command runs on its connection
+	/// keeps its remaining rows (from the current one) in memory and frees the connection.
+	/// </summary>
 	public class PgSqlDataReader : DbDataReader
 	{
-		private readonly NpgsqlDataReader inner;
+		private DbDataReader inner;
+		private bool enFila;
+		private bool leido;
 
 		internal PgSqlDataReader(NpgsqlDataReader inner)
 		{
 			this.inner = inner;
+		}
+
+		internal void Desprender()
+		{
+			DataTable filas = new DataTable();
+			for (int i = 0; i < this.inner.FieldCount; i++)
+			{
+				string nombre = this.inner.GetName(i);
+				filas.Columns.Add(filas.Columns.Contains(nombre) ? nombre + i : nombre, this.inner.GetFieldType(i));
+			}
+			bool actual = this.enFila;
+			if (!this.leido)
+			{
+				this.enFila = this.inner.Read();
+			}
+			while (this.enFila)
+			{
+				object[] valores = new object[this.inner.FieldCount];
+				this.inner.GetValues(valores);
+				filas.Rows.Add(valores);
+				this.enFila = this.inner.Read();
+			}
+			this.inner.Close();
+			this.inner = filas.CreateDataReader();
+			this.enFila = actual && this.inner.Read();
 		}
 
 		public override object this[int ordinal] { get { return this.inner[ordinal]; } }
@@ -505,7 +542,11 @@ namespace Devart.Data.PostgreSql
 		public override int GetValues(object[] values) { return this.inner.GetValues(values); }
 		public override bool IsDBNull(int ordinal) { return this.inner.IsDBNull(ordinal); }
 		public override bool NextResult() { return this.inner.NextResult(); }
-		public override bool Read() { return this.inner.Read(); }
+		public override bool Read()
+		{
+			this.leido = true;
+			return this.enFila = this.inner.Read();
+		}
 		public override DataTable GetSchemaTable() { return this.inner.GetSchemaTable(); }
 		public override System.Collections.IEnumerator GetEnumerator() { return this.inner.GetEnumerator(); }
 
