@@ -188,7 +188,7 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
-		public void RepetirComprobanteMuestraElDeLaFacturaYElDelCambioYLoImprimeEnUnArchivo()
+		public void RepetirComprobanteMuestraElDeLaFacturaYLoImprimeEnUnArchivo()
 		{
 			Factura("4007", 1, "20");
 			using (Pantallas p = new Pantallas())
