@@ -27,10 +27,7 @@ namespace Infragistics.Win.UltraWinEditors
 		public Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
-			set
-			{
-				this.appearance = Appearance.Asignar(this, this.appearance, value);
-			}
+			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 
 		public object Value
@@ -93,7 +90,7 @@ namespace Infragistics.Win.UltraWinEditors
 	}
 
 	/// <summary>
-	/// A number typed as text: Value is an int (a double with NumericType.Double), or DBNull when the text holds none.
+	/// A number typed as text: Value is an int (a double with NumericType.Double), 0 when the text holds no number.
 	/// </summary>
 	public class UltraNumericEditor : UltraTextEditor
 	{
@@ -108,16 +105,13 @@ namespace Infragistics.Win.UltraWinEditors
 		{
 			get
 			{
-				string texto = this.Text.Trim();
-				if (texto == "")
-				{
-					return DBNull.Value;
-				}
+				decimal numero;
+				decimal.TryParse(this.Text.Trim(), NumberStyles.Any, CultureInfo.CurrentCulture, out numero);
 				if (this.NumericType == NumericType.Integer)
 				{
-					return Convert.ToInt32(decimal.Parse(texto, NumberStyles.Any));
+					return Convert.ToInt32(numero);
 				}
-				return this.NumericType == NumericType.Double ? (object)double.Parse(texto, NumberStyles.Any) : decimal.Parse(texto, NumberStyles.Any);
+				return this.NumericType == NumericType.Double ? (object)Convert.ToDouble(numero) : numero;
 			}
 			set { this.Text = value == null || value == DBNull.Value ? "" : Convert.ToString(value); }
 		}
@@ -132,10 +126,7 @@ namespace Infragistics.Win.UltraWinEditors
 		public new Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
-			set
-			{
-				this.appearance = Appearance.Asignar(this, this.appearance, value);
-			}
+			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 
 		/// <summary>
@@ -184,10 +175,7 @@ namespace Infragistics.Win.UltraWinEditors
 		public Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = Appearance.Asignar(this, null, new Appearance())); }
-			set
-			{
-				this.appearance = Appearance.Asignar(this, this.appearance, value);
-			}
+			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 
 		public new object Image

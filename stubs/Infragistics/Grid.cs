@@ -1,4 +1,4 @@
-// Stand-in for Infragistics.Win.UltraWinGrid.UltraGrid: a DataGridView bound to the same DataSource, raising the grid's events.
+// Stand-in for Infragistics.Win.UltraWinGrid.UltraGrid: a DataGridView showing the list of the same DataSource, raising the grid's events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,13 +11,17 @@ namespace Infragistics.Win.UltraWinGrid
 	/// <summary>
 	/// Rows and cells read and write the bound list; user edits on the DataGridView raise the matching grid events.
 	/// </summary>
-	public class UltraGrid : DataGridView
+	public class UltraGrid : DataGridView, ISupportInitialize
 	{
 		private readonly UltraGridLayout layout;
 		private readonly RowsCollection rows;
 		private readonly GridEventManager eventManager = new GridEventManager();
 		private readonly Dictionary<object, UltraGridRow> filas = new Dictionary<object, UltraGridRow>();
 		private readonly HashSet<Control> editores = new HashSet<Control>();
+		private object dataSource;
+		private string dataMember = "";
+		private bool inicializando;
+		private bool diferido;
 		private IList lista;
 		private PropertyDescriptorCollection propiedades;
 		private UltraGridRow activa;
@@ -29,13 +33,13 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			this.layout = new UltraGridLayout(this);
 			this.rows = new RowsCollection(this);
+			this.VirtualMode = true;
 			this.AllowUserToAddRows = false;
 			this.AllowUserToDeleteRows = false;
 			this.RowHeadersWidth = 24;
 		}
 
 		public event InitializeLayoutEventHandler InitializeLayout;
-		public event InitializeRowEventHandler InitializeRow;
 		public event CellEventHandler AfterCellUpdate;
 		public event BeforeCellUpdateEventHandler BeforeCellUpdate;
 		public event CellEventHandler CellChange;
@@ -56,30 +60,48 @@ namespace Infragistics.Win.UltraWinGrid
 		public event RowEventHandler AfterRowInsert;
 		public event BeforeRowsDeletedEventHandler BeforeRowsDeleted;
 		public event EventHandler AfterRowsDeleted;
+		public event AfterRowFixedStateChangedEventHandler AfterRowFixedStateChanged;
 		public new event KeyEventHandler KeyDown;
 		public new event KeyPressEventHandler KeyPress;
 		public new event KeyEventHandler KeyUp;
 
 		public UltraGridLayout DisplayLayout { get { return this.layout; } }
 		public new RowsCollection Rows { get { return this.rows; } }
-		public Selected Selected { get { return new Selected(this); } }
 		public GridEventManager EventManager { get { return this.eventManager; } }
 		public UpdateMode UpdateMode { get; set; }
 		public new string Text { get; set; }
 
 		/// <summary>
-		/// The list the grid shows: the one the DataGridView's CurrencyManager holds, or the DataSource's own list.
+		/// The data shown; a DataSet given without DataMember shows its first table, as the grid does.
 		/// </summary>
+		public new object DataSource
+		{
+			get { return this.dataSource; }
+			set
+			{
+				this.dataSource = value;
+				DataSet datos = value as DataSet;
+				if (datos != null && this.dataMember == "" && datos.Tables.Count > 0)
+				{
+					this.dataMember = datos.Tables[0].TableName;
+				}
+				this.Enlazar();
+			}
+		}
+
+		public new string DataMember
+		{
+			get { return this.dataMember; }
+			set
+			{
+				this.dataMember = value ?? "";
+				this.Enlazar();
+			}
+		}
+
 		internal IList Lista
 		{
-			get
-			{
-				if (this.lista == null)
-				{
-					this.Enlazar();
-				}
-				return this.lista;
-			}
+			get { return this.lista; }
 		}
 
 		public UltraGridRow ActiveRow
@@ -87,9 +109,9 @@ namespace Infragistics.Win.UltraWinGrid
 			get
 			{
 				DataGridViewRow actual = this.CurrentRow;
-				if (actual != null && actual.Index < this.rows.Count)
+				if (actual != null)
 				{
-					return this.rows[actual.Index];
+					return this.FilaDe(actual.Index);
 				}
 				if (this.activa != null && (this.activa.ListObject == null || this.activa.Index >= 0))
 				{
@@ -105,7 +127,7 @@ namespace Infragistics.Win.UltraWinGrid
 					this.CurrentCell = null;
 					return;
 				}
-				int indice = value.Index;
+				int indice = this.IndiceVista(value);
 				if (indice >= 0 && indice < base.Rows.Count)
 				{
 					int columna = this.CurrentCell != null && this.Columns[this.CurrentCell.ColumnIndex].Visible ? this.CurrentCell.ColumnIndex : this.PrimeraVisible();
@@ -122,9 +144,9 @@ namespace Infragistics.Win.UltraWinGrid
 			get
 			{
 				DataGridViewCell actual = this.CurrentCell;
-				if (actual != null && actual.RowIndex < this.rows.Count)
+				if (actual != null)
 				{
-					return this.rows[actual.RowIndex].Cells[Clave(this.Columns[actual.ColumnIndex])];
+					return this.Celda(actual.RowIndex, actual.ColumnIndex);
 				}
 				return this.celdaActiva;
 			}
@@ -137,18 +159,13 @@ namespace Infragistics.Win.UltraWinGrid
 					return;
 				}
 				this.activa = value.Row;
-				int indice = value.Row.Index;
+				int indice = this.IndiceVista(value.Row);
 				DataGridViewColumn columna = value.Column.Columna;
 				if (indice >= 0 && indice < base.Rows.Count && columna != null && columna.Visible)
 				{
 					this.CurrentCell = base.Rows[indice].Cells[columna.Index];
 				}
 			}
-		}
-
-		private static string Clave(DataGridViewColumn columna)
-		{
-			return string.IsNullOrEmpty(columna.DataPropertyName) ? columna.Name : columna.DataPropertyName;
 		}
 
 		/// <summary>
@@ -158,7 +175,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			for (int i = desde + paso; i >= 0 && i < this.Columns.Count; i += paso)
 			{
-				UltraGridColumn columna = porTab ? this.layout.Bands[0].Columns.Buscar(Clave(this.Columns[i])) : null;
+				UltraGridColumn columna = porTab ? this.layout.Bands[0].Columns.Buscar(this.Columns[i].Name) : null;
 				if (this.Columns[i].Visible && (columna == null || (columna.TabStop && columna.CellActivation != Activation.Disabled)))
 				{
 					return i;
@@ -172,29 +189,34 @@ namespace Infragistics.Win.UltraWinGrid
 			return this.Visible(-1, 1);
 		}
 
+		private IList Resolver()
+		{
+			DataSet datos = this.dataSource as DataSet;
+			if (datos != null)
+			{
+				return datos.Tables.Contains(this.dataMember) ? datos.Tables[this.dataMember].DefaultView : null;
+			}
+			try
+			{
+				return this.dataSource == null ? null : ListBindingHelper.GetList(this.dataSource, this.dataMember) as IList;
+			}
+			catch (ArgumentException)
+			{
+				return null;
+			}
+		}
+
 		/// <summary>
-		/// Resolves the bound list, links the band's columns to it and raises InitializeLayout and InitializeRow.
+		/// Shows the bound list: the band takes its columns, InitializeLayout runs, then the DataGridView gets a column
+		/// for each (in VisiblePosition order) and a row for each item, plus the add row where AllowAddNew asks for one.
 		/// </summary>
 		private void Enlazar()
 		{
-			IList nueva = null;
-			IListSource fuente = this.DataSource as IListSource;
-			if (this.DataSource != null && (fuente == null || !fuente.ContainsListCollection || !string.IsNullOrEmpty(this.DataMember)))
-			{
-				try
-				{
-					nueva = this.BindingContext != null
-						? ((CurrencyManager)this.BindingContext[this.DataSource, this.DataMember]).List
-						: ListBindingHelper.GetList(this.DataSource, this.DataMember) as IList;
-				}
-				catch (ArgumentException)
-				{
-				}
-			}
-			if (nueva == this.lista)
+			if (this.diferido)
 			{
 				return;
 			}
+			IList nueva = this.Resolver();
 			if (this.lista is IBindingList)
 			{
 				((IBindingList)this.lista).ListChanged -= this.Lista_ListChanged;
@@ -203,109 +225,152 @@ namespace Infragistics.Win.UltraWinGrid
 			this.propiedades = null;
 			this.filas.Clear();
 			this.filaAnterior = -1;
+			this.CancelEdit();
+			this.CurrentCell = null;
+			this.Columns.Clear();
+			UltraGridBand banda = this.layout.Bands[0];
+			foreach (UltraGridColumn columna in banda.Columns)
+			{
+				columna.Columna = null;
+			}
 			if (nueva == null)
 			{
+				this.RowCount = 0;
 				return;
 			}
 			if (nueva is IBindingList)
 			{
 				((IBindingList)nueva).ListChanged += this.Lista_ListChanged;
 			}
-			UltraGridBand banda = this.layout.Bands[0];
-			foreach (PropertyDescriptor propiedad in ListBindingHelper.GetListItemProperties(nueva))
+			this.inicializando = true;
+			try
 			{
-				if (banda.Columns.Buscar(propiedad.Name) == null)
+				foreach (PropertyDescriptor propiedad in ListBindingHelper.GetListItemProperties(nueva))
 				{
-					banda.Columns.Add(propiedad.Name);
+					if (!typeof(IList).IsAssignableFrom(propiedad.PropertyType) && banda.Columns.Buscar(propiedad.Name) == null)
+					{
+						banda.Columns.Add(propiedad.Name);
+					}
+				}
+				if (this.eventManager.AllEventsEnabled && this.InitializeLayout != null)
+				{
+					this.InitializeLayout(this, new InitializeLayoutEventArgs(this.layout));
 				}
 			}
-			this.EnlazarColumnas();
-			if (this.Habilitado(GridEventIds.InitializeLayout) && this.InitializeLayout != null)
+			finally
 			{
-				this.InitializeLayout(this, new InitializeLayoutEventArgs(this.layout));
+				this.inicializando = false;
 			}
-			this.EnlazarColumnas();
-			foreach (UltraGridRow fila in this.rows)
+			List<UltraGridColumn> columnas = new List<UltraGridColumn>();
+			foreach (UltraGridColumn columna in banda.Columns)
 			{
-				this.LanzarInitializeRow(fila, false);
+				columnas.Add(columna);
 			}
-		}
-
-		private void EnlazarColumnas()
-		{
-			foreach (UltraGridColumn columna in this.layout.Bands[0].Columns)
+			List<UltraGridColumn> ordenadas = new List<UltraGridColumn>(columnas);
+			ordenadas.Sort((a, b) => a.Header.Orden != b.Header.Orden
+				? a.Header.Orden.CompareTo(b.Header.Orden) : columnas.IndexOf(a).CompareTo(columnas.IndexOf(b)));
+			foreach (UltraGridColumn columna in ordenadas)
 			{
 				this.EnlazarColumna(columna);
 			}
-			this.SelectionMode = this.layout.Override.CellClickAction == CellClickAction.RowSelect ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect;
-			this.ReadOnly = this.layout.Override.AllowUpdate == DefaultableBoolean.False;
-			this.AllowUserToDeleteRows = this.layout.Override.AllowDelete == DefaultableBoolean.True;
-			this.RowHeadersVisible = this.layout.Override.RowSelectors != DefaultableBoolean.False;
+			this.AplicarLayout();
+			this.Contar();
 		}
 
-		internal void EnlazarColumna(UltraGridColumn columna)
+		/// <summary>
+		/// The designer code sets the data, the bands and the handlers between BeginInit and EndInit; the grid binds at
+		/// EndInit, when all of them are in place.
+		/// </summary>
+		void ISupportInitialize.BeginInit()
 		{
-			foreach (DataGridViewColumn vista in this.Columns)
+			this.diferido = true;
+		}
+
+		void ISupportInitialize.EndInit()
+		{
+			this.diferido = false;
+			this.Enlazar();
+		}
+
+		internal void AplicarLayout()
+		{
+			UltraGridBand banda = this.layout.Bands[0];
+			this.SelectionMode = banda.CellClickAction == CellClickAction.RowSelect ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect;
+			this.EditMode = banda.CellClickAction == CellClickAction.RowSelect ? DataGridViewEditMode.EditProgrammatically : DataGridViewEditMode.EditOnKeystrokeOrF2;
+			this.AllowUserToDeleteRows = banda.Permite(banda.Override.AllowDelete, this.layout.Override.AllowDelete);
+			this.RowHeadersVisible = this.layout.Override.RowSelectors != DefaultableBoolean.False;
+			foreach (UltraGridColumn columna in banda.Columns)
 			{
-				if (string.Equals(Clave(vista), columna.Key, StringComparison.OrdinalIgnoreCase))
-				{
-					columna.Columna = vista;
-					return;
-				}
+				columna.Aplicar();
 			}
 		}
 
 		/// <summary>
-		/// A DataSet given without DataMember shows its first table, as the grid does.
+		/// Gives a column of the band its DataGridView column: one of the list's, one the code adds, or an unbound one
+		/// the designer declares; a designer column the data lacks gets none.
 		/// </summary>
-		protected override void OnDataSourceChanged(EventArgs e)
+		internal void EnlazarColumna(UltraGridColumn columna)
 		{
-			base.OnDataSourceChanged(e);
-			DataSet datos = this.DataSource as DataSet;
-			if (datos != null && string.IsNullOrEmpty(this.DataMember) && datos.Tables.Count > 0)
+			if (this.lista == null || this.inicializando || columna.Columna != null)
 			{
-				this.DataMember = datos.Tables[0].TableName;
 				return;
 			}
-			this.Enlazar();
+			PropertyDescriptor propiedad = this.Propiedad(columna.Key);
+			if (propiedad == null && !columna.Suelta && columna.Declarada)
+			{
+				return;
+			}
+			Type tipo = propiedad != null ? propiedad.PropertyType : columna.DataType ?? typeof(object);
+			DataGridViewColumn vista = tipo == typeof(bool) ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+			vista.Name = columna.Key;
+			vista.HeaderText = columna.Key;
+			vista.ValueType = Nullable.GetUnderlyingType(tipo) ?? tipo;
+			vista.SortMode = DataGridViewColumnSortMode.NotSortable;
+			this.Columns.Add(vista);
+			columna.Columna = vista;
 		}
 
-		protected override void OnDataMemberChanged(EventArgs e)
+		/// <summary>
+		/// Shows as many rows as the list has items, and the add row under them where AllowAddNew asks for one.
+		/// </summary>
+		private void Contar()
 		{
-			base.OnDataMemberChanged(e);
-			this.Enlazar();
+			int cuenta = this.lista == null ? 0 : this.lista.Count + (this.ConPlantilla ? 1 : 0);
+			if (this.RowCount != cuenta)
+			{
+				this.RowCount = cuenta;
+			}
+			this.Invalidate();
 		}
 
-		protected override void OnBindingContextChanged(EventArgs e)
+		private bool ConPlantilla
 		{
-			base.OnBindingContextChanged(e);
-			this.Enlazar();
-		}
-
-		protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
-		{
-			this.EnlazarColumnas();
-			base.OnDataBindingComplete(e);
+			get
+			{
+				UltraGridBand banda = this.layout.Bands[0];
+				AllowAddNew agregar = banda.Override.AllowAddNew != AllowAddNew.Default ? banda.Override.AllowAddNew : this.layout.Override.AllowAddNew;
+				return agregar != AllowAddNew.Default && agregar != AllowAddNew.No && this.Columns.Count > 0;
+			}
 		}
 
 		private void Lista_ListChanged(object sender, ListChangedEventArgs e)
 		{
-			if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted
-				|| e.ListChangedType == ListChangedType.PropertyDescriptorChanged)
+			switch (e.ListChangedType)
 			{
-				this.propiedades = null;
-			}
-			else if (e.ListChangedType == ListChangedType.Reset)
-			{
-				foreach (UltraGridRow fila in this.rows)
-				{
-					this.LanzarInitializeRow(fila, true);
-				}
-			}
-			else if ((e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemChanged)
-				&& e.NewIndex >= 0 && e.NewIndex < this.lista.Count)
-			{
-				this.LanzarInitializeRow(this.rows[e.NewIndex], e.ListChangedType == ListChangedType.ItemChanged);
+				case ListChangedType.PropertyDescriptorAdded:
+				case ListChangedType.PropertyDescriptorDeleted:
+				case ListChangedType.PropertyDescriptorChanged:
+					this.propiedades = null;
+					break;
+				case ListChangedType.ItemChanged:
+					if (e.NewIndex >= 0 && e.NewIndex < base.Rows.Count)
+					{
+						this.InvalidateRow(e.NewIndex);
+					}
+					break;
+				default:
+					this.Contar();
+					break;
 			}
 		}
 
@@ -314,58 +379,107 @@ namespace Infragistics.Win.UltraWinGrid
 			DataRowView vista = item as DataRowView;
 			object clave = vista != null ? vista.Row : item;
 			UltraGridRow fila;
-			if (!this.filas.TryGetValue(clave, out fila) || fila.ListObject != item)
+			if (!this.filas.TryGetValue(clave, out fila))
 			{
 				fila = new UltraGridRow(this, item);
 				this.filas[clave] = fila;
 			}
+			else if (fila.ListObject != item)
+			{
+				fila.Asignar(item);
+			}
 			return fila;
 		}
 
-		internal void Recordar(UltraGridRow fila)
+		/// <summary>
+		/// The grid row shown at a DataGridView row: an item of the list, or the add row under them.
+		/// </summary>
+		private UltraGridRow FilaDe(int indice)
 		{
-			DataRowView vista = fila.ListObject as DataRowView;
-			this.filas[vista != null ? vista.Row : fila.ListObject] = fila;
+			if (indice >= 0 && this.lista != null && indice < this.lista.Count)
+			{
+				return this.rows[indice];
+			}
+			return indice >= 0 && indice < base.Rows.Count ? this.rows.TemplateAddRow : null;
 		}
 
 		internal PropertyDescriptor Propiedad(string columna)
 		{
-			IList lista = this.Lista;
-			if (lista == null)
+			if (this.lista == null)
 			{
 				return null;
 			}
 			if (this.propiedades == null)
 			{
-				this.propiedades = ListBindingHelper.GetListItemProperties(lista);
+				this.propiedades = ListBindingHelper.GetListItemProperties(this.lista);
 			}
 			return this.propiedades.Find(columna, true);
 		}
 
 		/// <summary>
-		/// Adds an item to the bound list for the add row: a new DataRow added to the table behind a DataView.
+		/// Turns the add row into an item of the list (a new DataRow for a table, holding the first value given to it),
+		/// raising BeforeRowInsert and AfterRowInsert; the row stays an add row until it is updated or left.
 		/// </summary>
-		internal object NuevoItem()
+		internal bool Agregar(UltraGridRow fila, string columna, object valor)
 		{
-			DataView vista = this.Lista as DataView;
+			if (this.lista == null)
+			{
+				return false;
+			}
+			BeforeRowInsertEventArgs antes = new BeforeRowInsertEventArgs();
+			if (this.BeforeRowInsert != null && this.eventManager.AllEventsEnabled)
+			{
+				this.BeforeRowInsert(this, antes);
+			}
+			if (antes.Cancel)
+			{
+				return false;
+			}
+			DataView vista = this.lista as DataView;
 			if (vista != null)
 			{
-				DataRow fila = vista.Table.NewRow();
-				vista.Table.Rows.Add(fila);
-				foreach (DataRowView item in vista)
+				DataRow nueva = vista.Table.NewRow();
+				if (columna != null && vista.Table.Columns.Contains(columna))
 				{
-					if (item.Row == fila)
+					nueva[columna] = valor ?? DBNull.Value;
+				}
+				this.filas[nueva] = fila;
+				vista.Table.Rows.Add(nueva);
+				foreach (DataRowView elemento in vista)
+				{
+					if (elemento.Row == nueva)
 					{
-						return item;
+						fila.Asignar(elemento);
 					}
 				}
 			}
-			return ((IBindingList)this.Lista).AddNew();
+			else
+			{
+				object item = ((IBindingList)this.lista).AddNew();
+				((IEditableObject)item).EndEdit();
+				this.filas[item] = fila;
+				fila.Asignar(item);
+			}
+			fila.Agregada = true;
+			if (this.AfterRowInsert != null && this.Habilitado(GridEventIds.AfterRowInsert))
+			{
+				this.AfterRowInsert(this, new RowEventArgs(fila));
+			}
+			return true;
+		}
+
+		internal int IndiceVista(UltraGridRow fila)
+		{
+			if (fila.ListObject == null)
+			{
+				return this.ConPlantilla && fila == this.rows.TemplateAddRow ? this.lista.Count : -1;
+			}
+			return fila.Index;
 		}
 
 		internal DataGridViewRow FilaVista(UltraGridRow fila)
 		{
-			int indice = fila.Index;
+			int indice = this.IndiceVista(fila);
 			return indice >= 0 && indice < base.Rows.Count ? base.Rows[indice] : null;
 		}
 
@@ -381,7 +495,7 @@ namespace Infragistics.Win.UltraWinGrid
 		internal bool EnEdicion(UltraGridCell celda)
 		{
 			return this.IsCurrentCellInEditMode && this.EditingControl != null && this.CurrentCell != null
-				&& this.CurrentCell.RowIndex == celda.Row.Index && celda.Column.Columna != null && this.CurrentCell.ColumnIndex == celda.Column.Columna.Index;
+				&& this.CurrentCell.RowIndex == this.IndiceVista(celda.Row) && celda.Column.Columna != null && this.CurrentCell.ColumnIndex == celda.Column.Columna.Index;
 		}
 
 		private bool Habilitado(GridEventIds id)
@@ -391,24 +505,13 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private UltraGridCell Celda(int fila, int columna)
 		{
-			if (fila < 0 || columna < 0 || fila >= this.rows.Count)
-			{
-				return null;
-			}
-			return this.rows[fila].Cells[Clave(this.Columns[columna])];
-		}
-
-		internal void LanzarInitializeRow(UltraGridRow fila, bool reInitialize)
-		{
-			if (this.InitializeRow != null && this.Habilitado(GridEventIds.InitializeRow))
-			{
-				this.InitializeRow(this, new InitializeRowEventArgs(fila, reInitialize));
-			}
+			UltraGridRow ultra = columna < 0 ? null : this.FilaDe(fila);
+			return ultra == null ? null : ultra.Cells[this.Columns[columna].Name];
 		}
 
 		internal void LanzarBeforeCellUpdate(BeforeCellUpdateEventArgs e)
 		{
-			if (this.BeforeCellUpdate != null && this.Habilitado(GridEventIds.BeforeCellUpdate))
+			if (this.BeforeCellUpdate != null && this.eventManager.AllEventsEnabled)
 			{
 				this.BeforeCellUpdate(this, e);
 			}
@@ -430,7 +533,19 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			if (!e.Cancel && e.DisplayPromptMsg)
 			{
-				e.Cancel = MessageBox.Show("¿Desea borrar las " + e.Rows.Length + " filas seleccionadas?", "Borrar filas", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
+				e.Cancel = MessageBox.Show("Ha seleccionado " + e.Rows.Length + " fila(s) para borrar. ¿Desea borrarlas?", "Borrar filas", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
+			}
+		}
+
+		internal void LanzarCancelacion(UltraGridRow fila, bool despues)
+		{
+			if (!despues && this.BeforeRowCancelUpdate != null && this.eventManager.AllEventsEnabled)
+			{
+				this.BeforeRowCancelUpdate(this, new CancelableRowEventArgs(fila));
+			}
+			else if (despues && this.AfterRowCancelUpdate != null && this.eventManager.AllEventsEnabled)
+			{
+				this.AfterRowCancelUpdate(this, new RowEventArgs(fila));
 			}
 		}
 
@@ -468,33 +583,19 @@ namespace Infragistics.Win.UltraWinGrid
 						((TextBoxBase)this.EditingControl).Cut();
 					}
 					return true;
-				case UltraGridAction.NextCell:
-					return this.Mover(actual, 1, false);
 				case UltraGridAction.NextCellByTab:
-					return this.Mover(actual, 1, true);
-				case UltraGridAction.PrevCell:
-					return this.Mover(actual, -1, false);
-				case UltraGridAction.PrevCellByTab:
-					return this.Mover(actual, -1, true);
+					return this.Mover(actual, 1);
 				case UltraGridAction.BelowCell:
-				case UltraGridAction.NextRow:
 					return this.IrAFila(actual == null ? 0 : actual.RowIndex + 1, actual);
-				case UltraGridAction.AboveCell:
-				case UltraGridAction.PrevRow:
 				case UltraGridAction.PrevRowFromCell:
 					return this.IrAFila(actual == null ? 0 : actual.RowIndex - 1, actual);
-				case UltraGridAction.FirstRowInGrid:
-					return this.IrAFila(0, actual);
 				case UltraGridAction.LastRowInGrid:
 					return this.IrAFila(base.Rows.Count - 1, actual);
-				case UltraGridAction.DeleteRows:
-					this.DeleteSelectedRows(true);
-					return true;
 			}
 			return false;
 		}
 
-		private bool Mover(DataGridViewCell actual, int paso, bool porTab)
+		private bool Mover(DataGridViewCell actual, int paso)
 		{
 			if (actual == null)
 			{
@@ -502,11 +603,11 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			this.EndEdit();
 			int fila = actual.RowIndex;
-			int columna = this.Visible(actual.ColumnIndex, paso, porTab);
+			int columna = this.Visible(actual.ColumnIndex, paso, true);
 			if (columna < 0)
 			{
 				fila += paso;
-				columna = this.Visible(paso > 0 ? -1 : this.Columns.Count, paso, porTab);
+				columna = this.Visible(paso > 0 ? -1 : this.Columns.Count, paso, true);
 			}
 			if (fila < 0 || fila >= base.Rows.Count || columna < 0)
 			{
@@ -533,23 +634,27 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// Commits the cell being edited and the current row to the bound list.
+		/// Commits the cell being edited; every row is then updated (the list already holds their values).
 		/// </summary>
 		public void UpdateData()
 		{
 			this.EndEdit();
-			if (this.BindingContext != null && this.DataSource != null && this.lista != null)
+			foreach (UltraGridRow fila in this.filas.Values)
 			{
-				this.BindingContext[this.DataSource, this.DataMember].EndCurrentEdit();
+				fila.Agregada = false;
+				fila.Modificada = false;
 			}
 		}
 
 		public void DeleteSelectedRows(bool displayPrompt)
 		{
 			List<UltraGridRow> filas = new List<UltraGridRow>();
-			foreach (UltraGridRow fila in this.Selected.Rows)
+			foreach (DataGridViewRow fila in this.SelectedRows)
 			{
-				filas.Add(fila);
+				if (fila.Index < this.rows.Count)
+				{
+					filas.Add(this.rows[fila.Index]);
+				}
 			}
 			if (filas.Count > 0)
 			{
@@ -577,29 +682,85 @@ namespace Infragistics.Win.UltraWinGrid
 			return true;
 		}
 
+		/// <summary>
+		/// Colours set on a row's CellAppearance or on a cell's Appearance show on the cell.
+		/// </summary>
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
 		{
 			base.OnCellFormatting(e);
 			UltraGridRow fila;
-			IList lista = this.lista;
-			if (e.RowIndex >= 0 && lista != null && e.RowIndex < lista.Count
-				&& this.filas.TryGetValue(lista[e.RowIndex] is DataRowView ? ((DataRowView)lista[e.RowIndex]).Row : lista[e.RowIndex], out fila)
-				&& !fila.CellAppearance.BackColor.IsEmpty)
+			object item = e.RowIndex >= 0 && this.lista != null && e.RowIndex < this.lista.Count ? this.lista[e.RowIndex] : null;
+			if (item == null || e.ColumnIndex < 0 || !this.filas.TryGetValue(item is DataRowView ? ((DataRowView)item).Row : item, out fila))
+			{
+				return;
+			}
+			UltraGridCell celda = fila.Cells.Existente(this.Columns[e.ColumnIndex].Name);
+			Appearance apariencia = celda == null ? null : celda.AppearanceDada;
+			if (apariencia != null && !apariencia.BackColor.IsEmpty)
+			{
+				e.CellStyle.BackColor = apariencia.BackColor;
+			}
+			else if (!fila.CellAppearance.BackColor.IsEmpty)
 			{
 				e.CellStyle.BackColor = fila.CellAppearance.BackColor;
 			}
+			if (apariencia != null && !apariencia.ForeColor.IsEmpty)
+			{
+				e.CellStyle.ForeColor = apariencia.ForeColor;
+			}
 		}
 
-		protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+		protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
 		{
-			base.OnCellValueChanged(e);
+			base.OnCellBeginEdit(e);
+			UltraGridCell celda = this.Celda(e.RowIndex, e.ColumnIndex);
+			if (celda != null && !celda.CanEnterEditMode)
+			{
+				e.Cancel = true;
+			}
+		}
+
+		protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)
+		{
+			base.OnCellValueNeeded(e);
 			UltraGridCell celda = this.Celda(e.RowIndex, e.ColumnIndex);
 			if (celda != null)
 			{
+				e.Value = celda.Value;
+			}
+		}
+
+		/// <summary>
+		/// A value typed in a cell goes to the bound item (the add row becomes an item first), then AfterCellUpdate.
+		/// </summary>
+		protected override void OnCellValuePushed(DataGridViewCellValueEventArgs e)
+		{
+			base.OnCellValuePushed(e);
+			UltraGridCell celda = this.Celda(e.RowIndex, e.ColumnIndex);
+			if (celda != null && Convert.ToString(e.Value) != celda.TextoGuardado)
+			{
+				celda.Row.Escribir(celda.Column.Key, Convertir(e.Value, this.Columns[e.ColumnIndex].ValueType));
 				this.LanzarAfterCellUpdate(celda);
 			}
 		}
 
+		private static object Convertir(object valor, Type tipo)
+		{
+			if (valor == null || valor == DBNull.Value || (valor is string && (string)valor == ""))
+			{
+				return DBNull.Value;
+			}
+			if (tipo == null || tipo == typeof(object) || tipo.IsInstanceOfType(valor))
+			{
+				return valor;
+			}
+			return Convert.ChangeType(valor, tipo, System.Globalization.CultureInfo.CurrentCulture);
+		}
+
+		/// <summary>
+		/// Leaving a cell being edited raises BeforeExitEditMode and, when the text changed, BeforeCellUpdate; text that
+		/// is not a value of the column's type keeps the cell in edit mode.
+		/// </summary>
 		protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
 		{
 			base.OnCellValidating(e);
@@ -608,9 +769,9 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				return;
 			}
-			if (this.BeforeExitEditMode != null)
+			if (this.BeforeExitEditMode != null && this.eventManager.AllEventsEnabled)
 			{
-				BeforeExitEditModeEventArgs salida = new BeforeExitEditModeEventArgs(false, false);
+				BeforeExitEditModeEventArgs salida = new BeforeExitEditModeEventArgs();
 				this.BeforeExitEditMode(this, salida);
 				if (salida.Cancel)
 				{
@@ -618,12 +779,23 @@ namespace Infragistics.Win.UltraWinGrid
 					return;
 				}
 			}
-			if (this.IsCurrentCellDirty)
+			if (Convert.ToString(e.FormattedValue) == celda.TextoGuardado)
 			{
-				BeforeCellUpdateEventArgs antes = new BeforeCellUpdateEventArgs(celda, e.FormattedValue);
-				this.LanzarBeforeCellUpdate(antes);
-				e.Cancel = antes.Cancel;
+				return;
 			}
+			object valor;
+			try
+			{
+				valor = Convertir(e.FormattedValue, this.Columns[e.ColumnIndex].ValueType);
+			}
+			catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
+			{
+				e.Cancel = true;
+				return;
+			}
+			BeforeCellUpdateEventArgs antes = new BeforeCellUpdateEventArgs(celda, valor);
+			this.LanzarBeforeCellUpdate(antes);
+			e.Cancel = antes.Cancel;
 		}
 
 		protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
@@ -789,11 +961,11 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				return;
 			}
-			if (this.BeforeCellActivate != null && this.Habilitado(GridEventIds.BeforeCellActivate))
+			if (this.BeforeCellActivate != null && this.eventManager.AllEventsEnabled)
 			{
 				this.BeforeCellActivate(this, new CancelableCellEventArgs(celda));
 			}
-			if (this.AfterCellActivate != null && this.Habilitado(GridEventIds.AfterCellActivate))
+			if (this.AfterCellActivate != null && this.eventManager.AllEventsEnabled)
 			{
 				this.AfterCellActivate(this, EventArgs.Empty);
 			}
@@ -802,7 +974,7 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnCellLeave(DataGridViewCellEventArgs e)
 		{
 			base.OnCellLeave(e);
-			if (this.BeforeCellDeactivate != null && this.Celda(e.RowIndex, e.ColumnIndex) != null)
+			if (this.BeforeCellDeactivate != null && this.eventManager.AllEventsEnabled && this.Celda(e.RowIndex, e.ColumnIndex) != null)
 			{
 				this.BeforeCellDeactivate(this, new CancelEventArgs());
 			}
@@ -811,7 +983,7 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnRowEnter(DataGridViewCellEventArgs e)
 		{
 			base.OnRowEnter(e);
-			if (this.BeforeRowActivate != null && e.RowIndex >= 0 && e.RowIndex < this.rows.Count)
+			if (this.BeforeRowActivate != null && this.eventManager.AllEventsEnabled && e.RowIndex >= 0 && e.RowIndex < this.rows.Count)
 			{
 				this.BeforeRowActivate(this, new RowEventArgs(this.rows[e.RowIndex]));
 			}
@@ -824,29 +996,34 @@ namespace Infragistics.Win.UltraWinGrid
 			if (fila != this.filaAnterior && fila >= 0)
 			{
 				this.filaAnterior = fila;
-				if (this.AfterRowActivate != null && this.Habilitado(GridEventIds.AfterRowActivate))
+				if (this.AfterRowActivate != null && this.eventManager.AllEventsEnabled)
 				{
 					this.AfterRowActivate(this, EventArgs.Empty);
 				}
 			}
 		}
 
+		/// <summary>
+		/// Leaving a changed row raises BeforeRowUpdate (which may keep the user on it) and AfterRowUpdate; an add row
+		/// left becomes a plain row.
+		/// </summary>
 		protected override void OnRowValidating(DataGridViewCellCancelEventArgs e)
 		{
 			base.OnRowValidating(e);
-			if (e.RowIndex < 0 || e.RowIndex >= this.rows.Count)
+			UltraGridRow fila = this.FilaDe(e.RowIndex);
+			if (fila == null)
 			{
 				return;
 			}
-			if (this.BeforeRowDeactivate != null)
+			if (this.BeforeRowDeactivate != null && this.eventManager.AllEventsEnabled)
 			{
 				CancelEventArgs salida = new CancelEventArgs();
 				this.BeforeRowDeactivate(this, salida);
 				e.Cancel = salida.Cancel;
 			}
-			if (!e.Cancel && this.IsCurrentRowDirty && this.BeforeRowUpdate != null && this.Habilitado(GridEventIds.BeforeRowUpdate))
+			if (!e.Cancel && fila.Modificada && this.BeforeRowUpdate != null && this.eventManager.AllEventsEnabled)
 			{
-				CancelableRowEventArgs antes = new CancelableRowEventArgs(this.rows[e.RowIndex]);
+				CancelableRowEventArgs antes = new CancelableRowEventArgs(fila);
 				this.BeforeRowUpdate(this, antes);
 				e.Cancel = antes.Cancel;
 			}
@@ -855,63 +1032,31 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnRowValidated(DataGridViewCellEventArgs e)
 		{
 			base.OnRowValidated(e);
-			if (this.AfterRowUpdate != null && e.RowIndex >= 0 && e.RowIndex < this.rows.Count)
-			{
-				this.AfterRowUpdate(this, new RowEventArgs(this.rows[e.RowIndex]));
-			}
-		}
-
-		protected override void OnCancelRowEdit(QuestionEventArgs e)
-		{
-			base.OnCancelRowEdit(e);
-			UltraGridRow fila = this.ActiveRow;
-			if (fila == null)
+			UltraGridRow fila = this.FilaDe(e.RowIndex);
+			if (fila == null || !fila.Modificada)
 			{
 				return;
 			}
-			if (this.BeforeRowCancelUpdate != null)
+			fila.Agregada = false;
+			fila.Modificada = false;
+			if (this.AfterRowUpdate != null && this.eventManager.AllEventsEnabled)
 			{
-				this.BeforeRowCancelUpdate(this, new CancelableRowEventArgs(fila));
-			}
-			if (this.AfterRowCancelUpdate != null)
-			{
-				this.AfterRowCancelUpdate(this, new RowEventArgs(fila));
+				this.AfterRowUpdate(this, new RowEventArgs(fila));
 			}
 		}
 
-		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
-		{
-			base.OnUserAddedRow(e);
-			int indice = e.Row.Index - 1;
-			if (indice < 0 || indice >= this.rows.Count)
-			{
-				return;
-			}
-			if (this.BeforeRowInsert != null && this.Habilitado(GridEventIds.BeforeRowInsert))
-			{
-				this.BeforeRowInsert(this, new BeforeRowInsertEventArgs(this.layout.Bands[0]));
-			}
-			if (this.AfterRowInsert != null && this.Habilitado(GridEventIds.AfterRowInsert))
-			{
-				this.AfterRowInsert(this, new RowEventArgs(this.rows[indice]));
-			}
-		}
-
+		/// <summary>
+		/// The Delete key takes the row's item out of the list, after BeforeRowsDeleted.
+		/// </summary>
 		protected override void OnUserDeletingRow(DataGridViewRowCancelEventArgs e)
 		{
 			base.OnUserDeletingRow(e);
-			if (e.Row.Index >= 0 && e.Row.Index < this.rows.Count)
+			UltraGridRow fila = this.FilaDe(e.Row.Index);
+			e.Cancel = true;
+			if (fila != null && fila.ListObject != null)
 			{
-				BeforeRowsDeletedEventArgs antes = new BeforeRowsDeletedEventArgs(new UltraGridRow[] { this.rows[e.Row.Index] }, true);
-				this.LanzarBeforeRowsDeleted(antes);
-				e.Cancel = antes.Cancel;
+				this.Borrar(new UltraGridRow[] { fila }, true);
 			}
-		}
-
-		protected override void OnUserDeletedRow(DataGridViewRowEventArgs e)
-		{
-			base.OnUserDeletedRow(e);
-			this.LanzarAfterRowsDeleted();
 		}
 
 		protected override void OnCellClick(DataGridViewCellEventArgs e)
@@ -922,12 +1067,12 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				return;
 			}
-			if (this.ClickCell != null && this.Habilitado(GridEventIds.ClickCell))
+			if (this.ClickCell != null && this.eventManager.AllEventsEnabled)
 			{
 				this.ClickCell(this, new ClickCellEventArgs(celda));
 			}
 			ColumnStyle estilo = celda.Style != ColumnStyle.Default ? celda.Style : celda.Column.Style;
-			if ((estilo == ColumnStyle.Button || estilo == ColumnStyle.EditButton) && this.ClickCellButton != null && this.Habilitado(GridEventIds.ClickCellButton))
+			if (estilo == ColumnStyle.Button && this.ClickCellButton != null && this.eventManager.AllEventsEnabled)
 			{
 				this.ClickCellButton(this, new CellEventArgs(celda));
 			}

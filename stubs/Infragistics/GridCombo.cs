@@ -101,7 +101,7 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>
 		/// The chosen row, or the row whose display text is the text typed.
 		/// </summary>
-		public UltraGridRow SelectedRow
+		private UltraGridRow FilaElegida
 		{
 			get
 			{
@@ -120,20 +120,13 @@ namespace Infragistics.Win.UltraWinGrid
 				}
 				return null;
 			}
-			set { this.Value = value == null ? null : this.Leer(value, this.ValueMember); }
-		}
-
-		public UltraGridRow ActiveRow
-		{
-			get { return this.SelectedRow; }
-			set { this.SelectedRow = value; }
 		}
 
 		public object Value
 		{
 			get
 			{
-				UltraGridRow fila = this.SelectedRow;
+				UltraGridRow fila = this.FilaElegida;
 				if (fila != null)
 				{
 					return this.Leer(fila, this.ValueMember);
@@ -269,6 +262,15 @@ namespace Infragistics.Win.UltraWinGrid
 			this.AvisarValor();
 		}
 
+		/// <summary>
+		/// Mono hands each key to the combo, whose form previews it, and then to the combo's inner text box, which would
+		/// have the form preview it again: the form sees it once.
+		/// </summary>
+		protected override bool ProcessKeyPreview(ref Message m)
+		{
+			return false;
+		}
+
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
 			if (this.CharacterCasing == CharacterCasing.Upper && char.IsLower(e.KeyChar))
@@ -284,10 +286,13 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public void BeginInit()
 		{
+			((ISupportInitialize)this.filas).BeginInit();
 		}
 
 		public void EndInit()
 		{
+			((ISupportInitialize)this.filas).EndInit();
+			this.Recargar();
 		}
 
 		private class FilaCombo

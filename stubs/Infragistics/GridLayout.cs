@@ -7,26 +7,26 @@ using System.Windows.Forms;
 namespace Infragistics.Win.UltraWinGrid
 {
 	public enum Activation { AllowEdit, ActivateOnly, NoEdit, Disabled }
-	public enum AllowAddNew { Default, Yes, No, TemplateOnBottom, TemplateOnTop, FixedAddRowOnTop, FixedAddRowOnBottom, TemplateOnTopWithTabRepeat }
-	public enum AllowColMoving { Default, NotAllowed, WithinBand, WithinGroup }
-	public enum AutoFitStyle { None, ResizeAllColumns, ExtendLastColumn }
-	public enum CardStyle { MergedLabels, StandardLabels, VariableHeight, Compressed }
-	public enum CellClickAction { Default, Edit, RowSelect, CellSelect, EditAndSelectText }
-	public enum ColumnAutoSizeMode { Default, None, VisibleRows, SiblingRowsOnly, AllRowsInBand }
-	public enum ColumnStyle { Default, Edit, EditButton, CheckBox, DropDown, DropDownList, DropDownValidate, Button, DropDownCalendar, Date, Time, DateTime, Double, Integer, Currency, TriStateCheckBox }
-	public enum HeaderClickAction { Default, Select, SortSingle, SortMulti, ExternalSortSingle, ExternalSortMulti }
-	public enum RowLayoutStyle { None, ColumnLayout, GroupLayout }
-	public enum RowSelectorNumberStyle { None, RowIndex, ListIndex, VisibleIndex }
-	public enum ScrollBounds { Default, ScrollToLastItem, ScrollToFill }
-	public enum ScrollStyle { Default, Deferred, Immediate }
-	public enum SelectType { Default, None, Single, Extended, SingleAutoDrag, ExtendedAutoDrag }
-	public enum SortIndicator { None, Ascending, Descending, Disabled }
-	public enum SummaryType { Average, Count, Custom, Formula, Maximum, Minimum, Sum }
-	public enum TabNavigation { NextCell, NextControl, NextControlOnLastCell }
-	public enum TipStyle { Default, Show, Hide }
-	public enum UpdateMode { OnRowChange, OnCellChange, OnUpdate, OnRowChangeOrLostFocus, OnCellChangeOrLostFocus }
-	public enum ViewStyle { SingleBand, MultiBand }
-	public enum ViewStyleBand { Vertical, Horizontal, OutlookGroupBy }
+	public enum AllowAddNew { Default, No, FixedAddRowOnTop }
+	public enum AllowColMoving { Default, WithinGroup }
+	public enum AutoFitStyle { None, ResizeAllColumns }
+	public enum CardStyle { MergedLabels, StandardLabels }
+	public enum CellClickAction { Default, RowSelect, CellSelect, EditAndSelectText }
+	public enum ColumnAutoSizeMode { Default, AllRowsInBand }
+	public enum ColumnStyle { Default, Button }
+	public enum HeaderClickAction { Default, SortSingle, SortMulti }
+	public enum RowLayoutStyle { None, ColumnLayout }
+	public enum RowSelectorNumberStyle { None, VisibleIndex }
+	public enum ScrollBounds { Default, ScrollToFill }
+	public enum ScrollStyle { Default, Immediate }
+	public enum SelectType { Default, None, Single }
+	public enum SortIndicator { None, Descending, Disabled }
+	public enum SummaryType { Sum }
+	public enum TabNavigation { NextCell, NextControl }
+	public enum TipStyle { Default, Hide }
+	public enum UpdateMode { OnRowChange, OnRowChangeOrLostFocus, OnCellChangeOrLostFocus }
+	public enum ViewStyle { MultiBand, SingleBand }
+	public enum ViewStyleBand { Vertical, OutlookGroupBy }
 
 	/// <summary>
 	/// The grid's layout: its bands and the settings shared by them.
@@ -93,12 +93,6 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			get { return this.AutoFitStyle == AutoFitStyle.ResizeAllColumns; }
 			set { this.AutoFitStyle = value ? AutoFitStyle.ResizeAllColumns : AutoFitStyle.None; }
-		}
-
-		public bool AutoFit
-		{
-			get { return this.AutoFitColumns; }
-			set { this.AutoFitColumns = value; }
 		}
 	}
 
@@ -182,14 +176,22 @@ namespace Infragistics.Win.UltraWinGrid
 				if (index == 0 && this.bands.Count == 0)
 				{
 					this.Add(new UltraGridBand("", -1));
+					this.bands[0].Automatica = true;
 				}
 				return this.bands[index];
 			}
 		}
 
+		/// <summary>
+		/// A band the designer adds takes the place of one made up before it came.
+		/// </summary>
 		public void Add(UltraGridBand band)
 		{
 			band.Layout = this.layout;
+			if (this.bands.Count == 1 && this.bands[0].Automatica)
+			{
+				this.bands.Clear();
+			}
 			this.bands.Add(band);
 		}
 
@@ -217,6 +219,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public ColumnFiltersCollection ColumnFilters { get { return this.columnFilters; } }
 
 		public string Key { get; set; }
+		internal bool Automatica { get; set; }
 		public UltraGridLayout Layout { get; internal set; }
 		public ColumnsCollection Columns { get { return this.columns; } }
 		public UltraGridOverride Override { get { return this.over; } }
@@ -226,6 +229,21 @@ namespace Infragistics.Win.UltraWinGrid
 		public SummarySettingsCollection Summaries { get { return this.summaries; } }
 		public int Index { get { return 0; } }
 
+		internal bool Permite(DefaultableBoolean banda, DefaultableBoolean layout)
+		{
+			return (banda != DefaultableBoolean.Default ? banda : layout) != DefaultableBoolean.False;
+		}
+
+		internal bool Editable
+		{
+			get { return this.Layout == null || this.Permite(this.Override.AllowUpdate, this.Layout.Override.AllowUpdate); }
+		}
+
+		internal CellClickAction CellClickAction
+		{
+			get { return this.Override.CellClickAction != CellClickAction.Default || this.Layout == null ? this.Override.CellClickAction : this.Layout.Override.CellClickAction; }
+		}
+
 		/// <summary>
 		/// Adds an item to the bound list and makes its row the active one.
 		/// </summary>
@@ -233,8 +251,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			UltraGrid grid = this.Layout.Grid;
 			UltraGridRow fila = new UltraGridRow(grid, null);
-			fila.Asignar(grid.NuevoItem());
-			grid.Recordar(fila);
+			grid.Agregar(fila, null, null);
 			grid.ActiveRow = fila;
 			return fila;
 		}
@@ -297,6 +314,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public void Add(UltraGridColumn column)
 		{
 			column.Band = this.band;
+			column.Declarada = this.band.Layout == null || this.band.Layout.Grid == null || this.band.Layout.Grid.Lista == null;
 			this.columns.Add(column);
 			UltraGrid grid = this.band.Layout == null ? null : this.band.Layout.Grid;
 			if (grid != null)
@@ -351,21 +369,27 @@ namespace Infragistics.Win.UltraWinGrid
 			this.header = new ColumnHeader(this);
 		}
 
-		public UltraGridColumn(string key, int visiblePosition)
+		/// <summary>
+		/// A column the designer declares with no field behind it; the number is held.
+		/// </summary>
+		public UltraGridColumn(string key, int unboundIndex)
 			: this(key)
 		{
-			this.header.VisiblePosition = visiblePosition;
+			this.Suelta = true;
 		}
 
 		public UltraGridColumn(string key, int visiblePosition, object valueList, int sortIndex, SortIndicator sortIndicator, bool hidden)
-			: this(key, visiblePosition)
+			: this(key)
 		{
+			this.header.VisiblePosition = visiblePosition;
 			this.SortIndicator = sortIndicator;
 			this.hidden = hidden;
 		}
 
 		public string Key { get; set; }
-		public UltraGridBand Band { get; internal set; }
+		internal bool Suelta { get; private set; }
+		internal bool Declarada { get; set; }
+		internal UltraGridBand Band { get; set; }
 		public ColumnHeader Header { get { return this.header; } }
 		public RowLayoutColumnInfo RowLayoutColumnInfo { get { return this.rowLayoutColumnInfo; } }
 		public DefaultableBoolean AllowRowFiltering { get; set; }
@@ -459,7 +483,6 @@ namespace Infragistics.Win.UltraWinGrid
 				this.columna.HeaderText = this.header.Caption;
 			}
 			this.columna.DefaultCellStyle.Format = this.format;
-			this.columna.ReadOnly = this.cellActivation != Activation.AllowEdit;
 			if (!this.cellAppearance.BackColor.IsEmpty)
 			{
 				this.columna.DefaultCellStyle.BackColor = this.cellAppearance.BackColor;
@@ -483,6 +506,7 @@ namespace Infragistics.Win.UltraWinGrid
 	{
 		private readonly UltraGridColumn column;
 		private string caption;
+		private int? visiblePosition;
 
 		public ColumnHeader(UltraGridColumn column)
 		{
@@ -491,7 +515,20 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public UltraGridColumn Column { get { return this.column; } }
 		public Appearance Appearance { get; set; }
-		public int VisiblePosition { get; set; }
+
+		/// <summary>
+		/// Where the column shows; a column nobody placed goes after the placed ones.
+		/// </summary>
+		public int VisiblePosition
+		{
+			get { return this.visiblePosition ?? 0; }
+			set { this.visiblePosition = value; }
+		}
+
+		internal int Orden
+		{
+			get { return this.visiblePosition ?? int.MaxValue; }
+		}
 
 		public string Caption
 		{
@@ -515,26 +552,18 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public class SummarySettings
 	{
-		public SummaryType SummaryType { get; set; }
-		public UltraGridColumn SourceColumn { get; set; }
 		public string DisplayFormat { get; set; }
-		public Appearance Appearance { get; set; }
+		public Appearance Appearance { get; } = new Appearance();
 	}
 
-	public class SummarySettingsCollection : IEnumerable
+	/// <summary>
+	/// Summaries are held, not shown.
+	/// </summary>
+	public class SummarySettingsCollection
 	{
-		private readonly List<SummarySettings> summaries = new List<SummarySettings>();
-
 		public SummarySettings Add(SummaryType summaryType, UltraGridColumn sourceColumn)
 		{
-			SummarySettings summary = new SummarySettings { SummaryType = summaryType, SourceColumn = sourceColumn };
-			this.summaries.Add(summary);
-			return summary;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return this.summaries.GetEnumerator();
+			return new SummarySettings();
 		}
 	}
 }
