@@ -47,6 +47,8 @@ namespace Devart.Data.PostgreSql
 			}
 		}
 
+		internal PgSqlDataReader Lector;
+
 		internal PgSqlTransaction Transaction
 		{
 			get { return this.transaction != null && this.transaction.Active ? this.transaction : null; }
@@ -412,8 +414,15 @@ namespace Devart.Data.PostgreSql
 			set { this.transaction = (PgSqlTransaction)value; }
 		}
 
+		/// <summary>
+		/// A reader the code left open on the connection is closed first, as all its rows were fetched when it ran.
+		/// </summary>
 		private NpgsqlCommand Preparar()
 		{
+			if (this.connection.Lector != null && !this.connection.Lector.IsClosed)
+			{
+				this.connection.Lector.Close();
+			}
 			this.inner.Connection = this.connection.Inner;
 			return this.inner;
 		}
@@ -456,7 +465,8 @@ namespace Devart.Data.PostgreSql
 		{
 			try
 			{
-				return new PgSqlDataReader(this.Preparar().ExecuteReader(behavior));
+				this.connection.Lector = new PgSqlDataReader(this.Preparar().ExecuteReader(behavior));
+				return this.connection.Lector;
 			}
 			catch (NpgsqlException e)
 			{
