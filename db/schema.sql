@@ -287,6 +287,9 @@ create schema lealtad;
 create schema taller;
 create schema mayoreo;
 
+-- The sales tax of each branch, in percent.
+alter table sucursales add column impuesto numeric(5,2) not null default 15;
+
 -- Invoices: the journal (numeropartida) they were posted in, the credit-note flag, pending and released, the
 -- workshop's work order (0 for none), loyalty points earned for the expert or exclusive customer, paid at the cash desk.
 alter table facturas

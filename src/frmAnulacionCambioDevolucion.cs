@@ -86,6 +86,7 @@ namespace Galnelin.Bodega
 			this.usandoPool = true;
 			this.sSucursal = new Sucursal(pscConnection);
 			this.sSucursal.RecuperarRegistro(psSucursal);
+			this.dISV = this.sSucursal.Impuesto / 100;
 			this.fFactura = new Factura(ref this.pscConnection);
 			this.cdCambioDevolucion = new CambioDevolucion(this.pscConnection);
 			this.fdcDetalle = new FacturaDetalleCollection(this.pscConnection);
@@ -104,6 +105,7 @@ namespace Galnelin.Bodega
 			UserActual = pUserActual;
 			this.sSucursal = new Sucursal(pscConnection);
 			this.sSucursal.RecuperarRegistro(psSucursal);
+			this.dISV = this.sSucursal.Impuesto / 100;
 			this.fFactura = new Factura(ref this.pscConnection);
 			this.cdCambioDevolucion = new CambioDevolucion(ref this.pscConnection);
 			this.fdcDetalle = new FacturaDetalleCollection(ref this.pscConnection);
@@ -602,10 +604,8 @@ namespace Galnelin.Bodega
 						if (sNumeroDoc=="")
 						{
 							// A recorded commission blocks voiding only when its amount is
-							// non-zero and its date differs from the string shown; the date test
-							// compares the current culture's text form of the value, so a
-							// different culture setting changes the outcome.
-							if (RecuperarRegistroComision() && comis != 0 && Convert.ToString(fecha) != "01/01/1800 12:00:00 AM")
+							// non-zero and its date differs from 01/01/1800.
+							if (RecuperarRegistroComision() && comis != 0 && fecha != new DateTime(1800, 1, 1))
 							{
 								MessageBox.Show("Este numero de Cambio/Devolución tiene una comision, debe anular la comision primero");							
 								this.cmdAnular.Enabled = false;

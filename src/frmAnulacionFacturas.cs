@@ -573,9 +573,8 @@ namespace Galnelin.Bodega
 					if (RecuperarRegistroComision())
 					{
 						// A commission blocks the void only when it is nonzero and its date
-						// differs from the 01/01/1800 value. The comparison uses the DateTime
-						// string form, so it depends on the current culture's date format.
-						if (comis != 0.00m && Convert.ToString(fecha) != "01/01/1800 12:00:00 AM")
+						// differs from the 01/01/1800 value.
+						if (comis != 0.00m && fecha != new DateTime(1800, 1, 1))
 						{
 							System.Windows.Forms.MessageBox.Show("Este numero de factura tiene una comision, debe anular la comision primero");
 							cmdAnular.Enabled = false;

@@ -40,7 +40,7 @@ namespace Galnelin.Core
 
 		public bool RecuperarRegistro(string psNumSucursal)
 		{
-			PgSqlCommand pscCommand = new PgSqlCommand("select s.numsucursal, s.descripcion, c.codigociudad, c.descripcion " +
+			PgSqlCommand pscCommand = new PgSqlCommand("select s.numsucursal, s.descripcion, c.codigociudad, c.descripcion, s.impuesto " +
 				"from sucursales s join ciudades c on c.codigociudad = s.codigociudad where s.numsucursal = :numsucursal", this.pscConnection);
 			pscCommand.Parameters.Add("numsucursal", PgSqlType.VarChar).Value = psNumSucursal.Trim();
 			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
@@ -54,6 +54,7 @@ namespace Galnelin.Core
 				this.sNumSucursal = pdrReader.GetString(0).Trim();
 				this.sDescripcion = pdrReader.GetString(1).Trim();
 				this.cCiudad = new Ciudad(pdrReader.GetString(2).Trim(), pdrReader.GetString(3).Trim());
+				this.Impuesto = pdrReader.GetDecimal(4);
 				return true;
 			}
 			finally
@@ -61,5 +62,10 @@ namespace Galnelin.Core
 				pdrReader.Close();
 			}
 		}
+
+		/// <summary>
+		/// The sales tax of the branch, in percent.
+		/// </summary>
+		public decimal Impuesto { get; private set; }
 	}
 }
