@@ -112,6 +112,33 @@ namespace Galnelin.Bodega.Tests
 			}
 		}
 
+		/// <summary>
+		/// Runs the action and, once the dialog T it opens is shown, works it with pEnDialogo.
+		/// </summary>
+		public static void Dialogo<T>(Action pAccion, Action<T> pEnDialogo) where T : Form
+		{
+			Timer tTimer = new Timer { Interval = 50 };
+			tTimer.Tick += (sender, e) =>
+			{
+				T fDialogo = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+				if (fDialogo != null)
+				{
+					tTimer.Stop();
+					pEnDialogo(fDialogo);
+				}
+			};
+			tTimer.Start();
+			try
+			{
+				pAccion();
+			}
+			finally
+			{
+				tTimer.Stop();
+				tTimer.Dispose();
+			}
+		}
+
 		public void Dispose()
 		{
 			foreach (Form fForm in this.Principal.MdiChildren)
