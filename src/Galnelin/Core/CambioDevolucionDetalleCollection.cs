@@ -23,7 +23,7 @@ namespace Galnelin.Core
 		public void RecuperarDetalle(string psNumeroDocumento, string psSucursal)
 		{
 			PgSqlDataAdapter pdaDetalle = new PgSqlDataAdapter("select numerotransaccion, numerodocumento, sucursal, codigoproducto, " +
-				"descripcion, cantidad, precioventa, descuento, cantidad * precioventa - descuento as total, tipotransaccion " +
+				"descripcion, cantidad, precioventa, descuento, round(cantidad * precioventa - descuento, 2) as total, tipotransaccion " +
 				"from cambiosdevolucionesdetalle where numerodocumento = :numerodocumento and sucursal = :sucursal order by numerotransaccion",
 				this.pscConnection);
 			pdaDetalle.SelectCommand.Parameters.Add("numerodocumento", PgSqlType.VarChar).Value = psNumeroDocumento;

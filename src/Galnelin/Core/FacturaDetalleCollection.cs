@@ -27,7 +27,7 @@ namespace Galnelin.Core
 		public void RecuperarDetalle(string psNumeroFactura, string psSucursal)
 		{
 			PgSqlDataAdapter pdaDetalle = new PgSqlDataAdapter("select numerotransaccion, numerofactura, sucursal, codigoproducto, descripcion, " +
-				"cantidad, precioventa, descuento, cantidad * precioventa - descuento as total, comisionvendedor, comisionmecanico " +
+				"cantidad, precioventa, descuento, round(cantidad * precioventa - descuento, 2) as total, comisionvendedor, comisionmecanico " +
 				"from facturasdetalle where numerofactura = :numerofactura and sucursal = :sucursal order by numerotransaccion", this.pscConnection);
 			pdaDetalle.SelectCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = psNumeroFactura;
 			pdaDetalle.SelectCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal;
