@@ -80,13 +80,12 @@ namespace Galnelin.Bodega.Tests
 
 		/// <summary>
 		/// Runs the action and closes each message box it shows, keeping its text in Mensajes; the boxes are answered
-		/// with the answers given, in turn, then with Respuesta, or with their default button.
+		/// with the answers given, in turn, then with Respuesta, or closed.
 		/// </summary>
 		public void Responder(Action pAccion, params DialogResult[] pRespuestas)
 		{
 			Queue<DialogResult> qRespuestas = new Queue<DialogResult>(pRespuestas);
-			Timer tTimer = new Timer { Interval = 50 };
-			tTimer.Tick += (sender, e) =>
+			Mientras(pAccion, (sender, e) =>
 			{
 				foreach (Form fForm in Application.OpenForms.Cast<Form>().ToList())
 				{
@@ -95,38 +94,39 @@ namespace Galnelin.Bodega.Tests
 						this.Mensajes.Add(string.Join("|", fForm.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
 							.Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(fForm))));
 						DialogResult drRespuesta = qRespuestas.Count > 0 ? qRespuestas.Dequeue() : this.Respuesta;
-						(fForm.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == drRespuesta.ToString()) ?? (Button)fForm.AcceptButton)
-							.PerformClick();
+						if (drRespuesta != DialogResult.None)
+						{
+							fForm.DialogResult = drRespuesta;
+						}
+						fForm.Close();
 					}
 				}
-			};
-			tTimer.Start();
-			try
-			{
-				pAccion();
-			}
-			finally
-			{
-				tTimer.Stop();
-				tTimer.Dispose();
-			}
+			});
 		}
 
 		/// <summary>
-		/// Runs the action and, once the dialog T it opens is shown, works it with pEnDialogo.
+		/// Runs the action; once the modal dialog of type T is open, works it with pEnDialogo.
 		/// </summary>
-		public static void Dialogo<T>(Action pAccion, Action<T> pEnDialogo) where T : Form
+		public static void EnDialogo<T>(Action pAccion, Action<T> pEnDialogo) where T : Form
 		{
-			Timer tTimer = new Timer { Interval = 50 };
-			tTimer.Tick += (sender, e) =>
+			Mientras(pAccion, (sender, e) =>
 			{
-				T fDialogo = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+				T fDialogo = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Modal);
 				if (fDialogo != null)
 				{
-					tTimer.Stop();
+					((Timer)sender).Stop();
 					pEnDialogo(fDialogo);
 				}
-			};
+			});
+		}
+
+		/// <summary>
+		/// Runs the action while a timer calls pTick, so the tick can work the boxes and dialogs the action opens.
+		/// </summary>
+		private static void Mientras(Action pAccion, EventHandler pTick)
+		{
+			Timer tTimer = new Timer { Interval = 50 };
+			tTimer.Tick += pTick;
 			tTimer.Start();
 			try
 			{

@@ -49,7 +49,7 @@ namespace Galnelin.Bodega.Tests
 					Pantallas.Control<UltraTextEditor>(f, "txtNombreEnLaFactura").Text + "|" + Pantallas.Control<UltraTextEditor>(f, "txtValorTotalFactura").Text);
 				Motivo(f, 3, "Factura hecha a otro cliente");
 				bool bSinClave = false;
-				p.Responder(() => Pantallas.Dialogo<frmAutorizarCambioDevolucion>(() => Pantallas.Control<UltraButton>(f, "cmdAnular").PerformClick(), d =>
+				p.Responder(() => Pantallas.EnDialogo<frmAutorizarCambioDevolucion>(() => Pantallas.Control<UltraButton>(f, "cmdAnular").PerformClick(), d =>
 				{
 					bSinClave = !d.cmbCodigoEmpleado.Enabled && !d.txtPass.Enabled;
 					Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
@@ -78,7 +78,7 @@ namespace Galnelin.Bodega.Tests
 				Pantallas.Control<UsersLogin>(p.Principal, "ulUsuario").CodigoEmpleado = "0009";
 				frmPreAnularFacturas f = Buscar(p, "T5602");
 				Motivo(f, 4, "El cliente ya no quiere el filtro");
-				p.Responder(() => Pantallas.Dialogo<frmAutorizarCambioDevolucion>(() => Pantallas.Control<UltraButton>(f, "cmdAnular").PerformClick(), d =>
+				p.Responder(() => Pantallas.EnDialogo<frmAutorizarCambioDevolucion>(() => Pantallas.Control<UltraButton>(f, "cmdAnular").PerformClick(), d =>
 				{
 					Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
 					Aceptar(d, "0002", "");
@@ -91,7 +91,7 @@ namespace Galnelin.Bodega.Tests
 
 				f = Buscar(p, "T5603");
 				Motivo(f, 5, "Otro motivo");
-				p.Responder(() => Pantallas.Dialogo<frmAutorizarCambioDevolucion>(() => Pantallas.Control<UltraButton>(f, "cmdAnular").PerformClick(), d =>
+				p.Responder(() => Pantallas.EnDialogo<frmAutorizarCambioDevolucion>(() => Pantallas.Control<UltraButton>(f, "cmdAnular").PerformClick(), d =>
 				{
 					Pantallas.Control<UltraTextEditor>(d, "txtObservaciones").Text = "";
 					Aceptar(d, "0003", "x");

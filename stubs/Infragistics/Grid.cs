@@ -1,4 +1,4 @@
-// Stand-in for Infragistics.Win.UltraWinGrid.UltraGrid: a DataGridView bound to the same DataSource, raising the grid's events.
+// Stand-in for Infragistics.Win.UltraWinGrid.UltraGrid: a DataGridView showing the list of the same DataSource, raising the grid's events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +11,7 @@ namespace Infragistics.Win.UltraWinGrid
 	/// <summary>
 	/// Rows and cells read and write the bound list; user edits on the DataGridView raise the matching grid events.
 	/// </summary>
-	public class UltraGrid : DataGridView
+	public class UltraGrid : DataGridView, ISupportInitialize
 	{
 		private readonly UltraGridLayout layout;
 		private readonly RowsCollection rows;
@@ -21,6 +21,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private object dataSource;
 		private string dataMember = "";
 		private bool inicializando;
+		private bool diferido;
 		private IList lista;
 		private PropertyDescriptorCollection propiedades;
 		private UltraGridRow activa;
@@ -211,6 +212,10 @@ namespace Infragistics.Win.UltraWinGrid
 		/// </summary>
 		private void Enlazar()
 		{
+			if (this.diferido)
+			{
+				return;
+			}
 			IList nueva = this.Resolver();
 			if (this.lista is IBindingList)
 			{
@@ -220,6 +225,8 @@ namespace Infragistics.Win.UltraWinGrid
 			this.propiedades = null;
 			this.filas.Clear();
 			this.filaAnterior = -1;
+			this.CancelEdit();
+			this.CurrentCell = null;
 			this.Columns.Clear();
 			UltraGridBand banda = this.layout.Bands[0];
 			foreach (UltraGridColumn columna in banda.Columns)
@@ -235,16 +242,16 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				((IBindingList)nueva).ListChanged += this.Lista_ListChanged;
 			}
-			foreach (PropertyDescriptor propiedad in ListBindingHelper.GetListItemProperties(nueva))
-			{
-				if (!typeof(IList).IsAssignableFrom(propiedad.PropertyType) && banda.Columns.Buscar(propiedad.Name) == null)
-				{
-					banda.Columns.Add(propiedad.Name);
-				}
-			}
 			this.inicializando = true;
 			try
 			{
+				foreach (PropertyDescriptor propiedad in ListBindingHelper.GetListItemProperties(nueva))
+				{
+					if (!typeof(IList).IsAssignableFrom(propiedad.PropertyType) && banda.Columns.Buscar(propiedad.Name) == null)
+					{
+						banda.Columns.Add(propiedad.Name);
+					}
+				}
 				if (this.eventManager.AllEventsEnabled && this.InitializeLayout != null)
 				{
 					this.InitializeLayout(this, new InitializeLayoutEventArgs(this.layout));
@@ -260,14 +267,29 @@ namespace Infragistics.Win.UltraWinGrid
 				columnas.Add(columna);
 			}
 			List<UltraGridColumn> ordenadas = new List<UltraGridColumn>(columnas);
-			ordenadas.Sort((a, b) => a.Header.VisiblePosition != b.Header.VisiblePosition
-				? a.Header.VisiblePosition.CompareTo(b.Header.VisiblePosition) : columnas.IndexOf(a).CompareTo(columnas.IndexOf(b)));
+			ordenadas.Sort((a, b) => a.Header.Orden != b.Header.Orden
+				? a.Header.Orden.CompareTo(b.Header.Orden) : columnas.IndexOf(a).CompareTo(columnas.IndexOf(b)));
 			foreach (UltraGridColumn columna in ordenadas)
 			{
 				this.EnlazarColumna(columna);
 			}
 			this.AplicarLayout();
 			this.Contar();
+		}
+
+		/// <summary>
+		/// The designer code sets the data, the bands and the handlers between BeginInit and EndInit; the grid binds at
+		/// EndInit, when all of them are in place.
+		/// </summary>
+		void ISupportInitialize.BeginInit()
+		{
+			this.diferido = true;
+		}
+
+		void ISupportInitialize.EndInit()
+		{
+			this.diferido = false;
+			this.Enlazar();
 		}
 
 		internal void AplicarLayout()
@@ -395,16 +417,16 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// Turns the add row into an item of the list (a new DataRow for a table), raising BeforeRowInsert and
-		/// AfterRowInsert; the row stays an add row until it is updated or left.
+		/// Turns the add row into an item of the list (a new DataRow for a table, holding the first value given to it),
+		/// raising BeforeRowInsert and AfterRowInsert; the row stays an add row until it is updated or left.
 		/// </summary>
-		internal bool Agregar(UltraGridRow fila)
+		internal bool Agregar(UltraGridRow fila, string columna, object valor)
 		{
 			if (this.lista == null)
 			{
 				return false;
 			}
-			BeforeRowInsertEventArgs antes = new BeforeRowInsertEventArgs(this.layout.Bands[0]);
+			BeforeRowInsertEventArgs antes = new BeforeRowInsertEventArgs();
 			if (this.BeforeRowInsert != null && this.eventManager.AllEventsEnabled)
 			{
 				this.BeforeRowInsert(this, antes);
@@ -417,6 +439,10 @@ namespace Infragistics.Win.UltraWinGrid
 			if (vista != null)
 			{
 				DataRow nueva = vista.Table.NewRow();
+				if (columna != null && vista.Table.Columns.Contains(columna))
+				{
+					nueva[columna] = valor ?? DBNull.Value;
+				}
 				this.filas[nueva] = fila;
 				vista.Table.Rows.Add(nueva);
 				foreach (DataRowView elemento in vista)
@@ -507,7 +533,7 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 			if (!e.Cancel && e.DisplayPromptMsg)
 			{
-				e.Cancel = MessageBox.Show("¿Desea borrar las " + e.Rows.Length + " filas seleccionadas?", "Borrar filas", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
+				e.Cancel = MessageBox.Show("Ha seleccionado " + e.Rows.Length + " fila(s) para borrar. ¿Desea borrarlas?", "Borrar filas", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
 			}
 		}
 
@@ -608,14 +634,15 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// Commits the cell being edited and the current row to the bound list.
+		/// Commits the cell being edited; every row is then updated (the list already holds their values).
 		/// </summary>
 		public void UpdateData()
 		{
 			this.EndEdit();
-			if (this.BindingContext != null && this.DataSource != null && this.lista != null)
+			foreach (UltraGridRow fila in this.filas.Values)
 			{
-				this.BindingContext[this.DataSource, this.DataMember].EndCurrentEdit();
+				fila.Agregada = false;
+				fila.Modificada = false;
 			}
 		}
 
@@ -655,15 +682,41 @@ namespace Infragistics.Win.UltraWinGrid
 			return true;
 		}
 
+		/// <summary>
+		/// Colours set on a row's CellAppearance or on a cell's Appearance show on the cell.
+		/// </summary>
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
 		{
 			base.OnCellFormatting(e);
 			UltraGridRow fila;
 			object item = e.RowIndex >= 0 && this.lista != null && e.RowIndex < this.lista.Count ? this.lista[e.RowIndex] : null;
-			if (item != null && this.filas.TryGetValue(item is DataRowView ? ((DataRowView)item).Row : item, out fila)
-				&& !fila.CellAppearance.BackColor.IsEmpty)
+			if (item == null || e.ColumnIndex < 0 || !this.filas.TryGetValue(item is DataRowView ? ((DataRowView)item).Row : item, out fila))
+			{
+				return;
+			}
+			UltraGridCell celda = fila.Cells.Existente(this.Columns[e.ColumnIndex].Name);
+			Appearance apariencia = celda == null ? null : celda.AppearanceDada;
+			if (apariencia != null && !apariencia.BackColor.IsEmpty)
+			{
+				e.CellStyle.BackColor = apariencia.BackColor;
+			}
+			else if (!fila.CellAppearance.BackColor.IsEmpty)
 			{
 				e.CellStyle.BackColor = fila.CellAppearance.BackColor;
+			}
+			if (apariencia != null && !apariencia.ForeColor.IsEmpty)
+			{
+				e.CellStyle.ForeColor = apariencia.ForeColor;
+			}
+		}
+
+		protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
+		{
+			base.OnCellBeginEdit(e);
+			UltraGridCell celda = this.Celda(e.RowIndex, e.ColumnIndex);
+			if (celda != null && !celda.CanEnterEditMode)
+			{
+				e.Cancel = true;
 			}
 		}
 

@@ -78,7 +78,6 @@ namespace Infragistics.Win.UltraWinGrid
 		private readonly UltraGrid grid;
 		private object item;
 		private readonly CellsCollection cells;
-		private Activation activation;
 
 		internal UltraGridRow(UltraGrid grid, object item)
 		{
@@ -89,7 +88,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public UltraGrid Grid { get { return this.grid; } }
 		public CellsCollection Cells { get { return this.cells; } }
-		public UltraGridBand Band { get { return this.grid.DisplayLayout.Bands[0]; } }
+		internal UltraGridBand Band { get { return this.grid.DisplayLayout.Bands[0]; } }
 		public Appearance Appearance { get; set; }
 		public Appearance CellAppearance { get; set; } = new Appearance();
 
@@ -118,19 +117,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		internal bool Agregada { get; set; }
 
-		public Activation Activation
-		{
-			get { return this.activation; }
-			set
-			{
-				this.activation = value;
-				DataGridViewRow fila = this.grid.FilaVista(this);
-				if (fila != null)
-				{
-					fila.ReadOnly = value != Activation.AllowEdit;
-				}
-			}
-		}
+		public Activation Activation { get; set; }
 
 		internal void Asignar(object nuevo)
 		{
@@ -158,7 +145,7 @@ namespace Infragistics.Win.UltraWinGrid
 				this.cells.Guardar(columna, valor);
 				return;
 			}
-			if (this.item == null && !this.grid.Agregar(this))
+			if (this.item == null && !this.grid.Agregar(this, columna, valor))
 			{
 				return;
 			}
@@ -275,6 +262,12 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
+		internal UltraGridCell Existente(string columna)
+		{
+			UltraGridCell celda;
+			return this.cells.TryGetValue(columna, out celda) ? celda : null;
+		}
+
 		internal object Suelto(string columna)
 		{
 			object valor;
@@ -311,13 +304,26 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public UltraGridRow Row { get { return this.row; } }
 		public UltraGridColumn Column { get { return this.column; } }
-		public UltraGridBand Band { get { return this.column.Band; } }
 		public Activation Activation { get; set; }
 		public bool IgnoreRowColActivation { get; set; }
 
+		/// <summary>
+		/// The cell's own activation, and its row's and column's unless it ignores them, must allow editing; a button
+		/// cell does not edit.
+		/// </summary>
 		public bool CanEnterEditMode
 		{
-			get { return this.Activation == Activation.AllowEdit && this.column.CellActivation == Activation.AllowEdit && this.row.Activation == Activation.AllowEdit; }
+			get
+			{
+				return this.Activation == Activation.AllowEdit && (this.column.Band == null || this.column.Band.Editable)
+					&& this.Style != ColumnStyle.Button && this.column.Style != ColumnStyle.Button
+					&& (this.IgnoreRowColActivation || (this.column.CellActivation == Activation.AllowEdit && this.row.Activation == Activation.AllowEdit));
+			}
+		}
+
+		internal Appearance AppearanceDada
+		{
+			get { return this.appearance; }
 		}
 
 		/// <summary>
