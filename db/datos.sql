@@ -3,12 +3,12 @@
 insert into ciudades (codigociudad, descripcion) values ('01', 'San Pedro Sula');
 insert into sucursales (numsucursal, descripcion, codigociudad) values ('01', 'Sucursal Central', '01');
 
--- The start user's authorization levels in the branch: 15 annuls mechanic commissions.
-insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 15);
-
 -- The start user's employee row and the salesperson categories (issue 3).
 insert into planilla.empleados (codigoempleado, primernombre, primerapellido, sucursal) values ('0001', 'Administrador', 'Sistema', '01');
 insert into planilla.categorias_vendedores (descripcion) values ('Asesor Junior'), ('Asesor'), ('Asesor Senior');
+
+-- The start user's authorization levels in the branch: 15 annuls mechanic commissions.
+insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 15);
 
 -- Documents and voiding: the start user authorizes exchanges/returns and pre-voids (level 12); the reasons.
 insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 12);
