@@ -1480,7 +1480,6 @@ namespace Galnelin.Bodega
                     drRow["Nombre"] = pdrDataReader.GetString(1);
                     dtTemporal.Rows.Add(drRow);
                 }
-                pdrDataReader.Close();
             }
             catch (Exception ex)
             {

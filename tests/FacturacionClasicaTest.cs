@@ -63,33 +63,6 @@ namespace Galnelin.Bodega.Tests
 			p.Responder(() => Pantallas.Evento(cbx, "Leave"));
 		}
 
-		/// <summary>
-		/// Runs the action while the first dialog of the type it opens gets the action given.
-		/// </summary>
-		private static void Dialogo<T>(Action pAccion, Action<T> pDialogo) where T : Form
-		{
-			bool bHecho = false;
-			Timer tTimer = new Timer { Interval = 50 };
-			tTimer.Tick += (sender, e) =>
-			{
-				T fDialogo = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Visible);
-				if (!bHecho && fDialogo != null)
-				{
-					bHecho = true;
-					pDialogo(fDialogo);
-				}
-			};
-			tTimer.Start();
-			try
-			{
-				pAccion();
-			}
-			finally
-			{
-				tTimer.Dispose();
-			}
-		}
-
 		private static void Firmar(Form pDialogo, string psUsuario, string psClave)
 		{
 			TextBox[] txt = pDialogo.Controls.OfType<TextBox>().ToArray();
