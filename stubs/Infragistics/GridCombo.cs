@@ -26,6 +26,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private UltraComboStyle dropDownStyle;
 		private Size preferredDropDownSize;
 		private bool recargando;
+		private bool textoCambiado;
 		private object valorAnterior;
 
 		public UltraCombo()
@@ -147,7 +148,13 @@ namespace Infragistics.Win.UltraWinGrid
 					object valor = this.Leer(((FilaCombo)this.Items[i]).Fila, this.ValueMember);
 					if (Equals(valor, value) || string.Equals(Convert.ToString(valor), Convert.ToString(value), StringComparison.OrdinalIgnoreCase))
 					{
+						string texto = this.Text;
+						this.textoCambiado = false;
 						this.SelectedIndex = i;
+						if (!this.textoCambiado && this.Text != texto)
+						{
+							this.OnTextChanged(EventArgs.Empty);
+						}
 						this.AvisarValor();
 						return;
 					}
@@ -242,8 +249,12 @@ namespace Infragistics.Win.UltraWinGrid
 			base.OnEnter(e);
 		}
 
+		/// <summary>
+		/// Mono's combo raises no TextChanged when an item is chosen by index; Value raises it where the text changed.
+		/// </summary>
 		protected override void OnTextChanged(EventArgs e)
 		{
+			this.textoCambiado = true;
 			if (this.recargando)
 			{
 				return;
