@@ -120,5 +120,39 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal(0, Control<UltraGrid>(f, "grdDetalle").Rows.Count);
 			}
 		}
+
+		[Fact]
+		public void FacturaDeDosLineasConMecanicoGuardaComisionesYExistenciasEImprime()
+		{
+			Pantallas.Escalar("insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, codigociudad, comision) values " +
+				"('T601', 'Mario Taller', now(), '1980-01-01', '01', 5) on conflict (codigomecanico) do update set comision = 5");
+			decimal dExistencia = Convert.ToDecimal(Pantallas.Escalar("select existencia from inventarios where codigoproducto = 'FIL-001'"));
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion f = Abrir(p);
+				Combo(p, f, "cbxCodigoCliente", "2000");
+				Linea(p, f, "FIL-001", 2, "10%");
+				Linea(p, f, "BUJ-002", 4);
+				Combo(p, f, "cbxCodigoVendedor", "01-01");
+				Combo(p, f, "cbxCodigoMecanico", "T601");
+				p.Respuesta = DialogResult.Yes;
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+
+				string sNumero = Ultima("facturas", "numerofactura");
+				Assert.StartsWith("01-", sNumero);
+				Assert.Equal("1|2000|Transportes Rápidos|680.00|30.00|97.50|747.50|Detallista", Pantallas.Escalar("select tipofactura || '|' || codigocliente " +
+					"|| '|' || nombrecliente || '|' || subtotal || '|' || descuento || '|' || impuesto || '|' || total || '|' || tipofacturacion from facturas " +
+					"where numerofactura = :p0", sNumero));
+				Assert.Equal("FIL-001 2.00 150.00 30.00;BUJ-002 4.00 95.00 0.00", Pantallas.Escalar("select string_agg(codigoproducto || ' ' || cantidad || ' ' " +
+					"|| precioventa || ' ' || descuento, ';' order by numerotransaccion) from facturasdetalle where numerofactura = :p0", sNumero));
+				Assert.Equal("01-01 11.70", Pantallas.Escalar("select codigovendedor || ' ' || comision from comisionvendedores where numerofactura = :p0", sNumero));
+				Assert.Equal("T601 29.25", Pantallas.Escalar("select codigomecanico || ' ' || comision from comisionmecanicos where numerofactura = :p0", sNumero));
+				Assert.Equal(dExistencia - 2, Convert.ToDecimal(Pantallas.Escalar("select existencia from inventarios where codigoproducto = 'FIL-001'")));
+				Assert.Equal(-6m, Convert.ToDecimal(Pantallas.Escalar("select sum(cantidad) from movimientosinventario where numerodocumento = :p0", sNumero)));
+				Assert.Contains("FACTURA DE CONTADO", Impresion("factura-" + sNumero));
+				Assert.Contains("Mario Taller", Impresion("comision-" + sNumero));
+				Assert.Equal(0, Control<UltraGrid>(f, "grdDetalle").Rows.Count);
+			}
+		}
 	}
 }
