@@ -104,7 +104,7 @@ namespace Galnelin.Bodega.Tests
 				Linea(p, f, "BUJ-002", 4);
 				Combo(p, f, "cbxCodigoVendedor", "01-01");
 				Assert.Equal("680.00|30.00|97.50|747.50", string.Join("|", new[] { "txtSubTotal", "txtDescuento", "txtImpuesto", "txtTotal" }
-					.Select(c => Control<UltraCurrencyEditor>(f, c).Text)));
+					.Select(c => Control<UltraCurrencyEditor>(f, c).Value.ToString("0.00"))));
 				p.Respuesta = DialogResult.Yes;
 				p.Responder(() => Pantallas.Tecla(f, Keys.F5));
 
@@ -152,6 +152,63 @@ namespace Galnelin.Bodega.Tests
 				Assert.Contains("FACTURA DE CONTADO", Impresion("factura-" + sNumero));
 				Assert.Contains("Mario Taller", Impresion("comision-" + sNumero));
 				Assert.Equal(0, Control<UltraGrid>(f, "grdDetalle").Rows.Count);
+			}
+		}
+
+		/// <summary>
+		/// A quote of the branch for the credit account CR-2000: one line of ACE-003, 2 at 520 less 20 each.
+		/// </summary>
+		private static void Cotizacion(string psNumero)
+		{
+			Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = :p0; delete from cotizaciones where numerocotizacion = :p0; " +
+				"insert into cotizaciones (numerocotizacion, sucursal, codigocliente, cuentacredito, nombrecliente, tipofactura, subtotal, descuento, " +
+				"impuesto, total, codigovendedor, atencion) values (:p0, '01', '2000', 'CR-2000', 'TRANSPORTES RAPIDOS S.A.', 2, 1040, 40, 150, 1150, " +
+				"'01-01', 'Compras'); insert into cotizacionesdetalle (numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa, " +
+				"descuento) values (:p0, '01', 'ACE-003', 'ACEITE 20W50 GALON', 2, 520, 20)", psNumero);
+		}
+
+		private static void Credito(Pantallas p, frmFacturacion f, string psCuenta)
+		{
+			UltraCombo cbxTipoFactura = Control<UltraCombo>(f, "cbxTipoFactura");
+			cbxTipoFactura.Text = "Crédito";
+			p.Responder(() => Pantallas.Evento(cbxTipoFactura, "Leave"));
+			Combo(p, f, "cbxCodigoCliente", psCuenta);
+		}
+
+		[Fact]
+		public void CotizacionRecuperadaSeFacturaAlCreditoConElCargoALaCuenta()
+		{
+			Cotizacion("CT601");
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion f = Abrir(p);
+				Credito(p, f, "CR-2000");
+				UltraMaskedEdit txtDiasCredito = Control<UltraMaskedEdit>(f, "txtDiasCredito");
+				txtDiasCredito.Text = "15";
+				p.Responder(() => Pantallas.Evento(txtDiasCredito, "Leave"));
+				Pantallas.EnDialogo<frmBuscarDocumento>(() => Pantallas.Tecla(f, Keys.F3), d =>
+				{
+					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
+					Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = "CT601";
+					Pantallas.Tecla(d, Keys.F4);
+					Pantallas.Tecla(d, Keys.F9);
+				});
+				Assert.Equal("Compras", Control<UltraTextEditor>(f, "txtAtencion").Text);
+				Assert.Equal("1040.00|40.00|150.00|1150.00", string.Join("|", new[] { "txtSubTotal", "txtDescuento", "txtImpuesto", "txtTotal" }
+					.Select(c => Control<UltraCurrencyEditor>(f, c).Value.ToString("0.00"))));
+				Combo(p, f, "cbxCodigoVendedor", "01-01");
+				p.Respuesta = DialogResult.Yes;
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+
+				string sNumero = Convert.ToString(Pantallas.Escalar("select numerofactura from facturas where numerocotizacion = 'CT601'"));
+				Assert.Equal("2|2000|CR-2000|15|1150.00", Pantallas.Escalar("select tipofactura || '|' || codigocliente || '|' || cuentacredito || '|' || " +
+					"diascredito || '|' || total from facturas where numerofactura = :p0", sNumero));
+				Assert.Equal("1150.00|15", Pantallas.Escalar("select cargo || '|' || (fechavencimiento - fecha::date) from movimientosclientes " +
+					"where numerodocumento = :p0 and cuentacredito = 'CR-2000'", sNumero));
+				Assert.Equal(true, Pantallas.Escalar("select facturada from cotizaciones where numerocotizacion = 'CT601'"));
+				Assert.Equal("true|1000", Pantallas.Escalar("select credito || '|' || (extract(year from fechavencimiento) - extract(year from fecha)) " +
+					"from comisionvendedores where numerofactura = :p0", sNumero));
+				Assert.Contains("CR-2000", Impresion("factura-" + sNumero));
 			}
 		}
 	}
