@@ -350,8 +350,8 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// The value of the bound item; setting another value writes through and raises BeforeCellUpdate and
-		/// AfterCellUpdate.
+		/// The value of the bound item; setting another value writes through (also to the editor, when the cell is being
+		/// edited) and raises BeforeCellUpdate and AfterCellUpdate.
 		/// </summary>
 		public object Value
 		{
@@ -375,6 +375,10 @@ namespace Infragistics.Win.UltraWinGrid
 					return;
 				}
 				this.row.Escribir(this.column.Key, value);
+				if (grid.EnEdicion(this))
+				{
+					grid.EditingControl.Text = this.TextoGuardado;
+				}
 				grid.LanzarAfterCellUpdate(this);
 			}
 		}
