@@ -39,7 +39,7 @@ namespace Galnelin.Bodega.Tests
 		/// Enters a line in the detail as the clerk does: the code, the quantity, the discount where given, then Enter
 		/// on the discount for the next line (the first line is opened from the work-order box).
 		/// </summary>
-		private static void Linea(Pantallas p, frmFacturacion f, string psCodigo, int piCantidad, string psDescuento = "0")
+		private static void Linea(Pantallas p, frmFacturacion f, string psCodigo, int piCantidad, string psDescuento = "0", params DialogResult[] pRespuestas)
 		{
 			UltraGrid grd = Control<UltraGrid>(f, "grdDetalle");
 			if (grd.Rows.Count == 0)
@@ -53,7 +53,7 @@ namespace Galnelin.Bodega.Tests
 				Celda(grd, iFila, "cantidad", piCantidad.ToString());
 				Celda(grd, iFila, "descuento", psDescuento);
 				Pantallas.Evento(grd, "KeyDown", new KeyEventArgs(Keys.Return));
-			});
+			}, pRespuestas);
 		}
 
 		private static void Combo(Pantallas p, frmFacturacion f, string psCombo, string psTexto)
@@ -209,6 +209,75 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("true|1000", Pantallas.Escalar("select credito || '|' || (extract(year from fechavencimiento) - extract(year from fecha)) " +
 					"from comisionvendedores where numerofactura = :p0", sNumero));
 				Assert.Contains("CR-2000", Impresion("factura-" + sNumero));
+			}
+		}
+
+		[Fact]
+		public void CancelarLimpiaLaPantallaYCerrarPideConfirmacion()
+		{
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion f = Abrir(p);
+				Combo(p, f, "cbxCodigoCliente", "2000");
+				Linea(p, f, "FIL-001", 1);
+				p.Responder(() => Pantallas.Tecla(f, Keys.F8));
+				Assert.Equal(0, Control<UltraGrid>(f, "grdDetalle").Rows.Count);
+				Assert.Equal("", Control<UltraTextEditor>(f, "txtNombreCliente").Text);
+				Assert.Equal(0m, Control<UltraCurrencyEditor>(f, "txtTotal").Value);
+
+				p.Responder(() => Pantallas.Tecla(f, Keys.F12), DialogResult.No);
+				Assert.False(f.IsDisposed);
+				p.Responder(() => Pantallas.Tecla(f, Keys.F12), DialogResult.Yes);
+				Assert.True(f.IsDisposed);
+			}
+		}
+
+		[Fact]
+		public void BusquedaDeProductoDaElPrecioDelTipoDeFacturacionEnLaMonedaDeLaSucursal()
+		{
+			Pantallas.Escalar("update monedas set tasacambio = 2 where codigomoneda = 1");
+			try
+			{
+				using (Pantallas p = new Pantallas())
+				{
+					frmFacturacion f = Abrir(p, "Venta Mayorista");
+					Pantallas.Evento(Control<UltraMaskedEdit>(f, "txtNumeroOrdenTrabajo"), "KeyDown", new KeyEventArgs(Keys.Return));
+					UltraGrid grd = Control<UltraGrid>(f, "grdDetalle");
+					Pantallas.EnDialogo<Galnelin.Bodega.V2.Busqueda.frmConsultaProducto>(() => Pantallas.Evento(grd, "KeyDown", new KeyEventArgs(Keys.F2)), d =>
+					{
+						d.Controls.OfType<TextBox>().Single().Text = "20W50";
+						d.Controls.OfType<Panel>().Single().Controls.OfType<NumericUpDown>().Single().Value = 3;
+						((Button)d.AcceptButton).PerformClick();
+					});
+					Assert.Equal("ACE-003|3|960|2880", string.Join("|", new[] { "codigoproducto", "cantidad", "precioventa", "total" }
+						.Select(c => grd.Rows[0].Cells[c].Value)));
+				}
+			}
+			finally
+			{
+				Pantallas.Escalar("update monedas set tasacambio = 1 where codigomoneda = 1");
+			}
+		}
+
+		[Fact]
+		public void DescuentoMayorAlPermitidoSinClaveVuelveACeroYPrecioMenorPasaConLaClaveDelSupervisor()
+		{
+			Supervisor();
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion f = Abrir(p);
+				UltraGrid grd = Control<UltraGrid>(f, "grdDetalle");
+				Linea(p, f, "FIL-001", 1, "20%", DialogResult.OK, DialogResult.No);
+				Assert.Contains("El descuento máximo es 10% del precio (15.00).", p.Mensajes[0]);
+				Assert.Contains("Desea ingresar clave?", p.Mensajes[1]);
+				Assert.Equal(0m, Convert.ToDecimal(grd.Rows[0].Cells["descuento"].Value));
+				Assert.Equal(0m, Control<UltraCurrencyEditor>(f, "txtDescuento").Value);
+
+				Pantallas.EnDialogo<frmValidarUsuario>(() => p.Responder(() => Celda(grd, 0, "precioventa", "100"), DialogResult.OK, DialogResult.Yes),
+					d => Firmar(d, "S601", "super"));
+				Assert.Contains("El precio ingresado es menor que el precio de venta normal.", p.Mensajes[2]);
+				Assert.Equal(100m, Convert.ToDecimal(grd.Rows[0].Cells["precioventa"].Value));
+				Assert.Equal(100m, Control<UltraCurrencyEditor>(f, "txtSubTotal").Value);
 			}
 		}
 	}

@@ -46,7 +46,6 @@ namespace Galnelin.Bodega.V2.Busqueda
 			this.Controls.Add(this.txtBuscar);
 			this.Controls.Add(pnlPie);
 			this.AcceptButton = this.cmdAceptar;
-			this.grdProductos.DataSource = this.dtProductos;
 			this.txtBuscar.TextChanged += new EventHandler(this.txtBuscar_TextChanged);
 			this.cmdAceptar.Click += new EventHandler(this.cmdAceptar_Click);
 			this.grdProductos.CellDoubleClick += new DataGridViewCellEventHandler(this.grdProductos_CellDoubleClick);
@@ -72,6 +71,8 @@ namespace Galnelin.Bodega.V2.Busqueda
 				this.dtProductos.Clear();
 				pdaProductos.Fill(this.dtProductos);
 			}
+			this.grdProductos.DataSource = null;
+			this.grdProductos.DataSource = this.dtProductos;
 			this.txtBuscar.Text = "";
 			this.nudCantidad.Value = 1;
 			this.txtBuscar.Focus();
