@@ -21,12 +21,12 @@ namespace Galnelin.Core
 
 		public bool RecuperarRegistro(string psNumeroFactura)
 		{
-			return this.Recuperar(SELECT + "where numerofactura = :numerofactura order by sucursal limit 1", psNumeroFactura, null);
+			return this.Recuperar(CONSULTA + "where numerofactura = :numerofactura order by sucursal limit 1", psNumeroFactura, null);
 		}
 
 		public bool RecuperarRegistro(string psNumeroFactura, string psSucursal)
 		{
-			return this.Recuperar(SELECT + "where numerofactura = :numerofactura and sucursal = :sucursal", psNumeroFactura, psSucursal);
+			return this.Recuperar(CONSULTA + "where numerofactura = :numerofactura and sucursal = :sucursal", psNumeroFactura, psSucursal);
 		}
 
 		private bool Recuperar(string psSql, string psNumeroFactura, string psSucursal)
@@ -110,7 +110,7 @@ namespace Galnelin.Core
 			pscCommand.ExecuteNonQuery();
 		}
 
-		private const string SELECT = "select numerofactura, sucursal, tipofactura, es_ccp, fechaemision, codigocliente, cuentacredito, " +
+		private const string CONSULTA = "select numerofactura, sucursal, tipofactura, es_ccp, fechaemision, codigocliente, cuentacredito, " +
 			"nombrecliente, subtotal, descuento, total, nula, procesadocontablemente, ordentrabajoid, correlativo_generado, cliente_experto_id, " +
 			"cliente_exclusivo_id, pagadaencaja, exists (select 1 from facturas_preanuladas p where p.numerofactura = f.numerofactura " +
 			"and p.sucursal = f.sucursal) from facturas f ";
