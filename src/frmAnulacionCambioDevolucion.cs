@@ -463,6 +463,7 @@ namespace Galnelin.Bodega
 			this.Controls.Add(this.groupBox1);
 			this.Name = "frmAnulacionCambioDevolucion";
 			this.Text = "Anulación De Cambio Devolución";
+			this.KeyPreview = true;
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmAnulacionCambioDevolucion_KeyDown);
 			this.Load += new System.EventHandler(this.frmAnulacionCambioDevolucion_Load);
 			((System.ComponentModel.ISupportInitialize)(this.txtFechaEmision)).EndInit();
