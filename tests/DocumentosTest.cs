@@ -132,9 +132,10 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
-		public void PendientesMarcaUnaFacturaYLaLibera()
+		public void PendientesMarcaUnaFacturaYUnCambioDevolucionYLosLibera()
 		{
 			Factura("T5301");
+			CambioDevolucion("C5301");
 			using (Pantallas p = new Pantallas())
 			{
 				frmFacturasPendientes f = p.Abrir<frmFacturasPendientes>("Documentos", "Facturas Pendientes");
@@ -149,6 +150,14 @@ namespace Galnelin.Bodega.Tests
 				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdLiberar").PerformClick());
 				Assert.Equal(new[] { "Factura Actualizada", "Factura Actualizada" }, p.Mensajes.Select(m => m.Split('|')[0]));
 				Assert.Equal("false|2026-12-20 00:00:00", Pantallas.Escalar("select facturapendiente || '|' || fechafacturaliberada from facturas where numerofactura = 'T5301'"));
+
+				Pantallas.Control<UltraOptionSet>(f, "ultraOptionSet1").CheckedIndex = 1;
+				Pantallas.Control<UltraTextEditor>(f, "teNumeroFactura").Text = "C5301";
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdPostear").PerformClick());
+				cbxFacturasPendientes.Value = "C5301";
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdLiberar").PerformClick());
+				Assert.Equal(new[] { "Cambio/Devolucion Actualizado", "Cambio/Devolucion Actualizado" }, p.Mensajes.Skip(2).Select(m => m.Split('|')[0]));
+				Assert.Equal("false|2026-12-20 00:00:00", Pantallas.Escalar("select cdpendiente || '|' || fechacdliberado from cambiosdevoluciones where numerodocumento = 'C5301'"));
 			}
 		}
 
