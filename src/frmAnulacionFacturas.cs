@@ -229,9 +229,6 @@ namespace Galnelin.Bodega
 			// 
 			this.ilImagenes.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("ilImagenes.ImageStream")));
 			this.ilImagenes.TransparentColor = System.Drawing.Color.Transparent;
-			this.ilImagenes.Images.SetKeyName(0, "");
-			this.ilImagenes.Images.SetKeyName(1, "");
-			this.ilImagenes.Images.SetKeyName(2, "");
 			// 
 			// cmdCerrar
 			// 
