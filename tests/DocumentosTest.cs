@@ -17,7 +17,7 @@ namespace Galnelin.Bodega.Tests
 		/// </summary>
 		public static void Factura(string psNumero, string psColumnas = "", params object[] pValores)
 		{
-			Pantallas.Escalar("delete from facturas where numerofactura = :p0", psNumero);
+			Pantallas.Escalar("delete from facturasdetalle where numerofactura = :p0; delete from facturas where numerofactura = :p0", psNumero);
 			string sValores = string.Concat(Enumerable.Range(1, pValores.Length).Select(i => ", :p" + i));
 			Pantallas.Escalar("insert into facturas (numerofactura, sucursal, nombrecliente, codigocliente, cuentacredito, subtotal, total" + psColumnas +
 				") values (:p0, '01', 'Ferretería Rojas', 'C-10', 'CR-10', 100, 115" + sValores + ")", new object[] { psNumero }.Concat(pValores).ToArray());
@@ -25,7 +25,7 @@ namespace Galnelin.Bodega.Tests
 
 		public static void CambioDevolucion(string psNumero, string psColumnas = "", params object[] pValores)
 		{
-			Pantallas.Escalar("delete from cambiosdevoluciones where numerodocumento = :p0", psNumero);
+			Pantallas.Escalar("delete from cambiosdevolucionesdetalle where numerodocumento = :p0; delete from cambiosdevoluciones where numerodocumento = :p0", psNumero);
 			string sValores = string.Concat(Enumerable.Range(1, pValores.Length).Select(i => ", :p" + i));
 			Pantallas.Escalar("insert into cambiosdevoluciones (numerodocumento, sucursal, nombrecliente" + psColumnas + ") values (:p0, '01', 'Ferretería Rojas'" +
 				sValores + ")", new object[] { psNumero }.Concat(pValores).ToArray());
