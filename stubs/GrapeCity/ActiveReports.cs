@@ -12,8 +12,8 @@ using GrapeCity.ActiveReports.SectionReportModel;
 namespace GrapeCity.ActiveReports
 {
 	/// <summary>
-	/// A report: Run() lays out its sections, the detail once for each row of DataSource, as text lines in the pages
-	/// of Document.
+	/// A report: Run() lays out its sections as text lines in the pages of Document: the report header once, the page
+	/// header atop each page, the detail once for each row of DataSource, then the report footer.
 	/// </summary>
 	public class SectionReport : IDisposable
 	{
@@ -42,11 +42,9 @@ namespace GrapeCity.ActiveReports
 		{
 			DataTable dtFilas = this.DataSource as DataTable ?? new DataTable();
 			DataRow drPrimera = dtFilas.Rows.Count > 0 ? dtFilas.Rows[0] : null;
+			List<string> lsInicio = this.scSections.Where(s => s.Type == SectionType.ReportHeader).Select(s => s.Linea(drPrimera, dtFilas)).ToList();
+			List<string> lsEncabezado = this.scSections.Where(s => s.Type == SectionType.PageHeader).Select(s => s.Linea(drPrimera, dtFilas)).ToList();
 			List<string> lsCuerpo = new List<string>();
-			foreach (Section sSeccion in this.scSections.Where(s => s.Type == SectionType.ReportHeader))
-			{
-				lsCuerpo.Add(sSeccion.Linea(drPrimera, dtFilas));
-			}
 			foreach (DataRow drFila in dtFilas.Rows)
 			{
 				foreach (Section sSeccion in this.scSections.Where(s => s.Type == SectionType.Detail))
@@ -58,16 +56,22 @@ namespace GrapeCity.ActiveReports
 			{
 				lsCuerpo.Add(sSeccion.Linea(drPrimera, dtFilas));
 			}
-			List<string> lsEncabezado = this.scSections.Where(s => s.Type == SectionType.PageHeader).Select(s => s.Linea(drPrimera, dtFilas)).ToList();
-			int iPorPagina = Math.Max(1, this.psPageSettings.LinesPerPage - lsEncabezado.Count);
 			this.sdDocument.Pages.Clear();
-			for (int i = 0; i == 0 || i < lsCuerpo.Count; i += iPorPagina)
+			int i = 0;
+			do
 			{
 				Page pPagina = new Page();
+				if (this.sdDocument.Pages.Count == 0)
+				{
+					pPagina.Lines.AddRange(lsInicio);
+				}
 				pPagina.Lines.AddRange(lsEncabezado);
-				pPagina.Lines.AddRange(lsCuerpo.Skip(i).Take(iPorPagina));
+				int iCaben = Math.Max(1, this.psPageSettings.LinesPerPage - pPagina.Lines.Count);
+				pPagina.Lines.AddRange(lsCuerpo.Skip(i).Take(iCaben));
+				i += iCaben;
 				this.sdDocument.Pages.Add(pPagina);
 			}
+			while (i < lsCuerpo.Count);
 		}
 
 		public void Dispose()
@@ -98,7 +102,7 @@ namespace GrapeCity.ActiveReports
 			{
 				sArchivo = sArchivo.Replace(c, '_');
 			}
-			File.WriteAllText(Path.Combine(sCarpeta, sArchivo), pDocument.Texto(), Encoding.UTF8);
+			File.WriteAllText(Path.Combine(sCarpeta, sArchivo), pDocument.Texto(), new UTF8Encoding(false));
 			return true;
 		}
 	}

@@ -24,6 +24,7 @@ namespace GrapeCity.ActiveReports.Viewer.Win
 			this.txtPaginas.WordWrap = false;
 			this.txtPaginas.Font = new Font(FontFamily.GenericMonospace, 9F);
 			this.txtPaginas.Dock = DockStyle.Fill;
+			this.txtPaginas.GotFocus += (sender, e) => this.txtPaginas.Select(0, 0);
 			this.tsToolbar.Items.Add("Imprimir", null, (sender, e) => this.Imprimir());
 			this.Controls.Add(this.txtPaginas);
 			this.Controls.Add(this.tsToolbar);

@@ -5,7 +5,7 @@ using GrapeCity.ActiveReports.Viewer.Win;
 namespace Galnelin.Reportes
 {
 	/// <summary>
-	/// The preview of a report: runs it and shows its pages in the viewer, whose toolbar prints them.
+	/// The preview of a report: runs it and shows its pages in the viewer, whose toolbar prints them; Esc closes it.
 	/// </summary>
 	public class frmReporteador : Form
 	{
@@ -19,6 +19,14 @@ namespace Galnelin.Reportes
 			this.Controls.Add(this.vReporte);
 			this.Text = "Vista Previa";
 			this.Size = new System.Drawing.Size(800, 600);
+			this.KeyPreview = true;
+			this.KeyDown += (sender, e) =>
+			{
+				if (e.KeyCode == Keys.Escape)
+				{
+					this.Close();
+				}
+			};
 		}
 	}
 }

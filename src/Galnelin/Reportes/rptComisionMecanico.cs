@@ -21,7 +21,7 @@ namespace Galnelin.Reportes
 				"left join mecanicos m on m.codigomecanico = cm.codigomecanico where cm.numerofactura = :numero and cm.sucursal = :sucursal",
 				"numero", psNumeroComision.Trim(), "sucursal", psSucursal.Trim());
 			this.Linea(SectionType.ReportHeader, Texto("COMPROBANTE DE COMISIÓN DE MECÁNICO", 40));
-			this.Linea(SectionType.ReportHeader, Texto("Comprobante No.:"), Campo("numerodocumento"), Texto("Documento:"), Texto(psNumero.Trim()));
+			this.Linea(SectionType.ReportHeader, Texto("Comprobante No.:", 18), Campo("numerodocumento", 14), Texto("Documento:"), Texto(psNumero.Trim()));
 			this.Linea(SectionType.ReportHeader, Texto("Fecha:"), Campo("fecha", 16, "dd/MM/yyyy"), Texto("Estado:"), Campo("estado"));
 			this.Linea(SectionType.ReportHeader, Texto("Mecánico:"), Campo("codigomecanico", 8), Campo("nombre", 40));
 			this.Linea(SectionType.ReportHeader, Texto("Taller:"), Campo("nombretaller", 40));

@@ -43,7 +43,7 @@ namespace Galnelin.Reportes
 			this.Linea(SectionType.ReportHeader, Texto("VENTAS POR TIPO", 40));
 			this.Linea(SectionType.ReportHeader, Texto("Sucursal " + psSucursal.Trim() + ", del " + pdInicio.ToString("dd/MM/yyyy") + " al " +
 				pdFin.ToString("dd/MM/yyyy") + (psCodigoProducto.Trim() == "" ? "" : ", producto " + psCodigoProducto.Trim()), 70));
-			this.Linea(SectionType.PageHeader, lsNiveles.Select(n => Texto(n.Substring(6), 12)).Concat(new[] { Texto("Cantidad"), Texto("Venta") }).ToArray());
+			this.Linea(SectionType.PageHeader, lsNiveles.Select(n => Texto(char.ToUpper(n[6]) + n.Substring(7), 12)).Concat(new[] { Texto("Cantidad"), Texto("Venta") }).ToArray());
 			this.Linea(SectionType.Detail, lsNiveles.Select(n => Campo(n, 12)).Concat(new[] { Campo("cantidad", 16, "#,##0.##"), Campo("venta", 16, "#,##0.00") }).ToArray());
 			this.Linea(SectionType.ReportFooter, Texto("Total:", 12 * lsNiveles.Count + 16), Total("venta"));
 		}
