@@ -48,7 +48,12 @@ namespace Galnelin.Bodega.Tests
 				frmGenerarComision f = p.Abrir<frmGenerarComision>("Comisiones", "Generar o Modificar Comisión");
 				Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroFactura").Text = "4001";
 				UltraMaskedEdit txtCodigoMecanico = Pantallas.Control<UltraMaskedEdit>(f, "txtCodigoMecanico");
-				txtCodigoMecanico.Text = "801";
+				Pantallas.EnDialogo<V2.Busqueda.frmBusquedaCodigo>(() => Pantallas.Evento(txtCodigoMecanico, "KeyDown", new KeyEventArgs(Keys.F2)), d =>
+				{
+					Pantallas.Control<TextBox>(d, "txtNombre").Text = "pedro";
+					((Button)d.AcceptButton).PerformClick();
+				});
+				Assert.Equal("801", txtCodigoMecanico.Text);
 				Pantallas.Evento(txtCodigoMecanico, "KeyDown", new KeyEventArgs(Keys.Return));
 				p.Respuesta = DialogResult.Yes;
 				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdGenerar").PerformClick());
