@@ -30,6 +30,7 @@ namespace Galnelin.Bodega
 
 			this.IsMdiContainer = true;
 			this.Text = "Galnelin Bodega - Facturación";
+			this.Size = new System.Drawing.Size(1024, 768);
 			this.WindowState = FormWindowState.Maximized;
 			this.MainMenuStrip = this.msMenu;
 			this.Controls.Add(this.msMenu);
