@@ -280,5 +280,63 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal(100m, Control<UltraCurrencyEditor>(f, "txtSubTotal").Value);
 			}
 		}
+
+		[Fact]
+		public void CuentaDeOtraCiudadPasaConLaClaveDelSupervisorYLaVencidaSinEllaNo()
+		{
+			Supervisor();
+			Pantallas.Escalar("insert into ciudades (codigociudad, descripcion) values ('T6', 'Tegucigalpa') on conflict do nothing; " +
+				"insert into clientescredito (cuentacredito, codigocliente, nombre, codigociudad) values ('CR-T602', '2000', 'RAPIDOS CAPITAL', 'T6'), " +
+				"('CR-T603', '2000', 'RAPIDOS MOROSO', '01') on conflict do nothing; delete from movimientosclientes where cuentacredito = 'CR-T603'; " +
+				"insert into movimientosclientes (sucursal, numerodocumento, tipodocumento, cuentacredito, cargo, fechavencimiento) " +
+				"values ('01', 'T603', 'FAC', 'CR-T603', 500, current_date - 10)");
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion f = Abrir(p);
+				UltraTextEditor txtNombreCliente = Control<UltraTextEditor>(f, "txtNombreCliente");
+				p.Respuesta = DialogResult.Yes;
+				Pantallas.EnDialogo<frmValidacionUsuario>(() => Credito(p, f, "CR-T602"), d => Firmar(d, "S601", "super"));
+				Assert.Contains("otra ciudad", p.Mensajes.Last());
+				Assert.Equal("RAPIDOS CAPITAL", txtNombreCliente.Text);
+
+				p.Respuesta = DialogResult.No;
+				Pantallas.EnDialogo<Galnelin.Reportes.frmBusquedaCadena>(() => Combo(p, f, "cbxCodigoCliente", "CR-T603"), d => d.Close());
+				Assert.Contains("saldo vencido", p.Mensajes.Last());
+				Assert.NotEqual("RAPIDOS MOROSO", txtNombreCliente.Text);
+			}
+		}
+
+		[Fact]
+		public void ErroresDeProductoVendedorYFormaDePagoSeMuestran()
+		{
+			Pantallas.Escalar("insert into sucursales (numsucursal, descripcion, codigociudad) values ('T6', 'Sucursal Prueba', '01') on conflict do nothing; " +
+				"insert into vendedores (codigovendedor, nombre, sucursal, fechaingreso) values ('T6-01', 'Vendedor Otra', 'T6', now()) on conflict do nothing");
+			try
+			{
+				using (Pantallas p = new Pantallas())
+				{
+					frmFacturacion f = Abrir(p);
+					Pantallas.Evento(Control<UltraMaskedEdit>(f, "txtNumeroOrdenTrabajo"), "KeyDown", new KeyEventArgs(Keys.Return));
+					UltraGrid grd = Control<UltraGrid>(f, "grdDetalle");
+					grd.PerformAction(UltraGridAction.EnterEditMode);
+					grd.EditingControl.Text = "NO-EXISTE";
+					p.Responder(() => grd.PerformAction(UltraGridAction.ExitEditMode));
+					Assert.Contains("El código de producto ingresado no existe.", p.Mensajes[0]);
+					Combo(p, f, "cbxCodigoVendedor", "T6-01");
+					Assert.Contains("Debe seleccionar un código de vendedor válido.", p.Mensajes.Last());
+					Assert.False(Control<Infragistics.Win.Misc.UltraButton>(f, "cmdFacturar").Enabled);
+
+					Control<UltraCombo>(f, "cbxFormaPago").Value = "Tarj. Crédito";
+					UltraCombo cbxTipoFactura = Control<UltraCombo>(f, "cbxTipoFactura");
+					p.Responder(() => cbxTipoFactura.Value = "Crédito");
+					Assert.Contains("No puede seleccionar 'Crédito'", p.Mensajes.Last());
+					Assert.Equal("Contado", cbxTipoFactura.Text);
+				}
+			}
+			finally
+			{
+				Pantallas.Escalar("delete from vendedores where codigovendedor = 'T6-01'; delete from sucursales where numsucursal = 'T6'");
+			}
+		}
 	}
 }
