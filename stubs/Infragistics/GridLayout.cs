@@ -251,7 +251,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			UltraGrid grid = this.Layout.Grid;
 			UltraGridRow fila = new UltraGridRow(grid, null);
-			grid.Agregar(fila);
+			grid.Agregar(fila, null, null);
 			grid.ActiveRow = fila;
 			return fila;
 		}
@@ -389,7 +389,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public string Key { get; set; }
 		internal bool Suelta { get; private set; }
 		internal bool Declarada { get; set; }
-		public UltraGridBand Band { get; internal set; }
+		internal UltraGridBand Band { get; set; }
 		public ColumnHeader Header { get { return this.header; } }
 		public RowLayoutColumnInfo RowLayoutColumnInfo { get { return this.rowLayoutColumnInfo; } }
 		public DefaultableBoolean AllowRowFiltering { get; set; }
@@ -483,7 +483,6 @@ namespace Infragistics.Win.UltraWinGrid
 				this.columna.HeaderText = this.header.Caption;
 			}
 			this.columna.DefaultCellStyle.Format = this.format;
-			this.columna.ReadOnly = this.cellActivation != Activation.AllowEdit || (this.Band != null && !this.Band.Editable);
 			if (!this.cellAppearance.BackColor.IsEmpty)
 			{
 				this.columna.DefaultCellStyle.BackColor = this.cellAppearance.BackColor;
