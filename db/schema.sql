@@ -442,3 +442,80 @@ create table mayoreo.facturas (
 create function mayoreo.sp_procedimiento_anulacion_factura(p_numerofactura varchar, p_sucursal varchar) returns void as $$
 	delete from mayoreo.facturas where numerofactura = p_numerofactura and sucursal = p_sucursal;
 $$ language sql;
+
+-- Invoice-line grid and exchange/return
+
+-- Loyalty promotions in force from fecha_inicio to fecha_fin (open when null) at a branch (every branch when null)
+-- for a loyalty customer (every customer when null); tipo_promocion: 1 liquidation (cost plus margin), 2 % over the
+-- offer price, 3 % discount, 4 buy X take Y, 10 outlet.
+create table lealtad.promociones (
+	promocionid serial primary key,
+	descripcion varchar(100) not null,
+	tipo_promocion int not null,
+	sucursal varchar(3),
+	clienteid int,
+	activa boolean not null default true,
+	fecha_inicio date not null default current_date,
+	fecha_fin date,
+	es_excluyente boolean not null default false,
+	aplica_cualquier_forma_pago boolean not null default true,
+	compre_x_unidades int not null default 0,
+	lleve_y_unidades int not null default 0,
+	porcentaje_utilidad_adicional numeric(6,2) not null default 0,
+	porcentaje_sobre_precio_oferta numeric(6,2) not null default 0,
+	porcentaje_descuento_unidades_lleva numeric(6,2) not null default 0,
+	porcentaje_descuento numeric(6,2) not null default 0
+);
+
+create table lealtad.promociones_productos (
+	promocionid int not null references lealtad.promociones,
+	codigoproducto varchar(20) not null,
+	primary key (promocionid, codigoproducto)
+);
+
+-- Lot promotions: buying a multiple of multiplo_x units of the products query_productos lists gives porcentaje off.
+create table lealtad.promocion_compre_multiplo_x_a_y_descuento (
+	promo_por_lote_id serial primary key,
+	descripcion varchar(100) not null,
+	multiplo_x int not null,
+	porcentaje numeric(6,2) not null,
+	fecha_inicio timestamp not null default now(),
+	fecha_fin timestamp,
+	query_productos text not null,
+	excluyente boolean not null default false,
+	activa boolean not null default true
+);
+
+-- The branches where a lot promotion runs.
+create table lealtad.promocion_lote_sucursales (
+	promo_por_lote_id int not null references lealtad.promocion_compre_multiplo_x_a_y_descuento,
+	sucursal varchar(3) not null,
+	primary key (promo_por_lote_id, sucursal)
+);
+
+create function lealtad.sp_recuperar_registro_promo(p_promo_id int)
+	returns table (descripcion varchar, multiplo int, porcentaje numeric, fecha_inicio timestamp, fecha_fin timestamp,
+		query_productos text, promo_por_lote_id int, excluyente boolean) as $$
+	select p.descripcion, p.multiplo_x, p.porcentaje, p.fecha_inicio, coalesce(p.fecha_fin, 'infinity'), p.query_productos,
+		p.promo_por_lote_id, p.excluyente
+	from lealtad.promocion_compre_multiplo_x_a_y_descuento p where p.promo_por_lote_id = p_promo_id;
+$$ language sql;
+
+create function lealtad.ft_verifica_sucursal_promo_por_lote_activa(p_sucursal varchar, p_promo_id int) returns boolean as $$
+	select exists (select 1 from lealtad.promocion_compre_multiplo_x_a_y_descuento p
+		join lealtad.promocion_lote_sucursales s on s.promo_por_lote_id = p.promo_por_lote_id
+		where p.promo_por_lote_id = p_promo_id and s.sucursal = p_sucursal and p.activa);
+$$ language sql;
+
+-- The promotions applied on an invoice; tipo_promocion: 1 loyalty, 2 combo (F3), 3 special offer (F3), 4 lot.
+create table facturas_promos_aplicadas (
+	numerofactura varchar(20) not null,
+	promocion_id varchar(20) not null,
+	tipo_promocion int not null
+);
+
+create function sp_insert_encabezado_factura_promos_aplicadas(p_numero_factura varchar, p_promocion_id varchar, p_tipo_promocion int)
+	returns boolean as $$
+	insert into facturas_promos_aplicadas values (p_numero_factura, p_promocion_id, p_tipo_promocion);
+	select true;
+$$ language sql;

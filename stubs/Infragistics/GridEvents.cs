@@ -1,4 +1,4 @@
-// Stand-in for Infragistics.Win.UltraWinGrid event arguments, delegates, the event manager and the grid actions.
+// Stand-in for Infragistics.Win.UltraWinGrid event arguments, delegates, the event manager (on Infragistics.Shared.EventManagerBase) and the grid actions.
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
@@ -11,11 +11,9 @@ namespace Infragistics.Win.UltraWinGrid
 	/// <summary>
 	/// Turns the grid's events off and on, one by one or all together.
 	/// </summary>
-	public class GridEventManager
+	public class GridEventManager : Infragistics.Shared.EventManagerBase
 	{
 		private readonly HashSet<GridEventIds> apagados = new HashSet<GridEventIds>();
-
-		public bool AllEventsEnabled { get; set; } = true;
 
 		public void SetEnabled(GridEventIds eventId, bool enabled)
 		{
@@ -146,4 +144,15 @@ namespace Infragistics.Win.UltraWinGrid
 	public delegate void BeforeRowsDeletedEventHandler(object sender, BeforeRowsDeletedEventArgs e);
 	public delegate void BeforeExitEditModeEventHandler(object sender, BeforeExitEditModeEventArgs e);
 	public delegate void AfterRowFixedStateChangedEventHandler(object sender, AfterRowFixedStateChangedEventArgs e);
+}
+
+namespace Infragistics.Shared
+{
+	/// <summary>
+	/// The base of the controls' event managers: all events on or off together.
+	/// </summary>
+	public class EventManagerBase
+	{
+		public bool AllEventsEnabled { get; set; } = true;
+	}
 }
