@@ -14,3 +14,7 @@ insert into planilla.categorias_vendedores (descripcion) values ('Asesor Junior'
 insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 12);
 insert into motivos_cd (descripcion, preanula_factura) values ('PRODUCTO DEFECTUOSO', false), ('PRODUCTO EQUIVOCADO', false),
 	('ERROR EN LA FACTURA', true), ('EL CLIENTE DESISTIO DE LA COMPRA', true), ('OTROS', true);
+
+-- Invoice-line grid and exchange/return: the branch's credit-note booklet.
+insert into talonarios_fiscales (sucursal, talonario, prefijo, cai, rango_inicio, rango_fin, siguiente, fecha_limite_autorizacion)
+	values ('01', 2, '000-001-03-', 'CAI-NC-0001', 1, 99999999, 1, '2099-12-31');

@@ -519,3 +519,88 @@ create function sp_insert_encabezado_factura_promos_aplicadas(p_numero_factura v
 	insert into facturas_promos_aplicadas values (p_numero_factura, p_promocion_id, p_tipo_promocion);
 	select true;
 $$ language sql;
+
+-- The cost of a special product on a sales line (numerotransaccion of an invoice or exchange/return line).
+create table kardex (
+	numerotransaccion int not null,
+	sucursal varchar(3) not null,
+	codigoproducto varchar(20) not null,
+	costo_producto_especial numeric(14,2) not null default 0,
+	primary key (numerotransaccion, sucursal)
+);
+
+-- Credit notes given for goods returned; tiponota 1 = return, estado 1 = in force.
+create table notascredito (
+	numeronota varchar(20) primary key,
+	sucursal varchar(3) not null references sucursales,
+	rtn varchar(20),
+	fechaemision timestamp not null,
+	total numeric(14,2) not null,
+	tiponota int not null,
+	numerodocumentoref varchar(20),
+	nombrecliente varchar(100),
+	identidad varchar(20),
+	estado int not null,
+	impuesto numeric(14,2) not null default 0,
+	numerofactura varchar(20),
+	numerocambiodevolucion varchar(20),
+	cai varchar(50),
+	fecha_limite_autorizacion timestamp,
+	rango_autorizado_inicio varchar(20),
+	rango_autorizado_fin varchar(20)
+);
+
+create table notascreditodetalle (
+	numeronota varchar(20) not null references notascredito,
+	codigoproducto varchar(20) not null,
+	cantidad int not null,
+	descuento numeric(14,2) not null default 0,
+	precioventa numeric(14,2) not null
+);
+
+-- Customer-account movements: the reason of each one (motivo), sharing its transaction number.
+create table conceptos (
+	numerotransaccion int not null,
+	numerodocumento varchar(20),
+	sucursal varchar(3) not null,
+	numerodocumentoref varchar(20),
+	motivo varchar(100),
+	monto numeric(14,2) not null,
+	tipotransaccion varchar(1)
+);
+
+alter table movimientosclientes
+	add column fechaemision timestamp,
+	add column fechavencimiento timestamp,
+	add column fechaultimopago timestamp,
+	add column tipodocumentoref varchar(4);
+
+-- The fiscal booklets of a branch; talonario 1 = invoices, 2 = credit notes. The numbers run from rango_inicio to
+-- rango_fin under the authorization code (cai) until fecha_limite_autorizacion.
+create table talonarios_fiscales (
+	sucursal varchar(3) not null references sucursales,
+	talonario int not null,
+	prefijo varchar(20) not null,
+	cai varchar(50) not null,
+	rango_inicio int not null,
+	rango_fin int not null,
+	siguiente int not null,
+	fecha_limite_autorizacion date not null,
+	primary key (sucursal, talonario)
+);
+
+-- Hands out the booklet's next fiscal number, as prefix plus eight digits.
+create function sp_generar_correlativo_fiscal(p_sucursal varchar, p_talonario int)
+	returns table (correlativo varchar, cai varchar, fecha_limite_autorizacion timestamp, rango_inicio varchar, rango_fin varchar) as $$
+declare
+	t talonarios_fiscales;
+begin
+	update talonarios_fiscales tf set siguiente = tf.siguiente + 1 where tf.sucursal = p_sucursal and tf.talonario = p_talonario
+		returning * into t;
+	if t is null or t.siguiente - 1 > t.rango_fin or t.fecha_limite_autorizacion < current_date then
+		raise exception 'No hay numeros fiscales autorizados para la sucursal %', p_sucursal;
+	end if;
+	return query select (t.prefijo || lpad((t.siguiente - 1)::text, 8, '0'))::varchar, t.cai, t.fecha_limite_autorizacion::timestamp,
+		(t.prefijo || lpad(t.rango_inicio::text, 8, '0'))::varchar, (t.prefijo || lpad(t.rango_fin::text, 8, '0'))::varchar;
+end;
+$$ language plpgsql;

@@ -193,5 +193,14 @@ namespace Galnelin.Core
 				return false;
 			}
 		}
+
+		/// <summary>
+		/// The customer's identification document, as in <c>tipo_documento_cliente</c>.
+		/// </summary>
+		public enum TipoIdentificacionCliente
+		{
+			Cedula = 1,
+			RTN = 2
+		}
 	}
 }
