@@ -604,3 +604,19 @@ begin
 		(t.prefijo || lpad(t.rango_inicio::text, 8, '0'))::varchar, (t.prefijo || lpad(t.rango_fin::text, 8, '0'))::varchar;
 end;
 $$ language plpgsql;
+
+-- Special price lists agreed with a customer (cliente = customer code).
+create table tipo_precio (
+	codigotipoprecio serial primary key,
+	descripcion varchar(100) not null,
+	cliente varchar(20) not null
+);
+
+-- Extra-financing plans of a branch: an issuer's interest rate (percent) over a number of months.
+create table extrafinanciamiento_planes (
+	sucursal varchar(3) not null references sucursales,
+	emisor varchar(50) not null,
+	meses int not null,
+	tasa_interes numeric(6,2) not null,
+	primary key (sucursal, emisor, meses)
+);

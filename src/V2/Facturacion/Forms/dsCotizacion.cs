@@ -1,0 +1,149 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+
+namespace Galnelin.Bodega.V2.Facturacion.Forms
+{
+	/// <summary>
+	/// A quotation or invoice being entered: its header (cotizaciones) and the lines of the invoice-line grid
+	/// (cotizacionesdetalle).
+	/// </summary>
+	public class dsCotizacion : DataSet
+	{
+		public dsCotizacion()
+		{
+			this.Tables.Add(new cotizacionesDataTable());
+			this.Tables.Add(new cotizacionesdetalleDataTable());
+		}
+
+		public cotizacionesDataTable cotizaciones
+		{
+			get { return (cotizacionesDataTable)this.Tables["cotizaciones"]; }
+		}
+
+		public cotizacionesdetalleDataTable cotizacionesdetalle
+		{
+			get { return (cotizacionesdetalleDataTable)this.Tables["cotizacionesdetalle"]; }
+		}
+
+		public class cotizacionesDataTable : DataTable
+		{
+			public cotizacionesDataTable() : base("cotizaciones")
+			{
+				this.Columns.Add("numerocotizacion", typeof(string));
+				this.Columns.Add("sucursal", typeof(string));
+				this.Columns.Add("nombrecliente", typeof(string));
+				this.Columns.Add("observaciones", typeof(string));
+				this.Columns.Add("subtotal", typeof(decimal)).DefaultValue = 0M;
+				this.Columns.Add("descuento", typeof(decimal)).DefaultValue = 0M;
+				this.Columns.Add("impuesto", typeof(decimal)).DefaultValue = 0M;
+				this.Columns.Add("total", typeof(decimal)).DefaultValue = 0M;
+			}
+
+			public cotizacionesRow this[int index]
+			{
+				get { return (cotizacionesRow)this.Rows[index]; }
+			}
+
+			public void AddcotizacionesRow(cotizacionesRow row)
+			{
+				this.Rows.Add(row);
+			}
+
+			protected override Type GetRowType()
+			{
+				return typeof(cotizacionesRow);
+			}
+
+			protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
+			{
+				return new cotizacionesRow(builder);
+			}
+		}
+
+		public class cotizacionesRow : DataRow
+		{
+			internal cotizacionesRow(DataRowBuilder builder) : base(builder)
+			{
+			}
+
+			public string numerocotizacion { get { return (string)this["numerocotizacion"]; } set { this["numerocotizacion"] = value; } }
+			public string sucursal { get { return (string)this["sucursal"]; } set { this["sucursal"] = value; } }
+			public string nombrecliente { get { return (string)this["nombrecliente"]; } set { this["nombrecliente"] = value; } }
+			public string observaciones { get { return (string)this["observaciones"]; } set { this["observaciones"] = value; } }
+			public decimal subtotal { get { return (decimal)this["subtotal"]; } set { this["subtotal"] = value; } }
+			public decimal descuento { get { return (decimal)this["descuento"]; } set { this["descuento"] = value; } }
+			public decimal impuesto { get { return (decimal)this["impuesto"]; } set { this["impuesto"] = value; } }
+			public decimal total { get { return (decimal)this["total"]; } set { this["total"] = value; } }
+		}
+
+		public class cotizacionesdetalleDataTable : DataTable
+		{
+			public cotizacionesdetalleDataTable() : base("cotizacionesdetalle")
+			{
+				this.Columns.Add("numerotransaccion", typeof(int));
+				this.Columns.Add("numerocotizacion", typeof(string));
+				this.Columns.Add("sucursal", typeof(string));
+				this.Columns.Add("codigoproducto", typeof(string));
+				this.Columns.Add("cantidad", typeof(int)).DefaultValue = 0;
+				this.Columns.Add("descuento", typeof(decimal)).DefaultValue = 0M;
+				this.Columns.Add("precioventa", typeof(decimal)).DefaultValue = 0M;
+				this.Columns.Add("subtotal", typeof(decimal)).DefaultValue = 0M;
+				this.Columns.Add("descripcion", typeof(string));
+				this.Columns.Add("inventario", typeof(decimal)).DefaultValue = 0M;
+				this.Columns.Add("tipo", typeof(string)).DefaultValue = "N";
+				this.Columns.Add("tipoprecioacordado", typeof(int)).DefaultValue = 0;
+				this.Columns.Add("permitir_cambio_precio", typeof(bool)).DefaultValue = true;
+				this.Columns.Add("permitir_cambio_descuento", typeof(bool)).DefaultValue = true;
+				this.Columns.Add("unidadventa", typeof(int)).DefaultValue = 1;
+				this.Columns.Add("porcentaje_descuento_obligatorio", typeof(decimal)).DefaultValue = 0M;
+				this.Columns.Add("objeto_promocion", typeof(object));
+				this.Columns.Add("celda_padre", typeof(object));
+				this.Columns.Add("fila_padre_detalle", typeof(object));
+				this.Columns.Add("es_producto_promocional", typeof(bool)).DefaultValue = false;
+				this.Columns.Add("objeto_detalle_promo", typeof(object));
+				this.Columns.Add("costo_producto_especial", typeof(decimal)).DefaultValue = 0M;
+				DataColumn dcFila = this.Columns.Add("filaid", typeof(int));
+				dcFila.AutoIncrement = true;
+				dcFila.AutoIncrementSeed = 1;
+			}
+
+			public cotizacionesdetalleRow this[int index]
+			{
+				get { return (cotizacionesdetalleRow)this.Rows[index]; }
+			}
+
+			protected override Type GetRowType()
+			{
+				return typeof(cotizacionesdetalleRow);
+			}
+
+			protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
+			{
+				return new cotizacionesdetalleRow(builder);
+			}
+		}
+
+		public class cotizacionesdetalleRow : DataRow
+		{
+			internal cotizacionesdetalleRow(DataRowBuilder builder) : base(builder)
+			{
+			}
+
+			public int numerotransaccion { get { return (int)this["numerotransaccion"]; } set { this["numerotransaccion"] = value; } }
+			public string numerocotizacion { get { return (string)this["numerocotizacion"]; } set { this["numerocotizacion"] = value; } }
+			public string sucursal { get { return (string)this["sucursal"]; } set { this["sucursal"] = value; } }
+			public string codigoproducto { get { return (string)this["codigoproducto"]; } set { this["codigoproducto"] = value; } }
+			public int cantidad { get { return (int)this["cantidad"]; } set { this["cantidad"] = value; } }
+			public decimal descuento { get { return (decimal)this["descuento"]; } set { this["descuento"] = value; } }
+			public decimal precioventa { get { return (decimal)this["precioventa"]; } set { this["precioventa"] = value; } }
+			public decimal subtotal { get { return (decimal)this["subtotal"]; } set { this["subtotal"] = value; } }
+			public string descripcion { get { return (string)this["descripcion"]; } set { this["descripcion"] = value; } }
+			public string tipo { get { return (string)this["tipo"]; } set { this["tipo"] = value; } }
+			public int tipoprecioacordado { get { return (int)this["tipoprecioacordado"]; } set { this["tipoprecioacordado"] = value; } }
+			public object objeto_detalle_promo { get { return this["objeto_detalle_promo"]; } set { this["objeto_detalle_promo"] = value; } }
+			public decimal costo_producto_especial { get { return (decimal)this["costo_producto_especial"]; } set { this["costo_producto_especial"] = value; } }
+			public bool es_producto_promocional { get { return (bool)this["es_producto_promocional"]; } set { this["es_producto_promocional"] = value; } }
+		}
+	}
+}
