@@ -620,3 +620,96 @@ create table extrafinanciamiento_planes (
 	tasa_interes numeric(6,2) not null,
 	primary key (sucursal, emisor, meses)
 );
+
+-- Combos: products sold together at precio_combo (plus impuesto) at a branch (every branch when null).
+create table lealtad.combos (
+	combo_id serial primary key,
+	combo_nombre varchar(100) not null,
+	sucursal varchar(3),
+	precio_combo numeric(14,2) not null,
+	impuesto numeric(14,2) not null default 0,
+	activo boolean not null default true,
+	fecha_inicio date not null default current_date,
+	fecha_fin date,
+	aplica_experto boolean not null default true,
+	aplica_exclusivo boolean not null default true,
+	query_cliente_aplica_combo text,
+	imagen bytea,
+	es_excluyente boolean not null default false
+);
+
+-- The products of a combo at their price in it; an interchangeable one may be swapped for one that
+-- query_productos_intercambiables lists (a query giving codigoproducto).
+create table lealtad.combo_items (
+	item_id serial primary key,
+	combo_id int not null references lealtad.combos,
+	codigo_producto varchar(20) not null,
+	cantidad_producto int not null,
+	precio numeric(14,2) not null,
+	intercambiable boolean not null default false,
+	query_productos_intercambiables text,
+	activo boolean not null default true,
+	cantidad_minima_item int not null default 1
+);
+
+create function lealtad.sp_carga_combos_activos_sucursal(p_sucursal varchar)
+	returns table (combo_id int, combo_nombre varchar, total_items int, precio_combo numeric, impuesto numeric, activo boolean,
+		fecha_inicio date, fecha_fin date, aplica_experto boolean, aplica_exclusivo boolean, query_cliente_aplica_combo text,
+		es_excluyente boolean) as $$
+	select c.combo_id, c.combo_nombre, (select count(*)::int from lealtad.combo_items i where i.combo_id = c.combo_id and i.activo),
+		c.precio_combo, c.impuesto, c.activo, c.fecha_inicio, c.fecha_fin, c.aplica_experto, c.aplica_exclusivo,
+		c.query_cliente_aplica_combo, c.es_excluyente
+	from lealtad.combos c
+	where c.activo and (c.sucursal is null or c.sucursal = p_sucursal) and c.fecha_inicio <= current_date
+		and (c.fecha_fin is null or c.fecha_fin >= current_date)
+	order by c.combo_id;
+$$ language sql;
+
+create function lealtad.sp_cargar_detalle(p_combo_id int)
+	returns table (item_id int, combo_id int, codigo_producto varchar, descripcion varchar, query_productos_intercambiables text,
+		cantidad_producto int, precio numeric, intercambiable boolean, activo boolean, cantidad_minima_item int) as $$
+	select i.item_id, i.combo_id, i.codigo_producto, p.descripcion, i.query_productos_intercambiables, i.cantidad_producto, i.precio,
+		i.intercambiable, i.activo, i.cantidad_minima_item
+	from lealtad.combo_items i left join productos p on p.codigoproducto = i.codigo_producto
+	where i.combo_id = p_combo_id and i.activo order by i.item_id;
+$$ language sql;
+
+create function lealtad.sp_insert_imagen_a_combo(p_combo_id int, p_imagen bytea) returns boolean as $$
+begin
+	update lealtad.combos set imagen = p_imagen where combo_id = p_combo_id;
+	return found;
+end;
+$$ language plpgsql;
+
+-- Special offers: buying cantidad_x products of list A (query_lista_a) takes cantidad_y of list B (query_lista_b) at
+-- porcentaje_descuento off. Each list query gives codigoproducto and precio.
+create table lealtad.promociones_especiales (
+	promocion_id serial primary key,
+	descripcion varchar(100) not null,
+	sucursal varchar(3),
+	cantidad_x int not null,
+	cantidad_y int not null,
+	porcentaje_descuento numeric(6,2) not null,
+	query_lista_a text not null,
+	query_lista_b text not null,
+	es_excluyente boolean not null default false,
+	activa boolean not null default true,
+	fecha_inicio date not null default current_date,
+	fecha_fin date
+);
+
+create function ft_carga_promociones_activas(p_sucursal varchar) returns table (promocion_id int, descripcion varchar) as $$
+	select p.promocion_id, p.descripcion from lealtad.promociones_especiales p
+	where p.activa and (p.sucursal is null or p.sucursal = p_sucursal) and p.fecha_inicio <= current_date
+		and (p.fecha_fin is null or p.fecha_fin >= current_date)
+	order by p.promocion_id;
+$$ language sql;
+
+-- The products a list query gives, to be chosen (seleccionar) in a quantity.
+create function lealtad.sp_lealtad_cargar_promo_especial_segun_query(p_query varchar, p_sucursal varchar)
+	returns table (codigoproducto varchar, descripcion varchar, precio numeric, seleccionar boolean, cantidad int) as $$
+begin
+	return query execute 'select q.codigoproducto::varchar, p.descripcion::varchar, q.precio::numeric, false, 0 from (' || p_query ||
+		') q join productos p on p.codigoproducto = q.codigoproducto order by 1';
+end;
+$$ language plpgsql;
