@@ -713,3 +713,11 @@ begin
 		') q join productos p on p.codigoproducto = q.codigoproducto order by 1';
 end;
 $$ language plpgsql;
+
+-- The web store's carts: the products a customer (by session token) put in the cart.
+create table carritos_web (
+	id serial primary key,
+	token varchar(100) not null,
+	codigoproducto varchar(20) not null,
+	cantidad int not null
+);
