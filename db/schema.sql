@@ -343,7 +343,7 @@ create table facturas_preanuladas (
 	codigoempleadoautoriza varchar(10) not null,
 	fecha timestamp not null default now(),
 	primary key (numerofactura, sucursal),
-	foreign key (numerofactura, sucursal) references facturas
+	foreign key (numerofactura, sucursal) references facturas on delete cascade
 );
 
 -- The employees who may authorize exchanges/returns (level 12) in the branch today.

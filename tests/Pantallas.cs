@@ -80,7 +80,7 @@ namespace Galnelin.Bodega.Tests
 
 		/// <summary>
 		/// Runs the action and closes each message box it shows, keeping its text in Mensajes; the boxes are answered
-		/// with the answers given, in turn, then with Respuesta, or with their default button.
+		/// with the answers given, in turn, then with Respuesta, or closed.
 		/// </summary>
 		public void Responder(Action pAccion, params DialogResult[] pRespuestas)
 		{
@@ -124,33 +124,6 @@ namespace Galnelin.Bodega.Tests
 		{
 			Timer tTimer = new Timer { Interval = 50 };
 			tTimer.Tick += pTick;
-			tTimer.Start();
-			try
-			{
-				pAccion();
-			}
-			finally
-			{
-				tTimer.Stop();
-				tTimer.Dispose();
-			}
-		}
-
-		/// <summary>
-		/// Runs the action and, once the dialog T it opens is shown, works it with pEnDialogo.
-		/// </summary>
-		public static void Dialogo<T>(Action pAccion, Action<T> pEnDialogo) where T : Form
-		{
-			Timer tTimer = new Timer { Interval = 50 };
-			tTimer.Tick += (sender, e) =>
-			{
-				T fDialogo = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-				if (fDialogo != null)
-				{
-					tTimer.Stop();
-					pEnDialogo(fDialogo);
-				}
-			};
 			tTimer.Start();
 			try
 			{
