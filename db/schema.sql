@@ -887,3 +887,27 @@ create table carritos_web (
 	codigoproducto varchar(20) not null,
 	cantidad int not null
 );
+
+-- What was returned of each invoice and exchange/return line; the cost of a special product taken in exchange; the
+-- sale unit (products are sold in multiples of it).
+alter table facturasdetalle add column cantidaddevuelta numeric(12,2) not null default 0;
+alter table cambiosdevolucionesdetalle
+	add column cantidaddevuelta numeric(12,2) not null default 0,
+	add column costo_producto_especial numeric(14,2) not null default 0;
+alter table productos add column unidadventa int not null default 1;
+
+-- Exchanges/returns: the kind of document referred to (1 invoice, 2 exchange/return), the option (1), the seller, the
+-- exemption certificate, the invoice type (1 credit, 2 cash), the customer's RTN, the employee who authorized it and
+-- why, and the loyalty customers of the invoice.
+alter table cambiosdevoluciones
+	add column tipodocumentoref int not null default 1,
+	add column opcion int not null default 1,
+	add column codigovendedor varchar(10),
+	add column certificado boolean not null default false,
+	add column tipofactura int not null default 2,
+	add column rtn_cliente varchar(20),
+	add column empleadoautoriza varchar(10),
+	add column motivoid int,
+	add column observaciones varchar(250),
+	add column cliente_experto_id int not null default 0,
+	add column cliente_exclusivo_id int not null default 0;

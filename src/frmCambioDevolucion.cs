@@ -16,7 +16,6 @@ using Galnelin.Bodega.V2.Busqueda;
 using Galnelin.Bodega.V2.Facturacion;
 using Galnelin.Bodega.V2.Facturacion.Components;
 using Galnelin.Bodega.V2.Facturacion.Forms;
-using Galnelin.Bodega.V2.Utilitarios;
 using Galnelin.Core.Users_Login;
 using System.Web.Script.Serialization;
 using System.Collections;

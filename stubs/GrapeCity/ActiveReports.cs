@@ -1,4 +1,4 @@
-// Stand-in for GrapeCity ActiveReports (section reports): lays a report's rows out as text pages and prints them to files.
+// Stand-in for GrapeCity ActiveReports (section reports; the PDF export namespace is only named in usings): lays a report's rows out as text pages and prints them to files.
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -243,5 +243,12 @@ namespace GrapeCity.ActiveReports.SectionReportModel
 			}
 			return string.IsNullOrEmpty(this.OutputFormat) ? Convert.ToString(oValor) : string.Format("{0:" + this.OutputFormat + "}", oValor);
 		}
+	}
+}
+
+namespace GrapeCity.ActiveReports.Export.Pdf
+{
+	internal class Vacio
+	{
 	}
 }

@@ -231,10 +231,29 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 	/// <summary>
 	/// The mask is held, not enforced: Value is the text as typed, as a number where EditAs asks for one.
 	/// </summary>
+	public class MaskChangedEventArgs : EventArgs
+	{
+	}
+
+	public delegate void MaskChangedEventHandler(object sender, MaskChangedEventArgs e);
+
 	public class UltraMaskedEdit : Infragistics.Win.UltraWinEditors.UltraTextEditor
 	{
+		private string sInputMask;
+
 		public EditAsType EditAs { get; set; }
-		public string InputMask { get; set; }
+
+		public event MaskChangedEventHandler MaskChanged;
+
+		public string InputMask
+		{
+			get { return this.sInputMask; }
+			set
+			{
+				this.sInputMask = value;
+				this.MaskChanged?.Invoke(this, new MaskChangedEventArgs());
+			}
+		}
 		public MaskMode DataMode { get; set; }
 		public MaskMode DisplayMode { get; set; }
 		public char PromptChar { get; set; }

@@ -1,4 +1,4 @@
-// Namespaces frmPreAnularFacturas imports; nothing of them is used there.
+// Namespaces frmPreAnularFacturas, the invoice-line grid and the exchange/return screen import; nothing of them is used there.
 namespace Core.Clases.DatosSistema
 {
 }
@@ -16,5 +16,21 @@ namespace Core.Clases.Reportes
 }
 
 namespace Core.Clases.Ventas
+{
+}
+
+namespace Core.Clases.Facturacion
+{
+}
+
+namespace Core.Clases.Lealtad
+{
+}
+
+namespace Core.Clases.Miscelaneos
+{
+}
+
+namespace Core.Clases.Repositorios.Productos
 {
 }

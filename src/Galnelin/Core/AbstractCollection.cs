@@ -23,6 +23,11 @@ namespace Galnelin.Core
 		{
 			return new Iterator(this.alElementos);
 		}
+
+		internal IList Elementos
+		{
+			get { return this.alElementos; }
+		}
 	}
 
 	/// <summary>
@@ -53,6 +58,10 @@ namespace Galnelin.Core
 		private object Actual()
 		{
 			return this.iActual < this.ilElementos.Count ? this.ilElementos[this.iActual] : null;
+		}
+
+		public Iterator(AbstractCollection pColeccion) : this(pColeccion.Elementos)
+		{
 		}
 	}
 }

@@ -133,5 +133,22 @@ namespace Galnelin.Core
 				pscCommand.ExecuteNonQuery();
 			}
 		}
+
+		/// <summary>
+		/// The line of the transaction number, or null.
+		/// </summary>
+		public FacturaDetalle BuscarDetalle(int piNumeroTransaccion)
+		{
+			foreach (DataRow drFila in this.dtDetalle.Rows)
+			{
+				if (drFila["numerotransaccion"] != DBNull.Value && Convert.ToInt32(drFila["numerotransaccion"]) == piNumeroTransaccion)
+				{
+					FacturaDetalle fdDetalle = new FacturaDetalle(this.pscConnection);
+					return fdDetalle.RecuperarRegistro(piNumeroTransaccion, Convert.ToString(drFila["numerofactura"]), Convert.ToString(drFila["sucursal"]))
+						? fdDetalle : null;
+				}
+			}
+			return null;
+		}
 	}
 }

@@ -76,5 +76,24 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("tipodocumento", PgSqlType.VarChar).Value = psTipoDocumento;
 			return psPrefijo + psSucursal.Trim() + "-" + Convert.ToInt32(pscCommand.ExecuteScalar()).ToString("D8");
 		}
+
+		/// <summary>
+		/// Codes of the documents: how an invoice is paid, and the kind of document one refers to.
+		/// </summary>
+		public static class Consts
+		{
+			public enum FormaFactura
+			{
+				Contado = 1,
+				Zeta = 2,
+				Plazo = 3
+			}
+
+			public enum TipoDocumento
+			{
+				Factura = 1,
+				CambioDevolucion = 2
+			}
+		}
 	}
 }

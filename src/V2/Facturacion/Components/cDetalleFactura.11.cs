@@ -9,7 +9,6 @@ using Devart.Data.PostgreSql;
 using Galnelin.Core;
 using static Galnelin.Core.Tools;
 using Galnelin.Core.Users_Login;
-using Galnelin.Bodega.V2.Core;
 
 using Galnelin.Core.Cache;
 using Infragistics.Win.Misc;

@@ -19,7 +19,6 @@ using Common;
 
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 
-using Galnelin.Bodega.V2.Bodega.Models;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using Galnelin.Bodega.V2.Facturacion.Forms;

@@ -9,7 +9,7 @@ using Galnelin.Core.Cache;
 using static Galnelin.Core.Tools;
 using Galnelin.Bodega.V2.Facturacion.Classes;
 using Galnelin.Core.SistemaUso;
-using SistemaLealtad.Clases.BolsonProductoEnPromocion;
+using static SistemaLealtad.Clases.BolsonProductoEnPromocion;
 using SistemaLealtad.Clases;
 
 namespace Galnelin.Bodega.V2.Facturacion.Components

@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+
+namespace Core.BarcodeReader
+{
+	/// <summary>
+	/// Message boxes of the point of sale.
+	/// </summary>
+	public static class CajasdeMensajes
+	{
+		public static DialogResult Pregunta(string psMensaje)
+		{
+			return MessageBox.Show(psMensaje, "Pregunta", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+		}
+	}
+}
