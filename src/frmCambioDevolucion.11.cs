@@ -24,7 +24,8 @@ namespace Galnelin.Bodega
             Ninguna = 0,
             SoloCambioDevolucion = 1,
             CD_y_NotaDeCredito = 2,
-            CD_Nota_Credito_y_Factura = 3
+            CD_Nota_Credito_y_Factura = 3,
+            SoloFacturaNoCambio = 4
         }
         public enum NDV_TipoDevolucion
         {

@@ -9,6 +9,7 @@ using Infragistics.Win.UltraWinMaskedEdit;
 using Infragistics.Win.UltraWinEditors;
 using Devart.Data.PostgreSql;
 using Galnelin.Core;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace Galnelin.Bodega {
     public partial class frmCambioDevolucion : System.Windows.Forms.Form {

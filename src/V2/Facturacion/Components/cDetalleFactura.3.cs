@@ -22,6 +22,7 @@ using System.Collections.Concurrent;
 using System.Data;
 using System.Windows.Forms;
 using static Galnelin.Core.Lealtad.Combos.Combo_Promocion;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 namespace Galnelin.Bodega.V2.Facturacion.Components
 {
     public partial class cDetalleFactura : UserControl
