@@ -63,33 +63,6 @@ namespace Galnelin.Bodega.Tests
 			p.Responder(() => Pantallas.Evento(cbx, "Leave"));
 		}
 
-		/// <summary>
-		/// Runs the action while the first dialog of the type it opens gets the action given.
-		/// </summary>
-		private static void Dialogo<T>(Action pAccion, Action<T> pDialogo) where T : Form
-		{
-			bool bHecho = false;
-			Timer tTimer = new Timer { Interval = 50 };
-			tTimer.Tick += (sender, e) =>
-			{
-				T fDialogo = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Visible);
-				if (!bHecho && fDialogo != null)
-				{
-					bHecho = true;
-					pDialogo(fDialogo);
-				}
-			};
-			tTimer.Start();
-			try
-			{
-				pAccion();
-			}
-			finally
-			{
-				tTimer.Dispose();
-			}
-		}
-
 		private static void Firmar(Form pDialogo, string psUsuario, string psClave)
 		{
 			TextBox[] txt = pDialogo.Controls.OfType<TextBox>().ToArray();
@@ -131,7 +104,7 @@ namespace Galnelin.Bodega.Tests
 				Linea(p, f, "BUJ-002", 4);
 				Combo(p, f, "cbxCodigoVendedor", "01-01");
 				Assert.Equal("680.00|30.00|97.50|747.50", string.Join("|", new[] { "txtSubTotal", "txtDescuento", "txtImpuesto", "txtTotal" }
-					.Select(c => Control<UltraCurrencyEditor>(f, c).Text)));
+					.Select(c => Control<UltraCurrencyEditor>(f, c).Value.ToString("0.00"))));
 				p.Respuesta = DialogResult.Yes;
 				p.Responder(() => Pantallas.Tecla(f, Keys.F5));
 
@@ -145,6 +118,97 @@ namespace Galnelin.Bodega.Tests
 				Assert.Contains("Se ha creado la Cotización No. " + sNumero, p.Mensajes.Last());
 				Assert.Contains("BUJIA DE IRIDIO", Impresion("cotizacion-" + sNumero));
 				Assert.Equal(0, Control<UltraGrid>(f, "grdDetalle").Rows.Count);
+			}
+		}
+
+		[Fact]
+		public void FacturaDeDosLineasConMecanicoGuardaComisionesYExistenciasEImprime()
+		{
+			Pantallas.Escalar("insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, codigociudad, comision) values " +
+				"('T601', 'Mario Taller', now(), '1980-01-01', '01', 5) on conflict (codigomecanico) do update set comision = 5");
+			decimal dExistencia = Convert.ToDecimal(Pantallas.Escalar("select existencia from inventarios where codigoproducto = 'FIL-001'"));
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion f = Abrir(p);
+				Combo(p, f, "cbxCodigoCliente", "2000");
+				Linea(p, f, "FIL-001", 2, "10%");
+				Linea(p, f, "BUJ-002", 4);
+				Combo(p, f, "cbxCodigoVendedor", "01-01");
+				Combo(p, f, "cbxCodigoMecanico", "T601");
+				p.Respuesta = DialogResult.Yes;
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+
+				string sNumero = Ultima("facturas", "numerofactura");
+				Assert.StartsWith("01-", sNumero);
+				Assert.Equal("1|2000|Transportes Rápidos|680.00|30.00|97.50|747.50|Detallista", Pantallas.Escalar("select tipofactura || '|' || codigocliente " +
+					"|| '|' || nombrecliente || '|' || subtotal || '|' || descuento || '|' || impuesto || '|' || total || '|' || tipofacturacion from facturas " +
+					"where numerofactura = :p0", sNumero));
+				Assert.Equal("FIL-001 2.00 150.00 30.00;BUJ-002 4.00 95.00 0.00", Pantallas.Escalar("select string_agg(codigoproducto || ' ' || cantidad || ' ' " +
+					"|| precioventa || ' ' || descuento, ';' order by numerotransaccion) from facturasdetalle where numerofactura = :p0", sNumero));
+				Assert.Equal("01-01 11.70", Pantallas.Escalar("select codigovendedor || ' ' || comision from comisionvendedores where numerofactura = :p0", sNumero));
+				Assert.Equal("T601 29.25", Pantallas.Escalar("select codigomecanico || ' ' || comision from comisionmecanicos where numerofactura = :p0", sNumero));
+				Assert.Equal(dExistencia - 2, Convert.ToDecimal(Pantallas.Escalar("select existencia from inventarios where codigoproducto = 'FIL-001'")));
+				Assert.Equal(-6m, Convert.ToDecimal(Pantallas.Escalar("select sum(cantidad) from movimientosinventario where numerodocumento = :p0", sNumero)));
+				Assert.Contains("FACTURA DE CONTADO", Impresion("factura-" + sNumero));
+				Assert.Contains("Mario Taller", Impresion("comision-" + sNumero));
+				Assert.Equal(0, Control<UltraGrid>(f, "grdDetalle").Rows.Count);
+			}
+		}
+
+		/// <summary>
+		/// A quote of the branch for the credit account CR-2000: one line of ACE-003, 2 at 520 less 20 each.
+		/// </summary>
+		private static void Cotizacion(string psNumero)
+		{
+			Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = :p0; delete from cotizaciones where numerocotizacion = :p0; " +
+				"insert into cotizaciones (numerocotizacion, sucursal, codigocliente, cuentacredito, nombrecliente, tipofactura, subtotal, descuento, " +
+				"impuesto, total, codigovendedor, atencion) values (:p0, '01', '2000', 'CR-2000', 'TRANSPORTES RAPIDOS S.A.', 2, 1040, 40, 150, 1150, " +
+				"'01-01', 'Compras'); insert into cotizacionesdetalle (numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa, " +
+				"descuento) values (:p0, '01', 'ACE-003', 'ACEITE 20W50 GALON', 2, 520, 20)", psNumero);
+		}
+
+		private static void Credito(Pantallas p, frmFacturacion f, string psCuenta)
+		{
+			UltraCombo cbxTipoFactura = Control<UltraCombo>(f, "cbxTipoFactura");
+			cbxTipoFactura.Text = "Crédito";
+			p.Responder(() => Pantallas.Evento(cbxTipoFactura, "Leave"));
+			Combo(p, f, "cbxCodigoCliente", psCuenta);
+		}
+
+		[Fact]
+		public void CotizacionRecuperadaSeFacturaAlCreditoConElCargoALaCuenta()
+		{
+			Cotizacion("CT601");
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion f = Abrir(p);
+				Credito(p, f, "CR-2000");
+				UltraMaskedEdit txtDiasCredito = Control<UltraMaskedEdit>(f, "txtDiasCredito");
+				txtDiasCredito.Text = "15";
+				p.Responder(() => Pantallas.Evento(txtDiasCredito, "Leave"));
+				Pantallas.EnDialogo<frmBuscarDocumento>(() => Pantallas.Tecla(f, Keys.F3), d =>
+				{
+					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
+					Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = "CT601";
+					Pantallas.Tecla(d, Keys.F4);
+					Pantallas.Tecla(d, Keys.F9);
+				});
+				Assert.Equal("Compras", Control<UltraTextEditor>(f, "txtAtencion").Text);
+				Assert.Equal("1040.00|40.00|150.00|1150.00", string.Join("|", new[] { "txtSubTotal", "txtDescuento", "txtImpuesto", "txtTotal" }
+					.Select(c => Control<UltraCurrencyEditor>(f, c).Value.ToString("0.00"))));
+				Combo(p, f, "cbxCodigoVendedor", "01-01");
+				p.Respuesta = DialogResult.Yes;
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+
+				string sNumero = Convert.ToString(Pantallas.Escalar("select numerofactura from facturas where numerocotizacion = 'CT601'"));
+				Assert.Equal("2|2000|CR-2000|15|1150.00", Pantallas.Escalar("select tipofactura || '|' || codigocliente || '|' || cuentacredito || '|' || " +
+					"diascredito || '|' || total from facturas where numerofactura = :p0", sNumero));
+				Assert.Equal("1150.00|15", Pantallas.Escalar("select cargo || '|' || (fechavencimiento - fecha::date) from movimientosclientes " +
+					"where numerodocumento = :p0 and cuentacredito = 'CR-2000'", sNumero));
+				Assert.Equal(true, Pantallas.Escalar("select facturada from cotizaciones where numerocotizacion = 'CT601'"));
+				Assert.Equal("true|1000", Pantallas.Escalar("select credito || '|' || (extract(year from fechavencimiento) - extract(year from fecha)) " +
+					"from comisionvendedores where numerofactura = :p0", sNumero));
+				Assert.Contains("CR-2000", Impresion("factura-" + sNumero));
 			}
 		}
 	}

@@ -94,8 +94,11 @@ namespace Galnelin.Bodega.Tests
 						this.Mensajes.Add(string.Join("|", fForm.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
 							.Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(fForm))));
 						DialogResult drRespuesta = qRespuestas.Count > 0 ? qRespuestas.Dequeue() : this.Respuesta;
-						(fForm.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == drRespuesta.ToString()) ?? (Button)fForm.AcceptButton)
-							.PerformClick();
+						if (drRespuesta != DialogResult.None)
+						{
+							fForm.DialogResult = drRespuesta;
+						}
+						fForm.Close();
 					}
 				}
 			});
