@@ -54,7 +54,7 @@ namespace Galnelin.Bodega {
                             // 0.
                             Tools.TipoFacturacion tipoFacturacion = (Tools.TipoFacturacion)this.ObtenerTipoPrecioAcordado(cddDetalle.Producto.CodigoProducto.Trim(), this.txtCuentaCredito.Value == System.DBNull.Value || this.txtCuentaCredito.Value == null ? "" : this.txtCuentaCredito.Value.ToString(), (int)this.tfTipo);
                             Boolean blnTienePromocion = false;
-                            if (tipoFacturacion == Tools.TipoFacturacion.Mayoreo) {
+                            if (tipoFacturacion == Tools.TipoFacturacion.Detallista) {
                                 precioSistema = cddDetalle.Producto.CalcularPrecio(invInventarioSucursal, ref blnTienePromocion, this.codigotipoprecio, this.mcCambio.Base.CodigoMoneda);
                             } else if (tipoFacturacion == Tools.TipoFacturacion.Flota) {
                                 precioSistema = cddDetalle.Producto.CalcularPrecioFlota(invInventarioSucursal, ref blnTienePromocion, this.codigotipoprecio, this.mcCambio.Base.CodigoMoneda);
@@ -338,7 +338,7 @@ namespace Galnelin.Bodega {
             // AbrirCalculadora requires.
             arrDescuentoObligatorio[0] = 0d;
             arrDescuentoObligatorio[1] = Bodega.V2.Facturacion.Components.cDetalleFactura.TiposDescuentos.Ninguno;
-            if (pTipoFacturacion == Tools.TipoFacturacion.Mayoreo) {
+            if (pTipoFacturacion == Tools.TipoFacturacion.Detallista) {
                 PgSqlCommand SQL = new PgSqlCommand(@"select descuento_obligatorio_aprobado,
                                   aplica_descuento_obligatorio_contado, 
                                   aplica_descuento_obligatorio_credito 

@@ -98,8 +98,8 @@ namespace Galnelin.Bodega
                         // below instead treats every non-exempt type as editable.
                         switch (fFactura.TipoFactura)
                         {
-                            case (int)TiposFactura.NormalIva:
-                                this.tFactura = TiposFactura.NormalIva;
+                            case (int)TiposFactura.Contado:
+                                this.tFactura = TiposFactura.Contado;
                                 this.grdDetalleCambio.DisplayLayout.Bands[0].Columns["descuento"].CellActivation = Activation.AllowEdit;
                                 this.grdDetalleDocumento.DisplayLayout.Bands[0].Columns["descuento"].CellActivation = Activation.AllowEdit;
                                 break;
@@ -114,7 +114,7 @@ namespace Galnelin.Bodega
                         switch (fFactura.FormaPago)
                         {
                             case (int)Consts.FormaFactura.Contado:
-                                this.tPago = TiposPago.Contado;
+                                this.tPago = TiposPago.Efectivo;
                                 break;
                             case (int)Consts.FormaFactura.Zeta:
                                 this.tPago = TiposPago.Zeta;

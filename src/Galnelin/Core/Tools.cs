@@ -28,13 +28,19 @@ namespace Galnelin.Core
 		{
 			Efectivo,
 			Cheque,
-			TarjetaCredito
+			TarjetaCredito,
+			Credito,
+			Zeta,
+			Factura,
+			TarjetaDebito,
+			TarjetaExtraFinanciamiento
 		}
 
 		public enum TiposFactura
 		{
 			Contado,
-			Credito
+			Credito,
+			Exempt
 		}
 
 		/// <summary>
@@ -44,7 +50,10 @@ namespace Galnelin.Core
 		{
 			Detallista,
 			Flota,
-			Mayorista
+			Mayorista,
+			Cliente,
+			Factura,
+			Credito
 		}
 
 		/// <summary>
@@ -52,7 +61,10 @@ namespace Galnelin.Core
 		/// </summary>
 		public enum TipoDocumentosExonerados
 		{
-			NoAplica
+			NoAplica,
+			Registro,
+			Orden,
+			Constancia
 		}
 
 		/// <summary>

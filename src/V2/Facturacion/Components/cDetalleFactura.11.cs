@@ -327,7 +327,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                     //preguntar si el tipo de pago es diferente a trarjeta de credito
                                     switch (tPago)
                                     {
-                                        case TiposPago.Tarjeta:
+                                        case TiposPago.TarjetaCredito:
                                         case TiposPago.TarjetaExtraFinanciamiento:
                                             if (!promocion.AplicaACualquierFormaDePago)
                                             {
@@ -486,7 +486,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                         bHabilitarDescuento = false;
                                     }
                                 }
-                                else if (tTipoFacturacion == TipoFacturacion.PrecioVenta)
+                                else if (tTipoFacturacion == TipoFacturacion.Detallista)
                                 {
                                     bHabilitarPrecio = true;
                                     bHabilitarDescuento = false;
@@ -612,7 +612,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                         bHabilitarDescuento = false;
                                     }
                                 }
-                                else if (tTipoFacturacion == TipoFacturacion.PrecioVenta)
+                                else if (tTipoFacturacion == TipoFacturacion.Detallista)
                                 {
                                     bHabilitarPrecio = true;
                                     bHabilitarDescuento = false;
@@ -657,7 +657,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     // exclusive or expert customers on PrecioVenta billing. A row that meets this
                     // condition but has no promotion object gets no credit discount and keeps the
                     // default permissions.
-                    if ((ClienteExclusivo > 0 || ClienteExperto > 0) && tTipoFacturacion == TipoFacturacion.PrecioVenta)
+                    if ((ClienteExclusivo > 0 || ClienteExperto > 0) && tTipoFacturacion == TipoFacturacion.Detallista)
                     {
                         //PROCESAR PROMOCIONES POR SI ES EXCLUSIVO
                         if (ugrFila.Cells["objeto_promocion"].Value != null && ugrFila.Cells["objeto_promocion"].Value != DBNull.Value)
@@ -721,7 +721,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                         //preguntar si el tipo de pago es diferente a trarjeta de credito
                                         switch (tPago)
                                         {
-                                            case TiposPago.Tarjeta:
+                                            case TiposPago.TarjetaCredito:
                                             case TiposPago.TarjetaExtraFinanciamiento:
                                                 if (!promocion.AplicaACualquierFormaDePago)
                                                 {
@@ -859,7 +859,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                         bHabilitarDescuento = false;
                                     }
                                 }
-                                else if (tTipoFacturacion == TipoFacturacion.PrecioVenta)
+                                else if (tTipoFacturacion == TipoFacturacion.Detallista)
                                 {
                                     bHabilitarPrecio = true;
                                     bHabilitarDescuento = false;
@@ -888,7 +888,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     // The base price is always recalculated into PrecioVentaOriginal from the
                     // per-product billing type. PrecioVenta is not touched here, so a promotion
                     // price survives unless validation below falls back to this base price.
-                    if (tipofacturacion == TipoFacturacion.PrecioVenta)
+                    if (tipofacturacion == TipoFacturacion.Detallista)
                     {
                         // bCambioValorGrid is shared by reference across all rows and every
                         // price-calculation call, and is never read back here.
@@ -914,7 +914,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                         - cdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Retencion_Tarjeta_Credito)
                                     / Convert.ToDecimal(100)), 2);
                                     break;
-                                case TiposPago.Tarjeta:
+                                case TiposPago.TarjetaCredito:
                                     cdDetalle.Oferta = true;
                                     cdDetalle.Descuento = Math.Round(Convert.ToDecimal(ugrFila.Cells["precioventa"].Value)
                                     * ((cdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Maximo_Descuento_En_Oferta
@@ -931,7 +931,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             }
                         }
                     }
-                    else if (tipofacturacion ==TipoFacturacion.PrecioFlota) //Precio SAE
+                    else if (tipofacturacion ==TipoFacturacion.Flota) //Precio SAE
                     {
                         // PrecioFlota uses the fleet price calculation.
                         cdDetalle.PrecioVentaOriginal =

@@ -27,10 +27,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
             switch (pTipoPago)
             {
-                case TiposPago.TarjetaDeCredito:
+                case TiposPago.TarjetaCredito:
                     tmp = soSucursal.PorcentajeRetencionTarjetaCreditoNormal;
                     break;
-                case TiposPago.TarjetaDeCreditoFinanciamiento:
+                case TiposPago.TarjetaExtraFinanciamiento:
                     tmp = soSucursal.PorcentajeRetencionTarjetaExtraF;
                     break;
                 default:
@@ -74,7 +74,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
         private object[] DevuelveDescuentoEspeciales(string pCodigoProducto, string pCuentaCredito, TipoFacturacion pTipoFacturacion, CotizacionDetalle pcDetalle)
         {
             object[] DescuentoMostrar = new object[2] {0.0, TiposDescuentos.Ninguno};
-            if (pTipoFacturacion == TipoFacturacion.Detalle)
+            if (pTipoFacturacion == TipoFacturacion.Detallista)
             {
                 var PgSqlCommand = new PgSqlCommand(@"select descuento_obligatorio_aprobado,
                                       aplica_descuento_obligatorio_contado, 
@@ -203,7 +203,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
             e.Cell.Row.Cells["tipoprecioacordado"].Value = tmpTipoFacturacion;
 			switch((TipoFacturacion)tmpTipoFacturacion)
 			{
-				case TipoFacturacion.Detalle:
+				case TipoFacturacion.Detallista:
                     e.Cell.Row.Cells["precioventa"].Appearance.BackColor = ColorPrecioDetalle.Color;
                     if (bMonedaBase)
 					{
@@ -218,7 +218,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 						
 						switch (tPago)
 						{
-							case TiposPago.Contado:
+							case TiposPago.Efectivo:
 								cdDetalle.Oferta= true;
 								// Offer discount = price × (maximum offer % − card withholding %)
 								// / 100, rounded to 2 places. Example: 100.00 × (15 − 5) / 100 =
@@ -231,11 +231,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 								cdDetalle.Oferta= true;
 								cdDetalle.Descuento = Math.Round((Convert.ToDecimal(e.Cell.Row.Cells["precioventa"].Value) * (cdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Maximo_Descuento_En_Oferta - cdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Retencion_Tarjeta_Credito))/100, 2);
 								break;
-							case TiposPago.TarjetaDeCredito:
+							case TiposPago.TarjetaCredito:
 								cdDetalle.Oferta= true;
 								cdDetalle.Descuento = Math.Round((Convert.ToDecimal(e.Cell.Row.Cells["precioventa"].Value) * (cdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Maximo_Descuento_En_Oferta - cdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Retencion_Tarjeta_Credito))/100, 2);
 								break;
-							case TiposPago.TarjetaDeCreditoFinanciamiento:
+							case TiposPago.TarjetaExtraFinanciamiento:
 								cdDetalle.Oferta= true;
 								cdDetalle.Descuento = Math.Round((Convert.ToDecimal(e.Cell.Row.Cells["precioventa"].Value) * (cdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Maximo_Descuento_En_Oferta - cdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Retencion_Tarjeta_Credito_ExtraFinanciamiento))/100, 2);
 								break;
@@ -310,7 +310,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
             decimal Precio = new decimal();
             switch ((TipoFacturacion) tmpTipoFacturacion)
             {
-                case TipoFacturacion.Detalle:
+                case TipoFacturacion.Detallista:
                     if (bMonedaBase)
                     {
                         Precio = mcCambio.CambioLocalBase(pcdDetalle.Producto.CalcularPrecio(ivDestino, ref cambiarMoneda, codigotipoprecio, mcCambio.Base.CodigoMoneda));
@@ -324,7 +324,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
                         switch (tPago)
                         {
-                            case TiposPago.Contado:
+                            case TiposPago.Efectivo:
                                 pcdDetalle.Oferta = true;
                                 pcdDetalle.Descuento = Math.Round((Convert.ToDecimal(Precio) * (pcdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Maximo_Descuento_En_Oferta - pcdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Retencion_Tarjeta_Credito)) / 100, 2);
                                 break;
@@ -332,11 +332,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                 pcdDetalle.Oferta = true;
                                 pcdDetalle.Descuento = Math.Round((Convert.ToDecimal(Precio) * (pcdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Maximo_Descuento_En_Oferta - pcdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Retencion_Tarjeta_Credito)) / 100, 2);
                                 break;
-                            case TiposPago.TarjetaDeCredito:
+                            case TiposPago.TarjetaCredito:
                                 pcdDetalle.Oferta = true;
                                 pcdDetalle.Descuento = Math.Round((Convert.ToDecimal(Precio) * (pcdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Maximo_Descuento_En_Oferta - pcdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Retencion_Tarjeta_Credito)) / 100, 2);
                                 break;
-                            case TiposPago.TarjetaDeCreditoFinanciamiento:
+                            case TiposPago.TarjetaExtraFinanciamiento:
                                 pcdDetalle.Oferta = true;
                                 pcdDetalle.Descuento = Math.Round((Convert.ToDecimal(Precio) * (pcdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Maximo_Descuento_En_Oferta - pcdDetalle.Producto.Configuracion_Precio_de_Producto.Porcentaje_Retencion_Tarjeta_Credito_ExtraFinanciamiento)) / 100, 2);
                                 break;

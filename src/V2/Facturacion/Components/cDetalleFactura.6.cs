@@ -601,7 +601,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
             // of 0.
             switch ((TipoFacturacion)_tipoprecioacordado)
             {
-                case TipoFacturacion.Detalle:
+                case TipoFacturacion.Detallista:
                     uRow.Cells["precioventa"].Appearance.BackColor = ColorPrecioDetalle.Color;
                     // When bMonedaBase is set, the price is converted with CambioLocalBase before
                     // it is returned.

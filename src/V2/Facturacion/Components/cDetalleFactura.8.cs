@@ -360,8 +360,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                         decimal descuento = 0;
                                         switch (tPago)
                                         {
-                                            case Galnelin.Core.Tools.TiposPago.Tarjeta_Bancaria:
-                                            case Galnelin.Core.Tools.TiposPago.Tarejeta_Debito:
+                                            case Galnelin.Core.Tools.TiposPago.TarjetaCredito:
+                                            case Galnelin.Core.Tools.TiposPago.TarjetaDebito:
                                                 if (promocion.AplicaACualquierFormaDePago == false)
                                                 {
                                                     porcentaje_descuento_agregado = ObtenerPorcentajeRetencionTarjetaCredito(uRow.Cells["codigoproducto"].Value.ToString(), tPago);
@@ -472,7 +472,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             // expert customer, and only when the first pass did not apply any
                             // promotions. It does the same price changes as the first pass, except
                             // that it does not colour the price or set hay_promo_eliminada.
-                            if (TipoFacturacion == TipoFacturacion.FacturacionClienteCredito)
+                            if (TipoFacturacion == TipoFacturacion.Detallista)
                             {
                                 // Rows whose promotion value is the literal "C" are skipped. This
                                 // is a reference comparison between object and string, so it only
@@ -515,8 +515,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                                 decimal descuento = 0;
                                                 switch (tPago)
                                                 {
-                                                    case Galnelin.Core.Tools.TiposPago.Tarjeta_Bancaria:
-                                                    case Galnelin.Core.Tools.TiposPago.Tarejeta_Debito:
+                                                    case Galnelin.Core.Tools.TiposPago.TarjetaCredito:
+                                                    case Galnelin.Core.Tools.TiposPago.TarjetaDebito:
                                                         if (promocion.AplicaACualquierFormaDePago == false)
                                                         {
                                                             porcentaje_descuento_agregado = ObtenerPorcentajeRetencionTarjetaCredito(uRow.Cells["codigoproducto"].Value.ToString(), tPago);
@@ -724,13 +724,13 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     // that skipped the product check above.
                     switch ((TipoFacturacion)(uRow.Cells["tipoprecioacordado"].Value))
                     {
-                        case TipoFacturacion.FacturacionClienteCredito:
+                        case TipoFacturacion.Detallista:
                             uRow.Cells["precioventa"].Appearance.BackColor = ColorPrecioDetalle.Color;
                             break;
-                        case TipoFacturacion.FacturacionFlotas:
+                        case TipoFacturacion.Flota:
                             uRow.Cells["precioventa"].Appearance.BackColor = ColorPrecioFlota.Color;
                             break;
-                        case TipoFacturacion.Facturacion:
+                        case TipoFacturacion.Mayorista:
                             uRow.Cells["precioventa"].Appearance.BackColor = ColorPrecioMayorista.Color;
                             break;
                         default:

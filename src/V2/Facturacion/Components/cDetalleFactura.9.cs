@@ -125,7 +125,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     else
                     {
                         oRowActivo.Cells["precioventa"].Value = cdDetalle.PrecioVenta = Convert.ToDecimal(oDetalleCotizacion.PrecioVenta);
-                        if (ClienteExclusivo == 0 && ClienteExperto == 0 && tTipoFacturacion == TipoFacturacion.Detalle)
+                        if (ClienteExclusivo == 0 && ClienteExperto == 0 && tTipoFacturacion == TipoFacturacion.Detallista)
                         {
                             oRowActivo.Cells["descuento"].Value = cdDetalle.Descuento = 0;
                         }
@@ -330,8 +330,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                         // promotion percentage.
                                         switch (tPago)
                                         {
-                                            case TiposPago.TarjetaCreditoDB:
-                                            case TiposPago.TarjetaCreditoEf:
+                                            case TiposPago.TarjetaCredito:
+                                            case TiposPago.TarjetaDebito:
                                                 if (!oPromocion.AplicaACualquierFormaDePago)
                                                 {
                                                     porcentaje_retencion = ObtenerPorcentajeRetencionTarjetaCredito(oRowActivo.Cells["codigoproducto"].Value.ToString(), tPago);
@@ -439,7 +439,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     {
                         if ((ClienteExclusivo > 0) || (ClienteExperto > 0))
                         {//si tiene que tomar en cuenta a este cliente:                                                                                           
-                            if (TipoFacturacion == TipoFacturacion.Detalle)
+                            if (TipoFacturacion == TipoFacturacion.Detallista)
                             {//solo mueve los precios sin no es a credito
                                 // The comparison with "C" is a reference comparison against a
                                 // string, while the cell normally holds a configuration object or
@@ -485,8 +485,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                                 switch (tPago)
 
                                                 {
-                                                    case TiposPago.TarjetaCreditoDB:
-                                                    case TiposPago.TarjetaCreditoEf:
+                                                    case TiposPago.TarjetaCredito:
+                                                    case TiposPago.TarjetaDebito:
                                                         if (!oPromocion.AplicaACualquierFormaDePago)
                                                         {
                                                             porcentaje_retencion = ObtenerPorcentajeRetencionTarjetaCredito(oRowActivo.Cells["codigoproducto"].Value.ToString(), tPago);
@@ -718,7 +718,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                 {
                     switch ((TipoFacturacion)row.Cells["tipoprecioacordado"].Value)
                     {
-                        case TipoFacturacion.Detalle://detalle
+                        case TipoFacturacion.Detallista://detalle
                             row.Cells["precioventa"].Appearance.BackColor = ColorPrecioDetalle.Color;
                             break;
                         case TipoFacturacion.Flota://flotilla

@@ -474,7 +474,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                 else
                                 {
 
-                                    if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detalle)
+                                    if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detallista)
                                     {
 
                                         if (e.Cell.Row.Cells["objeto_promocion"].Value != null && e.Cell.Row.Cells["objeto_promocion"].Value != System.DBNull.Value)
@@ -857,7 +857,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             }
                             else
                             {
-                                if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detalle)
+                                if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detallista)
                                 {
                                     if (e.Cell.Row.Cells["objeto_promocion"].Value != null && e.Cell.Row.Cells["objeto_promocion"].Value != System.DBNull.Value)
                                     {
@@ -1244,7 +1244,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
                         if (ClienteExclusivo > 0 || ClienteExperto > 0)
                         {
-                            if (TipoFacturacion == Core.Tools.TipoFacturacion.Detalle)
+                            if (TipoFacturacion == Core.Tools.TipoFacturacion.Detallista)
                             {
 
                                 if (e.Cell.Row.Cells["objeto_promocion"].Value != null && e.Cell.Row.Cells["objeto_promocion"].Value != System.DBNull.Value)
@@ -1368,7 +1368,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             ((Infragistics.Shared.EventManagerBase)grdDetalle.EventManager).AllEventsEnabled = true;
                         }
 
-                        if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detalle)
+                        if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detallista)
                         {
                             if (e.Cell.Row.Cells["objeto_promocion"].Value != null && e.Cell.Row.Cells["objeto_promocion"].Value != System.DBNull.Value)
                             {

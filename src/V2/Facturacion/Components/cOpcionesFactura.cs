@@ -881,7 +881,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 			set
 			{
 				this.tTipoFacturacion = value;
-				if (this.tTipoFacturacion == Galnelin.Core.Tools.TipoFacturacion.Mayoreo)
+				if (this.tTipoFacturacion == Galnelin.Core.Tools.TipoFacturacion.Detallista)
 				{
 					this.cmdEditDiasCredito.Visible = true;
 				}
@@ -938,7 +938,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 			this.txtCodigoVendedor.Enabled = true;
 			this.cmbIdentificacion.Value = DBNull.Value;
 			this.txtExento.Text = "";
-			this.TipoDocumentoExoneracion = Tools.TipoDocumentosExonerados.Ninguno;
+			this.TipoDocumentoExoneracion = Tools.TipoDocumentosExonerados.NoAplica;
 			this.txtCodigoMecanico.Text = "";
 			// Commission defaults back to on, matching the designer's CheckedIndex 1 (the true
 			// item).
@@ -1163,7 +1163,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 		private void aceptar()
 		{
 			// Reset first so a cancelled dialog never leaves the type from an earlier exemption.
-			this.TipoDocumentoExoneracion = Galnelin.Core.Tools.TipoDocumentosExonerados.Ninguno;
+			this.TipoDocumentoExoneracion = Galnelin.Core.Tools.TipoDocumentosExonerados.NoAplica;
 			frmDatosExonerados frmDatosExonerados = new frmDatosExonerados();
 			if (frmDatosExonerados.ShowDialog(this) == DialogResult.OK)
 			{
