@@ -911,3 +911,30 @@ alter table cambiosdevoluciones
 	add column observaciones varchar(250),
 	add column cliente_experto_id int not null default 0,
 	add column cliente_exclusivo_id int not null default 0;
+
+-- Products: made to measure (especial), disabled, the greatest discount on an offer price and what a card payment
+-- withholds, in percent; the alternate codes a product is also known by.
+alter table productos
+	add column especial boolean not null default false,
+	add column inhabilitado boolean not null default false,
+	add column porcentaje_maximo_descuento_oferta numeric(5,2) not null default 0,
+	add column porcentaje_retencion_tarjeta numeric(5,2) not null default 0,
+	add column porcentaje_retencion_tarjeta_extraf numeric(5,2) not null default 0;
+
+create table productos_codigos_alternos (
+	codigoalterno varchar(30) primary key,
+	codigoproducto varchar(20) not null references productos
+);
+
+-- Credit accounts: the days given to pay, and whether the account was written off.
+alter table clientescredito
+	add column diasplazo int not null default 30,
+	add column incobrable boolean not null default false;
+
+-- Invoices: the fiscal authorization code, the customer's RTN, the seller and mechanic, the credit note given with it.
+alter table facturas
+	add column cai varchar(50),
+	add column rtn_cliente varchar(20),
+	add column codigovendedor varchar(10),
+	add column codigomecanico varchar(10),
+	add column numeronotacreditoasociada varchar(20);

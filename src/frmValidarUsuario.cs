@@ -68,5 +68,9 @@ namespace Galnelin.Bodega
 				this.DialogResult = DialogResult.OK;
 			}
 		}
+
+		public frmValidarUsuario(ref PgSqlConnection pConnection) : this(pConnection)
+		{
+		}
 	}
 }

@@ -66,5 +66,9 @@ namespace Galnelin.Core
 				pdrReader.Close();
 			}
 		}
+
+		public Cliente(ref PgSqlConnection pConnection) : this(pConnection)
+		{
+		}
 	}
 }

@@ -72,5 +72,38 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = this.CuentaCredito;
 			return Convert.ToDecimal(pscCommand.ExecuteScalar()) > 0;
 		}
+
+		/// <summary>
+		/// The days the account is given to pay an invoice.
+		/// </summary>
+		public int DiasPlazo
+		{
+			get
+			{
+				PgSqlCommand pscCommand = new PgSqlCommand("select diasplazo from clientescredito where cuentacredito = :cuentacredito", this.pscConnection);
+				pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = this.CuentaCredito ?? "";
+				object oDias = pscCommand.ExecuteScalar();
+				return oDias == null ? 0 : Convert.ToInt32(oDias);
+			}
+		}
+
+		/// <summary>
+		/// Whether the account was written off as uncollectable.
+		/// </summary>
+		public bool Es_Incobrable
+		{
+			get
+			{
+				PgSqlCommand pscCommand = new PgSqlCommand("select incobrable from clientescredito where cuentacredito = :cuentacredito", this.pscConnection);
+				pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = this.CuentaCredito ?? "";
+				return Convert.ToBoolean(pscCommand.ExecuteScalar());
+			}
+		}
+
+		public bool SaldoVencido(string psCuentaCredito)
+		{
+			this.CuentaCredito = psCuentaCredito;
+			return this.SaldoVencido();
+		}
 	}
 }

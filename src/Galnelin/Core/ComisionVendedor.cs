@@ -14,7 +14,7 @@ namespace Galnelin.Core
 
 		public string NumeroFactura { get; set; }
 		public string CodigoVendedor { get; private set; }
-		public decimal Comision { get; private set; }
+		public decimal Comision { get; set; }
 		public DateTime FechaVencimiento { get; private set; }
 		public bool Credito { get; private set; }
 

@@ -11,7 +11,7 @@ namespace Galnelin.Core
 	public class CotizacionDetalle : DetalleVenta
 	{
 		private readonly DataRow drFila;
-		private readonly Producto pProducto;
+		private Producto pProducto;
 
 		public CotizacionDetalle(PgSqlConnection pConnection, DataRow pFila) : base(pConnection)
 		{
@@ -27,6 +27,7 @@ namespace Galnelin.Core
 		public Producto Producto
 		{
 			get { return this.pProducto; }
+			set { this.pProducto = value; }
 		}
 
 		public bool Oferta { get; set; }
@@ -75,6 +76,65 @@ namespace Galnelin.Core
 		protected override void Actualizar(PgSqlTransaction ptTransaccion)
 		{
 			throw new NotSupportedException();
+		}
+
+		/// <summary>
+		/// A line on a row of its own, as the invoice-line grid works one before it reaches the table.
+		/// </summary>
+		public CotizacionDetalle(PgSqlConnection pConnection) : this(pConnection, new CotizacionDetalleCollection(pConnection).GetTable().NewRow())
+		{
+		}
+
+		public CotizacionDetalle(ref PgSqlConnection pConnection) : this(pConnection)
+		{
+		}
+
+		public string NumeroCotizacion
+		{
+			get { return Convert.ToString(this.drFila["numerocotizacion"]); }
+			set { this.drFila["numerocotizacion"] = value; }
+		}
+
+		public int NumeroTransaccion
+		{
+			get { return this.drFila["numerotransaccion"] == DBNull.Value ? 0 : Convert.ToInt32(this.drFila["numerotransaccion"]); }
+			set { this.drFila["numerotransaccion"] = value; }
+		}
+
+		/// <summary>
+		/// The price list agreed with the customer for the product.
+		/// </summary>
+		public int TipoPrecioAcordado { get; set; }
+		public bool EsProductoPromocional { get; set; }
+
+		/// <summary>
+		/// What a special product cost, for the whole line.
+		/// </summary>
+		public decimal Costo_Producto_Especial { get; set; }
+
+		public string dDescripcion
+		{
+			set { this.drFila["descripcion"] = value; }
+		}
+
+		/// <summary>
+		/// Sets up the line of a product; the promotions it took go in objeto_detalle_promo.
+		/// </summary>
+		public void AgregarRegistro(string psNumeroCotizacion, string psSucursal, Producto pProducto, int piCantidad, decimal pdDescuento, decimal pdPrecioVenta,
+			string psDescripcion, int piTipoPrecioAcordado, object pObjetoDetallePromo, decimal pdCostoProductoEspecial)
+		{
+			this.NumeroCotizacion = psNumeroCotizacion;
+			this.Sucursal = psSucursal;
+			this.drFila["sucursal"] = psSucursal;
+			this.pProducto = pProducto;
+			this.drFila["codigoproducto"] = pProducto.CodigoProducto;
+			this.Cantidad = piCantidad;
+			this.Descuento = pdDescuento;
+			this.PrecioVenta = pdPrecioVenta;
+			this.dDescripcion = psDescripcion;
+			this.TipoPrecioAcordado = piTipoPrecioAcordado;
+			this.Costo_Producto_Especial = pdCostoProductoEspecial;
+			this.OperacionSql = Tools.OperacionSql.Insert;
 		}
 	}
 }

@@ -183,5 +183,18 @@ namespace Galnelin.Core
 			}
 			return fdcDetalle;
 		}
+
+		public CotizacionDetalleCollection(ref PgSqlConnection pConnection) : this(pConnection)
+		{
+		}
+
+		/// <summary>
+		/// Adds a line made outside the collection, with its row.
+		/// </summary>
+		public void Add(CotizacionDetalle pDetalle)
+		{
+			this.dtDetalle.ImportRow(pDetalle.Fila);
+			this.alElementos.Add(new CotizacionDetalle(this.pscConnection, this.dtDetalle.Rows[this.dtDetalle.Rows.Count - 1]));
+		}
 	}
 }

@@ -71,6 +71,7 @@ namespace Galnelin.Core
 			if (this.Recuperado)
 			{
 				this.Detalle.RecuperarDetalle(this.NumeroFactura, this.Sucursal);
+				this.RecuperarDatosCambioDevolucion();
 			}
 			return this.Recuperado;
 		}
@@ -202,6 +203,7 @@ namespace Galnelin.Core
 		public FacturaDetalleCollection Detalle
 		{
 			get { return this.fdcDetalle ?? (this.fdcDetalle = new FacturaDetalleCollection(this.pscConnection)); }
+			set { this.fdcDetalle = value; }
 		}
 
 		public bool FuePagadaEnCaja()
@@ -223,7 +225,7 @@ namespace Galnelin.Core
 		/// </summary>
 		public bool SalvarBaseDatos()
 		{
-			return this.SalvarBaseDatos(null);
+			return this.SalvarBaseDatos((PgSqlTransaction)null);
 		}
 
 		/// <summary>
@@ -316,6 +318,142 @@ namespace Galnelin.Core
 		{
 			Cedula = 1,
 			RTN = 2
+		}
+
+		/// <summary>
+		/// The kind of sale: normal or to a corporate customer.
+		/// </summary>
+		public enum Tipo_Factura_
+		{
+			NORMAL,
+			CORPORATIVO
+		}
+
+		/// <summary>
+		/// Where the sale was made.
+		/// </summary>
+		public enum ORIGEN_FACTURACION
+		{
+			NORMAL,
+			POR_TALLER_INTERNO,
+			CORPORATIVO,
+			AUTO_AVENIDA
+		}
+
+		/// <summary>
+		/// The fiscal authorization code (CAI) the invoice was printed under.
+		/// </summary>
+		public string DEI_CAI { get; set; }
+		public string RTN_Cliente { get; set; }
+		public string sCodigoVendedor { get; private set; }
+		public string CodigoMecanico_Comision { get; private set; }
+		public string DestinoFiscal { get; set; }
+		public Tipo_Factura_ Tipo_Factura { get; set; }
+		public ORIGEN_FACTURACION Origen_Facturacion { get; set; }
+		public string TicketTeleventasAsociado { get; set; }
+		public int CodigoEmisorExtraFinanciamiento { get; set; }
+		public decimal TasaInteresExtraFinanciamientoComision { get; set; }
+		public int NumMesesExtraF { get; set; }
+		public string NumeroNotaCreditoAsociada { get; set; }
+
+		public string NumeroOrdenCompra
+		{
+			get { return this.OrdenCompra; }
+		}
+
+		public int Forma_Pago
+		{
+			get { return this.FormaPago; }
+		}
+
+		public string CodigoVendedor
+		{
+			set { this.sCodigoVendedor = value; }
+		}
+
+		/// <summary>
+		/// The header values of an invoice recovered that an exchange/return takes over.
+		/// </summary>
+		private void RecuperarDatosCambioDevolucion()
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select coalesce(cai, ''), coalesce(rtn_cliente, ''), coalesce(codigovendedor, ''), " +
+				"coalesce(codigomecanico, ''), coalesce(tipofacturacion, ''), carnetexoneracion, ordencompra, formapago, diascredito, impuesto, " +
+				"atencion, telefono1, telefono2, fax, celular, correoelectronico, observaciones from facturas " +
+				"where numerofactura = :numerofactura and sucursal = :sucursal", this.pscConnection);
+			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
+			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
+			try
+			{
+				if (pdrReader.Read())
+				{
+					this.DEI_CAI = pdrReader.GetString(0).Trim();
+					this.RTN_Cliente = pdrReader.GetString(1).Trim();
+					this.sCodigoVendedor = pdrReader.GetString(2).Trim();
+					this.CodigoMecanico_Comision = pdrReader.GetString(3).Trim();
+					this.TipoFacturacion = pdrReader.GetString(4).Trim();
+					this.CarnetExoneracionImpuesto = pdrReader.GetString(5).Trim();
+					this.OrdenCompra = pdrReader.GetString(6).Trim();
+					this.FormaPago = pdrReader.GetInt32(7);
+					this.DiasCredito = pdrReader.GetInt32(8);
+					this.Impuesto = pdrReader.GetDecimal(9);
+					this.Atencion = pdrReader.GetString(10);
+					this.Telefono1 = pdrReader.GetString(11);
+					this.Telefono2 = pdrReader.GetString(12);
+					this.Fax = pdrReader.GetString(13);
+					this.Celular = pdrReader.GetString(14);
+					this.CorreoElectronico = pdrReader.GetString(15);
+					this.Observaciones = pdrReader.GetString(16);
+				}
+			}
+			finally
+			{
+				pdrReader.Close();
+			}
+		}
+
+		/// <summary>
+		/// A credit invoice's charge on the account is written with the invoice itself.
+		/// </summary>
+		public void InicializarClaseMovimientoClienteCredito()
+		{
+		}
+
+		public bool SalvarBaseDatos(MonedaCambio pMonedaCambio)
+		{
+			return this.SalvarBaseDatos();
+		}
+
+		/// <summary>
+		/// Links the invoice to the credit note given with it.
+		/// </summary>
+		public void UpdateFactura_NotaCreditoAsociada()
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("update facturas set numeronotacreditoasociada = :numeronota " +
+				"where numerofactura = :numerofactura and sucursal = :sucursal", this.pscConnection);
+			pscCommand.Parameters.Add("numeronota", PgSqlType.VarChar).Value = this.NumeroNotaCreditoAsociada;
+			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
+			pscCommand.ExecuteNonQuery();
+		}
+
+		/// <summary>
+		/// Gives the loyalty customer of a credit invoice the points of its total (one a currency unit) less those given.
+		/// </summary>
+		public void Revisar_Actualiza_Puntos_Lealtad_Factura_Credito_Cuenta_Acumula_Puntos(int piPuntosDados, ref PgSqlConnection pConnection)
+		{
+			int iCliente = this.Cliente_Exclusivo_ID > 0 ? this.Cliente_Exclusivo_ID : this.Cliente_Experto_ID;
+			if (iCliente <= 0 || this.TipoFactura != 2)
+			{
+				return;
+			}
+			PgSqlCommand pscCommand = new PgSqlCommand("insert into lealtad.movimientos_puntos (clienteid, numerodocumento, tipodocumento, concepto, " +
+				"puntos, sucursal) values (:clienteid, :numerodocumento, 'FACT', 'COMPRA', :puntos, :sucursal)", pConnection);
+			pscCommand.Parameters.Add("clienteid", PgSqlType.Int).Value = iCliente;
+			pscCommand.Parameters.Add("numerodocumento", PgSqlType.VarChar).Value = this.NumeroFactura;
+			pscCommand.Parameters.Add("puntos", PgSqlType.Int).Value = (int)this.Total - piPuntosDados;
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
+			pscCommand.ExecuteNonQuery();
 		}
 	}
 }

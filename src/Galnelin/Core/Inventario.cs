@@ -53,5 +53,13 @@ namespace Galnelin.Core
 				pdrReader.Close();
 			}
 		}
+
+		/// <summary>
+		/// The stock of the product in the branch.
+		/// </summary>
+		public decimal Cantidad
+		{
+			get { return this.Existencia; }
+		}
 	}
 }

@@ -37,5 +37,30 @@ namespace Galnelin.Core
 		{
 			return pdValor * this.dTasaCambio;
 		}
+
+		/// <summary>
+		/// A currency by its code.
+		/// </summary>
+		public class Moneda
+		{
+			public int CodigoMoneda { get; set; }
+		}
+
+		/// <summary>
+		/// The base currency, the one prices are kept in: code 1, every branch's currency unless another is set.
+		/// </summary>
+		public Moneda Base { get; } = new Moneda { CodigoMoneda = 1 };
+
+		public MonedaCambio(ref PgSqlConnection pConnection, Sucursal pSucursal) : this(pConnection, pSucursal)
+		{
+		}
+
+		/// <summary>
+		/// An amount of the branch's currency in the base currency.
+		/// </summary>
+		public decimal CambioLocalBase(decimal pdValor)
+		{
+			return pdValor / this.dTasaCambio;
+		}
 	}
 }

@@ -41,5 +41,9 @@ namespace Galnelin.Core
 				pdrReader.Close();
 			}
 		}
+
+		public Utilitarios(ref PgSqlConnection pConnection) : this(pConnection)
+		{
+		}
 	}
 }

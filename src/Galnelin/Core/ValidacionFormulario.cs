@@ -24,5 +24,18 @@ namespace Galnelin.Core
 				}
 			}
 		}
+
+		/// <summary>
+		/// The permissions flagged, as the string ValidarPermisos takes.
+		/// </summary>
+		public static string Permisos(params bool[] abPermisos)
+		{
+			char[] acPermisos = new char[abPermisos.Length];
+			for (int i = 0; i < abPermisos.Length; i++)
+			{
+				acPermisos[i] = abPermisos[i] ? '1' : '0';
+			}
+			return new string(acPermisos);
+		}
 	}
 }
