@@ -938,3 +938,37 @@ alter table facturas
 	add column codigovendedor varchar(10),
 	add column codigomecanico varchar(10),
 	add column numeronotacreditoasociada varchar(20);
+
+-- What a card payment withholds at a branch, in percent: a normal card and an extra-financing one.
+alter table sucursales
+	add column porcentajeretenciontarjeta numeric(5,2) not null default 0,
+	add column porcentajeretenciontarjetaextraf numeric(5,2) not null default 0;
+
+-- Customers of the loyalty programme: exclusive customers (tipo_cliente 1) and experts, mechanics who earn commission (2).
+create table lealtad.clientes (
+	clienteid serial primary key,
+	nombres varchar(60) not null,
+	apellido1 varchar(40) not null default '',
+	activo boolean not null default true,
+	tipo_cliente int not null
+);
+
+-- The active salespeople of a branch.
+create function ft_view_vendedores_sucursal(p_sucursal varchar) returns table (codigovendedor varchar, nombre varchar) as $$
+	select v.codigovendedor, v.nombre from vendedores v where v.sucursal = p_sucursal and v.activo order by v.codigovendedor;
+$$ language sql stable;
+
+-- The customers' identification documents (tipo_documento_id as in Factura.TipoIdentificacionCliente).
+create table tipo_documento_cliente (
+	tipo_documento_id int primary key,
+	descripcion varchar(40) not null,
+	nulo boolean not null default false
+);
+
+-- How the invoice an exchange/return goes back to was paid: credit, or cash, cheque or card.
+create function ft_devuelve_la_forma_de_pago_original_en_cd(p_num_doc varchar, p_sucursal varchar) returns text as $$
+	select case when f.tipofactura = 2 then 'CRÉDITO' when f.formapago = 2 then 'CHEQUE' when f.formapago = 3 then 'TARJETA' else 'EFECTIVO' end
+	from facturas f
+	where f.sucursal = p_sucursal and f.numerofactura = coalesce((select c.numerodocumentoref from cambiosdevoluciones c
+		where c.numerodocumento = p_num_doc and c.sucursal = p_sucursal), p_num_doc);
+$$ language sql stable;

@@ -21,7 +21,7 @@ namespace Galnelin.Bodega
             PgSqlCommand command = new PgSqlCommand(@"SELECT * FROM public.ft_view_vendedores_sucursal (
                                                                                     :p_sucursal
                                                                                 )", pscConnection);
-            command.Parameters.Add("p_sucursal", PgSqlType.VarChar).Value = sSucursal;
+            command.Parameters.Add("p_sucursal", PgSqlType.VarChar).Value = sSucursal.NumSucursal;
 
             // The picker's DataSource must be a DataSet with a "Vendedores" table that has
             // "Código" and "Nombre" columns. This line runs outside the try, so a different source

@@ -556,6 +556,7 @@ namespace Devart.Data.PostgreSql
 		public override string GetName(int ordinal) { return this.inner.GetName(ordinal); }
 		public override int GetOrdinal(string name) { return this.inner.GetOrdinal(name); }
 		public override string GetString(int ordinal) { return Convert.ToString(this.inner.GetValue(ordinal)); }
+		public string GetString(string name) { return this.GetString(this.GetOrdinal(name)); }
 		public override object GetValue(int ordinal) { return this.inner.GetValue(ordinal); }
 		public override int GetValues(object[] values) { return this.inner.GetValues(values); }
 		public override bool IsDBNull(int ordinal) { return this.inner.IsDBNull(ordinal); }

@@ -27,6 +27,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private UltraGridRow activa;
 		private UltraGridCell celdaActiva;
 		private int filaAnterior = -1;
+		private bool enlazando;
 		private bool enTecla;
 
 		public UltraGrid()
@@ -989,6 +990,22 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
+		/// <summary>
+		/// Binding puts the first row under the current cell, which activates no row as Infragistics sees it.
+		/// </summary>
+		protected override void OnBindingContextChanged(EventArgs e)
+		{
+			this.enlazando = true;
+			try
+			{
+				base.OnBindingContextChanged(e);
+			}
+			finally
+			{
+				this.enlazando = false;
+			}
+		}
+
 		protected override void OnCurrentCellChanged(EventArgs e)
 		{
 			base.OnCurrentCellChanged(e);
@@ -996,7 +1013,7 @@ namespace Infragistics.Win.UltraWinGrid
 			if (fila != this.filaAnterior && fila >= 0)
 			{
 				this.filaAnterior = fila;
-				if (this.AfterRowActivate != null && this.eventManager.AllEventsEnabled)
+				if (this.AfterRowActivate != null && this.eventManager.AllEventsEnabled && !this.enlazando)
 				{
 					this.AfterRowActivate(this, EventArgs.Empty);
 				}

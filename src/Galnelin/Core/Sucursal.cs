@@ -1,3 +1,4 @@
+using System;
 using Devart.Data.PostgreSql;
 
 namespace Galnelin.Core
@@ -67,5 +68,25 @@ namespace Galnelin.Core
 		/// The sales tax of the branch, in percent.
 		/// </summary>
 		public decimal Impuesto { get; private set; }
+
+		/// <summary>
+		/// What a card payment withholds at the branch, in percent: a normal card and an extra-financing one.
+		/// </summary>
+		public decimal PorcentajeRetencionTarjetaCreditoNormal
+		{
+			get { return this.Retencion("porcentajeretenciontarjeta"); }
+		}
+
+		public decimal PorcentajeRetencionTarjetaExtraF
+		{
+			get { return this.Retencion("porcentajeretenciontarjetaextraf"); }
+		}
+
+		private decimal Retencion(string psColumna)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select " + psColumna + " from sucursales where numsucursal = :numsucursal", this.pscConnection);
+			pscCommand.Parameters.Add("numsucursal", PgSqlType.VarChar).Value = this.NumSucursal;
+			return Convert.ToDecimal(pscCommand.ExecuteScalar());
+		}
 	}
 }

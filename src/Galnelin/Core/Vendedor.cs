@@ -105,5 +105,17 @@ namespace Galnelin.Core
 			this.Parametros(pscCommand);
 			pscCommand.ExecuteNonQuery();
 		}
+
+		/// <summary>
+		/// Whether the salesperson may bill at the branch: one of its own, or a telesales (virtual) salesperson.
+		/// </summary>
+		public bool PuedeFacturarEnSucursalMayoreo(string psCodigoVendedor, string psSucursal)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select count(*) from vendedores where codigovendedor = :codigovendedor " +
+				"and (sucursal = :sucursal or es_vendedor_virtual)", this.pscConnection);
+			pscCommand.Parameters.Add("codigovendedor", PgSqlType.VarChar).Value = psCodigoVendedor;
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal;
+			return Convert.ToInt32(pscCommand.ExecuteScalar()) > 0;
+		}
 	}
 }

@@ -3,6 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using Devart.Data.PostgreSql;
 using Galnelin.Core;
+using Galnelin.Core.Users_Login;
 
 namespace Galnelin.Bodega.V2.Busqueda
 {
@@ -108,6 +109,37 @@ namespace Galnelin.Bodega.V2.Busqueda
 			this.Cantidad = (int)this.nudCantidad.Value;
 			this.Precio = Convert.ToDecimal(drvFila["Precio"]);
 			this.DialogResult = DialogResult.OK;
+		}
+
+		public frmConsultaProducto(PgSqlConnection pConnection, string psSucursal, Tools.TipoFacturacion ptfTipo, UsersLogin pUsuario)
+			: this(pConnection.ConnectionString, psSucursal, ptfTipo, pUsuario == null ? null : pUsuario.CodigoEmpleado)
+		{
+		}
+
+		/// <summary>
+		/// The search for a customer with a special price list (piCodigoTipoPrecio).
+		/// </summary>
+		public frmConsultaProducto(PgSqlConnection pConnection, string psSucursal, Tools.TipoFacturacion ptfTipo, string psUsuario, int piCodigoTipoPrecio)
+			: this(pConnection.ConnectionString, psSucursal, ptfTipo, psUsuario)
+		{
+		}
+
+		public int ClienteExclusivo { get; set; }
+		public int ClienteExperto { get; set; }
+		public int VehiculoID { get; set; }
+		public Tools.TiposPago TipoPago_ { get; set; }
+
+		/// <summary>
+		/// The credit account the search is made for.
+		/// </summary>
+		public string CuentaCredito { get; set; }
+
+		/// <summary>
+		/// Starts a new search: the text typed is cleared.
+		/// </summary>
+		public void cmdNuevo_Click(object sender, EventArgs e)
+		{
+			this.txtBuscar.Text = "";
 		}
 	}
 }

@@ -47,5 +47,28 @@ namespace Galnelin.Core.Users_Login
 		{
 			return System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(psPassword));
 		}
+
+		/// <summary>
+		/// The employee of the user: its salesperson code.
+		/// </summary>
+		public class Empleado
+		{
+			public string CodigoVendedor { get; set; }
+		}
+
+		/// <summary>
+		/// The user's employee record (table <c>planilla.empleados</c>); null when the user is no employee.
+		/// </summary>
+		public Empleado EmpleadoObj
+		{
+			get
+			{
+				PgSqlCommand pscCommand = new PgSqlCommand("select coalesce(codigovendedor, '') from planilla.empleados where codigoempleado = :codigoempleado",
+					this.pscConnection);
+				pscCommand.Parameters.Add("codigoempleado", PgSqlType.VarChar).Value = this.CodigoEmpleado ?? "";
+				object oVendedor = pscCommand.ExecuteScalar();
+				return oVendedor == null ? null : new Empleado { CodigoVendedor = oVendedor.ToString().Trim() };
+			}
+		}
 	}
 }

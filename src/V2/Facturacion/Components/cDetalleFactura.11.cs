@@ -343,8 +343,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                             // yields a discount of 12.00, not 12.50.
                                             if (Convert.ToDecimal(promocion.Porcentaje_Descuento_Promocion_Por_Descuento) > retencionTarjeta)
                                             {
-                                                valorDescuento = Math.Round((precioDescuento * (Math.Round((Convert.ToDecimal(promocion.Porcentaje_Descuento_Promocion_Por_Descuento - retencionTarjeta)) / 100
-                                                                                                ), 2)), 2);
+                                                valorDescuento = Math.Round((precioDescuento * Math.Round((Convert.ToDecimal(promocion.Porcentaje_Descuento_Promocion_Por_Descuento - retencionTarjeta)) / 100
+                                                                                                , 2)), 2);
                                             }
                                             else
                                             {
@@ -355,7 +355,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                             }
                                             break;
                                         default:
-                                            valorDescuento = Math.Round((precioDescuento * (Math.Round((Convert.ToDecimal(promocion.Porcentaje_Descuento_Promocion_Por_Descuento)) / 100), 2)), 2);
+                                            valorDescuento = Math.Round((precioDescuento * Math.Round((Convert.ToDecimal(promocion.Porcentaje_Descuento_Promocion_Por_Descuento)) / 100, 2)), 2);
                                             break;
                                     }
 
@@ -733,8 +733,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                                 {
                                                     // This uses the same net-percentage and 2-decimal
                                                     // rounding rule as the all-customers branch.
-                                                    valorDescuento = Math.Round((precioOferta * (Math.Round((Convert.ToDecimal(promocion.Porcentaje_Descuento_Promocion_Por_Descuento - retencionTarjeta)) / 100
-                                                                                                    ), 2)), 2);
+                                                    valorDescuento = Math.Round((precioOferta * Math.Round((Convert.ToDecimal(promocion.Porcentaje_Descuento_Promocion_Por_Descuento - retencionTarjeta)) / 100
+                                                                                                    , 2)), 2);
                                                 }
                                                 else
                                                 {
@@ -742,7 +742,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                                 }
                                                 break;
                                             default:
-                                                valorDescuento = Math.Round((precioOferta * (Math.Round((Convert.ToDecimal(promocion.Porcentaje_Descuento_Promocion_Por_Descuento)) / 100), 2)), 2);
+                                                valorDescuento = Math.Round((precioOferta * Math.Round((Convert.ToDecimal(promocion.Porcentaje_Descuento_Promocion_Por_Descuento)) / 100, 2)), 2);
                                                 break;
                                         }
 

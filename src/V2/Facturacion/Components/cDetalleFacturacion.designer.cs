@@ -168,7 +168,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
                         e.Cell.Row.Cells["descuento"].Value = cdDetalle.Descuento;
 
-                        Galnelin.Bodega.V2.Facturacion.Clases.ValidarFacturacion ValidacionFacturacionPrecio = GetValidarFacturacion(cdDetalle.Producto.CodigoProducto.Trim());
+                        ValidarFacturacion ValidacionFacturacionPrecio = GetValidarFacturacion(cdDetalle.Producto.CodigoProducto.Trim());
                         cdDetalle.TipoPrecioAcordado = (int)ValidacionFacturacionPrecio.ValidacionesFacturacion.TipoFacturacion;
 
                         if (cdDetalle.Producto.Configuracion_Precio_de_Producto.Lista_Precio_Negociada)
@@ -1159,7 +1159,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                                     e.Cell.Row.Cells["descuento"].Value = cdDetalle.Descuento;
                                                 }
                                             }
-                                            else if ((TiposDescuentos)descuentos[1] == TiposDescuentos.PrecioNormal)
+                                            else if ((TiposDescuentos)descuentos[1] == TiposDescuentos.Ninguno)
                                             {
                                                 if (Convert.ToDecimal(descuentos[0]) > Convert.ToDecimal(0.00))
                                                 {

@@ -203,10 +203,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     try{Core.ValidacionFormulario.ValidarPermisos(pscConnection, sUser, Core.ValidacionFormulario.Permisos(true, true, true, false, false, false, false, false));return true;}
                     catch (Core.GalnelinException )
                     {
-                        frmValidarUsuario frm = new frmValidarUsuario(pscConnection);
-                        if (frm.ShowDialog(this) == DialogResult.OK)
+                        frmValidarUsuario frmValidar = new frmValidarUsuario(pscConnection);
+                        if (frmValidar.ShowDialog(this) == DialogResult.OK)
                         {
-                            try{Core.ValidacionFormulario.ValidarPermisos(pscConnection, frm.User, Core.ValidacionFormulario.Permisos(true, true, true, false, false, false, false, false));return true;}
+                            try{Core.ValidacionFormulario.ValidarPermisos(pscConnection, frmValidar.User, Core.ValidacionFormulario.Permisos(true, true, true, false, false, false, false, false));return true;}
                             catch (Core.GalnelinException) {AlertasSistema.Error("Usted no tiene los permisos necesarios para realizar esta tarea.");return false;}
                         }
                         else

@@ -38,6 +38,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 				this.Columns.Add("descuento", typeof(decimal)).DefaultValue = 0M;
 				this.Columns.Add("impuesto", typeof(decimal)).DefaultValue = 0M;
 				this.Columns.Add("total", typeof(decimal)).DefaultValue = 0M;
+				this.Columns.Add("tipocotizacion", typeof(int)).DefaultValue = 1;
+				this.Columns.Add("formapago", typeof(int)).DefaultValue = 1;
 			}
 
 			public cotizacionesRow this[int index]
@@ -75,6 +77,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 			public decimal descuento { get { return (decimal)this["descuento"]; } set { this["descuento"] = value; } }
 			public decimal impuesto { get { return (decimal)this["impuesto"]; } set { this["impuesto"] = value; } }
 			public decimal total { get { return (decimal)this["total"]; } set { this["total"] = value; } }
+			public int tipocotizacion { get { return (int)this["tipocotizacion"]; } set { this["tipocotizacion"] = value; } }
+			public int formapago { get { return (int)this["formapago"]; } set { this["formapago"] = value; } }
 		}
 
 		public class cotizacionesdetalleDataTable : DataTable
