@@ -972,3 +972,41 @@ create function ft_devuelve_la_forma_de_pago_original_en_cd(p_num_doc varchar, p
 	where f.sucursal = p_sucursal and f.numerofactura = coalesce((select c.numerodocumentoref from cambiosdevoluciones c
 		where c.numerodocumento = p_num_doc and c.sucursal = p_sucursal), p_num_doc);
 $$ language sql stable;
+
+-- Whether the branch keeps the tax of the goods returned (the credit note then gives back the amount without it).
+alter table sucursales add column retener_impuesto_devolucion boolean not null default false;
+
+create function sp_verifica_retencion_impuesto_por_devolucion(p_fecha_documento timestamp, p_sucursal varchar) returns boolean as $$
+	select s.retener_impuesto_devolucion from sucursales s where s.numsucursal = p_sucursal;
+$$ language sql stable;
+
+-- The mechanic's commission on a line returned ('D') of the invoice referred to (tipodocumentoref 1): its rate on the
+-- line's net amount.
+create function funciones.verificar_creacion_comisiones_mecanicos_v2_modificada(p_numerodocumentoref varchar, p_tipodocumentoref int,
+	p_sucursal varchar, p_codigoproducto varchar, p_precioventa numeric, p_descuento numeric, p_cantidad numeric, p_tipotransaccion varchar)
+	returns numeric as $$
+	select coalesce((select round(max(d.comisionmecanico) * (p_cantidad * p_precioventa - p_descuento) / 100, 2) from facturasdetalle d
+		where d.numerofactura = p_numerodocumentoref and d.sucursal = p_sucursal and d.codigoproducto = p_codigoproducto
+		and p_tipodocumentoref = 1 and p_tipotransaccion = 'D'), 0);
+$$ language sql stable;
+
+-- Takes back from the mechanic of the invoice the commission on the goods returned, as a commission of "CD" + number.
+create function funciones.cambios_devoluciones_sp_calcular_comisiones(p_numerodocumento varchar, p_sucursal varchar, p_comision numeric)
+	returns int as $$
+	insert into comisionmecanicos (numerofactura, codigomecanico, comision, sucursal)
+	select 'CD' || c.numerodocumento, m.codigomecanico, -p_comision, c.sucursal from cambiosdevoluciones c
+	join comisionmecanicos m on m.numerofactura = c.numerodocumentoref and m.sucursal = c.sucursal
+	where c.numerodocumento = p_numerodocumento and c.sucursal = p_sucursal;
+	select 1;
+$$ language sql;
+
+-- The goods of an exchange/return go back to stock (returned, 'D') or leave it (taken in exchange, 'S').
+create function sp_validar_cambio_devolucion_productos_en_resurtido(p_cd varchar, p_sucursal varchar) returns void as $$
+	update inventarios i set existencia = i.existencia + m.cantidad
+	from (select d.codigoproducto, sum(case when d.tipotransaccion = 'D' then d.cantidad else -d.cantidad end) as cantidad
+		from cambiosdevolucionesdetalle d where d.numerodocumento = p_cd and d.sucursal = p_sucursal group by d.codigoproducto) m
+	where i.codigoproducto = m.codigoproducto and i.sucursal = p_sucursal;
+	insert into movimientosinventario (sucursal, codigoproducto, tipodocumento, numerodocumento, cantidad)
+	select p_sucursal, d.codigoproducto, 'C/D', p_cd, case when d.tipotransaccion = 'D' then d.cantidad else -d.cantidad end
+	from cambiosdevolucionesdetalle d where d.numerodocumento = p_cd and d.sucursal = p_sucursal;
+$$ language sql;

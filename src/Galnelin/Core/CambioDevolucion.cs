@@ -71,7 +71,7 @@ namespace Galnelin.Core
 		{
 			if (string.IsNullOrEmpty(this.NumeroDocumento))
 			{
-				this.NumeroDocumento = Tools.SiguienteNumero(this.pscConnection, ptTransaccion, "", this.Sucursal, "CD");
+				this.NumeroDocumento = Tools.SiguienteNumero(this.pscConnection, ptTransaccion, "CD", this.Sucursal, "CD");
 			}
 			PgSqlCommand pscCommand = this.Comando("insert into cambiosdevoluciones (numerodocumento, sucursal, numerodocumentoref, tipodocumentoref, " +
 				"opcion, fechaemision, subtotal, descuento, impuesto, total, codigovendedor, certificado, tipofacturacion, tipofactura, nombrecliente, " +

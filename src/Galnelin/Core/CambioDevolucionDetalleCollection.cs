@@ -24,7 +24,7 @@ namespace Galnelin.Core
 		public void RecuperarDetalle(string psNumeroDocumento, string psSucursal)
 		{
 			PgSqlDataAdapter pdaDetalle = new PgSqlDataAdapter("select d.numerotransaccion, d.numerodocumento, d.sucursal, d.codigoproducto, " +
-				"d.descripcion, d.cantidad, d.precioventa, d.descuento, round(d.cantidad * d.precioventa - d.descuento, 2) as total, d.tipotransaccion, " +
+				"d.descripcion, d.cantidad::int as cantidad, d.precioventa, d.descuento, round(d.cantidad * d.precioventa - d.descuento, 2) as total, d.tipotransaccion, " +
 				"coalesce(p.unidadventa, 1) as unidad_venta, d.costo_producto_especial, false as promo_liquidacion " +
 				"from cambiosdevolucionesdetalle d left join productos p on p.codigoproducto = d.codigoproducto " +
 				"where d.numerodocumento = :numerodocumento and d.sucursal = :sucursal order by d.numerotransaccion",

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Galnelin.Bodega.V2.Facturacion.Forms;
+using Galnelin.Core.CambiosFiscales;
+using Infragistics.Win.Misc;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinMaskedEdit;
+using Xunit;
+
+namespace Galnelin.Bodega.Tests
+{
+	[Collection("Pantallas")]
+	public class CambioDevolucionTest
+	{
+		/// <summary>
+		/// An invoice of Ferretería Rojas with its fiscal code: two FIL-001 at 150; its earlier exchanges/returns and credit
+		/// notes are gone.
+		/// </summary>
+		private static void Factura(string psNumero)
+		{
+			Pantallas.Escalar("delete from cambiosdevolucionesdetalle where numerodocumento in (select numerodocumento from cambiosdevoluciones where numerodocumentoref = :p0); " +
+				"delete from cambiosdevoluciones where numerodocumentoref = :p0; delete from notascreditodetalle where numeronota in " +
+				"(select numeronota from notascredito where numerodocumentoref = :p0); delete from notascredito where numerodocumentoref = :p0", psNumero);
+			DocumentosTest.Factura(psNumero, ", cai, tipofacturacion, codigovendedor, fechaemision", "CAI-1", "Detallista", "01-01", DateTime.Now);
+			Pantallas.Escalar("insert into facturasdetalle (numerofactura, sucursal, codigoproducto, descripcion, cantidad, precioventa) values (:p0, '01', 'FIL-001', 'FILTRO DE ACEITE', 2, 150)", psNumero);
+		}
+
+		private static frmCambioDevolucion Abrir(Pantallas p, string psNumero)
+		{
+			frmCambioDevolucion f = p.Abrir<frmCambioDevolucion>("Devoluciones", "Cambio/Devolución");
+			UltraMaskedEdit txtNumeroDocumentoRef = Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroDocumentoRef");
+			txtNumeroDocumentoRef.Text = psNumero;
+			p.Responder(() => Pantallas.Evento(txtNumeroDocumentoRef, "KeyDown", new KeyEventArgs(Keys.Return)));
+			return f;
+		}
+
+		/// <summary>
+		/// Runs the action answering its message boxes Yes and working the dialogs it opens, in turn, with the steps.
+		/// </summary>
+		private static void Dialogos(Pantallas p, Action pAccion, params Action<Form>[] pPasos)
+		{
+			int iPaso = 0;
+			HashSet<Form> hsVistos = new HashSet<Form>();
+			Timer tTimer = new Timer { Interval = 50 };
+			tTimer.Tick += (sender, e) =>
+			{
+				foreach (Form fDialogo in Application.OpenForms.Cast<Form>().Where(d => d.Modal && d.GetType().Name != "MessageBoxForm" && !hsVistos.Contains(d)).ToList())
+				{
+					hsVistos.Add(fDialogo);
+					if (iPaso < pPasos.Length)
+					{
+						pPasos[iPaso++](fDialogo);
+					}
+				}
+			};
+			tTimer.Start();
+			try
+			{
+				p.Respuesta = DialogResult.Yes;
+				p.Responder(pAccion);
+			}
+			finally
+			{
+				tTimer.Stop();
+				tTimer.Dispose();
+			}
+		}
+
+		[Fact]
+		public void DevolucionDeUnaLineaDeFactura()
+		{
+			Factura("T7001");
+			decimal dExistencia = Convert.ToDecimal(Pantallas.Escalar("select existencia from inventarios where codigoproducto = 'FIL-001' and sucursal = '01'"));
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Abrir(p, "T7001");
+				Assert.Empty(p.Mensajes);
+				Assert.Equal("Ferretería Rojas", Pantallas.Control<UltraTextEditor>(f, "txtNombreCliente").Text);
+				Assert.Equal("FIL-001", Pantallas.Control<UltraGrid>(f, "grdDetalleDocumento").Rows.Single().Cells["codigoproducto"].Value);
+				int iTransaccion = Convert.ToInt32(Pantallas.Escalar("select numerotransaccion from facturasdetalle where numerofactura = 'T7001'"));
+				UltraGrid grdDetalleDevolucion = Pantallas.Control<UltraGrid>(f, "grdDetalleDevolucion");
+				p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["numerotransaccion"].Value = iTransaccion);
+				p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["cantidad"].Value = 1);
+				Assert.Empty(p.Mensajes);
+				Assert.Equal("-150.00|-172.50", Pantallas.Control<UltraTextEditor>(f, "txtSubTotal").Text + "|" + Pantallas.Control<UltraTextEditor>(f, "txtTotal").Text);
+				Pantallas.Control<UltraCombo>(f, "cbxCodigoVendedor").Value = "01-01";
+				Dialogos(p, () => Pantallas.Tecla(f, Keys.F9), d =>
+				{
+					Pantallas.Control<UltraCombo>(d, "cbxMotivo").Value = 1;
+					Pantallas.Control<UltraTextEditor>(d, "txtObservaciones").Text = "Filtro defectuoso";
+					Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
+				}, d =>
+				{
+					((frmDatosAdicionalesCliente)d).txtNumeroDocumento.Text = "0501-1980-00001";
+					((frmDatosAdicionalesCliente)d).txtNombreCliente.Text = "Juan Pérez";
+					((frmDatosAdicionalesCliente)d).AcceptButton.PerformClick();
+				});
+				Assert.StartsWith("¡Se Generó la Devolución No: CD01-", p.Mensajes.Last());
+				Assert.Equal("T7001|-150.00|-172.50|D FIL-001 1.00", Pantallas.Escalar("select c.numerodocumentoref || '|' || c.subtotal || '|' || c.total || '|' || " +
+					"d.tipotransaccion || ' ' || d.codigoproducto || ' ' || d.cantidad from cambiosdevoluciones c join cambiosdevolucionesdetalle d using (numerodocumento, sucursal) " +
+					"where c.numerodocumentoref = 'T7001'"));
+				Assert.Equal("172.50|Juan Pérez|FIL-001 1 150.00", Pantallas.Escalar("select n.total || '|' || n.nombrecliente || '|' || d.codigoproducto || ' ' || " +
+					"d.cantidad || ' ' || d.precioventa from notascredito n join notascreditodetalle d using (numeronota) where n.numerodocumentoref = 'T7001'"));
+				Assert.Equal(dExistencia + 1, Convert.ToDecimal(Pantallas.Escalar("select existencia from inventarios where codigoproducto = 'FIL-001' and sucursal = '01'")));
+			}
+		}
+	}
+}
