@@ -3,12 +3,12 @@
 insert into ciudades (codigociudad, descripcion) values ('01', 'San Pedro Sula');
 insert into sucursales (numsucursal, descripcion, codigociudad) values ('01', 'Sucursal Central', '01');
 
+-- The start user's authorization levels in the branch: 15 annuls mechanic commissions.
+insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 15);
+
 -- The start user's employee row and the salesperson categories (issue 3).
 insert into planilla.empleados (codigoempleado, primernombre, primerapellido, sucursal) values ('0001', 'Administrador', 'Sistema', '01');
 insert into planilla.categorias_vendedores (descripcion) values ('Asesor Junior'), ('Asesor'), ('Asesor Senior');
-
--- The start user's authorization levels in the branch: 15 annuls mechanic commissions.
-insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 15);
 
 -- Documents and voiding: the start user authorizes exchanges/returns and pre-voids (level 12); the reasons.
 insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 12);
@@ -33,3 +33,8 @@ insert into descuentospermitidos (tipofacturacion, tipopago, porcentaje) values 
 	('Mayorista', 'Efectivo', 3), ('Mayorista', 'Cheque', 3), ('Mayorista', 'TarjetaCredito', 0);
 insert into porcentajescomisionvendedor (sucursal, tipofacturacion, tipofactura, porcentaje) values ('01', 'Detallista', 1, 2), ('01', 'Detallista', 2, 1.5),
 	('01', 'Flota', 1, 1.5), ('01', 'Flota', 2, 1), ('01', 'Mayorista', 1, 1), ('01', 'Mayorista', 2, 0.5);
+
+-- Invoice-line grid and exchange/return: the branch's credit-note booklet.
+insert into talonarios_fiscales (sucursal, talonario, prefijo, cai, rango_inicio, rango_fin, siguiente, fecha_limite_autorizacion)
+	values ('01', 2, '000-001-03-', 'CAI-NC-0001', 1, 99999999, 1, '2099-12-31');
+insert into tipo_documento_cliente (tipo_documento_id, descripcion) values (1, 'Cédula'), (2, 'RTN');

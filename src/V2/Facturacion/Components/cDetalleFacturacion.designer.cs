@@ -168,7 +168,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
                         e.Cell.Row.Cells["descuento"].Value = cdDetalle.Descuento;
 
-                        Galnelin.Bodega.V2.Facturacion.Clases.ValidarFacturacion ValidacionFacturacionPrecio = GetValidarFacturacion(cdDetalle.Producto.CodigoProducto.Trim());
+                        ValidarFacturacion ValidacionFacturacionPrecio = GetValidarFacturacion(cdDetalle.Producto.CodigoProducto.Trim());
                         cdDetalle.TipoPrecioAcordado = (int)ValidacionFacturacionPrecio.ValidacionesFacturacion.TipoFacturacion;
 
                         if (cdDetalle.Producto.Configuracion_Precio_de_Producto.Lista_Precio_Negociada)
@@ -474,7 +474,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                 else
                                 {
 
-                                    if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detalle)
+                                    if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detallista)
                                     {
 
                                         if (e.Cell.Row.Cells["objeto_promocion"].Value != null && e.Cell.Row.Cells["objeto_promocion"].Value != System.DBNull.Value)
@@ -857,7 +857,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             }
                             else
                             {
-                                if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detalle)
+                                if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detallista)
                                 {
                                     if (e.Cell.Row.Cells["objeto_promocion"].Value != null && e.Cell.Row.Cells["objeto_promocion"].Value != System.DBNull.Value)
                                     {
@@ -1159,7 +1159,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                                     e.Cell.Row.Cells["descuento"].Value = cdDetalle.Descuento;
                                                 }
                                             }
-                                            else if ((TiposDescuentos)descuentos[1] == TiposDescuentos.PrecioNormal)
+                                            else if ((TiposDescuentos)descuentos[1] == TiposDescuentos.Ninguno)
                                             {
                                                 if (Convert.ToDecimal(descuentos[0]) > Convert.ToDecimal(0.00))
                                                 {
@@ -1244,7 +1244,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
                         if (ClienteExclusivo > 0 || ClienteExperto > 0)
                         {
-                            if (TipoFacturacion == Core.Tools.TipoFacturacion.Detalle)
+                            if (TipoFacturacion == Core.Tools.TipoFacturacion.Detallista)
                             {
 
                                 if (e.Cell.Row.Cells["objeto_promocion"].Value != null && e.Cell.Row.Cells["objeto_promocion"].Value != System.DBNull.Value)
@@ -1368,7 +1368,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             ((Infragistics.Shared.EventManagerBase)grdDetalle.EventManager).AllEventsEnabled = true;
                         }
 
-                        if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detalle)
+                        if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Core.Tools.TipoFacturacion.Detallista)
                         {
                             if (e.Cell.Row.Cells["objeto_promocion"].Value != null && e.Cell.Row.Cells["objeto_promocion"].Value != System.DBNull.Value)
                             {
