@@ -507,6 +507,11 @@ namespace Devart.Data.PostgreSql
 
 		internal void Desprender()
 		{
+			if (this.leido && !this.enFila)
+			{
+				this.inner.Close();
+				return;
+			}
 			DataTable filas = new DataTable();
 			for (int i = 0; i < this.inner.FieldCount; i++)
 			{
