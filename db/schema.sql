@@ -911,3 +911,150 @@ alter table cambiosdevoluciones
 	add column observaciones varchar(250),
 	add column cliente_experto_id int not null default 0,
 	add column cliente_exclusivo_id int not null default 0;
+
+-- New billing screen
+
+-- Branches that give loyalty discounts without a card bill them to their own linked loyalty customer.
+alter table sucursales
+	add column habilitar_descuentos_sin_tarjeta_lealtad boolean not null default false,
+	add column cliente_lealtad_id_vinculado_a_la_sucursal int not null default 0;
+
+-- Credit accounts: the legal name billed, short-term credit (CCP), the payment form and type they bill with, the limit.
+alter table clientescredito
+	add column nombrelegal varchar(100),
+	add column es_ccp boolean not null default false,
+	add column formapago int not null default 2,
+	add column tipopago int not null default 2,
+	add column limitecredito numeric(14,2) not null default 0,
+	add column rtn varchar(20) not null default '';
+
+-- Loyalty club members; tipo_cliente 1 exclusive, 2 expert. fecha_actualizacion: when the member last updated his data.
+create table lealtad.clientes (
+	clienteid serial primary key,
+	nombres varchar(60) not null,
+	apellido1 varchar(40) not null default '',
+	apellido2 varchar(40) not null default '',
+	cedula varchar(20) not null default '',
+	rtn varchar(20) not null default '',
+	bbpin varchar(20) not null default '',
+	telefono_fijo varchar(20) not null default '',
+	celular varchar(20) not null default '',
+	correo_electronico varchar(60) not null default '',
+	activo boolean not null default true,
+	tipo_cliente int not null,
+	fecha_registro timestamp not null default now(),
+	fecha_actualizacion timestamp
+);
+
+-- The club's cards and their member.
+create table lealtad.tarjetas (
+	numerotarjeta int primary key,
+	clienteid int not null references lealtad.clientes
+);
+
+-- A member's summary: his visits and purchases on invoices (cliente_exclusivo_id or cliente_experto_id).
+create function lealtad.sp_devuelve_resumen_cliente_lealtad(p_clienteid int)
+	returns table (nombre_cliente text, tarjetaid text, cumpleanios text, edad text, visita_cada text, ultima_visita text,
+		compra_promedio text, compra_el_porciento_de_veces text, compra_tanto_de_total_compras text, tipo_cliente text,
+		miembro_desde text, miembro_actualizado boolean, fecha_miembro_actualizado text) as $$
+	select trim(c.nombres || ' ' || c.apellido1 || ' ' || c.apellido2),
+		coalesce((select min(t.numerotarjeta)::text from lealtad.tarjetas t where t.clienteid = c.clienteid), ''), '', '',
+		coalesce(round(extract(day from max(f.fechaemision) - min(f.fechaemision)) / nullif(count(f.*) - 1, 0))::text || ' días', ''),
+		coalesce(to_char(max(f.fechaemision), 'DD/MM/YYYY'), ''), to_char(coalesce(avg(f.total), 0), 'FM999,999,990.00'),
+		'', count(f.*)::text || ' compras', case c.tipo_cliente when 1 then 'Exclusivo' else 'Experto' end,
+		to_char(c.fecha_registro, 'DD/MM/YYYY'), c.fecha_actualizacion is not null, coalesce(to_char(c.fecha_actualizacion, 'DD/MM/YYYY'), '')
+	from lealtad.clientes c left join facturas f on c.clienteid in (f.cliente_exclusivo_id, f.cliente_experto_id)
+	where c.clienteid = p_clienteid
+	group by c.clienteid;
+$$ language sql stable;
+
+-- RTNs (tax numbers) known for customers' names.
+create table rtn_clientes (
+	rtn varchar(20) not null,
+	nombre varchar(100) not null
+);
+
+-- Issuers of extra financing; extrafinanciamiento_planes names them by descripcion.
+create table emisores_extra_financiamiento (
+	codigo int primary key,
+	descripcion varchar(50) not null unique
+);
+
+create function ft_carga_emisores_extra_financiamiento() returns table (codigo int, descripcion varchar) as $$
+	select e.codigo, e.descripcion from emisores_extra_financiamiento e order by e.descripcion;
+$$ language sql stable;
+
+create function ft_carga_detalle_plazos_tasas_extra_financiamiento(p_emisor_id int, p_sucursal varchar)
+	returns table (meses int, porcentaje_comision numeric, descrip varchar) as $$
+	select p.meses, p.tasa_interes, (p.meses || ' meses al ' || p.tasa_interes || '%')::varchar
+	from extrafinanciamiento_planes p join emisores_extra_financiamiento e on e.descripcion = p.emisor
+	where e.codigo = p_emisor_id and p.sucursal = p_sucursal order by p.meses;
+$$ language sql stable;
+
+-- The credit accounts of a customer with their limit, balance and overdue balance.
+create schema autorizaciones_precio;
+
+create function autorizaciones_precio.sp_devuelve_saldos_clientes_credito_resumen_para_autorizacion(p_codigocliente varchar)
+	returns table (cuentacredito varchar, limitecredito numeric, saldocuenta numeric, saldovencido numeric) as $$
+	select c.cuentacredito, c.limitecredito, coalesce(sum(m.cargo - m.credito), 0),
+		greatest(coalesce(sum(m.cargo - m.credito), 0) - coalesce(sum(m.cargo) filter (where m.fechavencimiento is null
+			or m.fechavencimiento >= current_date), 0), 0)
+	from clientescredito c left join movimientosclientes m on m.cuentacredito = c.cuentacredito
+	where c.codigocliente = p_codigocliente group by c.cuentacredito, c.limitecredito order by c.cuentacredito;
+$$ language sql stable;
+
+-- Quotes made by the call center for a loyalty member (cliente_exclusivo_id) or a credit account, with a note for the
+-- counter; recent: not billed and of the last 15 days.
+alter table cotizaciones
+	add column cliente_exclusivo_id int not null default 0,
+	add column cliente_experto_id int not null default 0,
+	add column call_center boolean not null default false,
+	add column nota_adicional varchar(500) not null default '';
+
+create function ft_carga_cotizaciones_recientes_cliente(p_tipo_cliente int, p_codigo_cliente varchar)
+	returns table (numero varchar, fecha timestamp, vendedor varchar, sucursal varchar, subtotal numeric, total numeric) as $$
+	select c.numerocotizacion, c.fechaemision, c.codigovendedor, c.sucursal, c.subtotal, c.total from cotizaciones c
+	where c.call_center and not c.facturada and c.fechaemision >= current_date - 15
+		and case p_tipo_cliente when 1 then c.cliente_exclusivo_id::varchar = p_codigo_cliente else c.cuentacredito = p_codigo_cliente end
+	order by c.fechaemision desc;
+$$ language sql stable;
+
+create function ft_retorna_total_cotizaciones_cliente_resiente_call_center(p_tipo_cliente int, p_codigo_cliente varchar) returns int as $$
+	select count(*)::int from ft_carga_cotizaciones_recientes_cliente(p_tipo_cliente, p_codigo_cliente);
+$$ language sql stable;
+
+create function ft_recupera_detalle_productos_cotizacion_reciente_call_center(p_num_cotizacion varchar)
+	returns table (codigo varchar, descripcion varchar, cantidad numeric) as $$
+	select d.codigoproducto, d.descripcion, d.cantidad from cotizacionesdetalle d where d.numerocotizacion = p_num_cotizacion
+	order by d.numerotransaccion;
+$$ language sql stable;
+
+create function ft_recupera_nota_adicional(p_num_cotizacion varchar) returns varchar as $$
+	select c.nota_adicional from cotizaciones c where c.numerocotizacion = p_num_cotizacion limit 1;
+$$ language sql stable;
+
+-- The workshop's work orders ("conos"): the tag number, the seller, whether it is closed.
+create table taller.ordentrabajo (
+	ordentrabajoid serial primary key,
+	sucursal varchar(3) not null references sucursales,
+	cono varchar(10) not null,
+	codigovendedor varchar(10),
+	cliente_exclusivo_id int not null default 0,
+	nombrecliente_enfactura varchar(100) not null default '',
+	cerrada boolean not null default false
+);
+
+create function taller.ft_devuelve_vendedores_activos(p_sucursal varchar) returns table (codigo varchar, nombre varchar) as $$
+	select v.codigovendedor, v.nombre from vendedores v where v.activo and v.sucursal = p_sucursal order by v.nombre;
+$$ language sql stable;
+
+create function taller.ft_devuelve_conos_abiertos(p_sucursal varchar)
+	returns table (seleccionado boolean, cono varchar, orden_trabajo_id int, codigo_vendedor varchar, nombre_vendedor varchar) as $$
+	select false, o.cono, o.ordentrabajoid, o.codigovendedor, v.nombre from taller.ordentrabajo o
+	left join vendedores v on v.codigovendedor = o.codigovendedor where o.sucursal = p_sucursal and not o.cerrada order by o.cono;
+$$ language sql stable;
+
+create function taller.ft_actualiza_nuevo_vendedor_ot(pvendedorid varchar, pordentrabajoid int) returns boolean as $$
+	with u as (update taller.ordentrabajo set codigovendedor = pvendedorid where ordentrabajoid = pordentrabajoid returning 1)
+	select exists (select 1 from u);
+$$ language sql;

@@ -42,6 +42,8 @@ namespace Galnelin.Bodega
 			this.Agregar("Vendedores", "Ingreso de Vendedores", () => new frmIngresoVendedores(this.sConnectionString, this.sSucursal));
 			this.Agregar("Vendedores", "Modificación de Vendedores", () => new frmModificacionVendedores(this.pscConnection, this.sSucursal));
 			this.Agregar("Vendedores", "Inhabilitación de Vendedores", () => new frmInhabilitacionVendedores(this.sConnectionString, this.sSucursal));
+			this.Agregar("Vendedores", "Reasignar Conos a Vendedor", () => new V2.Facturacion.Forms.frmReasignarConoAVendedor(this.pscConnection, this.ulUsuario,
+				this.sSucursal));
 			this.Agregar("Comisiones", "Generar o Modificar Comisión", () => new frmGenerarComision(this.sConnectionString, this.sSucursal));
 			this.Agregar("Comisiones", "Regenerar Comisión", () => new frmregenerarcomision(this.sConnectionString, this.sSucursal));
 			this.Agregar("Comisiones", "Anular Comisión", () => new frmAnulacionComision(this.sConnectionString, this.sSucursal, this.ulUsuario));

@@ -11,5 +11,10 @@ namespace Core.BarcodeReader
 		{
 			return MessageBox.Show(psMensaje, "Pregunta", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 		}
+
+		public static void AvisoPrecaucion(string psMensaje)
+		{
+			MessageBox.Show(psMensaje, "Precaución", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+		}
 	}
 }

@@ -72,5 +72,36 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = this.CuentaCredito;
 			return Convert.ToDecimal(pscCommand.ExecuteScalar()) > 0;
 		}
+
+		/// <summary>
+		/// A column of the account's row in <c>clientescredito</c>, null when the account is not found.
+		/// </summary>
+		private object Columna(string psColumna)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select " + psColumna + " from clientescredito where cuentacredito = :cuentacredito", this.pscConnection);
+			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = (this.CuentaCredito ?? "").Trim();
+			object oValor = pscCommand.ExecuteScalar();
+			return oValor == DBNull.Value ? null : oValor;
+		}
+
+		public string NombreLegal
+		{
+			get { return Convert.ToString(this.Columna("coalesce(nombrelegal, nombre)")); }
+		}
+
+		public bool Es_CCP
+		{
+			get { return Convert.ToBoolean(this.Columna("es_ccp") ?? false); }
+		}
+
+		public int FormaPago
+		{
+			get { return Convert.ToInt32(this.Columna("formapago") ?? 2); }
+		}
+
+		public int TipoPago
+		{
+			get { return Convert.ToInt32(this.Columna("tipopago") ?? 2); }
+		}
 	}
 }

@@ -53,7 +53,7 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 			pscCommand.Parameters.Add("fechaemision", PgSqlType.TimeStamp).Value = this.FechaEmision;
 			pscCommand.Parameters.Add("codigocliente", PgSqlType.VarChar).Value = this.CodigoCliente;
-			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = this.CuentaCredito;
+			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = this.CuentaCredito == null ? "" : this.CuentaCredito.CuentaCredito;
 			pscCommand.Parameters.Add("nombrecliente", PgSqlType.VarChar).Value = this.NombreCliente;
 			pscCommand.Parameters.Add("tipofactura", PgSqlType.Int).Value = this.TipoFactura;
 			pscCommand.Parameters.Add("carnetexoneracion", PgSqlType.VarChar).Value = this.CarnetExoneracionImpuesto;
@@ -94,7 +94,7 @@ namespace Galnelin.Core
 		}
 
 		public string CodigoCliente { get; private set; }
-		public string CuentaCredito { get; private set; }
+		public ClienteCredito CuentaCredito { get; private set; }
 		public string NombreCliente { get; private set; }
 		public int TipoFactura { get; private set; }
 		public string CarnetExoneracionImpuesto { get; private set; }
@@ -133,7 +133,7 @@ namespace Galnelin.Core
 			this.NumeroCotizacion = psNumeroCotizacion.Trim();
 			this.Sucursal = psSucursal.Trim();
 			this.CodigoCliente = piTipoFactura == 2 ? pCuentaCredito.CodigoCliente : pCliente.CodigoCliente;
-			this.CuentaCredito = piTipoFactura == 2 ? pCuentaCredito.CuentaCredito : "";
+			this.CuentaCredito = piTipoFactura == 2 ? pCuentaCredito : null;
 			this.NombreCliente = psNombreCliente;
 			this.TipoFactura = piTipoFactura;
 			this.CarnetExoneracionImpuesto = psCarnetExoneracion.Trim();
@@ -168,6 +168,7 @@ namespace Galnelin.Core
 				"coalesce(tipofacturacion, '') from cotizaciones where numerocotizacion = :numerocotizacion and sucursal = :sucursal", this.pscConnection);
 			pscCommand.Parameters.Add("numerocotizacion", PgSqlType.VarChar).Value = psNumeroCotizacion.Trim();
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal.Trim();
+			string sCuentaCredito = "";
 			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
 			try
 			{
@@ -179,7 +180,7 @@ namespace Galnelin.Core
 				this.NumeroCotizacion = pdrReader.GetString(0).Trim();
 				this.Sucursal = pdrReader.GetString(1).Trim();
 				this.CodigoCliente = pdrReader.GetString(2).Trim();
-				this.CuentaCredito = pdrReader.GetString(3).Trim();
+				sCuentaCredito = pdrReader.GetString(3).Trim();
 				this.NombreCliente = pdrReader.GetString(4);
 				this.TipoFactura = pdrReader.GetInt32(5);
 				this.CarnetExoneracionImpuesto = pdrReader.GetString(6).Trim();
@@ -205,6 +206,12 @@ namespace Galnelin.Core
 			{
 				pdrReader.Close();
 			}
+			this.CuentaCredito = null;
+			if (sCuentaCredito != "")
+			{
+				this.CuentaCredito = new ClienteCredito(this.pscConnection);
+				this.CuentaCredito.RecuperarRegistro(sCuentaCredito);
+			}
 			this.Detalle = new CotizacionDetalleCollection(this.pscConnection);
 			this.Detalle.RecuperarDetalle(this.NumeroCotizacion, this.Sucursal);
 			return true;
@@ -217,5 +224,15 @@ namespace Galnelin.Core
 		{
 			return this.SalvarBaseDatos(null);
 		}
+
+		/// <summary>
+		/// The quote's invoice type (1 cash, 2 credit), as the new billing screen names it.
+		/// </summary>
+		public int TipoCotizacion
+		{
+			get { return this.TipoFactura; }
+		}
+
+		public int Cliente_Exclusivo_ID { get; set; }
 	}
 }

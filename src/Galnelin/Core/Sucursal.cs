@@ -67,5 +67,29 @@ namespace Galnelin.Core
 		/// The sales tax of the branch, in percent.
 		/// </summary>
 		public decimal Impuesto { get; private set; }
+
+		/// <summary>
+		/// A column of the branch's row in <c>sucursales</c>.
+		/// </summary>
+		private object Columna(string psColumna)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select " + psColumna + " from sucursales where numsucursal = :numsucursal", this.pscConnection);
+			pscCommand.Parameters.Add("numsucursal", PgSqlType.VarChar).Value = this.sNumSucursal.Trim();
+			object oValor = pscCommand.ExecuteScalar();
+			return oValor == System.DBNull.Value ? null : oValor;
+		}
+
+		/// <summary>
+		/// Loyalty discounts without a card: the branch bills them to its own linked loyalty customer.
+		/// </summary>
+		public bool habilitar_descuentos_sin_tarjeta_lealtad
+		{
+			get { return System.Convert.ToBoolean(this.Columna("habilitar_descuentos_sin_tarjeta_lealtad") ?? false); }
+		}
+
+		public int cliente_lealtad_id_vinculado_a_la_sucursal
+		{
+			get { return System.Convert.ToInt32(this.Columna("cliente_lealtad_id_vinculado_a_la_sucursal") ?? 0); }
+		}
 	}
 }

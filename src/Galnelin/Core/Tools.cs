@@ -33,7 +33,8 @@ namespace Galnelin.Core
 			Zeta,
 			Factura,
 			TarjetaDebito,
-			TarjetaExtraFinanciamiento
+			TarjetaExtraFinanciamiento,
+			NoDefinido
 		}
 
 		public enum TiposFactura
@@ -53,7 +54,22 @@ namespace Galnelin.Core
 			Mayorista,
 			Cliente,
 			Factura,
-			Credito
+			Credito,
+			Venta,
+			Taller,
+			Preparar,
+			Orden_de_Trabajo,
+			Recepcion,
+			Interna,
+			Mostrador,
+			SinCliente,
+			SinClienteCredito,
+			ConCliente,
+			Donacion,
+			DonacionInv,
+			TFTransferenciaAlmacenes,
+			TFConduceAlmacenes,
+			TFFactura
 		}
 
 		/// <summary>

@@ -37,5 +37,16 @@ namespace Core.Lealtad.Clases
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.sSucursal;
 			return pscCommand.ExecuteNonQuery() == 1;
 		}
+
+		/// <summary>
+		/// The points the customer (clienteid) holds.
+		/// </summary>
+		public int ConsultaPuntos(string psCodigoCliente)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select coalesce(sum(puntos), 0) from lealtad.movimientos_puntos where clienteid = :clienteid",
+				this.pscConnection);
+			pscCommand.Parameters.Add("clienteid", PgSqlType.Int).Value = Convert.ToInt32(psCodigoCliente);
+			return Convert.ToInt32(pscCommand.ExecuteScalar());
+		}
 	}
 }

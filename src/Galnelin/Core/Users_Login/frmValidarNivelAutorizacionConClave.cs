@@ -30,5 +30,13 @@ namespace Galnelin.Core.Users_Login
 				MessageBoxButtons.OK, MessageBoxIcon.Error);
 			return false;
 		}
+
+		/// <summary>
+		/// The employee who signed.
+		/// </summary>
+		public string CodigoEmpleadoSeleccionado
+		{
+			get { return this.User; }
+		}
 	}
 }

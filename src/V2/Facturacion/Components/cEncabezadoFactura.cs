@@ -5,6 +5,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Galnelin.Bodega.V2.Facturacion.Forms;
 using Core.Lealtad.Clases;
+using Galnelin.Core;
 
 namespace Galnelin.Bodega.V2.Facturacion.Components
 {

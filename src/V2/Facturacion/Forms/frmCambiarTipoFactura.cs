@@ -14,6 +14,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
     using Infragistics.Win;
 
     using Infragistics.Win.UltraWinEditors;
+    using Appearance = Infragistics.Win.Appearance;
+    using Galnelin.Core;
 
     public class frmCambiarTipoFactura : Form
 

@@ -4,8 +4,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
     using System.Windows.Forms;
     using System.Drawing;
 
-    using Galnelin.Bodega.V2.Tools;
-    using Galnelin.Core.Tools;
+    using static Galnelin.Core.Tools;
     using Infragistics.Win.Misc;
 
     /// <summary>
@@ -57,7 +56,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
         private void cmdExtraFinanciamiento_Click(object sender, System.EventArgs e)
         {
-            this.FormaPagoSeleccionado = TiposPago.ExtraFinanciamiento;
+            this.FormaPagoSeleccionado = TiposPago.TarjetaExtraFinanciamiento;
             this.DialogResult = DialogResult.OK;
             this.Close();
         }

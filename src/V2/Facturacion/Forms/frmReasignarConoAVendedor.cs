@@ -50,6 +50,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             psConnection = pConnection;
             UserActual = pUser;
             sSucursal = pSucursal;
+            CargarVendedores();
         }
 
         private void CargarVendedores()
@@ -59,6 +60,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 PgSqlCommand scQuery = new PgSqlCommand("select * from taller.ft_devuelve_vendedores_activos (:p_sucursal);", psConnection);
 
                 scQuery.Parameters.Add("p_sucursal", PgSqlType.VarChar).Value = sSucursal.Trim();
+                new PgSqlDataAdapter(scQuery).Fill(dsReasignacionConosVentas1.vendedores);
+
+                PgSqlCommand scConos = new PgSqlCommand("select * from taller.ft_devuelve_conos_abiertos (:p_sucursal);", psConnection);
+                scConos.Parameters.Add("p_sucursal", PgSqlType.VarChar).Value = sSucursal.Trim();
+                new PgSqlDataAdapter(scConos).Fill(dsReasignacionConosVentas1.conos);
             }
 
             catch (Exception)

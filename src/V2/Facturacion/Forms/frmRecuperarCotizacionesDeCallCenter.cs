@@ -70,7 +70,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     }
                     catch (Exception ex)
                     {
-                        Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo cargar el detalle de cotizaciones!", ex);
+                        global::Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo cargar el detalle de cotizaciones!", ex);
                     }
                     break;
                 case TipoClienteSolicitado.ClienteCredito:
@@ -93,7 +93,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     }
                     catch (Exception ex)
                     {
-                        Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo cargar el detalle de cotizaciones!", ex);
+                        global::Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo cargar el detalle de cotizaciones!", ex);
                     }
                     break;
             }
@@ -120,7 +120,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             }
             catch (Exception ex)
             {
-                Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo recuperar el detalle de productos de la cotizacion!", ex);
+                global::Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo recuperar el detalle de productos de la cotizacion!", ex);
             }
         }
 
