@@ -256,3 +256,31 @@ namespace GrapeCity.ActiveReports.Export.Pdf
 	{
 	}
 }
+
+namespace GrapeCity.ActiveReports.Export.Pdf.Page
+{
+	internal class Vacio
+	{
+	}
+}
+
+namespace GrapeCity.ActiveReports.Export.Pdf.Section
+{
+	/// <summary>
+	/// Writes a report's pages to a file: the pages' text, as the renderer lays them out.
+	/// </summary>
+	public class PdfExport
+	{
+		public void Export(GrapeCity.ActiveReports.Document.SectionDocument pDocumento, string psArchivo)
+		{
+			System.IO.File.WriteAllText(psArchivo, pDocumento.Texto());
+		}
+	}
+}
+
+namespace GrapeCity.ActiveReports.Viewer.Win.WinForms
+{
+	internal class Vacio
+	{
+	}
+}
