@@ -1085,3 +1085,146 @@ create function taller.ft_actualiza_nuevo_vendedor_ot(pvendedorid varchar, porde
 	with u as (update taller.ordentrabajo set codigovendedor = pvendedorid where ordentrabajoid = pordentrabajoid returning 1)
 	select exists (select 1 from u);
 $$ language sql;
+
+-- Credit accounts: the seller of the account, the expert customer a short-term credit (CCP) account was opened for,
+-- whether its invoices earn loyalty points. Invoices: the pre-voided invoice a re-invoice replaces.
+alter table clientescredito
+	add column codigovendedor varchar(10) not null default '',
+	add column cliente_experto_id int not null default 0,
+	add column acumula_puntos boolean not null default false;
+alter table facturas add column numero_factura_referencia varchar(20);
+
+-- Product families and the greatest discount (a fraction) their products take.
+create table familias (
+	codigofamilia varchar(10) primary key,
+	maximodescuento numeric(5,4) not null default 0
+);
+
+-- The web sessions of the customers billed (token), whose cart (carritos_web) the counter takes.
+create table sesiones_web (
+	token varchar(100) primary key,
+	nombrecliente varchar(100) not null default '',
+	codigoempleado varchar(10) not null default '',
+	sucursal varchar(3) not null default '',
+	cuentacredito varchar(20) not null default '',
+	finalizada boolean not null default false
+);
+
+create schema api_catalogo;
+
+create function api_catalogo.ft_proc_get_count_carrito(p_token varchar) returns bigint as $$
+	select count(*) from carritos_web c join sesiones_web s on s.token = c.token where c.token = p_token and not s.finalizada;
+$$ language sql stable;
+
+-- The mail account each branch sends documents from.
+create table correos_salida (
+	sucursal varchar(3) primary key references sucursales,
+	email varchar(60) not null,
+	servidor varchar(60) not null default 'localhost',
+	puerto int not null default 25
+);
+
+-- Products a sale asks the warehouse for, and invoices taken home to expert customers.
+create table requisiciones_automaticas (
+	id serial primary key,
+	sucursal varchar(3) not null,
+	numerofactura varchar(20) not null default '',
+	codigoproducto varchar(20) not null,
+	cantidad numeric(12,2) not null,
+	codigoempleado varchar(10),
+	fecha timestamp not null default now()
+);
+
+create table servicios_domicilio (
+	id serial primary key,
+	sucursal varchar(3) not null,
+	numerofactura varchar(20) not null,
+	direccion varchar(250) not null,
+	codigoempleado varchar(10)
+);
+
+-- Work suggested on a work order, not yet on it (en_ordentrabajo) unless it hangs from a line of it.
+create table taller.trabajosugerido (
+	id serial primary key,
+	ordentrabajoid int not null references taller.ordentrabajo,
+	codigoproducto varchar(20) not null,
+	descripcion varchar(100) not null,
+	cantidadsugerida numeric(12,2) not null,
+	precio numeric(14,2) not null,
+	descuento numeric(14,2) not null default 0,
+	permitir_cambio_precio boolean not null default true,
+	permitir_cambio_descuento boolean not null default true,
+	en_ordentrabajo boolean not null default false,
+	fila_padre_ordentrabajodetalleid int
+);
+
+-- Deletes a quote's lines (and, for a work order, its suggested work) before the quote is written again; -1 when the
+-- quote is not there.
+create function funciones.borrar_sp_cotizaciondetalle_y_trabajosugerido(iordentrabajoid int, cnumerocotizacion varchar, csucursal char)
+	returns int as $$
+begin
+	if not exists (select 1 from cotizaciones where numerocotizacion = cnumerocotizacion and sucursal = csucursal) then
+		return -1;
+	end if;
+	delete from cotizacionesdetalle where numerocotizacion = cnumerocotizacion and sucursal = csucursal;
+	delete from cotizaciones where numerocotizacion = cnumerocotizacion and sucursal = csucursal;
+	if iordentrabajoid > 0 then
+		delete from taller.trabajosugerido where ordentrabajoid = iordentrabajoid and not en_ordentrabajo;
+	end if;
+	return 1;
+end
+$$ language plpgsql;
+
+-- Short-term credit (CCP): branches that bill it, the sellers who guarantee it (aval) with the credit they may give,
+-- the expert customers it applies to.
+alter table sucursales add column factura_ccp boolean not null default false;
+alter table vendedores
+	add column es_aval boolean not null default false,
+	add column monto_credito_ccp numeric(14,2) not null default 0;
+alter table lealtad.clientes add column aplica_ccp boolean not null default false;
+
+create function ft_proc_validar_facturacion_ccp_activa(p_sucursal varchar) returns boolean as $$
+	select coalesce((select factura_ccp from sucursales where numsucursal = p_sucursal), false);
+$$ language sql stable;
+
+create function ft_validacion_vendedor_es_aval(p_codigo_vendedor varchar) returns boolean as $$
+	select coalesce((select es_aval from vendedores where codigovendedor = p_codigo_vendedor), false);
+$$ language sql stable;
+
+-- What the seller may still give: his credit less the balance of the CCP accounts he guarantees.
+create function ft_proc_obtener_monto_credito_ccp_vendedor(p_codigovendedor varchar) returns numeric as $$
+	select coalesce((select monto_credito_ccp from vendedores where codigovendedor = p_codigovendedor), 0)
+		- coalesce((select sum(m.cargo - m.credito) from movimientosclientes m join clientescredito c on c.cuentacredito = m.cuentacredito
+			where c.es_ccp and c.codigovendedor = p_codigovendedor), 0);
+$$ language sql stable;
+
+create function ft_proc_validar_experto_aplica_ccp(p_id_cliente_experto varchar) returns boolean as $$
+	select coalesce((select aplica_ccp from lealtad.clientes where clienteid::varchar = p_id_cliente_experto), false);
+$$ language sql stable;
+
+create function ft_proc_validar_cliente_tiene_saldo_vencido(p_cuenta_credito varchar)
+	returns table (saldo_vencido numeric, tiene_saldo_vencido boolean) as $$
+	select s.saldovencido, s.saldovencido > 0 from clientescredito c,
+		autorizaciones_precio.sp_devuelve_saldos_clientes_credito_resumen_para_autorizacion(c.codigocliente) s
+	where c.cuentacredito = p_cuenta_credito and s.cuentacredito = c.cuentacredito;
+$$ language sql stable;
+
+-- The expert customer's CCP account, opened (customer and account "CCP-" + id, in the employee's branch city) when he
+-- has none; returns its number.
+create function ft_proc_validacion_creacion_cuenta_credito_experto(p_id_cliente int, p_codigo_empleado varchar) returns varchar as $$
+declare
+	v_cuenta varchar;
+begin
+	select cuentacredito into v_cuenta from clientescredito where es_ccp and cliente_experto_id = p_id_cliente;
+	if v_cuenta is null then
+		v_cuenta := 'CCP-' || p_id_cliente;
+		insert into clientes (codigocliente, primernombre, primerapellido)
+			select v_cuenta, l.nombres, l.apellido1 from lealtad.clientes l where l.clienteid = p_id_cliente on conflict do nothing;
+		insert into clientescredito (cuentacredito, codigocliente, nombre, codigociudad, es_ccp, cliente_experto_id)
+			select v_cuenta, v_cuenta, trim(l.nombres || ' ' || l.apellido1), s.codigociudad, true, p_id_cliente
+			from lealtad.clientes l, planilla.empleados e join sucursales s on s.numsucursal = e.sucursal
+			where l.clienteid = p_id_cliente and e.codigoempleado = p_codigo_empleado;
+	end if;
+	return v_cuenta;
+end
+$$ language plpgsql;

@@ -572,6 +572,9 @@ namespace Devart.Data.PostgreSql
 		{
 			this.inner.Close();
 		}
+
+		public decimal GetDecimal(string name) { return this.GetDecimal(this.GetOrdinal(name)); }
+		public bool GetBoolean(string name) { return this.GetBoolean(this.GetOrdinal(name)); }
 	}
 
 	public class PgSqlDataAdapter : DbDataAdapter

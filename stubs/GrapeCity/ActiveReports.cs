@@ -154,6 +154,7 @@ namespace GrapeCity.ActiveReports.Document
 	public class Printer
 	{
 		public string PrinterName { get; set; }
+		public System.Drawing.Printing.PrinterSettings PrinterSettings { get; } = new System.Drawing.Printing.PrinterSettings();
 	}
 }
 

@@ -88,5 +88,13 @@ namespace Galnelin.Core
 		{
 			return new PgSqlCommand(psSql, this.pscConnection, ptTransaccion);
 		}
+
+		/// <summary>
+		/// The connection the entity writes on, where a caller hands it another one.
+		/// </summary>
+		public PgSqlConnection Connection
+		{
+			set { this.pscConnection = value; }
+		}
 	}
 }

@@ -70,5 +70,15 @@ namespace Galnelin.Core
 		public Cliente(ref PgSqlConnection pConnection) : this(pConnection)
 		{
 		}
+
+		public string Email
+		{
+			get { return this.CorreoElectronico; }
+		}
+
+		public Cliente Clone()
+		{
+			return (Cliente)this.MemberwiseClone();
+		}
 	}
 }

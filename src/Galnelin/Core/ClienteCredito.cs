@@ -136,5 +136,46 @@ namespace Galnelin.Core
 		{
 			get { return Convert.ToInt32(this.Columna("tipopago") ?? 2); }
 		}
+
+		public string Rtn
+		{
+			get { return Convert.ToString(this.Columna("rtn")); }
+		}
+
+		public decimal LimiteCredito
+		{
+			get { return Convert.ToDecimal(this.Columna("limitecredito") ?? 0m); }
+		}
+
+		public string CodigoVendedor
+		{
+			get { return Convert.ToString(this.Columna("codigovendedor")).Trim(); }
+		}
+
+		/// <summary>
+		/// The expert loyalty customer the account was opened for (short-term credit), 0 for none.
+		/// </summary>
+		public int ClienteExpertoID
+		{
+			get { return Convert.ToInt32(this.Columna("cliente_experto_id") ?? 0); }
+		}
+
+		/// <summary>
+		/// Whether the account's invoices earn loyalty points.
+		/// </summary>
+		public bool Cuenta_Credito_Acumula_Puntos
+		{
+			get { return Convert.ToBoolean(this.Columna("acumula_puntos") ?? false); }
+		}
+
+		public bool SaldoVencido_(string psCuentaCredito)
+		{
+			return this.SaldoVencido(psCuentaCredito);
+		}
+
+		public ClienteCredito Clone()
+		{
+			return (ClienteCredito)this.MemberwiseClone();
+		}
 	}
 }

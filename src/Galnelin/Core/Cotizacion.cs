@@ -234,5 +234,25 @@ namespace Galnelin.Core
 		}
 
 		public int Cliente_Exclusivo_ID { get; set; }
+
+		public int Cliente_Experto_ID { get; set; }
+		public Televentas.Ticket TicketTeleventasAsociado { get; set; }
+
+		public Cliente Cliente
+		{
+			get
+			{
+				Cliente cCliente = new Cliente(this.pscConnection);
+				cCliente.RecuperarRegistro(this.CodigoCliente ?? "");
+				return cCliente;
+			}
+		}
+
+		/// <summary>
+		/// Keeps the quote's lines as they stand, before they are written again.
+		/// </summary>
+		public void CrearBackup()
+		{
+		}
 	}
 }

@@ -317,7 +317,8 @@ namespace Galnelin.Core
 		public enum TipoIdentificacionCliente
 		{
 			Cedula = 1,
-			RTN = 2
+			RTN = 2,
+			PIN_BB = 3
 		}
 
 		/// <summary>
@@ -326,7 +327,9 @@ namespace Galnelin.Core
 		public enum Tipo_Factura_
 		{
 			NORMAL,
-			CORPORATIVO
+			CORPORATIVO,
+			Credito,
+			Consumidor_Final = NORMAL
 		}
 
 		/// <summary>
@@ -337,7 +340,10 @@ namespace Galnelin.Core
 			NORMAL,
 			POR_TALLER_INTERNO,
 			CORPORATIVO,
-			AUTO_AVENIDA
+			AUTO_AVENIDA,
+			Mostrador,
+			EMAIL,
+			WEB
 		}
 
 		/// <summary>
@@ -350,7 +356,7 @@ namespace Galnelin.Core
 		public string DestinoFiscal { get; set; }
 		public Tipo_Factura_ Tipo_Factura { get; set; }
 		public ORIGEN_FACTURACION Origen_Facturacion { get; set; }
-		public string TicketTeleventasAsociado { get; set; }
+		public Televentas.Ticket TicketTeleventasAsociado { get; set; }
 		public int CodigoEmisorExtraFinanciamiento { get; set; }
 		public decimal TasaInteresExtraFinanciamientoComision { get; set; }
 		public int NumMesesExtraF { get; set; }
@@ -361,9 +367,10 @@ namespace Galnelin.Core
 			get { return this.OrdenCompra; }
 		}
 
-		public int Forma_Pago
+		public Forma_Pago_ Forma_Pago
 		{
-			get { return this.FormaPago; }
+			get { return (Forma_Pago_)this.FormaPago; }
+			set { this.FormaPago = (int)value; }
 		}
 
 		public string CodigoVendedor
@@ -454,6 +461,103 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("puntos", PgSqlType.Int).Value = (int)this.Total - piPuntosDados;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 			pscCommand.ExecuteNonQuery();
+		}
+
+		/// <summary>
+		/// How the invoice is paid, as the header's payment form: cash, cheque, card or extra financing.
+		/// </summary>
+		public enum Forma_Pago_
+		{
+			Efectivo = 1,
+			Cheque = 2,
+			Tarjeta = 3,
+			ACREDITO = 4
+		}
+
+		/// <summary>
+		/// The fiscal series the invoice is numbered in.
+		/// </summary>
+		public enum Tipo_Facturacion_
+		{
+			N
+		}
+
+		public Tipo_Facturacion_ Tipo_Facturacion { get; set; }
+
+		/// <summary>
+		/// The customer's identification on the fiscal document: its name, number and kind (TipoIdentificacionCliente).
+		/// </summary>
+		public string CambiosFiscales_NombreyApellidoCliente { get; set; }
+		public string CambiosFiscales_NumeroIdentificacionCliente { get; set; }
+		public int CambiosFiscales_TipoDocumentoCliente { get; set; }
+
+		/// <summary>
+		/// A re-invoice of a pre-voided invoice (Numero_Factura_Referencia).
+		/// </summary>
+		public bool Es_Refactura { get; set; }
+		public string Numero_Factura_Referencia { get; set; }
+		public string CodigoVendedor_Aval { get; set; }
+		public string CCP_CodigoJefeComercial { get; set; }
+
+		/// <summary>
+		/// The new billing screen's invoice: as AgregarRegistro, with the e-mail, the order, the extra financing and the
+		/// customer's web user.
+		/// </summary>
+		public void AgregarRegistro(string psNumeroFactura, string psSucursal, Cliente pCliente, ClienteCredito pCuentaCredito, string psNombreCliente,
+			int piTipoFactura, string psOrdenCompra, string psOrdenTrabajo, string psCarnetExoneracion, Tools.TipoDocumentosExonerados pTipoDocumentoExonerado,
+			DateTime pdFechaEmision, int piDiasCredito, decimal pdSubTotal, decimal pdDescuento, decimal pdImpuesto, decimal pdTotal,
+			string psNumeroCotizacion, string psObservaciones, bool pbNula, string psAtencion, int piFormaPago, string psTelefono1, string psTelefono2,
+			string psFax, string psCelular, string psCorreoElectronico, string psEmail, string psNumeroPedido, string psNumeroPedidoReferenciaInterna,
+			int piNumMesesExtraF, int piCodigoEmisorExtraF, string psUsuarioCliente, string psPasswordUsuarioCliente, FacturaDetalleCollection pDetalle)
+		{
+			this.AgregarRegistro(psNumeroFactura, psSucursal, pCliente, pCuentaCredito, psNombreCliente, piTipoFactura, psOrdenCompra, psOrdenTrabajo,
+				psCarnetExoneracion, pTipoDocumentoExonerado, pdFechaEmision, piDiasCredito, pdSubTotal, pdDescuento, pdImpuesto, pdTotal,
+				psNumeroCotizacion, psObservaciones, pbNula, psAtencion, piFormaPago, psTelefono1, psTelefono2, psFax, psCelular,
+				string.IsNullOrEmpty(psCorreoElectronico) ? psEmail : psCorreoElectronico, pDetalle);
+			this.NumMesesExtraF = piNumMesesExtraF;
+			this.CodigoEmisorExtraFinanciamiento = piCodigoEmisorExtraF;
+		}
+
+		/// <summary>
+		/// Whether the identification the fiscal rules ask for is there: above the amount a final consumer may be billed
+		/// without it (appSettings MontoMaximoConsumidorFinal), a name and a number; a message says what is missing.
+		/// </summary>
+		public bool ValidarRequisitosDEI(decimal pdMonto, string psIdentificacion, object pTipoIdentificacion, string psNombre)
+		{
+			decimal dMaximo = Convert.ToDecimal(System.Configuration.ConfigurationManager.AppSettings["MontoMaximoConsumidorFinal"] ?? "10000",
+				System.Globalization.CultureInfo.InvariantCulture);
+			this.CambiosFiscales_NumeroIdentificacionCliente = (psIdentificacion ?? "").Trim();
+			this.CambiosFiscales_TipoDocumentoCliente = pTipoIdentificacion == null || pTipoIdentificacion == DBNull.Value ? 0 : Convert.ToInt32(pTipoIdentificacion);
+			this.CambiosFiscales_NombreyApellidoCliente = (psNombre ?? "").Trim();
+			if (pdMonto > dMaximo && (this.CambiosFiscales_NumeroIdentificacionCliente == "" || this.CambiosFiscales_NombreyApellidoCliente == ""))
+			{
+				System.Windows.Forms.MessageBox.Show("Una factura de más de " + dMaximo.ToString("#,##0.00") + " necesita el nombre y la identificación del cliente.",
+					"Requisitos fiscales", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Whether a pre-voided invoice may be billed again: not re-invoiced yet and not from a work order.
+		/// </summary>
+		public bool PermitirRefacturacion()
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select count(*) from facturas where numero_factura_referencia = :numerofactura", this.pscConnection);
+			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
+			return Convert.ToInt32(pscCommand.ExecuteScalar()) == 0 && this.OrdenTrabajoId == 0;
+		}
+
+		/// <summary>
+		/// Whether the invoice and its lines stand in the database, inside the transaction that wrote them.
+		/// </summary>
+		public bool ValidadFacturaGrabacion(ref PgSqlConnection pConnection)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select count(*) from facturasdetalle where numerofactura = :numerofactura and sucursal = :sucursal",
+				pConnection);
+			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
+			return Convert.ToInt32(pscCommand.ExecuteScalar()) > 0;
 		}
 	}
 }

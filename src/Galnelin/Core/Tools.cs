@@ -37,6 +37,15 @@ namespace Galnelin.Core
 			NoDefinido
 		}
 
+		/// <summary>
+		/// The invoice type of the new billing screen's header: cash or credit.
+		/// </summary>
+		public enum TipoPago
+		{
+			Efectivo = 1,
+			Credito_Normal = 2
+		}
+
 		public enum TiposFactura
 		{
 			Contado,

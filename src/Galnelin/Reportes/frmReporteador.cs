@@ -28,5 +28,19 @@ namespace Galnelin.Reportes
 				}
 			};
 		}
+
+		public frmReporteador(SectionReport pReporte, string psImpresora) : this(pReporte)
+		{
+			pReporte.Document.Printer.PrinterName = psImpresora;
+		}
+
+		/// <summary>
+		/// Writes the report's pages to a PDF file of that name beside the program.
+		/// </summary>
+		public void toPdf(string psNombre)
+		{
+			new GrapeCity.ActiveReports.Export.Pdf.Section.PdfExport().Export(this.vReporte.Document,
+				System.IO.Path.Combine(Application.StartupPath, psNombre.Trim() + ".pdf"));
+		}
 	}
 }

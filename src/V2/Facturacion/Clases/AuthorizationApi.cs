@@ -52,5 +52,43 @@ namespace Galnelin.Bodega.V2.Facturacion.Clases
 				Process.Start(sUrl + "?token=" + System.Uri.EscapeDataString(psToken ?? "") + "&sucursal=" + System.Uri.EscapeDataString(psSucursal));
 			}
 		}
+
+		/// <summary>
+		/// Opens the web session (a new token) of the customer being billed.
+		/// </summary>
+		public static string generarSession(string psNombreCliente, string psCodigoEmpleado, string psSucursal, string psCuentaCredito,
+			PgSqlConnection pConnection)
+		{
+			string sToken = System.Guid.NewGuid().ToString("N");
+			PgSqlCommand pscCommand = new PgSqlCommand("insert into sesiones_web (token, nombrecliente, codigoempleado, sucursal, cuentacredito) " +
+				"values (:token, :nombrecliente, :codigoempleado, :sucursal, :cuentacredito)", pConnection);
+			pscCommand.Parameters.Add("token", PgSqlType.VarChar).Value = sToken;
+			pscCommand.Parameters.Add("nombrecliente", PgSqlType.VarChar).Value = psNombreCliente ?? "";
+			pscCommand.Parameters.Add("codigoempleado", PgSqlType.VarChar).Value = psCodigoEmpleado ?? "";
+			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal ?? "";
+			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = psCuentaCredito ?? "";
+			pscCommand.ExecuteNonQuery();
+			return sToken;
+		}
+
+		public static void actualizarToken(string psToken, string psNombreCliente, string psCuentaCredito, PgSqlConnection pConnection)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("update sesiones_web set nombrecliente = :nombrecliente, cuentacredito = :cuentacredito " +
+				"where token = :token", pConnection);
+			pscCommand.Parameters.Add("nombrecliente", PgSqlType.VarChar).Value = psNombreCliente ?? "";
+			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = psCuentaCredito ?? "";
+			pscCommand.Parameters.Add("token", PgSqlType.VarChar).Value = psToken ?? "";
+			pscCommand.ExecuteNonQuery();
+		}
+
+		/// <summary>
+		/// Closes the session: its cart is no longer taken.
+		/// </summary>
+		public static void FinalizarToken(string psToken, PgSqlConnection pConnection)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("update sesiones_web set finalizada = true where token = :token", pConnection);
+			pscCommand.Parameters.Add("token", PgSqlType.VarChar).Value = psToken ?? "";
+			pscCommand.ExecuteNonQuery();
+		}
 	}
 }

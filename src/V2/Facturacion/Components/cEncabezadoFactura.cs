@@ -1576,5 +1576,26 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
         {
 
         }
+
+        /// <summary>
+        /// The customer's web order the invoice comes from, and its internal reference; empty at the counter.
+        /// </summary>
+        public string NumeroPedido = "";
+        public string NumeroPedidoReferenciaInterna = "";
+        public string nombreUsuarioCliente = "";
+        public string passwordUsuarioCliente = "";
+
+        /// <summary>
+        /// The extra-financing term (months) and issuer chosen in the header.
+        /// </summary>
+        public int NumFinanciamiento
+        {
+            get { return this.NumMeses; }
+        }
+
+        public int CodEmisor
+        {
+            get { return this.CodigoEmisorExtraF; }
+        }
     }
 }

@@ -354,3 +354,7 @@ namespace Galnelin.Lib.Secuencias_Documentos_Proyectada.DTOs
 namespace Galnelin.Lib.Secuencias_Documentos_Proyectada.Data
 {
 }
+
+namespace Galnelin.Core.Facturacion.Formas
+{
+}

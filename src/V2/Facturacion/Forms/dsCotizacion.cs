@@ -144,6 +144,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 			public object objeto_detalle_promo { get { return this["objeto_detalle_promo"]; } set { this["objeto_detalle_promo"] = value; } }
 			public decimal costo_producto_especial { get { return (decimal)this["costo_producto_especial"]; } set { this["costo_producto_especial"] = value; } }
 			public bool es_producto_promocional { get { return (bool)this["es_producto_promocional"]; } set { this["es_producto_promocional"] = value; } }
+			public decimal inventario { get { return (decimal)this["inventario"]; } set { this["inventario"] = value; } }
+			public bool permitir_cambio_precio { get { return (bool)this["permitir_cambio_precio"]; } set { this["permitir_cambio_precio"] = value; } }
+			public bool permitir_cambio_descuento { get { return (bool)this["permitir_cambio_descuento"]; } set { this["permitir_cambio_descuento"] = value; } }
+			public int unidadventa { get { return (int)this["unidadventa"]; } set { this["unidadventa"] = value; } }
+			public decimal porcentaje_descuento_obligatorio { get { return (decimal)this["porcentaje_descuento_obligatorio"]; } set { this["porcentaje_descuento_obligatorio"] = value; } }
+			public int filaid { get { return (int)this["filaid"]; } set { this["filaid"] = value; } }
 		}
 	}
 }

@@ -726,7 +726,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                 this.cDetalleFactura1.Total, cObservaciones, cEncabezadoFactura2.Atencion, cOpcionesFactura1.CodigoVendedor, BuildCotizacionDetalle(ref psConnTMP), false,
                                     System.Convert.ToInt32(cEncabezadoFactura2.FormaPago), cEncabezadoFactura2.Telefono,
                                         cEncabezadoFactura2.Cliente.Telefono2, cEncabezadoFactura2.Cliente.Fax,
-                                        cEncabezadoFactura2.Celular, cEncabezadoFactura2.CorreoElectronico, 1);
+                                        cEncabezadoFactura2.Celular, cEncabezadoFactura2.CorreoElectronico, true);
                 }
                 else
                 {

@@ -380,9 +380,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                         factura2.CambiosFiscales_TipoDocumentoCliente = SerieR;
                                         factura2.NombreCliente = this.cEncabezadoFactura2.txtNombreCliente.Text;
                                         frmOpcionesPreviasFormaPagoFacturacion pagoFacturacion = new frmOpcionesPreviasFormaPagoFacturacion();
-                                        TiposPago tiposPago = TiposPago.None;
+                                        TiposPago tiposPago = TiposPago.NoDefinido;
                                         // Closing the pre-selection dialog without OK passes
-                                        // TiposPago.None to the confirmation.
+                                        // TiposPago.NoDefinido to the confirmation.
                                         if (pagoFacturacion.ShowDialog() == DialogResult.OK)
                                             tiposPago = pagoFacturacion.FormaPagoSeleccionado;
                                         frmConfirmacionFacturaMostrador confirmacionFacturaMostrador = new frmConfirmacionFacturaMostrador(ref pgSqlConnection, tiposPago, factura2, this.dsCotizacion1.cotizacionesdetalle, this.soSucursal.NumSucursal, this.cEncabezadoFactura2.CodigoEmisorExtraF, this.cEncabezadoFactura2.NumMeses, this.cDetalleFactura1);
@@ -403,11 +403,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                                 factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.Cheque;
                                                 this.cEncabezadoFactura2.cmbFormaPago.Value = (object)2;
                                                 break;
-                                            case TiposPago.Tarjeta:
+                                            case TiposPago.TarjetaCredito:
                                                 factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.Tarjeta;
                                                 this.cEncabezadoFactura2.cmbFormaPago.Value = (object)3;
                                                 break;
-                                            case TiposPago.ACREDITO:
+                                            case TiposPago.TarjetaExtraFinanciamiento:
                                                 factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.ACREDITO;
                                                 this.cEncabezadoFactura2.cmbFormaPago.Value = (object)4;
                                                 this.cEncabezadoFactura2.CodigoEmisorExtraF = factura2.CodigoEmisorExtraFinanciamiento = confirmacionFacturaMostrador.ExtraFinanciamiento_CodigoBancoSeleccionado;

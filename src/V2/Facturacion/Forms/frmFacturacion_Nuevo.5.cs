@@ -306,10 +306,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                         cEncabezadoFactura2.Cliente.Email,
                         cEncabezadoFactura2.NumeroPedido,
                         cEncabezadoFactura2.NumeroPedidoReferenciaInterna,
-                        cDetalleFactura1.cEncabezadoFactura1.NumFinanciamiento,
-                        cDetalleFactura1.cEncabezadoFactura1.CodEmisor,
-                        cDetalleFactura1.cEncabezadoFactura1.nombreUsuarioCliente,
-                        cDetalleFactura1.cEncabezadoFactura1.passwordUsuarioCliente
+                        cEncabezadoFactura2.NumFinanciamiento,
+                        cEncabezadoFactura2.CodEmisor,
+                        cEncabezadoFactura2.nombreUsuarioCliente,
+                        cEncabezadoFactura2.passwordUsuarioCliente
                  , BuildCotizacionDetalle(ref psConnTMP).CrearFacturaDetalleCollection(dtFechaFactura, ref psConnTMP)
                 );
 
@@ -373,7 +373,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         private void cHeaderFactura1_FormaPagoChanged()
         {
             cDetalleFactura1.TipoPago = (Tools.TiposPago)cEncabezadoFactura2.TipoPago;
-            if ((Tools.TiposPago)cEncabezadoFactura2.TipoPago == Tools.TiposPago.FINANCIERO)
+            if ((Tools.TiposPago)cEncabezadoFactura2.TipoPago == Tools.TiposPago.TarjetaExtraFinanciamiento)
             {
                 cDetalleFactura1.CodigoEmisorExtraF = cEncabezadoFactura2.CodigoEmisorExtraF;
                 cDetalleFactura1.TasaInteresExtraF = cEncabezadoFactura2.TasaInteresExtraF;
@@ -480,7 +480,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             switch (tipoactual)
             {
                 case 1:
-                    if (tFacturacion == Tools.TipoFacturacion.Detalle)
+                    if (tFacturacion == Tools.TipoFacturacion.Detallista)
                     {
                         break;
                     }
@@ -520,7 +520,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                         {
                             break;
                         }
-                        if (tFacturacion == Tools.TipoFacturacion.Detalle)
+                        if (tFacturacion == Tools.TipoFacturacion.Detallista)
                         {
                             DialogResult dr1 = System.Windows.Forms.MessageBox.Show(cEncabezadoFactura2.NombreCliente + " es un cliente FLOTA y usted esta facturando como DETALLE\nPara continuar debe ingresar clave!!!\nIngresar clave?", "GALNELIN", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Exclamation);
                             switch (dr1)
@@ -557,7 +557,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     {
                         break;
                     }
-                    if (tFacturacion == Tools.TipoFacturacion.Detalle)
+                    if (tFacturacion == Tools.TipoFacturacion.Detallista)
                     {
                         DialogResult dr1 = System.Windows.Forms.MessageBox.Show(cEncabezadoFactura2.NombreCliente + " es un cliente MAYORISTA y usted esta facturando como DETALLE\nPara continuar debe ingresar clave!!!\nIngresar clave?", "GALNELIN", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Exclamation);
                         switch (dr1)
@@ -614,7 +614,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             {
 
                 case 1:
-                    if (tFacturacion == Tools.TipoFacturacion.Detalle)
+                    if (tFacturacion == Tools.TipoFacturacion.Detallista)
                     {
                         break;
                     }
@@ -649,7 +649,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                         {
                             break;
                         }
-                        if (tFacturacion == Tools.TipoFacturacion.Detalle)
+                        if (tFacturacion == Tools.TipoFacturacion.Detallista)
                         {
                             DialogResult dr1 = System.Windows.Forms.MessageBox.Show(cEncabezadoFactura2.NombreCliente + " es un cliente FLOTA y usted esta facturando como DETALLE\nContinuar?", "GALNELIN", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
                             if (dr1 != DialogResult.Yes)
@@ -681,7 +681,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                         {
                             break;
                         }
-                        if (tFacturacion == Tools.TipoFacturacion.Detalle)
+                        if (tFacturacion == Tools.TipoFacturacion.Detallista)
                         {
                             DialogResult dr1 = System.Windows.Forms.MessageBox.Show(cEncabezadoFactura2.NombreCliente + " es un cliente MAYORISTA y usted esta facturando como DETALLE\nContinuar?", "GALNELIN", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
                             if (dr1 != DialogResult.Yes)
@@ -734,7 +734,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         {
             this.cDetalleFactura1.TipoFactura = (Tools.TiposFactura)this.cEncabezadoFactura2.FormaPago;
             this.cDetalleFactura1.TipoPago = (Tools.TiposPago)this.cEncabezadoFactura2.TipoPago;
-            if ((Tools.TiposPago)cEncabezadoFactura2.TipoPago == Tools.TiposPago.FINANCIERO)
+            if ((Tools.TiposPago)cEncabezadoFactura2.TipoPago == Tools.TiposPago.TarjetaExtraFinanciamiento)
             {
                 cDetalleFactura1.CodigoEmisorExtraF = cEncabezadoFactura2.CodigoEmisorExtraF;
                 cDetalleFactura1.TasaInteresExtraF = cEncabezadoFactura2.TasaInteresExtraF;

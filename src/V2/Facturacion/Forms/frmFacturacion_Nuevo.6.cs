@@ -208,7 +208,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     }
                     break;
                 case "asignar_cliente_exclusivo":
-                    if (this.tFacturacion == TipoFacturacion.Detalle)
+                    if (this.tFacturacion == TipoFacturacion.Detallista)
                     {
                         LlamarFuncionAsignarCliente(ClienteLealtad.TipoCliente_Lealtad.CLIENTE_EXCLUSIVO);
                         // A non-zero ClienteLealtadIDEncontradoEnTarjeta means a card was read
@@ -254,7 +254,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     break;
 
                 case "asignar_cliente_experto":
-                    if (this.tFacturacion == TipoFacturacion.Detalle)
+                    if (this.tFacturacion == TipoFacturacion.Detallista)
                     {
                         LlamarFuncionAsignarCliente(ClienteLealtad.TipoCliente_Lealtad.CLIENTE_EXPERTO);
                         if (ClienteLealtadIDEncontradoEnTarjeta != 0)
@@ -389,7 +389,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
                                         break;
 
-                                    case TipoFacturacion.Detalle:
+                                    case TipoFacturacion.Detallista:
 
                                         lblTitulo.Text = "REFACTURACION - FACTURACION DETALLE";
                                         lblTitulo.Appearance.BackColor2 = System.Drawing.Color.Blue;
@@ -429,7 +429,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         {
             if (!soSucursal.habilitar_descuentos_sin_tarjeta_lealtad)
             {
-                if ((iOrdenTrabajoId <= 0) && (tFacturacion == TipoFacturacion.Detalle))
+                if ((iOrdenTrabajoId <= 0) && (tFacturacion == TipoFacturacion.Detallista))
                 {
                     // The expert customer is cleared before any swipe. It is set again only when
                     // an expert card is accepted under the conditions below.

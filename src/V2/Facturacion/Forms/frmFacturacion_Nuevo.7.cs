@@ -377,7 +377,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 cDetalleFactura1.TipoPago = (Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago;
                 // Extrafinanciamiento also needs the issuer, interest rate and number of months
                 // passed to the detail for its calculation.
-                if ((Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago == Galnelin.Core.Tools.TiposPago.Extrafinanciamiento)
+                if ((Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago == Galnelin.Core.Tools.TiposPago.TarjetaExtraFinanciamiento)
                 {
                     cDetalleFactura1.CodigoEmisorExtraF = cEncabezadoFactura2.CodigoEmisorExtraF;
                     cDetalleFactura1.TasaInteresExtraF = cEncabezadoFactura2.TasaInteresExtraF;
@@ -692,7 +692,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             if (cEncabezadoFactura2.FormaPago != null && cEncabezadoFactura2.FormaPago != DBNull.Value)
             {
                 cDetalleFactura1.TipoPago = (Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago;
-                if ((Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago == Galnelin.Core.Tools.TiposPago.Extrafinanciamiento)
+                if ((Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago == Galnelin.Core.Tools.TiposPago.TarjetaExtraFinanciamiento)
                 {
                     cDetalleFactura1.CodigoEmisorExtraF = cEncabezadoFactura2.CodigoEmisorExtraF;
                     cDetalleFactura1.TasaInteresExtraF = cEncabezadoFactura2.TasaInteresExtraF;

@@ -28,6 +28,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             ClienteCredito = 2
         }
 
+        public frmRecuperarCotizacionesDeCallCenter(PgSqlConnection pConnection, object CodigoCliente)
+            : this(pConnection, CodigoCliente, TipoClienteSolicitado.ClienteLealtad)
+        {
+        }
+
         public frmRecuperarCotizacionesDeCallCenter(PgSqlConnection pConnection, object CodigoCliente, TipoClienteSolicitado pTipoCliente)
         {
             InitializeComponent();

@@ -184,7 +184,7 @@ namespace Galnelin.Core.Facturacion.Formas
                     break;
                 case Tools.TiposPago.Cheque:
                 case Tools.TiposPago.TarjetaCredito:
-                case Tools.TiposPago.ExtraFinanciamiento:
+                case Tools.TiposPago.TarjetaExtraFinanciamiento:
                     foreach (dsCotizacion.cotizacionesdetalleRow item in dTable1.Rows)
                     {
                         object[] oRowDetalle = new object[23];
@@ -279,7 +279,7 @@ namespace Galnelin.Core.Facturacion.Formas
                 case Tools.TiposPago.TarjetaCredito:
                     cbxFormaPago.Value = 2;
                     break;
-                case Tools.TiposPago.ExtraFinanciamiento:
+                case Tools.TiposPago.TarjetaExtraFinanciamiento:
                     cbxFormaPago.Value = 4;
                     break;
                 case Tools.TiposPago.TarjetaDebito:
@@ -739,7 +739,7 @@ namespace Galnelin.Core.Facturacion.Formas
                                 // The extra-financing retention comes from
                                 // PorcentajeRetencionTarjetaExtraF; the bank and term chosen above
                                 // do not enter the calculation.
-                                decimal nPorcentajeRetencionTCExtraF = this.ObtenerPorcentajeRetencionTarjetaCredito(Tools.TiposPago.ExtraFinanciamiento);
+                                decimal nPorcentajeRetencionTCExtraF = this.ObtenerPorcentajeRetencionTarjetaCredito(Tools.TiposPago.TarjetaExtraFinanciamiento);
 
                                 // When the retention exceeds the row's own discount percentage the
                                 // limit becomes 0 and the whole discount is removed. For example,
@@ -944,7 +944,7 @@ namespace Galnelin.Core.Facturacion.Formas
         /// Returns the branch's retention in percentage points for credit card and extra financing;
         /// any other type gets 0.
         /// </summary>
-        private decimal ObtenerPorcentajeRetencionTarjetaCredito(Galnelin.Bodega.V2.Facturacion.Forms.Tools.TiposPago pTipoPago)
+        private decimal ObtenerPorcentajeRetencionTarjetaCredito(Galnelin.Core.Tools.TiposPago pTipoPago)
         {
             decimal vPorcentaje = 0;
 
@@ -953,7 +953,7 @@ namespace Galnelin.Core.Facturacion.Formas
                 case Tools.TiposPago.TarjetaCredito:
                     vPorcentaje = soSucursal.PorcentajeRetencionTarjetaCreditoNormal;
                     break;
-                case Tools.TiposPago.ExtraFinanciamiento:
+                case Tools.TiposPago.TarjetaExtraFinanciamiento:
                     vPorcentaje = soSucursal.PorcentajeRetencionTarjetaExtraF;
                     break;
                 default:
@@ -987,7 +987,7 @@ namespace Galnelin.Core.Facturacion.Formas
                         FormaPagoDefinitiva = Tools.TiposPago.TarjetaCredito;
                         break;
                     case 4:
-                        FormaPagoDefinitiva = Tools.TiposPago.ExtraFinanciamiento;
+                        FormaPagoDefinitiva = Tools.TiposPago.TarjetaExtraFinanciamiento;
                         break;
                 }
 
