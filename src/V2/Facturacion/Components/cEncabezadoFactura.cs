@@ -1371,7 +1371,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
         public void CambiarTipoFactura(int pFormaPago, int pTipoFactura)
         {
-
+            cmbFormaPago.Value = pFormaPago;
+            cmbTipoPago.Value = pTipoFactura;
         }
 
         private void chkFacturarANombreDelDueño_CheckedChanged(object sender, EventArgs e)

@@ -293,6 +293,15 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     AbrirCotizadorRapido();
                     break;
 
+                case "cambiar_tipo_factura":
+                    frmCambiarTipoFactura frmTipoFactura = new frmCambiarTipoFactura(cEncabezadoFactura2.cmbFormaPago.Value as int? ?? 0,
+                        cEncabezadoFactura2.cmbTipoPago.Value as int? ?? 0);
+                    if (frmTipoFactura.ShowDialog(this) == DialogResult.OK)
+                    {
+                        cEncabezadoFactura2.CambiarTipoFactura(frmTipoFactura.FormaPago, frmTipoFactura.TipoFactura);
+                    }
+                    break;
+
                 case "recuperarcotizacion":
                
                     // The third argument is false. What it controls is defined in

@@ -139,7 +139,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     break;
 
                 case Keys.F7:
-                    cEncabezadoFactura2.cmdCambiarNombreCliente_Click(sender, e);
+                    CambiarNombreOAsociarTaller(sender, e);
                     break;
 
                 case Keys.F11:
@@ -728,7 +728,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         {
             if (e.KeyCode == Keys.F7)
             {
-                cEncabezadoFactura2.cmdCambiarNombreCliente_Click(sender, e);
+                CambiarNombreOAsociarTaller(sender, e);
             }
         }
         
@@ -818,6 +818,26 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             }
 
             return retorno;
+        }
+
+        /// <summary>
+        /// F7: the invoice is made out to another name, or the workshop mechanic (an expert card) is linked to it.
+        /// </summary>
+        private void CambiarNombreOAsociarTaller(object sender, KeyEventArgs e)
+        {
+            frmOpcionSeleccionCambiarNombre frmOpcion = new frmOpcionSeleccionCambiarNombre();
+            if (frmOpcion.ShowDialog(this) != DialogResult.OK)
+            {
+                return;
+            }
+            if (frmOpcion.opSeleccionada == frmOpcionSeleccionCambiarNombre.OpcionSeleccionadaCambiarNOmbreFactura.Cambiar_Nombre_Factura)
+            {
+                cEncabezadoFactura2.cmdCambiarNombreCliente_Click(sender, e);
+            }
+            else
+            {
+                LlamarFuncionAsignarCliente(ClienteLealtad.TipoCliente_Lealtad.CLIENTE_EXPERTO);
+            }
         }
     }
 }

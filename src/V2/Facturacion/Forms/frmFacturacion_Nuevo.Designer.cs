@@ -70,6 +70,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             uebgOpciones.Items.Add("cotizador_rapido", "Cotizador Rápido");
             uebgOpciones.Items.Add("trabajosugerido", "Trabajo Sugerido");
             uebgOpciones.Items.Add("recuperar_factura", "Refacturar");
+            uebgOpciones.Items.Add("cambiar_tipo_factura", "Cambiar Tipo de Factura");
             Infragistics.Win.UltraWinExplorerBar.UltraExplorerBarGroup uebgClientes = this.uExplorer.Groups.Add("clientes", "Clientes Lealtad");
             uebgClientes.Items.Add("asignar_cliente_exclusivo", "Cliente Exclusivo");
             uebgClientes.Items.Add("asignar_cliente_experto", "Cliente Experto");
