@@ -495,8 +495,6 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             this.ilImages.ImageStream = ((ImageListStreamer)manager.GetObject("ilImages.ImageStream"));
             this.ilImages.TransparentColor = Color.Transparent;
 
-            this.ilImages.Images.SetKeyName(0, "");
-            this.ilImages.Images.SetKeyName(1, "");
             appearance10.BorderColor = SystemColors.Control;
             appearance10.Image = 1;
             appearance10.ImageHAlign = HAlign.Center;
