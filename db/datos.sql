@@ -37,3 +37,6 @@ insert into porcentajescomisionvendedor (sucursal, tipofacturacion, tipofactura,
 -- Invoice-line grid and exchange/return: the branch's credit-note booklet.
 insert into talonarios_fiscales (sucursal, talonario, prefijo, cai, rango_inicio, rango_fin, siguiente, fecha_limite_autorizacion)
 	values ('01', 2, '000-001-03-', 'CAI-NC-0001', 1, 99999999, 1, '2099-12-31');
+
+-- New billing screen: the kinds of identification document of a customer.
+insert into tipo_documento_cliente (tipo_documento_id, descripcion) values (1, 'CEDULA'), (2, 'RTN'), (3, 'PIN');

@@ -993,7 +993,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			base.OnCurrentCellChanged(e);
 			int fila = this.CurrentCell == null ? -1 : this.CurrentCell.RowIndex;
-			if (fila != this.filaAnterior && fila >= 0)
+			if (fila != this.filaAnterior && fila >= 0 && this.IsHandleCreated)
 			{
 				this.filaAnterior = fila;
 				if (this.AfterRowActivate != null && this.eventManager.AllEventsEnabled)
