@@ -30,10 +30,19 @@ namespace Infragistics.Win.UltraWinEditors
 			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 
+		private bool bValorNulo = true;
+
+		/// <summary>
+		/// The text; DBNull while the editor is empty, as it starts or after a DBNull set, until a value is set or typed.
+		/// </summary>
 		public object Value
 		{
-			get { return this.Text; }
-			set { this.Text = Convert.ToString(value); }
+			get { return this.bValorNulo && this.Text == "" ? (object)DBNull.Value : this.Text; }
+			set
+			{
+				this.bValorNulo = value == DBNull.Value;
+				this.Text = Convert.ToString(value);
+			}
 		}
 
 		public void BeginInit()
@@ -47,6 +56,10 @@ namespace Infragistics.Win.UltraWinEditors
 		protected override void OnTextChanged(EventArgs e)
 		{
 			base.OnTextChanged(e);
+			if (this.Text != "")
+			{
+				this.bValorNulo = false;
+			}
 			if (this.ValueChanged != null)
 			{
 				this.ValueChanged(this, e);
