@@ -40,3 +40,5 @@ insert into talonarios_fiscales (sucursal, talonario, prefijo, cai, rango_inicio
 
 -- New billing screen: the kinds of identification document of a customer.
 insert into tipo_documento_cliente (tipo_documento_id, descripcion) values (1, 'CEDULA'), (2, 'RTN'), (3, 'PIN');
+-- The cash customer the new billing screen bills a walk-in to.
+insert into clientes (codigocliente, primernombre, primerapellido) values ('99X-99', 'Cliente', 'Contado');
