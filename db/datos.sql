@@ -37,8 +37,8 @@ insert into porcentajescomisionvendedor (sucursal, tipofacturacion, tipofactura,
 -- Invoice-line grid and exchange/return: the branch's credit-note booklet.
 insert into talonarios_fiscales (sucursal, talonario, prefijo, cai, rango_inicio, rango_fin, siguiente, fecha_limite_autorizacion)
 	values ('01', 2, '000-001-03-', 'CAI-NC-0001', 1, 99999999, 1, '2099-12-31');
+insert into tipo_documento_cliente (tipo_documento_id, descripcion) values (1, 'Cédula'), (2, 'RTN');
 
--- New billing screen: the kinds of identification document of a customer.
-insert into tipo_documento_cliente (tipo_documento_id, descripcion) values (1, 'CEDULA'), (2, 'RTN'), (3, 'PIN');
--- The cash customer the new billing screen bills a walk-in to.
+-- New billing screen: the PIN as a third kind of identification; the cash customer it bills a walk-in to.
+insert into tipo_documento_cliente (tipo_documento_id, descripcion) values (3, 'PIN');
 insert into clientes (codigocliente, primernombre, primerapellido) values ('99X-99', 'Cliente', 'Contado');
