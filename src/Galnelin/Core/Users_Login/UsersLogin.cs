@@ -54,6 +54,7 @@ namespace Galnelin.Core.Users_Login
 		public class Empleado
 		{
 			public string CodigoVendedor { get; set; }
+			public string NombreCompleto { get; set; }
 		}
 
 		/// <summary>
