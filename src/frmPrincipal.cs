@@ -69,6 +69,8 @@ namespace Galnelin.Bodega
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 			this.Agregar("Facturación", "Venta Mayorista", () => new frmFacturacion(this.sConnectionString, this.sSucursal, Tools.TipoFacturacion.Mayorista,
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
+			this.Agregar("Facturación", "Facturación Detalle (Nueva)", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo(this.pscConnection, this.sSucursal,
+				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Detallista, this.ulUsuario));
 			this.Agregar("Devoluciones", "Cambio/Devolución", () => new frmCambioDevolucion(this.pscConnection, this.sSucursal, Tools.TipoFacturacion.Detallista,
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 		}

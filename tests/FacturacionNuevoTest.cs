@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Galnelin.Bodega.V2.Facturacion.Components;
 using Galnelin.Bodega.V2.Facturacion.Forms;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinGrid;
@@ -11,6 +12,76 @@ namespace Galnelin.Bodega.Tests
 	[Collection("Pantallas")]
 	public class FacturacionNuevoTest
 	{
+		/// <summary>
+		/// Runs the action, closing each loyalty-card dialog it opens with no card passed and taking the first credit
+		/// account each customer search lists.
+		/// </summary>
+		private static void SinTarjeta(Action pAccion)
+		{
+			Timer tTimer = new Timer { Interval = 50 };
+			tTimer.Tick += (sender, e) =>
+			{
+				foreach (frmBuscarClientesCredito d in Application.OpenForms.OfType<frmBuscarClientesCredito>().Where(d => d.Modal).ToList())
+				{
+					d.Seleccionar(0);
+				}
+				foreach (frmDeslizarTarjeta d in Application.OpenForms.OfType<frmDeslizarTarjeta>().Where(d => d.Modal).ToList())
+				{
+					d.Close();
+				}
+			};
+			tTimer.Start();
+			try
+			{
+				pAccion();
+			}
+			finally
+			{
+				tTimer.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// Closes the billing screens with F12, as the user does.
+		/// </summary>
+		private static void Cerrar(Pantallas p)
+		{
+			foreach (frmFacturacion_Nuevo f in p.Principal.MdiChildren.OfType<frmFacturacion_Nuevo>().ToList())
+			{
+				p.Responder(() => Pantallas.Tecla(f, Keys.F12));
+			}
+			Assert.Empty(p.Principal.MdiChildren.OfType<frmFacturacion_Nuevo>());
+		}
+
+		private static void Nombre(Pantallas p, cEncabezadoFactura cEncabezado, string psNombre)
+		{
+			cEncabezado.txtNombreCliente.Text = psNombre;
+			SinTarjeta(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente,
+				new System.ComponentModel.CancelEventArgs())));
+		}
+
+		[Fact]
+		public void EncabezadoIdentificaAlClienteDeContadoYAlDeCredito()
+		{
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = null;
+				SinTarjeta(() => p.Responder(() => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", "Facturación Detalle (Nueva)")));
+				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+				Nombre(p, cEncabezado, "Juan Pérez");
+				Assert.Equal("99X-99|Juan Pérez|1|True", cEncabezado.CodigoCliente + "|" + cEncabezado.txtNombreCliente.Text + "|" +
+					cEncabezado.cmbTipoPago.Value + "|" + cEncabezado.txtNombreCliente.ReadOnly);
+
+				SinTarjeta(() => p.Responder(() => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", "Facturación Detalle (Nueva)")));
+				cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+				Nombre(p, cEncabezado, "TRANSPORTES");
+				Assert.Equal("CR-2000|TRANSPORTES RAPIDOS S.A.|2", cEncabezado.txtCuentaCredito.Text + "|" + cEncabezado.txtNombreCliente.Text + "|" +
+					cEncabezado.cmbTipoPago.Value);
+				Assert.Equal("CR-2000", f.cDetalleFactura1.CuentaCredito);
+				Cerrar(p);
+			}
+		}
+
 		[Fact]
 		public void ConosMarcadosPasanAlVendedorElegidoYSinMarcarNingunoSeAvisa()
 		{
