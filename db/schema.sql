@@ -1294,3 +1294,28 @@ begin
 	return v_cuenta;
 end
 $$ language plpgsql;
+
+-- What the invoice-line grid reads of the lines the new billing screen enters: whether a product may be billed, the
+-- products that go with another (tipo 'S' its services, 'C' its components), the price type agreed with the customer
+-- of a credit account (the given one where none is) and its discount.
+create view producto as select codigoproducto, not inhabilitado as facturable from productos;
+
+create table t_producto_producto (
+	codigoproducto_b varchar(20) not null references productos,
+	codigoproducto_r varchar(20) not null references productos,
+	cantidad_b numeric(12,2) not null default 1,
+	cantidad numeric(12,2) not null,
+	descuento numeric(14,2) not null default 0,
+	tipo char(1) not null
+);
+
+create function autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto varchar, p_cuentacredito varchar, p_tipo_precio int)
+	returns table (tipoprecioacordado int, descuento numeric) as $$
+	select coalesce((select t.codigotipoprecio from tipo_precio t join clientescredito c on c.codigocliente = t.cliente
+		where c.cuentacredito = p_cuentacredito limit 1), p_tipo_precio), 0::numeric;
+$$ language sql stable;
+
+create function autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto varchar, p_cuentacredito varchar, p_tipo_precio varchar)
+	returns table (tipoprecioacordado int, descuento numeric) as $$
+	select * from autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto, p_cuentacredito, p_tipo_precio::int);
+$$ language sql stable;

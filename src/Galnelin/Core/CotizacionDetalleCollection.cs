@@ -194,7 +194,10 @@ namespace Galnelin.Core
 		public void Add(CotizacionDetalle pDetalle)
 		{
 			this.dtDetalle.Rows.Add(pDetalle.Fila.ItemArray);
-			this.alElementos.Add(new CotizacionDetalle(this.pscConnection, this.dtDetalle.Rows[this.dtDetalle.Rows.Count - 1]));
+			this.alElementos.Add(new CotizacionDetalle(this.pscConnection, this.dtDetalle.Rows[this.dtDetalle.Rows.Count - 1])
+			{
+				OperacionSql = pDetalle.OperacionSql
+			});
 		}
 	}
 }
