@@ -38,3 +38,7 @@ insert into porcentajescomisionvendedor (sucursal, tipofacturacion, tipofactura,
 insert into talonarios_fiscales (sucursal, talonario, prefijo, cai, rango_inicio, rango_fin, siguiente, fecha_limite_autorizacion)
 	values ('01', 2, '000-001-03-', 'CAI-NC-0001', 1, 99999999, 1, '2099-12-31');
 insert into tipo_documento_cliente (tipo_documento_id, descripcion) values (1, 'Cédula'), (2, 'RTN');
+
+-- New billing screen: the PIN as a third kind of identification; the cash customer it bills a walk-in to.
+insert into tipo_documento_cliente (tipo_documento_id, descripcion) values (3, 'PIN');
+insert into clientes (codigocliente, primernombre, primerapellido) values ('99X-99', 'Cliente', 'Contado');

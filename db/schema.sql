@@ -1010,3 +1010,312 @@ create function sp_validar_cambio_devolucion_productos_en_resurtido(p_cd varchar
 	select p_sucursal, d.codigoproducto, 'C/D', p_cd, case when d.tipotransaccion = 'D' then d.cantidad else -d.cantidad end
 	from cambiosdevolucionesdetalle d where d.numerodocumento = p_cd and d.sucursal = p_sucursal;
 $$ language sql;
+
+-- New billing screen
+
+-- Branches that give loyalty discounts without a card bill them to their own linked loyalty customer.
+alter table sucursales
+	add column habilitar_descuentos_sin_tarjeta_lealtad boolean not null default false,
+	add column cliente_lealtad_id_vinculado_a_la_sucursal int not null default 0;
+
+-- Credit accounts: the legal name billed, short-term credit (CCP), the payment form and type they bill with, the limit.
+alter table clientescredito
+	add column nombrelegal varchar(100),
+	add column es_ccp boolean not null default false,
+	add column formapago int not null default 2,
+	add column tipopago int not null default 2,
+	add column limitecredito numeric(14,2) not null default 0,
+	add column rtn varchar(20) not null default '';
+
+-- Loyalty club members: their identification, contacts, when they joined and last updated their data.
+alter table lealtad.clientes
+	add column apellido2 varchar(40) not null default '',
+	add column cedula varchar(20) not null default '',
+	add column rtn varchar(20) not null default '',
+	add column bbpin varchar(20) not null default '',
+	add column telefono_fijo varchar(20) not null default '',
+	add column celular varchar(20) not null default '',
+	add column correo_electronico varchar(60) not null default '',
+	add column fecha_registro timestamp not null default now(),
+	add column fecha_actualizacion timestamp;
+
+-- The club's cards and their member.
+create table lealtad.tarjetas (
+	numerotarjeta int primary key,
+	clienteid int not null references lealtad.clientes
+);
+
+-- A member's summary: his visits and purchases on invoices (cliente_exclusivo_id or cliente_experto_id).
+create function lealtad.sp_devuelve_resumen_cliente_lealtad(p_clienteid int)
+	returns table (nombre_cliente text, tarjetaid text, cumpleanios text, edad text, visita_cada text, ultima_visita text,
+		compra_promedio text, compra_el_porciento_de_veces text, compra_tanto_de_total_compras text, tipo_cliente text,
+		miembro_desde text, miembro_actualizado boolean, fecha_miembro_actualizado text) as $$
+	select trim(c.nombres || ' ' || c.apellido1 || ' ' || c.apellido2),
+		coalesce((select min(t.numerotarjeta)::text from lealtad.tarjetas t where t.clienteid = c.clienteid), ''), '', '',
+		coalesce(round(extract(day from max(f.fechaemision) - min(f.fechaemision)) / nullif(count(f.*) - 1, 0))::text || ' días', ''),
+		coalesce(to_char(max(f.fechaemision), 'DD/MM/YYYY'), ''), to_char(coalesce(avg(f.total), 0), 'FM999,999,990.00'),
+		'', count(f.*)::text || ' compras', case c.tipo_cliente when 1 then 'Exclusivo' else 'Experto' end,
+		to_char(c.fecha_registro, 'DD/MM/YYYY'), c.fecha_actualizacion is not null, coalesce(to_char(c.fecha_actualizacion, 'DD/MM/YYYY'), '')
+	from lealtad.clientes c left join facturas f on c.clienteid in (f.cliente_exclusivo_id, f.cliente_experto_id)
+	where c.clienteid = p_clienteid
+	group by c.clienteid;
+$$ language sql stable;
+
+-- RTNs (tax numbers) known for customers' names.
+create table rtn_clientes (
+	rtn varchar(20) not null,
+	nombre varchar(100) not null
+);
+
+-- Issuers of extra financing; extrafinanciamiento_planes names them by descripcion.
+create table emisores_extra_financiamiento (
+	codigo int primary key,
+	descripcion varchar(50) not null unique
+);
+
+create function ft_carga_emisores_extra_financiamiento() returns table (codigo int, descripcion varchar) as $$
+	select e.codigo, e.descripcion from emisores_extra_financiamiento e order by e.descripcion;
+$$ language sql stable;
+
+create function ft_carga_detalle_plazos_tasas_extra_financiamiento(p_emisor_id int, p_sucursal varchar)
+	returns table (meses int, porcentaje_comision numeric, descrip varchar) as $$
+	select p.meses, p.tasa_interes, (p.meses || ' meses al ' || p.tasa_interes || '%')::varchar
+	from extrafinanciamiento_planes p join emisores_extra_financiamiento e on e.descripcion = p.emisor
+	where e.codigo = p_emisor_id and p.sucursal = p_sucursal order by p.meses;
+$$ language sql stable;
+
+-- The credit accounts of a customer with their limit, balance and overdue balance.
+create schema autorizaciones_precio;
+
+create function autorizaciones_precio.sp_devuelve_saldos_clientes_credito_resumen_para_autorizacion(p_codigocliente varchar)
+	returns table (cuentacredito varchar, limitecredito numeric, saldocuenta numeric, saldovencido numeric) as $$
+	select c.cuentacredito, c.limitecredito, coalesce(sum(m.cargo - m.credito), 0),
+		greatest(coalesce(sum(m.cargo - m.credito), 0) - coalesce(sum(m.cargo) filter (where m.fechavencimiento is null
+			or m.fechavencimiento >= current_date), 0), 0)
+	from clientescredito c left join movimientosclientes m on m.cuentacredito = c.cuentacredito
+	where c.codigocliente = p_codigocliente group by c.cuentacredito, c.limitecredito order by c.cuentacredito;
+$$ language sql stable;
+
+-- Quotes made by the call center for a loyalty member (cliente_exclusivo_id) or a credit account, with a note for the
+-- counter; recent: not billed and of the last 15 days.
+alter table cotizaciones
+	add column cliente_exclusivo_id int not null default 0,
+	add column cliente_experto_id int not null default 0,
+	add column call_center boolean not null default false,
+	add column nota_adicional varchar(500) not null default '';
+
+create function ft_carga_cotizaciones_recientes_cliente(p_tipo_cliente int, p_codigo_cliente varchar)
+	returns table (numero varchar, fecha timestamp, vendedor varchar, sucursal varchar, subtotal numeric, total numeric) as $$
+	select c.numerocotizacion, c.fechaemision, c.codigovendedor, c.sucursal, c.subtotal, c.total from cotizaciones c
+	where c.call_center and not c.facturada and c.fechaemision >= current_date - 15
+		and case p_tipo_cliente when 1 then c.cliente_exclusivo_id::varchar = p_codigo_cliente else c.cuentacredito = p_codigo_cliente end
+	order by c.fechaemision desc;
+$$ language sql stable;
+
+create function ft_retorna_total_cotizaciones_cliente_resiente_call_center(p_tipo_cliente int, p_codigo_cliente varchar) returns int as $$
+	select count(*)::int from ft_carga_cotizaciones_recientes_cliente(p_tipo_cliente, p_codigo_cliente);
+$$ language sql stable;
+
+create function ft_recupera_detalle_productos_cotizacion_reciente_call_center(p_num_cotizacion varchar)
+	returns table (codigo varchar, descripcion varchar, cantidad numeric) as $$
+	select d.codigoproducto, d.descripcion, d.cantidad from cotizacionesdetalle d where d.numerocotizacion = p_num_cotizacion
+	order by d.numerotransaccion;
+$$ language sql stable;
+
+create function ft_recupera_nota_adicional(p_num_cotizacion varchar) returns varchar as $$
+	select c.nota_adicional from cotizaciones c where c.numerocotizacion = p_num_cotizacion limit 1;
+$$ language sql stable;
+
+-- The workshop's work orders ("conos"): the tag number, the seller, whether it is closed.
+create table taller.ordentrabajo (
+	ordentrabajoid serial primary key,
+	sucursal varchar(3) not null references sucursales,
+	cono varchar(10) not null,
+	codigovendedor varchar(10),
+	cliente_exclusivo_id int not null default 0,
+	nombrecliente_enfactura varchar(100) not null default '',
+	cerrada boolean not null default false
+);
+
+create function taller.ft_devuelve_vendedores_activos(p_sucursal varchar) returns table (codigo varchar, nombre varchar) as $$
+	select v.codigovendedor, v.nombre from vendedores v where v.activo and v.sucursal = p_sucursal order by v.nombre;
+$$ language sql stable;
+
+create function taller.ft_devuelve_conos_abiertos(p_sucursal varchar)
+	returns table (seleccionado boolean, cono varchar, orden_trabajo_id int, codigo_vendedor varchar, nombre_vendedor varchar) as $$
+	select false, o.cono, o.ordentrabajoid, o.codigovendedor, v.nombre from taller.ordentrabajo o
+	left join vendedores v on v.codigovendedor = o.codigovendedor where o.sucursal = p_sucursal and not o.cerrada order by o.cono;
+$$ language sql stable;
+
+create function taller.ft_actualiza_nuevo_vendedor_ot(pvendedorid varchar, pordentrabajoid int) returns boolean as $$
+	with u as (update taller.ordentrabajo set codigovendedor = pvendedorid where ordentrabajoid = pordentrabajoid returning 1)
+	select exists (select 1 from u);
+$$ language sql;
+
+-- Credit accounts: the seller of the account, the expert customer a short-term credit (CCP) account was opened for,
+-- whether its invoices earn loyalty points. Invoices: the pre-voided invoice a re-invoice replaces.
+alter table clientescredito
+	add column codigovendedor varchar(10) not null default '',
+	add column cliente_experto_id int not null default 0,
+	add column acumula_puntos boolean not null default false;
+alter table facturas add column numero_factura_referencia varchar(20);
+
+-- Product families and the greatest discount (a fraction) their products take.
+create table familias (
+	codigofamilia varchar(10) primary key,
+	maximodescuento numeric(5,4) not null default 0
+);
+
+-- The web sessions of the customers billed (token), whose cart (carritos_web) the counter takes.
+create table sesiones_web (
+	token varchar(100) primary key,
+	nombrecliente varchar(100) not null default '',
+	codigoempleado varchar(10) not null default '',
+	sucursal varchar(3) not null default '',
+	cuentacredito varchar(20) not null default '',
+	finalizada boolean not null default false
+);
+
+create schema api_catalogo;
+
+create function api_catalogo.ft_proc_get_count_carrito(p_token varchar) returns bigint as $$
+	select count(*) from carritos_web c join sesiones_web s on s.token = c.token where c.token = p_token and not s.finalizada;
+$$ language sql stable;
+
+-- The mail account each branch sends documents from.
+create table correos_salida (
+	sucursal varchar(3) primary key references sucursales,
+	email varchar(60) not null,
+	servidor varchar(60) not null default 'localhost',
+	puerto int not null default 25
+);
+
+-- Products a sale asks the warehouse for, and invoices taken home to expert customers.
+create table requisiciones_automaticas (
+	id serial primary key,
+	sucursal varchar(3) not null,
+	numerofactura varchar(20) not null default '',
+	codigoproducto varchar(20) not null,
+	cantidad numeric(12,2) not null,
+	codigoempleado varchar(10),
+	fecha timestamp not null default now()
+);
+
+create table servicios_domicilio (
+	id serial primary key,
+	sucursal varchar(3) not null,
+	numerofactura varchar(20) not null,
+	direccion varchar(250) not null,
+	codigoempleado varchar(10)
+);
+
+-- Work suggested on a work order, not yet on it (en_ordentrabajo) unless it hangs from a line of it.
+create table taller.trabajosugerido (
+	id serial primary key,
+	ordentrabajoid int not null references taller.ordentrabajo,
+	codigoproducto varchar(20) not null,
+	descripcion varchar(100) not null,
+	cantidadsugerida numeric(12,2) not null,
+	precio numeric(14,2) not null,
+	descuento numeric(14,2) not null default 0,
+	permitir_cambio_precio boolean not null default true,
+	permitir_cambio_descuento boolean not null default true,
+	en_ordentrabajo boolean not null default false,
+	fila_padre_ordentrabajodetalleid int
+);
+
+-- Deletes a quote's lines (and, for a work order, its suggested work) before the quote is written again; -1 when the
+-- quote is not there.
+create function funciones.borrar_sp_cotizaciondetalle_y_trabajosugerido(iordentrabajoid int, cnumerocotizacion varchar, csucursal char)
+	returns int as $$
+begin
+	if not exists (select 1 from cotizaciones where numerocotizacion = cnumerocotizacion and sucursal = csucursal) then
+		return -1;
+	end if;
+	delete from cotizacionesdetalle where numerocotizacion = cnumerocotizacion and sucursal = csucursal;
+	delete from cotizaciones where numerocotizacion = cnumerocotizacion and sucursal = csucursal;
+	if iordentrabajoid > 0 then
+		delete from taller.trabajosugerido where ordentrabajoid = iordentrabajoid and not en_ordentrabajo;
+	end if;
+	return 1;
+end
+$$ language plpgsql;
+
+-- Short-term credit (CCP): branches that bill it, the sellers who guarantee it (aval) with the credit they may give,
+-- the expert customers it applies to.
+alter table sucursales add column factura_ccp boolean not null default false;
+alter table vendedores
+	add column es_aval boolean not null default false,
+	add column monto_credito_ccp numeric(14,2) not null default 0;
+alter table lealtad.clientes add column aplica_ccp boolean not null default false;
+
+create function ft_proc_validar_facturacion_ccp_activa(p_sucursal varchar) returns boolean as $$
+	select coalesce((select factura_ccp from sucursales where numsucursal = p_sucursal), false);
+$$ language sql stable;
+
+create function ft_validacion_vendedor_es_aval(p_codigo_vendedor varchar) returns boolean as $$
+	select coalesce((select es_aval from vendedores where codigovendedor = p_codigo_vendedor), false);
+$$ language sql stable;
+
+-- What the seller may still give: his credit less the balance of the CCP accounts he guarantees.
+create function ft_proc_obtener_monto_credito_ccp_vendedor(p_codigovendedor varchar) returns numeric as $$
+	select coalesce((select monto_credito_ccp from vendedores where codigovendedor = p_codigovendedor), 0)
+		- coalesce((select sum(m.cargo - m.credito) from movimientosclientes m join clientescredito c on c.cuentacredito = m.cuentacredito
+			where c.es_ccp and c.codigovendedor = p_codigovendedor), 0);
+$$ language sql stable;
+
+create function ft_proc_validar_experto_aplica_ccp(p_id_cliente_experto varchar) returns boolean as $$
+	select coalesce((select aplica_ccp from lealtad.clientes where clienteid::varchar = p_id_cliente_experto), false);
+$$ language sql stable;
+
+create function ft_proc_validar_cliente_tiene_saldo_vencido(p_cuenta_credito varchar)
+	returns table (saldo_vencido numeric, tiene_saldo_vencido boolean) as $$
+	select s.saldovencido, s.saldovencido > 0 from clientescredito c,
+		autorizaciones_precio.sp_devuelve_saldos_clientes_credito_resumen_para_autorizacion(c.codigocliente) s
+	where c.cuentacredito = p_cuenta_credito and s.cuentacredito = c.cuentacredito;
+$$ language sql stable;
+
+-- The expert customer's CCP account, opened (customer and account "CCP-" + id, in the employee's branch city) when he
+-- has none; returns its number.
+create function ft_proc_validacion_creacion_cuenta_credito_experto(p_id_cliente int, p_codigo_empleado varchar) returns varchar as $$
+declare
+	v_cuenta varchar;
+begin
+	select cuentacredito into v_cuenta from clientescredito where es_ccp and cliente_experto_id = p_id_cliente;
+	if v_cuenta is null then
+		v_cuenta := 'CCP-' || p_id_cliente;
+		insert into clientes (codigocliente, primernombre, primerapellido)
+			select v_cuenta, l.nombres, l.apellido1 from lealtad.clientes l where l.clienteid = p_id_cliente on conflict do nothing;
+		insert into clientescredito (cuentacredito, codigocliente, nombre, codigociudad, es_ccp, cliente_experto_id)
+			select v_cuenta, v_cuenta, trim(l.nombres || ' ' || l.apellido1), s.codigociudad, true, p_id_cliente
+			from lealtad.clientes l, planilla.empleados e join sucursales s on s.numsucursal = e.sucursal
+			where l.clienteid = p_id_cliente and e.codigoempleado = p_codigo_empleado;
+	end if;
+	return v_cuenta;
+end
+$$ language plpgsql;
+
+-- What the invoice-line grid reads of the lines the new billing screen enters: whether a product may be billed, the
+-- products that go with another (tipo 'S' its services, 'C' its components), the price type agreed with the customer
+-- of a credit account (the given one where none is) and its discount.
+create view producto as select codigoproducto, not inhabilitado as facturable from productos;
+
+create table t_producto_producto (
+	codigoproducto_b varchar(20) not null references productos,
+	codigoproducto_r varchar(20) not null references productos,
+	cantidad_b numeric(12,2) not null default 1,
+	cantidad numeric(12,2) not null,
+	descuento numeric(14,2) not null default 0,
+	tipo char(1) not null
+);
+
+create function autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto varchar, p_cuentacredito varchar, p_tipo_precio int)
+	returns table (tipoprecioacordado int, descuento numeric) as $$
+	select coalesce((select t.codigotipoprecio from tipo_precio t join clientescredito c on c.codigocliente = t.cliente
+		where c.cuentacredito = p_cuentacredito limit 1), p_tipo_precio), 0::numeric;
+$$ language sql stable;
+
+create function autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto varchar, p_cuentacredito varchar, p_tipo_precio varchar)
+	returns table (tipoprecioacordado int, descuento numeric) as $$
+	select * from autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto, p_cuentacredito, p_tipo_precio::int);
+$$ language sql stable;

@@ -42,6 +42,8 @@ namespace Galnelin.Bodega
 			this.Agregar("Vendedores", "Ingreso de Vendedores", () => new frmIngresoVendedores(this.sConnectionString, this.sSucursal));
 			this.Agregar("Vendedores", "Modificación de Vendedores", () => new frmModificacionVendedores(this.pscConnection, this.sSucursal));
 			this.Agregar("Vendedores", "Inhabilitación de Vendedores", () => new frmInhabilitacionVendedores(this.sConnectionString, this.sSucursal));
+			this.Agregar("Vendedores", "Reasignar Conos a Vendedor", () => new V2.Facturacion.Forms.frmReasignarConoAVendedor(this.pscConnection, this.ulUsuario,
+				this.sSucursal));
 			this.Agregar("Comisiones", "Generar o Modificar Comisión", () => new frmGenerarComision(this.sConnectionString, this.sSucursal));
 			this.Agregar("Comisiones", "Regenerar Comisión", () => new frmregenerarcomision(this.sConnectionString, this.sSucursal));
 			this.Agregar("Comisiones", "Anular Comisión", () => new frmAnulacionComision(this.sConnectionString, this.sSucursal, this.ulUsuario));
@@ -67,6 +69,8 @@ namespace Galnelin.Bodega
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 			this.Agregar("Facturación", "Venta Mayorista", () => new frmFacturacion(this.sConnectionString, this.sSucursal, Tools.TipoFacturacion.Mayorista,
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
+			this.Agregar("Facturación", "Facturación Detalle (Nueva)", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo(this.pscConnection, this.sSucursal,
+				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Detallista, this.ulUsuario));
 			this.Agregar("Devoluciones", "Cambio/Devolución", () => new frmCambioDevolucion(this.pscConnection, this.sSucursal, Tools.TipoFacturacion.Detallista,
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 		}

@@ -154,6 +154,7 @@ namespace GrapeCity.ActiveReports.Document
 	public class Printer
 	{
 		public string PrinterName { get; set; }
+		public System.Drawing.Printing.PrinterSettings PrinterSettings { get; } = new System.Drawing.Printing.PrinterSettings();
 	}
 }
 
@@ -251,6 +252,34 @@ namespace GrapeCity.ActiveReports.SectionReportModel
 }
 
 namespace GrapeCity.ActiveReports.Export.Pdf
+{
+	internal class Vacio
+	{
+	}
+}
+
+namespace GrapeCity.ActiveReports.Export.Pdf.Page
+{
+	internal class Vacio
+	{
+	}
+}
+
+namespace GrapeCity.ActiveReports.Export.Pdf.Section
+{
+	/// <summary>
+	/// Writes a report's pages to a file: the pages' text, as the renderer lays them out.
+	/// </summary>
+	public class PdfExport
+	{
+		public void Export(GrapeCity.ActiveReports.Document.SectionDocument pDocumento, string psArchivo)
+		{
+			System.IO.File.WriteAllText(psArchivo, pDocumento.Texto());
+		}
+	}
+}
+
+namespace GrapeCity.ActiveReports.Viewer.Win.WinForms
 {
 	internal class Vacio
 	{

@@ -105,5 +105,77 @@ namespace Galnelin.Core
 			this.CuentaCredito = psCuentaCredito;
 			return this.SaldoVencido();
 		}
+
+		/// <summary>
+		/// A column of the account's row in <c>clientescredito</c>, null when the account is not found.
+		/// </summary>
+		private object Columna(string psColumna)
+		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select " + psColumna + " from clientescredito where cuentacredito = :cuentacredito", this.pscConnection);
+			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = (this.CuentaCredito ?? "").Trim();
+			object oValor = pscCommand.ExecuteScalar();
+			return oValor == DBNull.Value ? null : oValor;
+		}
+
+		public string NombreLegal
+		{
+			get { return Convert.ToString(this.Columna("coalesce(nombrelegal, nombre)")); }
+		}
+
+		public bool Es_CCP
+		{
+			get { return Convert.ToBoolean(this.Columna("es_ccp") ?? false); }
+		}
+
+		public int FormaPago
+		{
+			get { return Convert.ToInt32(this.Columna("formapago") ?? 2); }
+		}
+
+		public int TipoPago
+		{
+			get { return Convert.ToInt32(this.Columna("tipopago") ?? 2); }
+		}
+
+		public string Rtn
+		{
+			get { return Convert.ToString(this.Columna("rtn")); }
+		}
+
+		public decimal LimiteCredito
+		{
+			get { return Convert.ToDecimal(this.Columna("limitecredito") ?? 0m); }
+		}
+
+		public string CodigoVendedor
+		{
+			get { return Convert.ToString(this.Columna("codigovendedor")).Trim(); }
+		}
+
+		/// <summary>
+		/// The expert loyalty customer the account was opened for (short-term credit), 0 for none.
+		/// </summary>
+		public int ClienteExpertoID
+		{
+			get { return Convert.ToInt32(this.Columna("cliente_experto_id") ?? 0); }
+		}
+
+		/// <summary>
+		/// Whether the account's invoices earn loyalty points.
+		/// </summary>
+		public bool Cuenta_Credito_Acumula_Puntos
+		{
+			get { return Convert.ToBoolean(this.Columna("acumula_puntos") ?? false); }
+		}
+
+		public bool SaldoVencido_(string psCuentaCredito)
+		{
+			return this.SaldoVencido(psCuentaCredito);
+		}
+
+		public ClienteCredito Clone()
+		{
+			return (ClienteCredito)this.MemberwiseClone();
+		}
 	}
 }

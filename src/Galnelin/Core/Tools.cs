@@ -33,7 +33,17 @@ namespace Galnelin.Core
 			Zeta,
 			Factura,
 			TarjetaDebito,
-			TarjetaExtraFinanciamiento
+			TarjetaExtraFinanciamiento,
+			NoDefinido
+		}
+
+		/// <summary>
+		/// The invoice type of the new billing screen's header: cash or credit.
+		/// </summary>
+		public enum TipoPago
+		{
+			Efectivo = 1,
+			Credito_Normal = 2
 		}
 
 		public enum TiposFactura
@@ -53,7 +63,22 @@ namespace Galnelin.Core
 			Mayorista,
 			Cliente,
 			Factura,
-			Credito
+			Credito,
+			Venta,
+			Taller,
+			Preparar,
+			Orden_de_Trabajo,
+			Recepcion,
+			Interna,
+			Mostrador,
+			SinCliente,
+			SinClienteCredito,
+			ConCliente,
+			Donacion,
+			DonacionInv,
+			TFTransferenciaAlmacenes,
+			TFConduceAlmacenes,
+			TFFactura
 		}
 
 		/// <summary>

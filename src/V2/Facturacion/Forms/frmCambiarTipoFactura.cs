@@ -14,6 +14,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
     using Infragistics.Win;
 
     using Infragistics.Win.UltraWinEditors;
+    using Appearance = Infragistics.Win.Appearance;
+    using Galnelin.Core;
 
     public class frmCambiarTipoFactura : Form
 
@@ -493,8 +495,6 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             this.ilImages.ImageStream = ((ImageListStreamer)manager.GetObject("ilImages.ImageStream"));
             this.ilImages.TransparentColor = Color.Transparent;
 
-            this.ilImages.Images.SetKeyName(0, "");
-            this.ilImages.Images.SetKeyName(1, "");
             appearance10.BorderColor = SystemColors.Control;
             appearance10.Image = 1;
             appearance10.ImageHAlign = HAlign.Center;

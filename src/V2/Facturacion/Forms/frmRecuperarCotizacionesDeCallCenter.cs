@@ -28,6 +28,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             ClienteCredito = 2
         }
 
+        public frmRecuperarCotizacionesDeCallCenter(PgSqlConnection pConnection, object CodigoCliente)
+            : this(pConnection, CodigoCliente, TipoClienteSolicitado.ClienteLealtad)
+        {
+        }
+
         public frmRecuperarCotizacionesDeCallCenter(PgSqlConnection pConnection, object CodigoCliente, TipoClienteSolicitado pTipoCliente)
         {
             InitializeComponent();
@@ -70,7 +75,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     }
                     catch (Exception ex)
                     {
-                        Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo cargar el detalle de cotizaciones!", ex);
+                        global::Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo cargar el detalle de cotizaciones!", ex);
                     }
                     break;
                 case TipoClienteSolicitado.ClienteCredito:
@@ -93,7 +98,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     }
                     catch (Exception ex)
                     {
-                        Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo cargar el detalle de cotizaciones!", ex);
+                        global::Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo cargar el detalle de cotizaciones!", ex);
                     }
                     break;
             }
@@ -120,7 +125,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             }
             catch (Exception ex)
             {
-                Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo recuperar el detalle de productos de la cotizacion!", ex);
+                global::Core.Clases.CajaDialogo.CajaDialogo.Error("¡No se pudo recuperar el detalle de productos de la cotizacion!", ex);
             }
         }
 
