@@ -911,3 +911,47 @@ alter table cambiosdevoluciones
 	add column observaciones varchar(250),
 	add column cliente_experto_id int not null default 0,
 	add column cliente_exclusivo_id int not null default 0;
+
+-- Telesales
+
+create schema if not exists televentas;
+
+-- A customer a ticket names without an account.
+create table televentas.cliente_no_registrado (
+	cliente_no_registrado_id serial primary key,
+	nombre varchar(100) not null,
+	correo varchar(60) not null default '',
+	telefono_fijo varchar(20) not null default '',
+	telefono_movil varchar(20) not null default ''
+);
+
+-- A telesales ticket: the call a seller takes for a customer (credit account, loyalty expert with its workshop,
+-- exclusive customer, or a customer without an account).
+create table televentas.ticket (
+	ticketid serial primary key,
+	sucursal varchar(3) not null references sucursales,
+	codigovendedor varchar(10) not null,
+	cliente_credito_codigo varchar(20),
+	cliente_id_experto int not null default 0,
+	cliente_id_exclusivo int not null default 0,
+	tallerid int not null default 0,
+	cliente_no_registrado_id int references televentas.cliente_no_registrado
+);
+
+-- The laser printer quotes of a branch are printed on.
+create table televentas.configuracion_impresoras_sucursal (
+	sucursal varchar(3) primary key references sucursales,
+	impresora_laser varchar(100) not null
+);
+
+-- The RTN (taxpayer number) registered for a customer's name.
+create table rtn_clientes (
+	rtn varchar(20) primary key,
+	nombre varchar(100) not null
+);
+
+-- Drops the lines of a ticket's quote before they are written anew.
+create function televentas.borrar_detalle_cotizacion_ticket(p_num_cotizacion varchar) returns boolean as $$
+	delete from cotizacionesdetalle where numerocotizacion = p_num_cotizacion;
+	select true;
+$$ language sql;
