@@ -955,3 +955,6 @@ create function televentas.borrar_detalle_cotizacion_ticket(p_num_cotizacion var
 	delete from cotizacionesdetalle where numerocotizacion = p_num_cotizacion;
 	select true;
 $$ language sql;
+
+-- The prints made of each invoice.
+alter table facturas add column cantidad_impresiones int not null default 0;
