@@ -6,79 +6,69 @@ using Devart.Data.PostgreSql;
 namespace Galnelin.Bodega.V2.Facturacion.Forms
 {
 	/// <summary>
-	/// The RTNs registered under names like the customer's; the chosen one is given back in rtn and proNombre.
+	/// The RTNs kept for customers whose name holds the one typed; Enter or Aceptar takes the RTN selected.
 	/// </summary>
 	public class frmConsultaRtnCliente : Form
 	{
-		public dsRtnClientes dsRtnClientes1 = new dsRtnClientes();
-		public string rtn = "";
-		public string proNombre = "";
-		private DataGridView grdRtn = new DataGridView();
-		private Button cmdAceptar = new Button();
-		private Button cmdCancelar = new Button();
+		public readonly dsRtnClientes dsRtnClientes1 = new dsRtnClientes();
+		private readonly DataGridView grdRtn = new DataGridView();
+		private readonly Button cmdAceptar = new Button();
 
-		public frmConsultaRtnCliente(string psNombre, PgSqlConnection pscConnection)
+		public string rtn = "";
+
+		public frmConsultaRtnCliente(string psNombre, PgSqlConnection pConnection)
 		{
+			PgSqlCommand pscCommand = new PgSqlCommand("select rtn, nombre from rtn_clientes where nombre ilike :nombre order by nombre", pConnection);
+			pscCommand.Parameters.Add("nombre", PgSqlType.VarChar).Value = "%" + (psNombre ?? "").Trim() + "%";
+			new PgSqlDataAdapter(pscCommand).Fill(this.dsRtnClientes1.rtn_clientes);
+
 			this.Text = "RTN del Cliente";
-			this.StartPosition = FormStartPosition.CenterParent;
-			this.ClientSize = new System.Drawing.Size(520, 300);
+			this.ClientSize = new System.Drawing.Size(460, 260);
+			this.StartPosition = FormStartPosition.CenterScreen;
 			this.grdRtn.Dock = DockStyle.Fill;
 			this.grdRtn.ReadOnly = true;
 			this.grdRtn.AllowUserToAddRows = false;
 			this.grdRtn.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-			this.grdRtn.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
 			this.grdRtn.DataSource = this.dsRtnClientes1.rtn_clientes;
-			this.grdRtn.CellDoubleClick += new DataGridViewCellEventHandler(this.grdRtn_CellDoubleClick);
-			this.grdRtn.KeyDown += new KeyEventHandler(this.grdRtn_KeyDown);
 			this.cmdAceptar.Text = "Aceptar";
 			this.cmdAceptar.Dock = DockStyle.Bottom;
 			this.cmdAceptar.Click += new EventHandler(this.cmdAceptar_Click);
-			this.cmdCancelar.Text = "Cancelar";
-			this.cmdCancelar.Dock = DockStyle.Bottom;
-			this.cmdCancelar.DialogResult = DialogResult.Cancel;
-			this.CancelButton = this.cmdCancelar;
 			this.Controls.Add(this.grdRtn);
 			this.Controls.Add(this.cmdAceptar);
-			this.Controls.Add(this.cmdCancelar);
-
-			PgSqlDataAdapter pdaRtn = new PgSqlDataAdapter("select rtn, nombre from rtn_clientes where nombre ilike '%' || :nombre || '%' order by nombre", pscConnection);
-			pdaRtn.SelectCommand.Parameters.Add("nombre", PgSqlType.VarChar).Value = psNombre.Trim();
-			pdaRtn.Fill(this.dsRtnClientes1.rtn_clientes);
-		}
-
-		private void Seleccionar()
-		{
-			if (this.grdRtn.CurrentRow != null)
-			{
-				DataRowView drvFila = (DataRowView)this.grdRtn.CurrentRow.DataBoundItem;
-				this.rtn = drvFila["rtn"].ToString().Trim();
-				this.proNombre = drvFila["nombre"].ToString().Trim();
-				this.DialogResult = DialogResult.OK;
-			}
+			this.AcceptButton = this.cmdAceptar;
 		}
 
 		private void cmdAceptar_Click(object sender, EventArgs e)
 		{
-			this.Seleccionar();
-		}
-
-		private void grdRtn_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
-		{
-			this.Seleccionar();
-		}
-
-		private void grdRtn_KeyDown(object sender, KeyEventArgs e)
-		{
-			if (e.KeyCode == Keys.Enter)
+			int iFila = this.grdRtn.CurrentRow == null ? 0 : this.grdRtn.CurrentRow.Index;
+			if (iFila < this.dsRtnClientes1.rtn_clientes.Rows.Count)
 			{
-				e.Handled = true;
-				this.Seleccionar();
+				this.rtn = this.dsRtnClientes1.rtn_clientes.Rows[iFila]["rtn"].ToString().Trim();
+			}
+			this.DialogResult = DialogResult.OK;
+		}
+
+		/// <summary>
+		/// The name the RTN taken is kept under; empty while none is taken.
+		/// </summary>
+		public string proNombre
+		{
+			get
+			{
+				foreach (DataRow drFila in this.dsRtnClientes1.rtn_clientes.Rows)
+				{
+					if (this.rtn != "" && drFila["rtn"].ToString().Trim() == this.rtn)
+					{
+						return drFila["nombre"].ToString().Trim();
+					}
+				}
+				return "";
 			}
 		}
 	}
 
 	/// <summary>
-	/// The RTNs of customers by name.
+	/// The RTNs found for a customer's name.
 	/// </summary>
 	public class dsRtnClientes : DataSet
 	{
