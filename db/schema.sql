@@ -1112,6 +1112,14 @@ create table televentas.ticket (
 	cliente_no_registrado_id int references televentas.cliente_no_registrado
 );
 
+-- The loyalty club's workshops; an expert member works in one.
+create table lealtad.talleres (
+	tallerid serial primary key,
+	nombre_taller varchar(100) not null
+);
+
+alter table lealtad.clientes add column tallerid int references lealtad.talleres;
+
 -- The laser printer quotes of a branch are printed on.
 create table televentas.configuracion_impresoras_sucursal (
 	sucursal varchar(3) primary key references sucursales,

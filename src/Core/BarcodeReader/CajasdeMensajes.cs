@@ -16,5 +16,10 @@ namespace Core.BarcodeReader
 		{
 			MessageBox.Show(psMensaje, "Precaución", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 		}
+
+		public static void AvisoError(string psMensaje)
+		{
+			MessageBox.Show(psMensaje, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+		}
 	}
 }

@@ -69,7 +69,10 @@ namespace Galnelin.Core
 			DonacionInv,
 			TFTransferenciaAlmacenes,
 			TFConduceAlmacenes,
-			TFFactura
+			TFFactura,
+			FacturaMostrador,
+			FacturaCliente,
+			FacturaTaller
 		}
 
 		/// <summary>

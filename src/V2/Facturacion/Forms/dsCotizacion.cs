@@ -38,6 +38,15 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 				this.Columns.Add("descuento", typeof(decimal)).DefaultValue = 0M;
 				this.Columns.Add("impuesto", typeof(decimal)).DefaultValue = 0M;
 				this.Columns.Add("total", typeof(decimal)).DefaultValue = 0M;
+				this.Columns.Add("cuentacredito", typeof(string));
+				this.Columns.Add("tipofactura", typeof(int));
+				this.Columns.Add("formapago", typeof(int));
+				this.Columns.Add("celular", typeof(string));
+				this.Columns.Add("correoelectronico", typeof(string));
+				this.Columns.Add("carnetexoneracion", typeof(string));
+				this.Columns.Add("codigovendedor", typeof(string));
+				this.Columns.Add("cliente_exclusivo_id", typeof(int));
+				this.Columns.Add("cliente_experto_id", typeof(int));
 			}
 
 			public cotizacionesRow this[int index]
@@ -75,6 +84,20 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 			public decimal descuento { get { return (decimal)this["descuento"]; } set { this["descuento"] = value; } }
 			public decimal impuesto { get { return (decimal)this["impuesto"]; } set { this["impuesto"] = value; } }
 			public decimal total { get { return (decimal)this["total"]; } set { this["total"] = value; } }
+			public string cuentacredito { get { return (string)this["cuentacredito"]; } }
+			public int tipocotizacion { get { return (int)this["tipofactura"]; } }
+			public int formapago { get { return (int)this["formapago"]; } }
+			public string celular { get { return (string)this["celular"]; } }
+			public string correoelectronico { get { return (string)this["correoelectronico"]; } }
+			public string carnetexoneracoinimpuesto { get { return (string)this["carnetexoneracion"]; } }
+			public string codigovendedor { get { return (string)this["codigovendedor"]; } }
+			public int cliente_exclusivo_id { get { return (int)this["cliente_exclusivo_id"]; } }
+			public int cliente_experto_id { get { return (int)this["cliente_experto_id"]; } }
+
+			public bool IscarnetexoneracoinimpuestoNull()
+			{
+				return this.IsNull("carnetexoneracion");
+			}
 		}
 
 		public class cotizacionesdetalleDataTable : DataTable
