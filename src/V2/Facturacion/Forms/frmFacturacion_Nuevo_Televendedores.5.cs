@@ -10,7 +10,7 @@ using Galnelin.Core;
 using static Galnelin.Core.Tools;
 using Infragistics.Win.UltraWinTabControl;
 using Ventas;
-using AlertasSistema = Galnelin.Core.Dialogos.Alertas;
+using AlertasSistema = Galnelin.Core.AlertasSistema;
 using Devart.Data.PostgreSql;
 using System.Drawing.Imaging;
 using Infragistics.Win;
