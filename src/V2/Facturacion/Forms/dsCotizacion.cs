@@ -38,9 +38,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 				this.Columns.Add("descuento", typeof(decimal)).DefaultValue = 0M;
 				this.Columns.Add("impuesto", typeof(decimal)).DefaultValue = 0M;
 				this.Columns.Add("total", typeof(decimal)).DefaultValue = 0M;
+				this.Columns.Add("tipocotizacion", typeof(int)).DefaultValue = 1;
+				this.Columns.Add("formapago", typeof(int)).DefaultValue = 1;
 				this.Columns.Add("cuentacredito", typeof(string));
-				this.Columns.Add("tipofactura", typeof(int));
-				this.Columns.Add("formapago", typeof(int));
 				this.Columns.Add("celular", typeof(string));
 				this.Columns.Add("correoelectronico", typeof(string));
 				this.Columns.Add("carnetexoneracion", typeof(string));
@@ -84,9 +84,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 			public decimal descuento { get { return (decimal)this["descuento"]; } set { this["descuento"] = value; } }
 			public decimal impuesto { get { return (decimal)this["impuesto"]; } set { this["impuesto"] = value; } }
 			public decimal total { get { return (decimal)this["total"]; } set { this["total"] = value; } }
+			public int tipocotizacion { get { return (int)this["tipocotizacion"]; } set { this["tipocotizacion"] = value; } }
+			public int formapago { get { return (int)this["formapago"]; } set { this["formapago"] = value; } }
 			public string cuentacredito { get { return (string)this["cuentacredito"]; } }
-			public int tipocotizacion { get { return (int)this["tipofactura"]; } }
-			public int formapago { get { return (int)this["formapago"]; } }
 			public string celular { get { return (string)this["celular"]; } }
 			public string correoelectronico { get { return (string)this["correoelectronico"]; } }
 			public string carnetexoneracoinimpuesto { get { return (string)this["carnetexoneracion"]; } }
