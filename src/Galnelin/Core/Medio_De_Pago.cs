@@ -17,3 +17,17 @@ namespace Galnelin.Core
 		}
 	}
 }
+
+namespace Galnelin.Core
+{
+	/// <summary>
+	/// The form of payment a work order is billed with: credit, or short-term credit (the same codes as
+	/// Medio_De_Pago.Codigos_Pagos).
+	/// </summary>
+	public enum TipoFormaPago
+	{
+		Credito = 2,
+		CreditoCortoPlazoAnticipado = Medio_De_Pago.Codigos_Pagos.Credito_Corto_Plazo,
+		CreditoCortoPlazoPlazo = Medio_De_Pago.Codigos_Pagos.Credito_Corto_Plazo_Tarjeta
+	}
+}

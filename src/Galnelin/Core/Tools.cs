@@ -72,7 +72,15 @@ namespace Galnelin.Core
 			TFFactura,
 			FacturaMostrador,
 			FacturaCliente,
-			FacturaTaller
+			FacturaTaller,
+			Consumidor_Final,
+			Especial,
+			Normal,
+			Rapida,
+			NoDefinido,
+			OrdenDeVenta,
+			Apartado,
+			Venta_Directa
 		}
 
 		/// <summary>

@@ -24,9 +24,15 @@ namespace SistemaLealtad.Clases
 			PgSqlCommand pscCommand = new PgSqlCommand("select clienteid from lealtad.tarjetas where numerotarjeta = :numerotarjeta", this.pscConnection);
 			pscCommand.Parameters.Add("numerotarjeta", PgSqlType.Int).Value = piNumeroTarjeta;
 			object oCliente = pscCommand.ExecuteScalar();
+			this.TarjetaID = piNumeroTarjeta;
 			this.Cliente_Lealtad_Asociado = new ClienteLealtad(this.pscConnection);
 			this.Recuperado = oCliente != null && oCliente != DBNull.Value && this.Cliente_Lealtad_Asociado.RecuperarRegistro(Convert.ToInt32(oCliente));
 			return this.Recuperado;
 		}
+
+		/// <summary>
+		/// The number of the card read.
+		/// </summary>
+		public int TarjetaID;
 	}
 }

@@ -799,7 +799,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
             chkExento.Checked = false;
             txtCodigoVendedor.Enabled = true;
             txtExento.Text = "";
-            TipoDocumentoExoneracion = TipoDocumentosExonerados.Ninguno;
+            TipoDocumentoExoneracion = TipoDocumentosExonerados.NoAplica;
             txtCodigoVendedor.Text = "";
             txtCodigoMecanico.Text = "";
 
@@ -964,7 +964,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
         }
         void aceptar()
         {
-            TipoDocumentoExoneracion = TipoDocumentosExonerados.Ninguno;
+            TipoDocumentoExoneracion = TipoDocumentosExonerados.NoAplica;
 
             lblExento.Show();
 
@@ -983,14 +983,14 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     txtExento.Value = frmDE.txtConstancia.Value;
 
                     lblExento.Text = "Constancia de Registro";
-                    TipoDocumentoExoneracion = TipoDocumentosExonerados.Constancia_Registro_exenta;
+                    TipoDocumentoExoneracion = TipoDocumentosExonerados.Constancia;
                 }
                 else if (frmDE.txtRegistro.Text.Trim() == "" && frmDE.txtConstancia.Text.Trim() == "")
                 {
                     txtExento.Value = frmDE.txtOrden.Value;
 
                     lblExento.Text = "Orden de Compra Exenta";
-                    TipoDocumentoExoneracion = TipoDocumentosExonerados.Orden_Compra_Exenta;
+                    TipoDocumentoExoneracion = TipoDocumentosExonerados.Orden;
 
                 }
                 else if (frmDE.txtOrden.Text.Trim() == "" && frmDE.txtConstancia.Text.Trim() == "")
@@ -999,7 +999,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     txtExento.Value = frmDE.txtRegistro.Value;
 
                     lblExento.Text = "Registro de SAG";
-                    TipoDocumentoExoneracion = TipoDocumentosExonerados.SAG;
+                    TipoDocumentoExoneracion = TipoDocumentosExonerados.Registro;
 
                 }
                 else

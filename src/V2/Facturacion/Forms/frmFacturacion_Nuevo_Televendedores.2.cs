@@ -512,7 +512,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     this.lblTitulo.Appearance.BackColor2 = Color.Red;
                     break;
 
-                case TipoFacturacion.Detalle:
+                case TipoFacturacion.Detallista:
                     this.lblTitulo.Text = "FACTURACION DETALLE";
                     this.lblTitulo.Appearance.BackColor2 = Color.Green;
                     break;

@@ -358,7 +358,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                     // For work orders and sales orders the quote number is handed
                                     // back to the caller and the form closes. Execution still
                                     // continues after Close, so the ticket check below still runs.
-                                    if (tFacturacion == TipoFacturacion.OrdenDeTrabajo || tFacturacion == TipoFacturacion.OrdenDeVenta || esOrdenTrabajo)
+                                    if (tFacturacion == TipoFacturacion.Orden_de_Trabajo || tFacturacion == TipoFacturacion.OrdenDeVenta || esOrdenTrabajo)
                                     {
                                         sNumeroCotizacion = cot.NumeroCotizacion;
                                         this.DialogResult = DialogResult.OK;

@@ -717,10 +717,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 							printerMatricial = System.Configuration.ConfigurationSettings.AppSettings["laser_printer1"].ToString();
 						}
 
-						Reportes.rptFacturaCreditoExtendidaCF reporte_original = new Reportes.rptFacturaCreditoExtendidaCF
+						Galnelin.Reportes.rptFacturaCreditoExtendidaCF reporte_original = new Galnelin.Reportes.rptFacturaCreditoExtendidaCF
 						(pscConnection, fFactura.NumeroFactura, soSucursal.NumSucursal, Galnelin.Core.Utilidades.Caja.Original_Copia_Documento_Caja.ORIGINAL);
 
-						Reportes.rptFacturaCreditoExtendidaCF reporte_copia = new Reportes.rptFacturaCreditoExtendidaCF
+						Galnelin.Reportes.rptFacturaCreditoExtendidaCF reporte_copia = new Galnelin.Reportes.rptFacturaCreditoExtendidaCF
 						(pscConnection, fFactura.NumeroFactura, soSucursal.NumSucursal, Galnelin.Core.Utilidades.Caja.Original_Copia_Documento_Caja.COPIA);
 
 						// Chained assignment: original and copy go to the same printer, original

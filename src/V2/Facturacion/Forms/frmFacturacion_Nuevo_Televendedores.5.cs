@@ -276,7 +276,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             switch (tcliente)
             {
                 case 1:
-                    if (tFacturacion == TipoFacturacion.Detalle)
+                    if (tFacturacion == TipoFacturacion.Detallista)
                     {
                         goto default;
                     }
@@ -331,7 +331,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     }
                     else
                     {
-                        if (tFacturacion == TipoFacturacion.Detalle)
+                        if (tFacturacion == TipoFacturacion.Detallista)
                         {
 
 
@@ -381,7 +381,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     }
                     else
                     {
-                        if (tFacturacion == TipoFacturacion.Detalle)
+                        if (tFacturacion == TipoFacturacion.Detallista)
                         {
                             DialogResult result = MessageBox.Show(cEncabezadoFactura2.NombreCliente + " es un cliente MAYORISTA y usted esta facturando como DETALLE\n" +
                              "Para continuar debe ingresar clave!!!\n" +
@@ -443,7 +443,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             switch (tcliente)
             {
                 case 1:
-                    if (tFacturacion == TipoFacturacion.Detalle)
+                    if (tFacturacion == TipoFacturacion.Detallista)
                     {
                         goto default;
                     }
@@ -488,7 +488,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     }
                     else
                     {
-                        if (tFacturacion == TipoFacturacion.Detalle)
+                        if (tFacturacion == TipoFacturacion.Detallista)
                         {
 
 
@@ -530,7 +530,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     }
                     else
                     {
-                        if (tFacturacion == TipoFacturacion.Detalle)
+                        if (tFacturacion == TipoFacturacion.Detallista)
                         {
 
 
@@ -757,7 +757,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                         this.lblTitulo.Text = "REFACTURACION - FACTURACION MAYORISTA";
                                         this.lblTitulo.Appearance.BackColor2 = Color.Blue;
                                         break;
-                                    case TipoFacturacion.Detalle:
+                                    case TipoFacturacion.Detallista:
                                         this.lblTitulo.Text = "REFACTURACION - FACTURACION DETALLE";
                                         this.lblTitulo.Appearance.BackColor2 = Color.Blue;
                                         break;
@@ -784,7 +784,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     
                     // Loyalty assignment, both exclusive and expert, is allowed only when billing
                     // as Detalle.
-                    if ( this.tFacturacion == TipoFacturacion.Detalle )
+                    if ( this.tFacturacion == TipoFacturacion.Detallista )
                     {
                         this.LlamarFuncionAsignarCliente( ClienteLealtad.TipoCliente_Lealtad.EXCLUSIVO );
                     }
@@ -797,7 +797,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
                 case "asignar_cliente_experto":
                     
-                    if ( this.tFacturacion == TipoFacturacion.Detalle )
+                    if ( this.tFacturacion == TipoFacturacion.Detallista )
                     {
                         this.LlamarFuncionAsignarCliente( ClienteLealtad.TipoCliente_Lealtad.EXPERTO );
                     }

@@ -422,12 +422,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             if (!esOrdenTrabajo)
                                 if (AlertasSistema.Question("Se ha Modificado la cotizacion No. " + oCotizacion.NumeroCotizacion + ", Desea imprimirla ahora?") == DialogResult.Yes)
                                 {
-                                    Reportes.rptCotizacion rpt = new Reportes.rptCotizacion(this.pscConnection, oCotizacion.NumeroCotizacion, this.soSucursal.NumSucursal);
+                                    Galnelin.Reportes.rptCotizacion rpt = new Galnelin.Reportes.rptCotizacion(this.pscConnection, oCotizacion.NumeroCotizacion, this.soSucursal.NumSucursal);
                                     rpt.Run();
                                     GrapeCity.ActiveReports.PrintExtension.Print(rpt.Document, true, false, true);
                                 }
 
-                            if (tFacturacion == TipoFacturacion.OrdenTrabajo || tFacturacion == TipoFacturacion.Apartado || esOrdenTrabajo)
+                            if (tFacturacion == TipoFacturacion.Orden_de_Trabajo || tFacturacion == TipoFacturacion.Apartado || esOrdenTrabajo)
                             {
                                 sNumeroCotizacion = oCotizacion.NumeroCotizacion;
                                 DialogResult = DialogResult.OK;
@@ -515,12 +515,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                     if (!esOrdenTrabajo)
                                         if (AlertasSistema.Question("Se ha creado la cotizacion No. " + oCotizacion.NumeroCotizacion + ", Desea imprimirla ahora?") == DialogResult.Yes)
                                         {
-                                            Reportes.rptCotizacion rpt = new Reportes.rptCotizacion(this.pscConnection, oCotizacion.NumeroCotizacion, this.soSucursal.NumSucursal);
+                                            Galnelin.Reportes.rptCotizacion rpt = new Galnelin.Reportes.rptCotizacion(this.pscConnection, oCotizacion.NumeroCotizacion, this.soSucursal.NumSucursal);
                                             rpt.Run();
                                             GrapeCity.ActiveReports.PrintExtension.Print(rpt.Document, true, false, true);
                                         }
 
-                                    if (tFacturacion == TipoFacturacion.OrdenTrabajo || tFacturacion == TipoFacturacion.Apartado || esOrdenTrabajo)
+                                    if (tFacturacion == TipoFacturacion.Orden_de_Trabajo || tFacturacion == TipoFacturacion.Apartado || esOrdenTrabajo)
                                     {
                                         sNumeroCotizacion = oCotizacion.NumeroCotizacion;
                                         DialogResult = DialogResult.OK;
@@ -623,7 +623,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             if (cEncabezadoFactura2.FormaPago != null && cEncabezadoFactura2.FormaPago != DBNull.Value)
             {
                 cDetalleFactura1.TipoPago = (TiposPago)cEncabezadoFactura2.FormaPago;
-                if ((TiposPago)cEncabezadoFactura2.FormaPago == TiposPago.Financiero)
+                if ((TiposPago)cEncabezadoFactura2.FormaPago == TiposPago.TarjetaExtraFinanciamiento)
                 {
                     cDetalleFactura1.CodigoEmisorExtraF = cEncabezadoFactura2.CodigoEmisorExtraF;
                     cDetalleFactura1.TasaInteresExtraF = cEncabezadoFactura2.TasaInteresExtraF;

@@ -51,7 +51,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 cOpcionesFactura1.rtnCliente.Text = this.cEncabezadoFactura2.ClienteCredito.Rtn;
                 // The identification number comes from the credit record's RTN, so the
                 // identification type is forced to RTN to match.
-                cOpcionesFactura1.cmbIdentificacion.Value = Convert.ToInt32(Galnelin.Core.Factura.TipoIdentificacionCliente.Rtn);
+                cOpcionesFactura1.cmbIdentificacion.Value = Convert.ToInt32(Galnelin.Core.Factura.TipoIdentificacionCliente.RTN);
 
                 cOpcionesFactura1.txtDias.Value = this.cEncabezadoFactura2.ClienteCredito.DiasPlazo;
                 cOpcionesFactura1.txtDias.Value = this.cEncabezadoFactura2.ClienteCredito.DiasPlazo;
@@ -216,7 +216,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 this.cDetalleFactura1.TipoPago = (TiposPago)this.cEncabezadoFactura2.FormaPago;
                 // Extra-financing issuer, rate and months are copied only for
                 // ExtraFinancieroBanco. Other forms leave whatever the detail already holds.
-                if ((TiposPago)this.cEncabezadoFactura2.FormaPago == TiposPago.ExtraFinancieroBanco)
+                if ((TiposPago)this.cEncabezadoFactura2.FormaPago == TiposPago.TarjetaExtraFinanciamiento)
                 {
                     this.cDetalleFactura1.CodigoEmisorExtraF = this.cEncabezadoFactura2.CodigoEmisorExtraF;
                     this.cDetalleFactura1.TasaInteresExtraF = this.cEncabezadoFactura2.TasaInteresExtraF;
