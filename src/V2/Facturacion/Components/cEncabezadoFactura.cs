@@ -1371,7 +1371,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
         public void CambiarTipoFactura(int pFormaPago, int pTipoFactura)
         {
-
+            cmbFormaPago.Value = pFormaPago;
+            cmbTipoPago.Value = pTipoFactura;
         }
 
         private void chkFacturarANombreDelDueño_CheckedChanged(object sender, EventArgs e)
@@ -1575,6 +1576,27 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
         private void txtNombreCliente_ValueChanged(object sender, EventArgs e)
         {
 
+        }
+
+        /// <summary>
+        /// The customer's web order the invoice comes from, and its internal reference; empty at the counter.
+        /// </summary>
+        public string NumeroPedido = "";
+        public string NumeroPedidoReferenciaInterna = "";
+        public string nombreUsuarioCliente = "";
+        public string passwordUsuarioCliente = "";
+
+        /// <summary>
+        /// The extra-financing term (months) and issuer chosen in the header.
+        /// </summary>
+        public int NumFinanciamiento
+        {
+            get { return this.NumMeses; }
+        }
+
+        public int CodEmisor
+        {
+            get { return this.CodigoEmisorExtraF; }
         }
     }
 }

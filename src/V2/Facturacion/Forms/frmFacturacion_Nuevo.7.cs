@@ -139,7 +139,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     break;
 
                 case Keys.F7:
-                    cEncabezadoFactura2.cmdCambiarNombreCliente_Click(sender, e);
+                    CambiarNombreOAsociarTaller(sender, e);
                     break;
 
                 case Keys.F11:
@@ -377,7 +377,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 cDetalleFactura1.TipoPago = (Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago;
                 // Extrafinanciamiento also needs the issuer, interest rate and number of months
                 // passed to the detail for its calculation.
-                if ((Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago == Galnelin.Core.Tools.TiposPago.Extrafinanciamiento)
+                if ((Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago == Galnelin.Core.Tools.TiposPago.TarjetaExtraFinanciamiento)
                 {
                     cDetalleFactura1.CodigoEmisorExtraF = cEncabezadoFactura2.CodigoEmisorExtraF;
                     cDetalleFactura1.TasaInteresExtraF = cEncabezadoFactura2.TasaInteresExtraF;
@@ -692,7 +692,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             if (cEncabezadoFactura2.FormaPago != null && cEncabezadoFactura2.FormaPago != DBNull.Value)
             {
                 cDetalleFactura1.TipoPago = (Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago;
-                if ((Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago == Galnelin.Core.Tools.TiposPago.Extrafinanciamiento)
+                if ((Galnelin.Core.Tools.TiposPago)cEncabezadoFactura2.FormaPago == Galnelin.Core.Tools.TiposPago.TarjetaExtraFinanciamiento)
                 {
                     cDetalleFactura1.CodigoEmisorExtraF = cEncabezadoFactura2.CodigoEmisorExtraF;
                     cDetalleFactura1.TasaInteresExtraF = cEncabezadoFactura2.TasaInteresExtraF;
@@ -728,7 +728,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         {
             if (e.KeyCode == Keys.F7)
             {
-                cEncabezadoFactura2.cmdCambiarNombreCliente_Click(sender, e);
+                CambiarNombreOAsociarTaller(sender, e);
             }
         }
         
@@ -818,6 +818,26 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             }
 
             return retorno;
+        }
+
+        /// <summary>
+        /// F7: the invoice is made out to another name, or the workshop mechanic (an expert card) is linked to it.
+        /// </summary>
+        private void CambiarNombreOAsociarTaller(object sender, KeyEventArgs e)
+        {
+            frmOpcionSeleccionCambiarNombre frmOpcion = new frmOpcionSeleccionCambiarNombre();
+            if (frmOpcion.ShowDialog(this) != DialogResult.OK)
+            {
+                return;
+            }
+            if (frmOpcion.opSeleccionada == frmOpcionSeleccionCambiarNombre.OpcionSeleccionadaCambiarNOmbreFactura.Cambiar_Nombre_Factura)
+            {
+                cEncabezadoFactura2.cmdCambiarNombreCliente_Click(sender, e);
+            }
+            else
+            {
+                LlamarFuncionAsignarCliente(ClienteLealtad.TipoCliente_Lealtad.CLIENTE_EXPERTO);
+            }
         }
     }
 }
