@@ -104,7 +104,7 @@ namespace Galnelin.Core
 		public decimal Descuento { get; private set; }
 		public decimal Impuesto { get; private set; }
 		public decimal Total { get; private set; }
-		public string Observaciones { get; private set; }
+		public string Observaciones { get; set; }
 		public string Atencion { get; private set; }
 		public string CodigoVendedor { get; private set; }
 		public int FormaPago { get; private set; }
@@ -254,5 +254,15 @@ namespace Galnelin.Core
 		public void CrearBackup()
 		{
 		}
+
+		/// <summary>
+		/// Whether the quote is to be printed once written (Yes), as the user answered.
+		/// </summary>
+		public System.Windows.Forms.DialogResult ImprimirReporteCotizacion { get; set; }
+
+		/// <summary>
+		/// The loyalty workshop of the expert customer quoted.
+		/// </summary>
+		public global::Core.Lealtad.Clases.TallerClienteExperto TallerClienteExpertoLealtad { get; set; }
 	}
 }

@@ -136,5 +136,15 @@ namespace Galnelin.Core
 			this.Costo_Producto_Especial = pdCostoProductoEspecial;
 			this.OperacionSql = Tools.OperacionSql.Insert;
 		}
+
+		/// <summary>
+		/// Sets up the line of a product that took no promotion.
+		/// </summary>
+		public void AgregarRegistro(string psNumeroCotizacion, string psSucursal, Producto pProducto, int piCantidad, decimal pdDescuento, decimal pdPrecioVenta,
+			string psDescripcion, int piTipoPrecioAcordado, decimal pdCostoProductoEspecial)
+		{
+			this.AgregarRegistro(psNumeroCotizacion, psSucursal, pProducto, piCantidad, pdDescuento, pdPrecioVenta, psDescripcion, piTipoPrecioAcordado, null,
+				pdCostoProductoEspecial);
+		}
 	}
 }

@@ -318,7 +318,8 @@ namespace Galnelin.Core
 		{
 			Cedula = 1,
 			RTN = 2,
-			PIN_BB = 3
+			PIN_BB = 3,
+			BBPIN = PIN_BB
 		}
 
 		/// <summary>
@@ -329,7 +330,8 @@ namespace Galnelin.Core
 			NORMAL,
 			CORPORATIVO,
 			Credito,
-			Consumidor_Final = NORMAL
+			Consumidor_Final = NORMAL,
+			CONTINGENCIA
 		}
 
 		/// <summary>
@@ -343,7 +345,9 @@ namespace Galnelin.Core
 			AUTO_AVENIDA,
 			Mostrador,
 			EMAIL,
-			WEB
+			WEB,
+			CONTINGENCIA,
+			TELEVENTAS
 		}
 
 		/// <summary>
@@ -558,6 +562,27 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 			return Convert.ToInt32(pscCommand.ExecuteScalar()) > 0;
+		}
+
+		/// <summary>
+		/// The loyalty workshop of the expert customer billed, and its id.
+		/// </summary>
+		public global::Core.Lealtad.Clases.TallerClienteExperto TallerClienteExpertoLealtad { get; set; }
+		public int TallerID_Experto { get; set; }
+
+		/// <summary>
+		/// The prints of the invoice made so far.
+		/// </summary>
+		public int Cantidad_Impresiones_Con_Exito
+		{
+			get
+			{
+				PgSqlCommand pscCommand = new PgSqlCommand("select cantidad_impresiones from facturas where numerofactura = :numerofactura and sucursal = :sucursal",
+					this.pscConnection);
+				pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
+				pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
+				return Convert.ToInt32(pscCommand.ExecuteScalar() ?? 0);
+			}
 		}
 	}
 }

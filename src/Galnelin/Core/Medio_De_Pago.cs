@@ -7,8 +7,8 @@ namespace Galnelin.Core
 	{
 		public enum Codigos_Pagos
 		{
-			Credito_Corto_Plazo = 5,
-			Credito_Corto_Plazo_Tarjeta = 6
+			Credito_Corto_Plazo_Tarjeta = 5,
+			Credito_Corto_Plazo = 6
 		}
 
 		public enum Tipos_Pagos

@@ -43,7 +43,16 @@ namespace Galnelin.Core
 		public enum TipoPago
 		{
 			Efectivo = 1,
-			Credito_Normal = 2
+			Credito_Normal = 2,
+			Contado = Efectivo
+		}
+
+		/// <summary>
+		/// The forms of payment of the telesales header, by their codes there.
+		/// </summary>
+		public enum FormaPago
+		{
+			TarjetaDeCredito = 3
 		}
 
 		public enum TiposFactura

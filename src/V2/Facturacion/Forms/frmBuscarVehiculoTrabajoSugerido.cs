@@ -48,5 +48,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 				this.DialogResult = DialogResult.OK;
 			}
 		}
+
+		/// <summary>
+		/// Whether the work order chosen replaces the pre-invoice on screen instead of adding to it.
+		/// </summary>
+		public bool ReplacePreFactura;
 	}
 }

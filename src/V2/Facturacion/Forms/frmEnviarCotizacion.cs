@@ -91,5 +91,14 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 				MessageBox.Show("No se pudo enviar la cotización.\n" + ex.Message, "Correo", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
+
+		/// <summary>
+		/// On a connection of the pool of the connection string given, given back when the window closes.
+		/// </summary>
+		public frmEnviarCotizacion(string psConnectionString, string psSucursal)
+			: this(ConnectionPool.InstanceOf(psConnectionString).Open(), psSucursal)
+		{
+			this.FormClosed += (sender, e) => ConnectionPool.InstanceOf(psConnectionString).Close(this.pscConnection);
+		}
 	}
 }

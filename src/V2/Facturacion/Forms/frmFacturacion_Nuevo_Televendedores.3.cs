@@ -227,7 +227,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         {
             // The phone number confirmed in the dialog overwrites the header's mobile number
             // before quoting. Cancelling skips the quote entirely.
-            Components.frmIngresarTelefono frmIngresarTelefono = new Components.frmIngresarTelefono(cEncabezadoFactura2.txtCelular.Text);
+            frmIngresarTelefono frmIngresarTelefono = new frmIngresarTelefono(cEncabezadoFactura2.txtCelular.Text);
             if (frmIngresarTelefono.ShowDialog() == DialogResult.OK)
             {
                 cEncabezadoFactura2.txtCelular.Text = frmIngresarTelefono.Telefono;
@@ -449,23 +449,23 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             try
             {
                 // Modifying an existing quote reuses NumeroCotizacion. A new quote passes an empty
-                // number. The last argument also differs between the two calls (1 versus false).
+                // number. The last argument also differs between the two calls (true versus false).
                 if (this.bModificar == true)
                 {
                     // ClienteCredito is dereferenced without a null check. When no credit client
                     // is set, this throws NullReferenceException, and the caller reports it as a
                     // data error.
-                    cot.AgregarRegistro(this.NumeroCotizacion, soSucursal.NumSucursal, cEncabezadoFactura2.Cliente.Clone(), (Cliente)this.cEncabezadoFactura2.ClienteCredito.Clone(),
+                    cot.AgregarRegistro(this.NumeroCotizacion, soSucursal.NumSucursal, cEncabezadoFactura2.Cliente.Clone(), this.cEncabezadoFactura2.ClienteCredito.Clone(),
                         cEncabezadoFactura2.NombreCliente, Convert.ToInt32(cEncabezadoFactura2.TipoPago), cOpcionesFactura1.CarnetExoneracion,
                         Galnelin.Core.Tools.Now(pscConnection), Galnelin.Core.Tools.Now(pscConnection), cDetalleFactura1.SubTotal, cDetalleFactura1.Descuento,
                         cDetalleFactura1.Impuesto, cDetalleFactura1.Total, observaciones, cEncabezadoFactura2.Atencion,
                         cOpcionesFactura1.CodigoVendedor, this.BuildCotizacionDetalle(), false, Convert.ToInt32(cEncabezadoFactura2.FormaPago),
                         cEncabezadoFactura2.Telefono, cEncabezadoFactura2.Cliente.Telefono2, cEncabezadoFactura2.Cliente.Fax, cEncabezadoFactura2.Celular,
-                        cEncabezadoFactura2.CorreoElectronico, 1);
+                        cEncabezadoFactura2.CorreoElectronico, true);
                 }
                 else
                 {
-                    cot.AgregarRegistro("", soSucursal.NumSucursal, cEncabezadoFactura2.Cliente.Clone(), (Cliente)this.cEncabezadoFactura2.ClienteCredito.Clone(),
+                    cot.AgregarRegistro("", soSucursal.NumSucursal, cEncabezadoFactura2.Cliente.Clone(), this.cEncabezadoFactura2.ClienteCredito.Clone(),
                         cEncabezadoFactura2.NombreCliente, Convert.ToInt32(cEncabezadoFactura2.TipoPago), cOpcionesFactura1.CarnetExoneracion,
                         Galnelin.Core.Tools.Now(pscConnection), Galnelin.Core.Tools.Now(pscConnection), cDetalleFactura1.SubTotal, cDetalleFactura1.Descuento,
                         cDetalleFactura1.Impuesto, cDetalleFactura1.Total, observaciones, cEncabezadoFactura2.Atencion,

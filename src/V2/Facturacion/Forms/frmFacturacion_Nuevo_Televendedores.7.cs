@@ -384,7 +384,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
             if (!this.esOrdenTrabajo)
             {
-                rptCotizacion1 rCotizacion = new rptCotizacion1(psConnection, ((Galnelin.Core.Cotizacion)e.Argument).NumeroCotizacion, this.soSucursal.NumSucursal);
+                rptCotizacion rCotizacion = new rptCotizacion(psConnection, ((Galnelin.Core.Cotizacion)e.Argument).NumeroCotizacion, this.soSucursal.NumSucursal);
                 rCotizacion.PageSettings.DefaultPaperSize = true;
                 // The copy count and printer come from app settings "numero_copias_cotizaciones"
                 // and "impresora_cotizaciones".
@@ -457,8 +457,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                         MailUserConfiguration _mailUserConfiguration = new MailUserConfiguration(ref psConnection);
                         _mailUserConfiguration.Recuperar(_mailUserConfiguration.ObtenerCorreoSalida(this.soSucursal.NumSucursal));
 
-                        string body = CorreoElectronico.GetMailBodyV2(ref psConnection, ((Galnelin.Core.Cotizacion)e.Argument).NombreCliente.ToUpper(), cVendedor.Nombre.ToUpper(), soSucursal.Descripcion, Galnelin.Core.Utilidades.CorreoElectronico.TipoDocumento_Correo.Cotizacion, _mailUserConfiguration.Email);
-                        Galnelin.Core.Utilidades.CorreoElectronico cCorreoElectronico = new Galnelin.Core.Utilidades.CorreoElectronico(_mailUserConfiguration.Email, sCorreo, "", "Cotización GALNELIN - " + this.soSucursal.Descripcion.ToUpper().Trim() + " No." + ((Galnelin.Core.Cotizacion)e.Argument).NumeroCotizacion, body, _mailUserConfiguration);
+                        string body = CorreoElectronico.GetMailBodyV2(ref psConnection, ((Galnelin.Core.Cotizacion)e.Argument).NombreCliente.ToUpper(), cVendedor.Nombre.ToUpper(), soSucursal.Descripcion, Galnelin.Core.CorreoElectronico.TipoDocumento_Correo.Cotizacion, _mailUserConfiguration.Email);
+                        Galnelin.Core.CorreoElectronico cCorreoElectronico = new Galnelin.Core.CorreoElectronico(_mailUserConfiguration.Email, sCorreo, "", "Cotización GALNELIN - " + this.soSucursal.Descripcion.ToUpper().Trim() + " No." + ((Galnelin.Core.Cotizacion)e.Argument).NumeroCotizacion, body, _mailUserConfiguration);
                         cCorreoElectronico.Adjuntararchivo(ruta_de_archivo);
                         cCorreoElectronico.EnviarMensaje();
                         this.Cursor = Cursors.Arrow;
