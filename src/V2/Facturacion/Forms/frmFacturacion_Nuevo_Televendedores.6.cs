@@ -638,7 +638,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 Pro_userToken = AuthorizationApi
         .generarSession(cEncabezadoFactura2.txtNombreCliente.Text,
         UserActual.CodigoEmpleado,
-        ticket_televentas.Sucursal.NumSucursal,
+        (ticket_televentas != null ? ticket_televentas.Sucursal : soSucursal).NumSucursal,
         cEncabezadoFactura2.txtCuentaCredito.Text, this.pscConnection);
 
             }
