@@ -1284,3 +1284,6 @@ $$ language sql;
 
 -- The prints made of each invoice.
 alter table facturas add column cantidad_impresiones int not null default 0;
+
+-- Quote lines given by a promotion (left out when a telesales quote is read back; null on older lines).
+alter table cotizacionesdetalle add column es_producto_promocional boolean;
