@@ -1295,13 +1295,6 @@ begin
 end
 $$ language plpgsql;
 
--- The kinds of identification document of a customer on an invoice (1 identity card, 2 RTN, 3 PIN).
-create table tipo_documento_cliente (
-	tipo_documento_id int primary key,
-	descripcion varchar(40) not null,
-	nulo boolean not null default false
-);
-
 -- Telesales
 
 create schema if not exists televentas;
