@@ -71,6 +71,29 @@ namespace Galnelin.Bodega
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 			this.Agregar("Devoluciones", "Cambio/Devolución", () => new frmCambioDevolucion(this.pscConnection, this.sSucursal, Tools.TipoFacturacion.Detallista,
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
+			this.Agregar("Facturación", "Televentas", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo_Televendedores(this.sConnectionString, this.sSucursal,
+				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Detallista, this.ulUsuario));
+			this.Agregar("Facturación", "Televentas por Ticket", () => this.AbrirTicketTeleventas());
+		}
+
+		/// <summary>
+		/// The telesales screen on the ticket whose number is asked; null where none is given or found.
+		/// </summary>
+		private Form AbrirTicketTeleventas()
+		{
+			Core.InputBoxD.frmInputBoxD fTicket = new Core.InputBoxD.frmInputBoxD("Televentas", "Número de ticket", 9, 9);
+			if (fTicket.ShowDialog(this) != DialogResult.OK)
+			{
+				return null;
+			}
+			Core.Televentas.Ticket tTicket = new Core.Televentas.Ticket(this.pscConnection);
+			if (!tTicket.RecuperarRegistro(Convert.ToInt32(fTicket.ValorDigitado)))
+			{
+				AlertasSistema.Error("No existe el ticket " + fTicket.ValorDigitado + ".");
+				return null;
+			}
+			return new V2.Facturacion.Forms.frmFacturacion_Nuevo_Televendedores(this.pscConnection, this.sSucursal, this.ulUsuario.CodigoEmpleado,
+				Tools.TipoFacturacion.Taller, tTicket, this.ulUsuario);
 		}
 
 		/// <summary>
@@ -94,8 +117,11 @@ namespace Galnelin.Bodega
 			tsiGrupo.DropDownItems.Add(psTexto, null, (sender, e) =>
 			{
 				Form fPantalla = pfPantalla();
-				fPantalla.MdiParent = this;
-				fPantalla.Show();
+				if (fPantalla != null)
+				{
+					fPantalla.MdiParent = this;
+					fPantalla.Show();
+				}
 			});
 		}
 

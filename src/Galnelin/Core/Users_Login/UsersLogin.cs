@@ -54,6 +54,7 @@ namespace Galnelin.Core.Users_Login
 		public class Empleado
 		{
 			public string CodigoVendedor { get; set; }
+			public string NombreCompleto { get; set; }
 		}
 
 		/// <summary>
@@ -63,11 +64,18 @@ namespace Galnelin.Core.Users_Login
 		{
 			get
 			{
-				PgSqlCommand pscCommand = new PgSqlCommand("select coalesce(codigovendedor, '') from planilla.empleados where codigoempleado = :codigoempleado",
-					this.pscConnection);
+				PgSqlCommand pscCommand = new PgSqlCommand("select coalesce(codigovendedor, ''), trim(primernombre || ' ' || primerapellido) from planilla.empleados " +
+					"where codigoempleado = :codigoempleado", this.pscConnection);
 				pscCommand.Parameters.Add("codigoempleado", PgSqlType.VarChar).Value = this.CodigoEmpleado ?? "";
-				object oVendedor = pscCommand.ExecuteScalar();
-				return oVendedor == null ? null : new Empleado { CodigoVendedor = oVendedor.ToString().Trim() };
+				PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
+				try
+				{
+					return !pdrReader.Read() ? null : new Empleado { CodigoVendedor = pdrReader.GetString(0).Trim(), NombreCompleto = pdrReader.GetString(1) };
+				}
+				finally
+				{
+					pdrReader.Close();
+				}
 			}
 		}
 	}

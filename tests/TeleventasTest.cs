@@ -1,0 +1,110 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using Galnelin.Bodega.V2.Facturacion.Components;
+using Galnelin.Bodega.V2.Facturacion.Forms;
+using Galnelin.Core.InputBoxD;
+using Infragistics.Win.Misc;
+using Xunit;
+
+namespace Galnelin.Bodega.Tests
+{
+	[Collection("Pantallas")]
+	public class TeleventasTest
+	{
+		/// <summary>
+		/// Runs the test on the main window; the boxes its screens show while closing are closed too.
+		/// </summary>
+		private static void Probar(Action<Pantallas> pPrueba)
+		{
+			Pantallas p = new Pantallas();
+			try
+			{
+				pPrueba(p);
+			}
+			finally
+			{
+				p.Responder(p.Dispose);
+			}
+		}
+
+		private static cEncabezadoFactura_Televendedores Encabezado(Form f)
+		{
+			return Pantallas.Control<cEncabezadoFactura_Televendedores>(f, "cEncabezadoFactura2");
+		}
+
+		private static cOpcionesFactura_Televendedores Opciones(Form f)
+		{
+			return Pantallas.Control<cOpcionesFactura_Televendedores>(f, "cOpcionesFactura1");
+		}
+
+		/// <summary>
+		/// Opens the telesales screen on the ticket typed in the box the menu entry asks.
+		/// </summary>
+		private static frmFacturacion_Nuevo_Televendedores AbrirTicket(Pantallas p, object pTicket)
+		{
+			frmFacturacion_Nuevo_Televendedores f = null;
+			Pantallas.EnDialogo<frmInputBoxD>(() => p.Responder(() => f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas por Ticket")),
+				d => { d.txtValor.Text = pTicket.ToString(); ((Button)d.AcceptButton).PerformClick(); });
+			return f;
+		}
+
+		/// <summary>
+		/// Clicks the action of the explorer bar on the left.
+		/// </summary>
+		private static void Accion(Pantallas p, Form f, string psClave)
+		{
+			Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
+			p.Responder(() => uExplorer.Controls.OfType<Button>().Single(b => b.Name == psClave).PerformClick());
+		}
+
+		[Fact]
+		public void CotizadorRapidoSinProductosYLealtadSoloEnDetalle()
+		{
+			object oTicket = Pantallas.Escalar("insert into televentas.ticket (sucursal, codigovendedor) values ('01', '01-01') returning ticketid");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = AbrirTicket(p, oTicket);
+				Accion(p, f, "cotizador_rapido");
+				Accion(p, f, "asignar_cliente_experto");
+				Assert.Equal(new[] { "¡No hay productos que operar en el cotizador rapido. Agregue por lo menos 1 producto!",
+					"Esta función solo esta habilitada para clientes de detalle." }, p.Mensajes.Select(m => m.Split('|')[0]));
+			});
+		}
+
+		[Fact]
+		public void TicketDeClienteSinCuentaConSuRtn()
+		{
+			object oTicket = Pantallas.Escalar("delete from rtn_clientes where rtn = '08011990123456'; insert into rtn_clientes values ('08011990123456', " +
+				"'ANA MARIA LOPEZ'); with c as (insert into televentas.cliente_no_registrado (nombre, correo, telefono_movil) values ('Ana Maria Lopez', " +
+				"'ana@correo.hn', '99001122') returning cliente_no_registrado_id) insert into televentas.ticket (sucursal, codigovendedor, " +
+				"cliente_no_registrado_id) select '01', '01-01', cliente_no_registrado_id from c returning ticketid");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = AbrirTicket(p, oTicket);
+				Assert.Equal("Ana Maria Lopez", Encabezado(f).txtNombreCliente.Text);
+				Assert.Equal("01-01", Opciones(f).txtCodigoVendedor.Text);
+				Assert.False(Pantallas.Control<UltraButton>(f, "cmdNuevo").Visible);
+				Pantallas.EnDialogo<frmConsultaRtnCliente>(() => p.Responder(() => Opciones(f).cmdSeleccionarRtn.PerformClick()),
+					d => ((Button)d.AcceptButton).PerformClick());
+				Assert.Equal("08011990123456", Opciones(f).rtnCliente.Text);
+				Assert.Equal("ANA MARIA LOPEZ", Encabezado(f).txtNombreCliente.Text);
+				Assert.Empty(p.Mensajes);
+			});
+		}
+
+		[Fact]
+		public void TicketQueNoExisteSeAvisa()
+		{
+			Probar(p =>
+			{
+				Pantallas.EnDialogo<frmInputBoxD>(() => p.Responder(() => p.Principal.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(i => i.Text == "Facturación")
+					.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Televentas por Ticket").PerformClick()),
+					d => { d.txtValor.Text = "999999"; ((Button)d.AcceptButton).PerformClick(); });
+				Assert.Equal("No existe el ticket 999999.", p.Mensajes.Single().Split('|')[0]);
+				Assert.Empty(p.Principal.MdiChildren);
+			});
+		}
+	}
+}
