@@ -71,8 +71,6 @@ namespace Galnelin.Bodega
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 			this.Agregar("Devoluciones", "Cambio/Devolución", () => new frmCambioDevolucion(this.pscConnection, this.sSucursal, Tools.TipoFacturacion.Detallista,
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
-			this.Agregar("Facturación", "Televentas", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo_Televendedores(this.sConnectionString, this.sSucursal,
-				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Detallista, this.ulUsuario));
 			this.Agregar("Facturación", "Televentas por Ticket", () => this.AbrirTicketTeleventas());
 		}
 
