@@ -95,6 +95,21 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void TicketDeCuentaCreditoLaCargaYPermiteFacturar()
+		{
+			object oTicket = Pantallas.Escalar("update clientescredito set rtn = '05019001234567' where cuentacredito = 'CR-2000'; insert into televentas.ticket " +
+				"(sucursal, codigovendedor, cliente_credito_codigo) values ('01', '01-01', 'CR-2000') returning ticketid");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = AbrirTicket(p, oTicket);
+				Assert.Equal("CR-2000", Encabezado(f).txtCuentaCredito.Text);
+				Assert.Equal("05019001234567", Opciones(f).rtnCliente.Text);
+				Assert.True(Pantallas.Control<UltraButton>(f, "cmdFacturar").Enabled);
+				Assert.Equal("Cliente Apto para Entregas a Domicilio", Pantallas.Control<UltraLabel>(f, "lblNotificacion").Text);
+			});
+		}
+
+		[Fact]
 		public void TicketQueNoExisteSeAvisa()
 		{
 			Probar(p =>
