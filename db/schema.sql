@@ -1319,3 +1319,55 @@ create function autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigop
 	returns table (tipoprecioacordado int, descuento numeric) as $$
 	select * from autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto, p_cuentacredito, p_tipo_precio::int);
 $$ language sql stable;
+
+-- Telesales
+
+create schema if not exists televentas;
+
+-- A customer a ticket names without an account.
+create table televentas.cliente_no_registrado (
+	cliente_no_registrado_id serial primary key,
+	nombre varchar(100) not null,
+	correo varchar(60) not null default '',
+	telefono_fijo varchar(20) not null default '',
+	telefono_movil varchar(20) not null default ''
+);
+
+-- A telesales ticket: the call a seller takes for a customer (credit account, loyalty expert with its workshop,
+-- exclusive customer, or a customer without an account).
+create table televentas.ticket (
+	ticketid serial primary key,
+	sucursal varchar(3) not null references sucursales,
+	codigovendedor varchar(10) not null,
+	cliente_credito_codigo varchar(20),
+	cliente_id_experto int not null default 0,
+	cliente_id_exclusivo int not null default 0,
+	tallerid int not null default 0,
+	cliente_no_registrado_id int references televentas.cliente_no_registrado
+);
+
+-- The loyalty club's workshops; an expert member works in one.
+create table lealtad.talleres (
+	tallerid serial primary key,
+	nombre_taller varchar(100) not null
+);
+
+alter table lealtad.clientes add column tallerid int references lealtad.talleres;
+
+-- The laser printer quotes of a branch are printed on.
+create table televentas.configuracion_impresoras_sucursal (
+	sucursal varchar(3) primary key references sucursales,
+	impresora_laser varchar(100) not null
+);
+
+-- Drops the lines of a ticket's quote before they are written anew.
+create function televentas.borrar_detalle_cotizacion_ticket(p_num_cotizacion varchar) returns boolean as $$
+	delete from cotizacionesdetalle where numerocotizacion = p_num_cotizacion;
+	select true;
+$$ language sql;
+
+-- The prints made of each invoice.
+alter table facturas add column cantidad_impresiones int not null default 0;
+
+-- Quote lines given by a promotion (left out when a telesales quote is read back; null on older lines).
+alter table cotizacionesdetalle add column es_producto_promocional boolean;

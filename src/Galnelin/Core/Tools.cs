@@ -43,7 +43,16 @@ namespace Galnelin.Core
 		public enum TipoPago
 		{
 			Efectivo = 1,
-			Credito_Normal = 2
+			Credito_Normal = 2,
+			Contado = Efectivo
+		}
+
+		/// <summary>
+		/// The forms of payment of the telesales header, by their codes there.
+		/// </summary>
+		public enum FormaPago
+		{
+			TarjetaDeCredito = 3
 		}
 
 		public enum TiposFactura
@@ -78,7 +87,18 @@ namespace Galnelin.Core
 			DonacionInv,
 			TFTransferenciaAlmacenes,
 			TFConduceAlmacenes,
-			TFFactura
+			TFFactura,
+			FacturaMostrador,
+			FacturaCliente,
+			FacturaTaller,
+			Consumidor_Final,
+			Especial,
+			Normal,
+			Rapida,
+			NoDefinido,
+			OrdenDeVenta,
+			Apartado,
+			Venta_Directa
 		}
 
 		/// <summary>

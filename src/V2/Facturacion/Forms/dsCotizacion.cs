@@ -40,6 +40,13 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 				this.Columns.Add("total", typeof(decimal)).DefaultValue = 0M;
 				this.Columns.Add("tipocotizacion", typeof(int)).DefaultValue = 1;
 				this.Columns.Add("formapago", typeof(int)).DefaultValue = 1;
+				this.Columns.Add("cuentacredito", typeof(string));
+				this.Columns.Add("celular", typeof(string));
+				this.Columns.Add("correoelectronico", typeof(string));
+				this.Columns.Add("carnetexoneracion", typeof(string));
+				this.Columns.Add("codigovendedor", typeof(string));
+				this.Columns.Add("cliente_exclusivo_id", typeof(int));
+				this.Columns.Add("cliente_experto_id", typeof(int));
 			}
 
 			public cotizacionesRow this[int index]
@@ -79,6 +86,18 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 			public decimal total { get { return (decimal)this["total"]; } set { this["total"] = value; } }
 			public int tipocotizacion { get { return (int)this["tipocotizacion"]; } set { this["tipocotizacion"] = value; } }
 			public int formapago { get { return (int)this["formapago"]; } set { this["formapago"] = value; } }
+			public string cuentacredito { get { return (string)this["cuentacredito"]; } }
+			public string celular { get { return (string)this["celular"]; } }
+			public string correoelectronico { get { return (string)this["correoelectronico"]; } }
+			public string carnetexoneracoinimpuesto { get { return (string)this["carnetexoneracion"]; } }
+			public string codigovendedor { get { return (string)this["codigovendedor"]; } }
+			public int cliente_exclusivo_id { get { return (int)this["cliente_exclusivo_id"]; } }
+			public int cliente_experto_id { get { return (int)this["cliente_experto_id"]; } }
+
+			public bool IscarnetexoneracoinimpuestoNull()
+			{
+				return this.IsNull("carnetexoneracion");
+			}
 		}
 
 		public class cotizacionesdetalleDataTable : DataTable

@@ -47,6 +47,24 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 			}
 			this.DialogResult = DialogResult.OK;
 		}
+
+		/// <summary>
+		/// The name the RTN taken is kept under; empty while none is taken.
+		/// </summary>
+		public string proNombre
+		{
+			get
+			{
+				foreach (DataRow drFila in this.dsRtnClientes1.rtn_clientes.Rows)
+				{
+					if (this.rtn != "" && drFila["rtn"].ToString().Trim() == this.rtn)
+					{
+						return drFila["nombre"].ToString().Trim();
+					}
+				}
+				return "";
+			}
+		}
 	}
 
 	/// <summary>

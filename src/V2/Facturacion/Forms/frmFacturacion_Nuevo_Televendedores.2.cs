@@ -13,9 +13,6 @@ using Galnelin.Bodega.V2.Facturacion.Methods;
 using Galnelin.Core.Contabilidad;
 using Galnelin.Core.Users_Login;
 using Galnelin.Core.Taller;
-using Galnelin.Bodega.V2.Reportes.Methods;
-using Galnelin.Bodega.V2.Facturacion.Reportes;
-using Galnelin.Bodega.V2.Facturacion.Reportes.Methods;
 using Galnelin.Core.Interfaz;
 using Galnelin.Core.logs;
 using Galnelin.Core.CertificacionAlcaldias;
@@ -515,7 +512,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     this.lblTitulo.Appearance.BackColor2 = Color.Red;
                     break;
 
-                case TipoFacturacion.Detalle:
+                case TipoFacturacion.Detallista:
                     this.lblTitulo.Text = "FACTURACION DETALLE";
                     this.lblTitulo.Appearance.BackColor2 = Color.Green;
                     break;
