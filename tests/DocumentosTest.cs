@@ -17,7 +17,7 @@ namespace Galnelin.Bodega.Tests
 		/// </summary>
 		public static void Factura(string psNumero, string psColumnas = "", params object[] pValores)
 		{
-			Pantallas.Escalar("delete from facturas where numerofactura = :p0", psNumero);
+			Pantallas.Escalar("delete from facturasdetalle where numerofactura = :p0; delete from facturas where numerofactura = :p0", psNumero);
 			string sValores = string.Concat(Enumerable.Range(1, pValores.Length).Select(i => ", :p" + i));
 			Pantallas.Escalar("insert into facturas (numerofactura, sucursal, nombrecliente, codigocliente, cuentacredito, subtotal, total" + psColumnas +
 				") values (:p0, '01', 'Ferretería Rojas', 'C-10', 'CR-10', 100, 115" + sValores + ")", new object[] { psNumero }.Concat(pValores).ToArray());
@@ -25,7 +25,7 @@ namespace Galnelin.Bodega.Tests
 
 		public static void CambioDevolucion(string psNumero, string psColumnas = "", params object[] pValores)
 		{
-			Pantallas.Escalar("delete from cambiosdevoluciones where numerodocumento = :p0", psNumero);
+			Pantallas.Escalar("delete from cambiosdevolucionesdetalle where numerodocumento = :p0; delete from cambiosdevoluciones where numerodocumento = :p0", psNumero);
 			string sValores = string.Concat(Enumerable.Range(1, pValores.Length).Select(i => ", :p" + i));
 			Pantallas.Escalar("insert into cambiosdevoluciones (numerodocumento, sucursal, nombrecliente" + psColumnas + ") values (:p0, '01', 'Ferretería Rojas'" +
 				sValores + ")", new object[] { psNumero }.Concat(pValores).ToArray());
@@ -132,9 +132,10 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
-		public void PendientesMarcaUnaFacturaYLaLibera()
+		public void PendientesMarcaUnaFacturaYUnCambioDevolucionYLosLibera()
 		{
 			Factura("T5301");
+			CambioDevolucion("C5301");
 			using (Pantallas p = new Pantallas())
 			{
 				frmFacturasPendientes f = p.Abrir<frmFacturasPendientes>("Documentos", "Facturas Pendientes");
@@ -149,6 +150,14 @@ namespace Galnelin.Bodega.Tests
 				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdLiberar").PerformClick());
 				Assert.Equal(new[] { "Factura Actualizada", "Factura Actualizada" }, p.Mensajes.Select(m => m.Split('|')[0]));
 				Assert.Equal("false|2026-12-20 00:00:00", Pantallas.Escalar("select facturapendiente || '|' || fechafacturaliberada from facturas where numerofactura = 'T5301'"));
+
+				Pantallas.Control<UltraOptionSet>(f, "ultraOptionSet1").CheckedIndex = 1;
+				Pantallas.Control<UltraTextEditor>(f, "teNumeroFactura").Text = "C5301";
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdPostear").PerformClick());
+				cbxFacturasPendientes.Value = "C5301";
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdLiberar").PerformClick());
+				Assert.Equal(new[] { "Cambio/Devolucion Actualizado", "Cambio/Devolucion Actualizado" }, p.Mensajes.Skip(2).Select(m => m.Split('|')[0]));
+				Assert.Equal("false|2026-12-20 00:00:00", Pantallas.Escalar("select cdpendiente || '|' || fechacdliberado from cambiosdevoluciones where numerodocumento = 'C5301'"));
 			}
 		}
 
