@@ -36,75 +36,6 @@ create table autorizaciones_sistema (
 	primary key (username, sucursal, nivelautorizacion)
 );
 
--- Mechanics and salespeople (issue 3).
-create schema planilla;
-
-create table vendedores (
-	codigovendedor varchar(10) primary key,
-	nombre varchar(100) not null,
-	sucursal varchar(3) not null references sucursales,
-	fechaingreso timestamp not null,
-	identidad varchar(20),
-	sueldobase numeric(12,2) not null default 0,
-	codigoempleado varchar(10),
-	es_vendedor_virtual boolean not null default false,
-	activo boolean not null default true
-);
-
-create table planilla.empleados (
-	codigoempleado varchar(10) primary key,
-	primernombre varchar(40) not null,
-	primerapellido varchar(40) not null,
-	sucursal varchar(3) not null references sucursales,
-	codigoempresa varchar(2) not null default '01',
-	codigovendedor varchar(10)
-);
-
-create table planilla.categorias_vendedores (
-	id_categoria serial primary key,
-	descripcion varchar(60) not null
-);
-
--- The category of each salesperson.
-create table vendedoresmecanicos (
-	codigovendedor varchar(10) primary key references vendedores,
-	id_categoria int references planilla.categorias_vendedores
-);
-
--- Grants (autorizado) or takes away (not autorizado) an authorization level of an employee in a branch.
-create function sp_postear_autorizacion_empleado(p_codigoempleado varchar, p_sucursal varchar, p_nivelautorizacion int, p_autorizado boolean)
-returns void as $$
-	delete from autorizaciones_sistema
-	where username = p_codigoempleado and sucursal = p_sucursal and nivelautorizacion = p_nivelautorizacion and not p_autorizado;
-	insert into autorizaciones_sistema (username, sucursal, nivelautorizacion)
-	select p_codigoempleado, p_sucursal, p_nivelautorizacion where p_autorizado
-	on conflict (username, sucursal, nivelautorizacion) do update set fechacaducidadautorizacion = null;
-$$ language sql;
-
--- The salespeople of a branch (all branches when null), only the active ones where asked.
-create function ft_carga_vendedores_mant_de_vendedores(p_sucursal varchar, p_mostrar_activos boolean)
-returns table (codigo varchar, nombre varchar, sucursal varchar, activo boolean) as $$
-	select v.codigovendedor, v.nombre, v.sucursal, v.activo from vendedores v
-	where (p_sucursal is null or v.sucursal = p_sucursal) and (v.activo or not p_mostrar_activos)
-	order by v.codigovendedor;
-$$ language sql stable;
-
-create function ft_cargar_sucursales_mant_vendedores_mecanicos()
-returns table (codigo varchar, descripcion varchar) as $$
-	select s.numsucursal, s.descripcion from sucursales s order by s.numsucursal;
-$$ language sql stable;
-
-create function planilla.ft_view_categorias_vendedores()
-returns table (descripcion varchar, id_categoria int) as $$
-	select c.descripcion, c.id_categoria from planilla.categorias_vendedores c order by c.id_categoria;
-$$ language sql stable;
-
-create function planilla.ft_mant_actualiza_categoria_vendedor(p_codigovendedor varchar, p_categoria int)
-returns void as $$
-	insert into vendedoresmecanicos (codigovendedor, id_categoria) values (p_codigovendedor, p_categoria)
-	on conflict (codigovendedor) do update set id_categoria = excluded.id_categoria;
-$$ language sql;
-
 -- Commissions, reports and reprints
 
 create schema funciones;
@@ -280,6 +211,75 @@ begin
 	return nTotal;
 end;
 $$ language plpgsql;
+
+-- Mechanics and salespeople (issue 3).
+create schema planilla;
+
+create table vendedores (
+	codigovendedor varchar(10) primary key,
+	nombre varchar(100) not null,
+	sucursal varchar(3) not null references sucursales,
+	fechaingreso timestamp not null,
+	identidad varchar(20),
+	sueldobase numeric(12,2) not null default 0,
+	codigoempleado varchar(10),
+	es_vendedor_virtual boolean not null default false,
+	activo boolean not null default true
+);
+
+create table planilla.empleados (
+	codigoempleado varchar(10) primary key,
+	primernombre varchar(40) not null,
+	primerapellido varchar(40) not null,
+	sucursal varchar(3) not null references sucursales,
+	codigoempresa varchar(2) not null default '01',
+	codigovendedor varchar(10)
+);
+
+create table planilla.categorias_vendedores (
+	id_categoria serial primary key,
+	descripcion varchar(60) not null
+);
+
+-- The category of each salesperson.
+create table vendedoresmecanicos (
+	codigovendedor varchar(10) primary key references vendedores,
+	id_categoria int references planilla.categorias_vendedores
+);
+
+-- Grants (autorizado) or takes away (not autorizado) an authorization level of an employee in a branch.
+create function sp_postear_autorizacion_empleado(p_codigoempleado varchar, p_sucursal varchar, p_nivelautorizacion int, p_autorizado boolean)
+returns void as $$
+	delete from autorizaciones_sistema
+	where username = p_codigoempleado and sucursal = p_sucursal and nivelautorizacion = p_nivelautorizacion and not p_autorizado;
+	insert into autorizaciones_sistema (username, sucursal, nivelautorizacion)
+	select p_codigoempleado, p_sucursal, p_nivelautorizacion where p_autorizado
+	on conflict (username, sucursal, nivelautorizacion) do update set fechacaducidadautorizacion = null;
+$$ language sql;
+
+-- The salespeople of a branch (all branches when null), only the active ones where asked.
+create function ft_carga_vendedores_mant_de_vendedores(p_sucursal varchar, p_mostrar_activos boolean)
+returns table (codigo varchar, nombre varchar, sucursal varchar, activo boolean) as $$
+	select v.codigovendedor, v.nombre, v.sucursal, v.activo from vendedores v
+	where (p_sucursal is null or v.sucursal = p_sucursal) and (v.activo or not p_mostrar_activos)
+	order by v.codigovendedor;
+$$ language sql stable;
+
+create function ft_cargar_sucursales_mant_vendedores_mecanicos()
+returns table (codigo varchar, descripcion varchar) as $$
+	select s.numsucursal, s.descripcion from sucursales s order by s.numsucursal;
+$$ language sql stable;
+
+create function planilla.ft_view_categorias_vendedores()
+returns table (descripcion varchar, id_categoria int) as $$
+	select c.descripcion, c.id_categoria from planilla.categorias_vendedores c order by c.id_categoria;
+$$ language sql stable;
+
+create function planilla.ft_mant_actualiza_categoria_vendedor(p_codigovendedor varchar, p_categoria int)
+returns void as $$
+	insert into vendedoresmecanicos (codigovendedor, id_categoria) values (p_codigovendedor, p_categoria)
+	on conflict (codigovendedor) do update set id_categoria = excluded.id_categoria;
+$$ language sql;
 
 -- Documents and voiding
 
@@ -609,3 +609,305 @@ alter table cotizaciones
 
 -- The employee's permissions, one flag (0/1) per position, as ValidacionFormulario.Permisos builds them.
 alter table usuarios_sistema add column permisos varchar(8) not null default '00000000';
+
+-- Invoice-line grid and exchange/return
+
+-- Loyalty promotions in force from fecha_inicio to fecha_fin (open when null) at a branch (every branch when null)
+-- for a loyalty customer (every customer when null); tipo_promocion: 1 liquidation (cost plus margin), 2 % over the
+-- offer price, 3 % discount, 4 buy X take Y, 10 outlet.
+create table lealtad.promociones (
+	promocionid serial primary key,
+	descripcion varchar(100) not null,
+	tipo_promocion int not null,
+	sucursal varchar(3),
+	clienteid int,
+	activa boolean not null default true,
+	fecha_inicio date not null default current_date,
+	fecha_fin date,
+	es_excluyente boolean not null default false,
+	aplica_cualquier_forma_pago boolean not null default true,
+	compre_x_unidades int not null default 0,
+	lleve_y_unidades int not null default 0,
+	porcentaje_utilidad_adicional numeric(6,2) not null default 0,
+	porcentaje_sobre_precio_oferta numeric(6,2) not null default 0,
+	porcentaje_descuento_unidades_lleva numeric(6,2) not null default 0,
+	porcentaje_descuento numeric(6,2) not null default 0
+);
+
+create table lealtad.promociones_productos (
+	promocionid int not null references lealtad.promociones,
+	codigoproducto varchar(20) not null,
+	primary key (promocionid, codigoproducto)
+);
+
+-- Lot promotions: buying a multiple of multiplo_x units of the products query_productos lists gives porcentaje off.
+create table lealtad.promocion_compre_multiplo_x_a_y_descuento (
+	promo_por_lote_id serial primary key,
+	descripcion varchar(100) not null,
+	multiplo_x int not null,
+	porcentaje numeric(6,2) not null,
+	fecha_inicio timestamp not null default now(),
+	fecha_fin timestamp,
+	query_productos text not null,
+	excluyente boolean not null default false,
+	activa boolean not null default true
+);
+
+-- The branches where a lot promotion runs.
+create table lealtad.promocion_lote_sucursales (
+	promo_por_lote_id int not null references lealtad.promocion_compre_multiplo_x_a_y_descuento,
+	sucursal varchar(3) not null,
+	primary key (promo_por_lote_id, sucursal)
+);
+
+create function lealtad.sp_recuperar_registro_promo(p_promo_id int)
+	returns table (descripcion varchar, multiplo int, porcentaje numeric, fecha_inicio timestamp, fecha_fin timestamp,
+		query_productos text, promo_por_lote_id int, excluyente boolean) as $$
+	select p.descripcion, p.multiplo_x, p.porcentaje, p.fecha_inicio, coalesce(p.fecha_fin, 'infinity'), p.query_productos,
+		p.promo_por_lote_id, p.excluyente
+	from lealtad.promocion_compre_multiplo_x_a_y_descuento p where p.promo_por_lote_id = p_promo_id;
+$$ language sql;
+
+create function lealtad.ft_verifica_sucursal_promo_por_lote_activa(p_sucursal varchar, p_promo_id int) returns boolean as $$
+	select exists (select 1 from lealtad.promocion_compre_multiplo_x_a_y_descuento p
+		join lealtad.promocion_lote_sucursales s on s.promo_por_lote_id = p.promo_por_lote_id
+		where p.promo_por_lote_id = p_promo_id and s.sucursal = p_sucursal and p.activa);
+$$ language sql;
+
+-- The promotions applied on an invoice; tipo_promocion: 1 loyalty, 2 combo (F3), 3 special offer (F3), 4 lot.
+create table facturas_promos_aplicadas (
+	numerofactura varchar(20) not null,
+	promocion_id varchar(20) not null,
+	tipo_promocion int not null
+);
+
+create function sp_insert_encabezado_factura_promos_aplicadas(p_numero_factura varchar, p_promocion_id varchar, p_tipo_promocion int)
+	returns boolean as $$
+	insert into facturas_promos_aplicadas values (p_numero_factura, p_promocion_id, p_tipo_promocion);
+	select true;
+$$ language sql;
+
+-- The cost of a special product on a sales line (numerotransaccion of an invoice or exchange/return line).
+create table kardex (
+	numerotransaccion int not null,
+	sucursal varchar(3) not null,
+	codigoproducto varchar(20) not null,
+	costo_producto_especial numeric(14,2) not null default 0,
+	primary key (numerotransaccion, sucursal)
+);
+
+-- Credit notes given for goods returned; tiponota 1 = return, estado 1 = in force.
+create table notascredito (
+	numeronota varchar(20) primary key,
+	sucursal varchar(3) not null references sucursales,
+	rtn varchar(20),
+	fechaemision timestamp not null,
+	total numeric(14,2) not null,
+	tiponota int not null,
+	numerodocumentoref varchar(20),
+	nombrecliente varchar(100),
+	identidad varchar(20),
+	estado int not null,
+	impuesto numeric(14,2) not null default 0,
+	numerofactura varchar(20),
+	numerocambiodevolucion varchar(20),
+	cai varchar(50),
+	fecha_limite_autorizacion timestamp,
+	rango_autorizado_inicio varchar(20),
+	rango_autorizado_fin varchar(20)
+);
+
+create table notascreditodetalle (
+	numeronota varchar(20) not null references notascredito,
+	codigoproducto varchar(20) not null,
+	cantidad int not null,
+	descuento numeric(14,2) not null default 0,
+	precioventa numeric(14,2) not null
+);
+
+-- Customer-account movements: the reason of each one (motivo), sharing its transaction number.
+create table conceptos (
+	numerotransaccion int not null,
+	numerodocumento varchar(20),
+	sucursal varchar(3) not null,
+	numerodocumentoref varchar(20),
+	motivo varchar(100),
+	monto numeric(14,2) not null,
+	tipotransaccion varchar(1)
+);
+
+alter table movimientosclientes
+	add column fechaemision timestamp,
+	add column fechaultimopago timestamp,
+	add column tipodocumentoref varchar(4);
+
+-- The fiscal booklets of a branch; talonario 1 = invoices, 2 = credit notes. The numbers run from rango_inicio to
+-- rango_fin under the authorization code (cai) until fecha_limite_autorizacion.
+create table talonarios_fiscales (
+	sucursal varchar(3) not null references sucursales,
+	talonario int not null,
+	prefijo varchar(20) not null,
+	cai varchar(50) not null,
+	rango_inicio int not null,
+	rango_fin int not null,
+	siguiente int not null,
+	fecha_limite_autorizacion date not null,
+	primary key (sucursal, talonario)
+);
+
+-- Hands out the booklet's next fiscal number, as prefix plus eight digits.
+create function sp_generar_correlativo_fiscal(p_sucursal varchar, p_talonario int)
+	returns table (correlativo varchar, cai varchar, fecha_limite_autorizacion timestamp, rango_inicio varchar, rango_fin varchar) as $$
+declare
+	t talonarios_fiscales;
+begin
+	update talonarios_fiscales tf set siguiente = tf.siguiente + 1 where tf.sucursal = p_sucursal and tf.talonario = p_talonario
+		returning * into t;
+	if t is null or t.siguiente - 1 > t.rango_fin or t.fecha_limite_autorizacion < current_date then
+		raise exception 'No hay numeros fiscales autorizados para la sucursal %', p_sucursal;
+	end if;
+	return query select (t.prefijo || lpad((t.siguiente - 1)::text, 8, '0'))::varchar, t.cai, t.fecha_limite_autorizacion::timestamp,
+		(t.prefijo || lpad(t.rango_inicio::text, 8, '0'))::varchar, (t.prefijo || lpad(t.rango_fin::text, 8, '0'))::varchar;
+end;
+$$ language plpgsql;
+
+-- Special price lists agreed with a customer (cliente = customer code).
+create table tipo_precio (
+	codigotipoprecio serial primary key,
+	descripcion varchar(100) not null,
+	cliente varchar(20) not null
+);
+
+-- Extra-financing plans of a branch: an issuer's interest rate (percent) over a number of months.
+create table extrafinanciamiento_planes (
+	sucursal varchar(3) not null references sucursales,
+	emisor varchar(50) not null,
+	meses int not null,
+	tasa_interes numeric(6,2) not null,
+	primary key (sucursal, emisor, meses)
+);
+
+-- Combos: products sold together at precio_combo (plus impuesto) at a branch (every branch when null).
+create table lealtad.combos (
+	combo_id serial primary key,
+	combo_nombre varchar(100) not null,
+	sucursal varchar(3),
+	precio_combo numeric(14,2) not null,
+	impuesto numeric(14,2) not null default 0,
+	activo boolean not null default true,
+	fecha_inicio date not null default current_date,
+	fecha_fin date,
+	aplica_experto boolean not null default true,
+	aplica_exclusivo boolean not null default true,
+	query_cliente_aplica_combo text,
+	imagen bytea,
+	es_excluyente boolean not null default false
+);
+
+-- The products of a combo at their price in it; an interchangeable one may be swapped for one that
+-- query_productos_intercambiables lists (a query giving codigoproducto).
+create table lealtad.combo_items (
+	item_id serial primary key,
+	combo_id int not null references lealtad.combos,
+	codigo_producto varchar(20) not null,
+	cantidad_producto int not null,
+	precio numeric(14,2) not null,
+	intercambiable boolean not null default false,
+	query_productos_intercambiables text,
+	activo boolean not null default true,
+	cantidad_minima_item int not null default 1
+);
+
+create function lealtad.sp_carga_combos_activos_sucursal(p_sucursal varchar)
+	returns table (combo_id int, combo_nombre varchar, total_items int, precio_combo numeric, impuesto numeric, activo boolean,
+		fecha_inicio date, fecha_fin date, aplica_experto boolean, aplica_exclusivo boolean, query_cliente_aplica_combo text,
+		es_excluyente boolean) as $$
+	select c.combo_id, c.combo_nombre, (select count(*)::int from lealtad.combo_items i where i.combo_id = c.combo_id and i.activo),
+		c.precio_combo, c.impuesto, c.activo, c.fecha_inicio, c.fecha_fin, c.aplica_experto, c.aplica_exclusivo,
+		c.query_cliente_aplica_combo, c.es_excluyente
+	from lealtad.combos c
+	where c.activo and (c.sucursal is null or c.sucursal = p_sucursal) and c.fecha_inicio <= current_date
+		and (c.fecha_fin is null or c.fecha_fin >= current_date)
+	order by c.combo_id;
+$$ language sql;
+
+create function lealtad.sp_cargar_detalle(p_combo_id int)
+	returns table (item_id int, combo_id int, codigo_producto varchar, descripcion varchar, query_productos_intercambiables text,
+		cantidad_producto int, precio numeric, intercambiable boolean, activo boolean, cantidad_minima_item int) as $$
+	select i.item_id, i.combo_id, i.codigo_producto, p.descripcion, i.query_productos_intercambiables, i.cantidad_producto, i.precio,
+		i.intercambiable, i.activo, i.cantidad_minima_item
+	from lealtad.combo_items i left join productos p on p.codigoproducto = i.codigo_producto
+	where i.combo_id = p_combo_id and i.activo order by i.item_id;
+$$ language sql;
+
+create function lealtad.sp_insert_imagen_a_combo(p_combo_id int, p_imagen bytea) returns boolean as $$
+begin
+	update lealtad.combos set imagen = p_imagen where combo_id = p_combo_id;
+	return found;
+end;
+$$ language plpgsql;
+
+-- Special offers: buying cantidad_x products of list A (query_lista_a) takes cantidad_y of list B (query_lista_b) at
+-- porcentaje_descuento off. Each list query gives codigoproducto and precio.
+create table lealtad.promociones_especiales (
+	promocion_id serial primary key,
+	descripcion varchar(100) not null,
+	sucursal varchar(3),
+	cantidad_x int not null,
+	cantidad_y int not null,
+	porcentaje_descuento numeric(6,2) not null,
+	query_lista_a text not null,
+	query_lista_b text not null,
+	es_excluyente boolean not null default false,
+	activa boolean not null default true,
+	fecha_inicio date not null default current_date,
+	fecha_fin date
+);
+
+create function ft_carga_promociones_activas(p_sucursal varchar) returns table (promocion_id int, descripcion varchar) as $$
+	select p.promocion_id, p.descripcion from lealtad.promociones_especiales p
+	where p.activa and (p.sucursal is null or p.sucursal = p_sucursal) and p.fecha_inicio <= current_date
+		and (p.fecha_fin is null or p.fecha_fin >= current_date)
+	order by p.promocion_id;
+$$ language sql;
+
+-- The products a list query gives, to be chosen (seleccionar) in a quantity.
+create function lealtad.sp_lealtad_cargar_promo_especial_segun_query(p_query varchar, p_sucursal varchar)
+	returns table (codigoproducto varchar, descripcion varchar, precio numeric, seleccionar boolean, cantidad int) as $$
+begin
+	return query execute 'select q.codigoproducto::varchar, p.descripcion::varchar, q.precio::numeric, false, 0 from (' || p_query ||
+		') q join productos p on p.codigoproducto = q.codigoproducto order by 1';
+end;
+$$ language plpgsql;
+
+-- The web store's carts: the products a customer (by session token) put in the cart.
+create table carritos_web (
+	id serial primary key,
+	token varchar(100) not null,
+	codigoproducto varchar(20) not null,
+	cantidad int not null
+);
+
+-- What was returned of each invoice and exchange/return line; the cost of a special product taken in exchange; the
+-- sale unit (products are sold in multiples of it).
+alter table facturasdetalle add column cantidaddevuelta numeric(12,2) not null default 0;
+alter table cambiosdevolucionesdetalle
+	add column cantidaddevuelta numeric(12,2) not null default 0,
+	add column costo_producto_especial numeric(14,2) not null default 0;
+alter table productos add column unidadventa int not null default 1;
+
+-- Exchanges/returns: the kind of document referred to (1 invoice, 2 exchange/return), the option (1), the seller, the
+-- exemption certificate, the invoice type (1 credit, 2 cash), the customer's RTN, the employee who authorized it and
+-- why, and the loyalty customers of the invoice.
+alter table cambiosdevoluciones
+	add column tipodocumentoref int not null default 1,
+	add column opcion int not null default 1,
+	add column codigovendedor varchar(10),
+	add column certificado boolean not null default false,
+	add column tipofactura int not null default 2,
+	add column rtn_cliente varchar(20),
+	add column empleadoautoriza varchar(10),
+	add column motivoid int,
+	add column observaciones varchar(250),
+	add column cliente_experto_id int not null default 0,
+	add column cliente_exclusivo_id int not null default 0;

@@ -308,5 +308,14 @@ namespace Galnelin.Core
 			this.fdcDetalle = pDetalle;
 			this.OperacionSql = Tools.OperacionSql.Insert;
 		}
+
+		/// <summary>
+		/// The customer's identification document, as in <c>tipo_documento_cliente</c>.
+		/// </summary>
+		public enum TipoIdentificacionCliente
+		{
+			Cedula = 1,
+			RTN = 2
+		}
 	}
 }

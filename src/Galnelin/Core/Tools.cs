@@ -28,13 +28,19 @@ namespace Galnelin.Core
 		{
 			Efectivo,
 			Cheque,
-			TarjetaCredito
+			TarjetaCredito,
+			Credito,
+			Zeta,
+			Factura,
+			TarjetaDebito,
+			TarjetaExtraFinanciamiento
 		}
 
 		public enum TiposFactura
 		{
 			Contado,
-			Credito
+			Credito,
+			Exempt
 		}
 
 		/// <summary>
@@ -44,7 +50,10 @@ namespace Galnelin.Core
 		{
 			Detallista,
 			Flota,
-			Mayorista
+			Mayorista,
+			Cliente,
+			Factura,
+			Credito
 		}
 
 		/// <summary>
@@ -52,7 +61,10 @@ namespace Galnelin.Core
 		/// </summary>
 		public enum TipoDocumentosExonerados
 		{
-			NoAplica
+			NoAplica,
+			Registro,
+			Orden,
+			Constancia
 		}
 
 		/// <summary>
@@ -75,6 +87,25 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal.Trim();
 			pscCommand.Parameters.Add("tipodocumento", PgSqlType.VarChar).Value = psTipoDocumento;
 			return psPrefijo + psSucursal.Trim() + "-" + Convert.ToInt32(pscCommand.ExecuteScalar()).ToString("D8");
+		}
+
+		/// <summary>
+		/// Codes of the documents: how an invoice is paid, and the kind of document one refers to.
+		/// </summary>
+		public static class Consts
+		{
+			public enum FormaFactura
+			{
+				Contado = 1,
+				Zeta = 2,
+				Plazo = 3
+			}
+
+			public enum TipoDocumento
+			{
+				Factura = 1,
+				CambioDevolucion = 2
+			}
 		}
 	}
 }
