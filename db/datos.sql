@@ -37,3 +37,8 @@ insert into porcentajescomisionvendedor (sucursal, tipofacturacion, tipofactura,
 -- Invoice-line grid and exchange/return: the branch's credit-note booklet.
 insert into talonarios_fiscales (sucursal, talonario, prefijo, cai, rango_inicio, rango_fin, siguiente, fecha_limite_autorizacion)
 	values ('01', 2, '000-001-03-', 'CAI-NC-0001', 1, 99999999, 1, '2099-12-31');
+
+-- Expo quick sale: the branch's cash register, the cash customer and the loyalty customer the sale is billed to.
+insert into caja (nombrecaja, sucursal) values ('CAJA01', '01');
+insert into clientes (codigocliente, primernombre, primerapellido) values ('99X-99', 'Consumidor', 'Final');
+insert into lealtad.clientes (nombres, apellido1) values ('CONSUMIDOR', 'FINAL');

@@ -911,3 +911,103 @@ alter table cambiosdevoluciones
 	add column observaciones varchar(250),
 	add column cliente_experto_id int not null default 0,
 	add column cliente_exclusivo_id int not null default 0;
+
+-- Expo quick sale
+
+-- The cash registers of each branch.
+create table caja (
+	cajaid serial primary key,
+	nombrecaja varchar(40) not null,
+	sucursal varchar(3) not null references sucursales,
+	unique (nombrecaja, sucursal)
+);
+
+-- Payments taken at a cash register: the payment, its details (one for each means of payment) and the documents it
+-- pays.
+create table pagos (
+	numerotransaccion serial primary key,
+	numerodocumento varchar(20) not null,
+	sucursal varchar(3) not null,
+	codigocaja varchar(10) not null,
+	montototal numeric(14,2) not null,
+	tipodocumentoref varchar(4) not null,
+	fechaposteo date not null,
+	cajaid varchar(10) not null,
+	cajeroid varchar(10) not null
+);
+
+create table pagosdetalle (
+	id serial primary key,
+	numerotransaccion int not null references pagos,
+	monto numeric(14,2) not null,
+	nombreportador varchar(100) not null,
+	numeroidentidad varchar(20) not null,
+	telefonoportador varchar(20) not null,
+	confirmadopor varchar(100) not null,
+	nombreduenio varchar(100) not null,
+	telefonoduenio varchar(20) not null,
+	codigoemisor int not null,
+	cajaid varchar(10) not null,
+	codigocajero varchar(10) not null
+);
+
+create table pagodetalledocumentos (
+	numerotransaccion int not null references pagos,
+	numerodocumento varchar(20) not null,
+	sucursal varchar(3) not null,
+	tipodocumento varchar(4) not null,
+	fechaposteo date not null,
+	primary key (numerotransaccion, numerodocumento, sucursal)
+);
+
+create function v2_sp_insert_pago(p_numerodocumento varchar, p_sucursal varchar, p_codigocaja varchar, p_montototal numeric,
+	p_tipodocumentoref varchar, p_fechaposteo date, p_cajaid varchar, p_cajeroid varchar) returns int as $$
+	insert into pagos (numerodocumento, sucursal, codigocaja, montototal, tipodocumentoref, fechaposteo, cajaid, cajeroid)
+	values (p_numerodocumento, p_sucursal, p_codigocaja, p_montototal, p_tipodocumentoref, p_fechaposteo, p_cajaid, p_cajeroid)
+	returning numerotransaccion;
+$$ language sql;
+
+create function v2_sp_insert_pagodetalle(p_numerotransaccion int, p_monto numeric, p_nombreportador varchar, p_numeroidentidad varchar,
+	p_telefonoportador varchar, p_confirmadopor varchar, p_nombreduenio varchar, p_telefonoduenio varchar, p_codigoemisor int,
+	p_cajaid varchar, p_codigocajero varchar) returns void as $$
+	insert into pagosdetalle (numerotransaccion, monto, nombreportador, numeroidentidad, telefonoportador, confirmadopor, nombreduenio,
+		telefonoduenio, codigoemisor, cajaid, codigocajero)
+	values (p_numerotransaccion, p_monto, p_nombreportador, p_numeroidentidad, p_telefonoportador, p_confirmadopor, p_nombreduenio,
+		p_telefonoduenio, p_codigoemisor, p_cajaid, p_codigocajero);
+$$ language sql;
+
+-- The document paid is marked paid at the cash register.
+create function sp_insert_pagodetalledocumentos(p_numerotransaccion int, p_numerodocumento varchar, p_sucursal varchar,
+	p_tipodocumento varchar, p_fechaposteo date) returns void as $$
+	insert into pagodetalledocumentos (numerotransaccion, numerodocumento, sucursal, tipodocumento, fechaposteo)
+	values (p_numerotransaccion, p_numerodocumento, p_sucursal, p_tipodocumento, p_fechaposteo);
+	update facturas set pagadaencaja = true where numerofactura = p_numerodocumento and sucursal = p_sucursal;
+$$ language sql;
+
+-- Price types agreed for a product with a credit account; without one, the default given.
+create schema autorizaciones_precio;
+
+create table autorizaciones_precio.precios_acordados (
+	codigoproducto varchar(20) not null,
+	cuentacredito varchar(20) not null,
+	tipoprecioacordado int not null,
+	primary key (codigoproducto, cuentacredito)
+);
+
+create function autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto varchar, p_cuentacredito varchar,
+	p_tipo_precio_acordado varchar) returns table (tipoprecioacordado int) as $$
+	select coalesce((select a.tipoprecioacordado from autorizaciones_precio.precios_acordados a
+		where a.codigoproducto = p_codigoproducto and a.cuentacredito = p_cuentacredito), p_tipo_precio_acordado::int);
+$$ language sql;
+
+-- The customers of the loyalty programme.
+create table lealtad.clientes (
+	clienteid serial primary key,
+	nombres varchar(80) not null,
+	apellido1 varchar(40) not null default ''
+);
+
+-- The hours a promotion runs each day, from hora_inicio (included) to hora_fin (excluded).
+alter table lealtad.promociones
+	add column hora_inicio time not null default '00:00',
+	add column hora_fin time not null default '24:00';

@@ -67,6 +67,10 @@ namespace Galnelin.Bodega
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 			this.Agregar("Facturación", "Venta Mayorista", () => new frmFacturacion(this.sConnectionString, this.sSucursal, Tools.TipoFacturacion.Mayorista,
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
+			this.Agregar("Facturación", "Venta Rápida Expocentro", () => new V2.Facturacion.Forms.frmFacturacionExpocentro(this.pscConnection,
+				this.ulUsuario.CodigoEmpleado, this.sSucursal));
+			this.Agregar("Facturación", "Reimprimir Factura Expocentro", () => new V2.Facturacion.Forms.frmReimprimirFacturaExpocentro(this.pscConnection,
+				this.sSucursal));
 		}
 
 		/// <summary>

@@ -80,8 +80,8 @@ namespace GrapeCity.ActiveReports
 	}
 
 	/// <summary>
-	/// Printing: the printer is a device, so each print writes the document's pages to a new text file in the folder
-	/// that the setting carpeta_impresiones names.
+	/// Printing: the printer is a device, so each print writes the document's pages, once for each copy, to a new text
+	/// file in the folder that the setting carpeta_impresiones names.
 	/// </summary>
 	public static class PrintExtension
 	{
@@ -102,7 +102,8 @@ namespace GrapeCity.ActiveReports
 			{
 				sArchivo = sArchivo.Replace(c, '_');
 			}
-			File.WriteAllText(Path.Combine(sCarpeta, sArchivo), pDocument.Texto(), new UTF8Encoding(false));
+			File.WriteAllText(Path.Combine(sCarpeta, sArchivo), string.Join("\f", Enumerable.Repeat(pDocument.Texto(), Math.Max((int)pDocument.Printer.PrinterSettings.Copies, 1))),
+				new UTF8Encoding(false));
 			return true;
 		}
 	}
@@ -154,6 +155,16 @@ namespace GrapeCity.ActiveReports.Document
 	public class Printer
 	{
 		public string PrinterName { get; set; }
+		public PrinterSettings PrinterSettings { get; } = new PrinterSettings();
+	}
+
+	/// <summary>
+	/// How many copies a print makes.
+	/// </summary>
+	public class PrinterSettings
+	{
+		public bool Collate { get; set; }
+		public short Copies { get; set; } = 1;
 	}
 }
 

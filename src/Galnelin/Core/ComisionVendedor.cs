@@ -59,5 +59,13 @@ namespace Galnelin.Core
 		{
 			throw new NotSupportedException();
 		}
+
+		/// <summary>
+		/// Sets up the commission of a cash invoice.
+		/// </summary>
+		public void AgregarRegistro(string psNumeroFactura, string psCodigoVendedor, decimal pdComision, DateTime pdFechaVencimiento)
+		{
+			this.AgregarRegistro(psNumeroFactura, psCodigoVendedor, pdComision, pdFechaVencimiento, false);
+		}
 	}
 }

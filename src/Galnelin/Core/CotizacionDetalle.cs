@@ -76,5 +76,30 @@ namespace Galnelin.Core
 		{
 			throw new NotSupportedException();
 		}
+
+		/// <summary>
+		/// A line of its own, outside a quote's table, for a collection to take with Add.
+		/// </summary>
+		public CotizacionDetalle(PgSqlConnection pConnection) : this(pConnection, new CotizacionDetalleCollection(pConnection).GetTable().NewRow())
+		{
+		}
+
+		/// <summary>
+		/// Sets up the line of the product; pdDescuento is the discount on each unit.
+		/// </summary>
+		public void AgregarRegistro(string psNumeroCotizacion, string psSucursal, Producto pProducto, int piCantidad, decimal pdDescuento,
+			decimal pdPrecioVenta, string psDescripcion, int piTipoPrecioAcordado, decimal pdCostoProductoEspecial)
+		{
+			this.drFila["numerocotizacion"] = psNumeroCotizacion;
+			this.drFila["sucursal"] = psSucursal;
+			this.drFila["codigoproducto"] = pProducto.CodigoProducto;
+			this.drFila["descripcion"] = psDescripcion;
+			this.Sucursal = psSucursal;
+			this.Cantidad = piCantidad;
+			this.PrecioVenta = pdPrecioVenta;
+			this.PrecioVentaOriginal = pdPrecioVenta;
+			this.Descuento = pdDescuento;
+			this.OperacionSql = Tools.OperacionSql.Insert;
+		}
 	}
 }

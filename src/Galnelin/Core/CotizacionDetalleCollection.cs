@@ -183,5 +183,10 @@ namespace Galnelin.Core
 			}
 			return fdcDetalle;
 		}
+
+		public void Add(CotizacionDetalle pDetalle)
+		{
+			this.alElementos.Add(pDetalle);
+		}
 	}
 }

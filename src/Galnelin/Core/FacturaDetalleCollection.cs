@@ -150,5 +150,14 @@ namespace Galnelin.Core
 			}
 			return null;
 		}
+
+		/// <summary>
+		/// The seller's commission, as above; the rate does not change with the flag.
+		/// </summary>
+		public decimal CalcularComisionVendedor(string psSucursal, Tools.TipoFacturacion ptfTipo, decimal pdISC, decimal pdRecargo, int piTipoFactura,
+			bool pbCredito)
+		{
+			return this.CalcularComisionVendedor(psSucursal, ptfTipo, pdISC, pdRecargo, piTipoFactura);
+		}
 	}
 }

@@ -37,5 +37,26 @@ namespace Galnelin.Core
 		{
 			return pdValor * this.dTasaCambio;
 		}
+
+		/// <summary>
+		/// A currency, by its code in <c>monedas</c>.
+		/// </summary>
+		public class Moneda
+		{
+			public int CodigoMoneda { get; set; }
+		}
+
+		/// <summary>
+		/// The base currency, the one prices are kept in: code 1 of <c>monedas</c>.
+		/// </summary>
+		public Moneda Base { get; } = new Moneda { CodigoMoneda = 1 };
+
+		/// <summary>
+		/// An amount of the branch's currency in the base currency.
+		/// </summary>
+		public decimal CambioLocalBase(decimal pdValor)
+		{
+			return pdValor / this.dTasaCambio;
+		}
 	}
 }

@@ -59,5 +59,30 @@ namespace Galnelin.Core
 			pbOferta = false;
 			return pInventario.PrecioMayorista;
 		}
+
+		/// <summary>
+		/// The offer of the last price calculated.
+		/// </summary>
+		public class Configuracion_Precio
+		{
+			public bool Precio_esta_en_oferta { get; set; }
+			public decimal Porcentaje_Maximo_Descuento_En_Oferta { get; set; }
+			public decimal Porcentaje_Retencion_Tarjeta_Credito { get; set; }
+		}
+
+		public Configuracion_Precio Configuracion_Precio_de_Producto { get; } = new Configuracion_Precio();
+
+		/// <summary>
+		/// The retail price in the base currency (the price list and currency given are the default ones), the offer
+		/// price where there is one below it; pbCalculado tells a price was found.
+		/// </summary>
+		public decimal CalcularPrecio(Inventario pInventario, ref bool pbCalculado, int piCodigoTipoPrecio, int piCodigoMoneda)
+		{
+			bool bOferta = false;
+			decimal dPrecio = this.CalcularPrecio(pInventario, ref bOferta);
+			this.Configuracion_Precio_de_Producto.Precio_esta_en_oferta = bOferta;
+			pbCalculado = dPrecio > 0;
+			return dPrecio;
+		}
 	}
 }

@@ -33,7 +33,8 @@ namespace Galnelin.Core
 			Zeta,
 			Factura,
 			TarjetaDebito,
-			TarjetaExtraFinanciamiento
+			TarjetaExtraFinanciamiento,
+			Contado
 		}
 
 		public enum TiposFactura
@@ -53,7 +54,9 @@ namespace Galnelin.Core
 			Mayorista,
 			Cliente,
 			Factura,
-			Credito
+			Credito,
+			FAC,
+			Taller
 		}
 
 		/// <summary>
@@ -64,7 +67,8 @@ namespace Galnelin.Core
 			NoAplica,
 			Registro,
 			Orden,
-			Constancia
+			Constancia,
+			Ninguno
 		}
 
 		/// <summary>

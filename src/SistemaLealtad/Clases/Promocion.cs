@@ -22,7 +22,8 @@ namespace SistemaLealtad.Clases
 			Promocion = 6,
 			PromoEspecialOfertaXLleveY = 7,
 			PromocionExperimentaConExperiencias = 8,
-			UnidadesXResultado2 = 9
+			UnidadesXResultado2 = 9,
+			Trae_1_lleva_2 = 4
 		}
 
 		/// <summary>
@@ -111,6 +112,101 @@ namespace SistemaLealtad.Clases
 				pdrReader.Close();
 			}
 			return lPromociones;
+		}
+
+		private DateTime dtFechaDesde;
+		private DateTime dtFechaHasta;
+		private TimeSpan tsHoraInicio;
+		private TimeSpan tsHoraFin;
+		private bool bVigenciaLeida;
+		private List<string> lsProductos;
+
+		/// <summary>
+		/// The first day of the promotion.
+		/// </summary>
+		public DateTime Fecha_Desde
+		{
+			get { this.CargarVigencia(); return this.dtFechaDesde; }
+		}
+
+		/// <summary>
+		/// The end of the last day of the promotion; the greatest date when it has none.
+		/// </summary>
+		public DateTime Fecha_Hasta
+		{
+			get { this.CargarVigencia(); return this.dtFechaHasta; }
+		}
+
+		/// <summary>
+		/// The hour the promotion starts each day, included.
+		/// </summary>
+		public TimeSpan Hora_Inicio
+		{
+			get { this.CargarVigencia(); return this.tsHoraInicio; }
+		}
+
+		/// <summary>
+		/// The hour the promotion ends each day, excluded.
+		/// </summary>
+		public TimeSpan Hora_Fin
+		{
+			get { this.CargarVigencia(); return this.tsHoraFin; }
+		}
+
+		private void CargarVigencia()
+		{
+			if (this.bVigenciaLeida)
+			{
+				return;
+			}
+			PgSqlCommand pscCommand = new PgSqlCommand("select fecha_inicio, fecha_fin, hora_inicio, hora_fin from lealtad.promociones " +
+				"where promocionid = :promocionid", this.pscConnection);
+			pscCommand.Parameters.Add("promocionid", PgSqlType.Int).Value = this.PromocionID;
+			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
+			try
+			{
+				pdrReader.Read();
+				this.dtFechaDesde = pdrReader.GetDateTime(0);
+				this.dtFechaHasta = pdrReader.IsDBNull(1) ? DateTime.MaxValue : pdrReader.GetDateTime(1).AddDays(1).AddTicks(-1);
+				this.tsHoraInicio = (TimeSpan)pdrReader.GetValue(2);
+				this.tsHoraFin = (TimeSpan)pdrReader.GetValue(3);
+			}
+			finally
+			{
+				pdrReader.Close();
+			}
+			this.bVigenciaLeida = true;
+		}
+
+		/// <summary>
+		/// The products of the promotion, any of which is the item taken with the one bought.
+		/// </summary>
+		public List<string> ListadoProductosEnPromocionPague_X_Lleve_Z
+		{
+			get
+			{
+				if (this.lsProductos == null)
+				{
+					PgSqlCommand pscCommand = new PgSqlCommand("select codigoproducto from lealtad.promociones_productos where promocionid = :promocionid " +
+						"order by codigoproducto", this.pscConnection);
+					pscCommand.Parameters.Add("promocionid", PgSqlType.Int).Value = this.PromocionID;
+					List<string> lsCodigos = new List<string>();
+					PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
+					try
+					{
+						while (pdrReader.Read())
+						{
+							lsCodigos.Add(pdrReader.GetString(0).Trim());
+						}
+					}
+					finally
+					{
+						pdrReader.Close();
+					}
+					this.lsProductos = lsCodigos;
+				}
+				return this.lsProductos;
+			}
 		}
 	}
 }

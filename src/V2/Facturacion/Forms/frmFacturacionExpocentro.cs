@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using Devart.Data.PostgreSql;
+using Galnelin.Core;
 
 namespace Galnelin.Bodega.V2.Facturacion.Forms
 {
@@ -248,8 +249,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
     }
 
     /// <summary>
-    /// Inserts payment detail rows for the transaction, one per grid row, using the current
-    /// txtTotal value as the amount.
+    /// Inserts the payment detail of the transaction: the whole of txtTotal, paid in cash.
     /// </summary>
     private void GuardarDetallePago(int NTransaccion, string TipoDocumentoRef, string caja_id, string cajero_id)
     {
@@ -257,23 +257,20 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         strQuery = "select * from public.v2_sp_insert_pagodetalle";
         strQuery += "(:numerotransaccion, :monto, :nombreportador, :numeroidentidad, :telefonoportador, :confirmadopor, :nombreduenio, :telefonoduenio, :codigoemisor,:cajaid,:codigocajero)";
 
-        foreach (Infragistics.Win.UltraWinGrid.UltraGridRow row in this.grDetalleFactura.Rows)
-        {
-          PgSqlCommand cc = new PgSqlCommand(strQuery, psConnection);
-          cc.Parameters.Add("numerotransaccion", PgSqlType.Int).Value = NTransaccion;
-          cc.Parameters.Add("monto", PgSqlType.Numeric).Value = Convert.ToDecimal(this.txtTotal.Text);
-          cc.Parameters.Add("nombreportador", PgSqlType.VarChar).Value = " ";
-          cc.Parameters.Add("numeroidentidad", PgSqlType.VarChar).Value = " ";
-          cc.Parameters.Add("telefonoportador", PgSqlType.VarChar).Value = " ";
-          cc.Parameters.Add("confirmadopor", PgSqlType.VarChar).Value = " ";
-          cc.Parameters.Add("nombreduenio", PgSqlType.VarChar).Value = " ";
-          cc.Parameters.Add("telefonoduenio", PgSqlType.VarChar).Value = " ";
-          cc.Parameters.Add("codigoemisor", PgSqlType.Int).Value = 0;
-          cc.Parameters.Add("cajaid", PgSqlType.VarChar).Value = caja_id;
-          cc.Parameters.Add("codigocajero", PgSqlType.VarChar).Value = cajero_id;
+        PgSqlCommand cc = new PgSqlCommand(strQuery, psConnection);
+        cc.Parameters.Add("numerotransaccion", PgSqlType.Int).Value = NTransaccion;
+        cc.Parameters.Add("monto", PgSqlType.Numeric).Value = Convert.ToDecimal(this.txtTotal.Text);
+        cc.Parameters.Add("nombreportador", PgSqlType.VarChar).Value = " ";
+        cc.Parameters.Add("numeroidentidad", PgSqlType.VarChar).Value = " ";
+        cc.Parameters.Add("telefonoportador", PgSqlType.VarChar).Value = " ";
+        cc.Parameters.Add("confirmadopor", PgSqlType.VarChar).Value = " ";
+        cc.Parameters.Add("nombreduenio", PgSqlType.VarChar).Value = " ";
+        cc.Parameters.Add("telefonoduenio", PgSqlType.VarChar).Value = " ";
+        cc.Parameters.Add("codigoemisor", PgSqlType.Int).Value = 0;
+        cc.Parameters.Add("cajaid", PgSqlType.VarChar).Value = caja_id;
+        cc.Parameters.Add("codigocajero", PgSqlType.VarChar).Value = cajero_id;
 
-          cc.ExecuteNonQuery();
-        }
+        cc.ExecuteNonQuery();
     }
 
     /// <summary>
@@ -363,7 +360,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         dImpuestos = Convert.ToDecimal(this.txtImpuesto.Value);
         dTotal = Convert.ToDecimal(this.txtTotal.Value);
         fResult.AgregarRegistro(sNumeroCotizacion, this.soSucursal.NumSucursal, cCliente, cCredito, 
-          (cliente_lealtad.Nombres + " " + cliente_lealtad.Apellido1), Convert.ToInt32(Core.Tools.TipoFacturacion.VR), 
+          (cliente_lealtad.Nombres + " " + cliente_lealtad.Apellido1), (int)Core.Tools.Consts.FormaFactura.Contado, 
           "", "", "", Core.Tools.TipoDocumentosExonerados.Ninguno, 
           Galnelin.Core.Tools.FacturacionDate(ref this.psConnection, this.sSucursal), 0, dSubTotal, dDescuento, dImpuestos, dTotal, "", "",
           false, "", 1, "", "", "", "", "", this.BuildCotizacionDetalle().CrearFacturaDetalleCollection(Galnelin.Core.Tools.FacturacionDate(ref this.psConnection, this.sSucursal), ref this.psConnection));

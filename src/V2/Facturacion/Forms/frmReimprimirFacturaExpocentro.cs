@@ -8,6 +8,7 @@ using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinEditors;
 using Reportes.V2.Facturacion.Reportes;
 using Core;
+using Galnelin.Reportes;
 
 namespace Galnelin.Bodega.V2.Facturacion.Forms
 {
