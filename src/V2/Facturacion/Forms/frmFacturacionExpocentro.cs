@@ -450,33 +450,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
                 if ((ahora_fecha >= promo.Fecha_Desde) && (ahora_fecha <= promo.Fecha_Hasta))
                 {
-                  //hora
-                  string temp = Convert.ToString(Core.Tools.Now(psConnection));
-                  string ampmhora;
-                  // The clock text is cut at fixed positions: the hour sits at indexes 11–12 and
-                  // the marker at 20–23. This holds only when Now() prints a two-digit day and
-                  // month, a four-digit year and a two-digit hour, e.g. "dd/MM/yyyy 03:15:20
-                  // p.m.". Other layouts give wrong slices or throw.
-                  if (temp.Substring(20, 4) == "p.m.")
-                  {
-                      ampmhora = temp.Substring(11, 2);
-                      int ampmhoraint = Convert.ToInt32(ampmhora);
-                      // Converts the afternoon hour to 24-hour form, so 03 p.m. becomes 15 and 12
-                      // p.m. stays 12. Morning hours are left as printed.
-                      if (ampmhoraint < 12)
-                        ampmhoraint += 12;
-
-                      ampmhora = Convert.ToString(ampmhoraint);
-                      // Rebuilds the text with the new hour in place of indexes 11–12. Length - 14
-                      // drops the last character, which leaves 24-character text one character
-                      // shorter. Every position used below stays the same.
-                      temp = temp.Substring(0, 11) + ampmhora + temp.Substring(13, temp.Length - 14);
-                  }
-                  // Indexes 11 to 19 hold hh:mm:ss plus the space after it. TimeSpan.Parse accepts
-                  // that trailing space, so "15:15:20 " parses as 15:15:20.
-                  temp = temp.Substring(11, 9);
-
-                  TimeSpan ahora_hora = TimeSpan.Parse(temp);
+                  TimeSpan ahora_hora = ahora_fecha.TimeOfDay;
 
                   // The start hour is inclusive and the end hour is exclusive. A window of
                   // 14:00–16:00 accepts 15:59:59 but not 16:00:00. The date range above is
