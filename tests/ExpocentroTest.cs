@@ -85,11 +85,12 @@ namespace Galnelin.Bodega.Tests
 		[Fact]
 		public void VentaRapidaFacturaCadaUnidadCobraEnCajaEImprimeDosCopias()
 		{
+			Pantallas.Escalar("insert into productos_codigos_alternos values ('7501031311309', 'BUJ-002') on conflict do nothing");
 			using (Pantallas p = new Pantallas())
 			{
 				frmFacturacionExpocentro f = Abrir(p);
 				Leer(f, "FIL-001");
-				Leer(f, "BUJ-002");
+				Leer(f, "7501031311309");
 				Leer(f, "FIL-001");
 				Assert.Equal("FIL-001 B 150.00 0.00 150.00;BUJ-002 B 95.00 0.00 95.00;FIL-001 B 150.00 0.00 150.00", Filas(f));
 				Assert.Equal("395.00|59.25|454.25", Totales(f));

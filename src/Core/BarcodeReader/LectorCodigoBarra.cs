@@ -4,7 +4,7 @@ namespace Core.BarcodeReader
 {
 	/// <summary>
 	/// Reads a scanned bar code at the point of sale: the code the scanner types is the product's code, table
-	/// <c>productos</c>.
+	/// <c>productos</c>, or one of its alternate codes.
 	/// </summary>
 	public class LectorCodigoBarra
 	{
@@ -32,7 +32,8 @@ namespace Core.BarcodeReader
 		public bool Leer(string psCodigo)
 		{
 			PgSqlCommand pscCommand = new PgSqlCommand("select codigoproducto, descripcion from productos where codigoproducto = :codigo", this.pscConnection);
-			pscCommand.Parameters.Add("codigo", PgSqlType.VarChar).Value = psCodigo.Trim();
+			string sAlterno = Galnelin.Core.Producto.BusquedaProductoConCodigoAlternativo(this.pscConnection, psCodigo);
+			pscCommand.Parameters.Add("codigo", PgSqlType.VarChar).Value = sAlterno != "" ? sAlterno : psCodigo.Trim();
 			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
 			try
 			{

@@ -39,7 +39,7 @@ namespace Galnelin.Core
 		}
 
 		/// <summary>
-		/// A currency, by its code in <c>monedas</c>.
+		/// A currency by its code.
 		/// </summary>
 		public class Moneda
 		{
@@ -47,9 +47,13 @@ namespace Galnelin.Core
 		}
 
 		/// <summary>
-		/// The base currency, the one prices are kept in: code 1 of <c>monedas</c>.
+		/// The base currency, the one prices are kept in: code 1, every branch's currency unless another is set.
 		/// </summary>
 		public Moneda Base { get; } = new Moneda { CodigoMoneda = 1 };
+
+		public MonedaCambio(ref PgSqlConnection pConnection, Sucursal pSucursal) : this(pConnection, pSucursal)
+		{
+		}
 
 		/// <summary>
 		/// An amount of the branch's currency in the base currency.
