@@ -41,4 +41,4 @@ insert into talonarios_fiscales (sucursal, talonario, prefijo, cai, rango_inicio
 -- Expo quick sale: the branch's cash register, the cash customer and the loyalty customer the sale is billed to.
 insert into caja (nombrecaja, sucursal) values ('CAJA01', '01');
 insert into clientes (codigocliente, primernombre, primerapellido) values ('99X-99', 'Consumidor', 'Final');
-insert into lealtad.clientes (nombres, apellido1) values ('CONSUMIDOR', 'FINAL');
+insert into lealtad.clientes (nombres, apellido1, tipo_cliente) values ('CONSUMIDOR', 'FINAL', 1);

@@ -34,6 +34,7 @@ namespace Galnelin.Core
 			Factura,
 			TarjetaDebito,
 			TarjetaExtraFinanciamiento,
+			NoDefinido,
 			Contado
 		}
 
@@ -55,8 +56,22 @@ namespace Galnelin.Core
 			Cliente,
 			Factura,
 			Credito,
-			FAC,
-			Taller
+			Venta,
+			Taller,
+			Preparar,
+			Orden_de_Trabajo,
+			Recepcion,
+			Interna,
+			Mostrador,
+			SinCliente,
+			SinClienteCredito,
+			ConCliente,
+			Donacion,
+			DonacionInv,
+			TFTransferenciaAlmacenes,
+			TFConduceAlmacenes,
+			TFFactura,
+			FAC
 		}
 
 		/// <summary>
