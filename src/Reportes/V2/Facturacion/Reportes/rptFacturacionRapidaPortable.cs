@@ -28,7 +28,7 @@ namespace Reportes.V2.Facturacion.Reportes
 			this.Linea(SectionType.ReportHeader, Texto("Fecha:", piAncho), Campo("fechaemision", 2 * piAncho, "dd/MM/yyyy HH:mm"));
 			this.Linea(SectionType.ReportHeader, Texto("Cliente:", piAncho), Campo("nombrecliente", 2 * piAncho));
 			this.Linea(SectionType.Detail, Campo("codigoproducto", piAncho), Campo("descripcion", 2 * piAncho));
-			this.Linea(SectionType.Detail, Campo("cantidad", 4, "#,##0.##"), Campo("precioventa", piAncho - 4, "#,##0.00"),
+			this.Linea(SectionType.Detail, Campo("cantidad", 4, "#,##0.##"), Campo("precioventa", piAncho, "#,##0.00"),
 				Campo("descuentolinea", piAncho, "#,##0.00"), Campo("importe", piAncho, "#,##0.00"));
 			this.Linea(SectionType.ReportFooter, Texto("Subtotal:", 2 * piAncho), Campo("subtotal", piAncho, "#,##0.00"));
 			this.Linea(SectionType.ReportFooter, Texto("Descuento:", 2 * piAncho), Campo("descuento", piAncho, "#,##0.00"));
