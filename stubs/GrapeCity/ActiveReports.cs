@@ -155,16 +155,7 @@ namespace GrapeCity.ActiveReports.Document
 	public class Printer
 	{
 		public string PrinterName { get; set; }
-		public PrinterSettings PrinterSettings { get; } = new PrinterSettings();
-	}
-
-	/// <summary>
-	/// How many copies a print makes.
-	/// </summary>
-	public class PrinterSettings
-	{
-		public bool Collate { get; set; }
-		public short Copies { get; set; } = 1;
+		public System.Drawing.Printing.PrinterSettings PrinterSettings { get; } = new System.Drawing.Printing.PrinterSettings();
 	}
 }
 

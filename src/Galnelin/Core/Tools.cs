@@ -38,6 +38,15 @@ namespace Galnelin.Core
 			Contado
 		}
 
+		/// <summary>
+		/// The invoice type of the new billing screen's header: cash or credit.
+		/// </summary>
+		public enum TipoPago
+		{
+			Efectivo = 1,
+			Credito_Normal = 2
+		}
+
 		public enum TiposFactura
 		{
 			Contado,
