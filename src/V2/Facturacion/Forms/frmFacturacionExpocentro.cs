@@ -257,20 +257,20 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         strQuery = "select * from public.v2_sp_insert_pagodetalle";
         strQuery += "(:numerotransaccion, :monto, :nombreportador, :numeroidentidad, :telefonoportador, :confirmadopor, :nombreduenio, :telefonoduenio, :codigoemisor,:cajaid,:codigocajero)";
 
-        PgSqlCommand cc = new PgSqlCommand(strQuery, psConnection);
-        cc.Parameters.Add("numerotransaccion", PgSqlType.Int).Value = NTransaccion;
-        cc.Parameters.Add("monto", PgSqlType.Numeric).Value = Convert.ToDecimal(this.txtTotal.Text);
-        cc.Parameters.Add("nombreportador", PgSqlType.VarChar).Value = " ";
-        cc.Parameters.Add("numeroidentidad", PgSqlType.VarChar).Value = " ";
-        cc.Parameters.Add("telefonoportador", PgSqlType.VarChar).Value = " ";
-        cc.Parameters.Add("confirmadopor", PgSqlType.VarChar).Value = " ";
-        cc.Parameters.Add("nombreduenio", PgSqlType.VarChar).Value = " ";
-        cc.Parameters.Add("telefonoduenio", PgSqlType.VarChar).Value = " ";
-        cc.Parameters.Add("codigoemisor", PgSqlType.Int).Value = 0;
-        cc.Parameters.Add("cajaid", PgSqlType.VarChar).Value = caja_id;
-        cc.Parameters.Add("codigocajero", PgSqlType.VarChar).Value = cajero_id;
+          PgSqlCommand cc = new PgSqlCommand(strQuery, psConnection);
+          cc.Parameters.Add("numerotransaccion", PgSqlType.Int).Value = NTransaccion;
+          cc.Parameters.Add("monto", PgSqlType.Numeric).Value = Convert.ToDecimal(this.txtTotal.Text);
+          cc.Parameters.Add("nombreportador", PgSqlType.VarChar).Value = " ";
+          cc.Parameters.Add("numeroidentidad", PgSqlType.VarChar).Value = " ";
+          cc.Parameters.Add("telefonoportador", PgSqlType.VarChar).Value = " ";
+          cc.Parameters.Add("confirmadopor", PgSqlType.VarChar).Value = " ";
+          cc.Parameters.Add("nombreduenio", PgSqlType.VarChar).Value = " ";
+          cc.Parameters.Add("telefonoduenio", PgSqlType.VarChar).Value = " ";
+          cc.Parameters.Add("codigoemisor", PgSqlType.Int).Value = 0;
+          cc.Parameters.Add("cajaid", PgSqlType.VarChar).Value = caja_id;
+          cc.Parameters.Add("codigocajero", PgSqlType.VarChar).Value = cajero_id;
 
-        cc.ExecuteNonQuery();
+          cc.ExecuteNonQuery();
     }
 
     /// <summary>
