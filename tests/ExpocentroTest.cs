@@ -44,7 +44,8 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		/// <summary>
-		/// A buy-one-take-two promotion on the products, for every customer, in force today at the hours given.
+		/// A buy-one-take-two promotion on the products, for every customer, in force today at the hours given, in place of
+		/// any other.
 		/// </summary>
 		private static void Promocion(string psHoras, params string[] psProductos)
 		{
@@ -85,6 +86,7 @@ namespace Galnelin.Bodega.Tests
 		[Fact]
 		public void VentaRapidaFacturaCadaUnidadCobraEnCajaEImprimeDosCopias()
 		{
+			Promocion("00:00-00:00");
 			Pantallas.Escalar("insert into productos_codigos_alternos values ('7501031311309', 'BUJ-002') on conflict do nothing");
 			using (Pantallas p = new Pantallas())
 			{
@@ -173,6 +175,7 @@ namespace Galnelin.Bodega.Tests
 		[Fact]
 		public void CadaErrorDeLaVentaMuestraSuMensajeYNoFactura()
 		{
+			Promocion("00:00-00:00");
 			Pantallas.Escalar("insert into productos (codigoproducto, descripcion) values ('SIN-INV', 'SIN INVENTARIO') on conflict do nothing");
 			object oFacturas = Pantallas.Escalar("select count(*) from facturas");
 			using (Pantallas p = new Pantallas())
