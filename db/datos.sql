@@ -42,3 +42,7 @@ insert into tipo_documento_cliente (tipo_documento_id, descripcion) values (1, '
 -- New billing screen: the PIN as a third kind of identification; the cash customer it bills a walk-in to.
 insert into tipo_documento_cliente (tipo_documento_id, descripcion) values (3, 'PIN');
 insert into clientes (codigocliente, primernombre, primerapellido) values ('99X-99', 'Cliente', 'Contado');
+
+-- Expo quick sale: the branch's cash register, the cash customer and the loyalty customer the sale is billed to.
+insert into caja (nombrecaja, sucursal) values ('CAJA01', '01');
+insert into lealtad.clientes (nombres, apellido1, tipo_cliente) values ('CONSUMIDOR', 'FINAL', 1);

@@ -74,6 +74,10 @@ namespace Galnelin.Bodega
 			this.Agregar("Devoluciones", "Cambio/Devolución", () => new frmCambioDevolucion(this.pscConnection, this.sSucursal, Tools.TipoFacturacion.Detallista,
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 			this.Agregar("Facturación", "Televentas por Ticket", () => this.AbrirTicketTeleventas());
+			this.Agregar("Facturación", "Venta Rápida Expocentro", () => new V2.Facturacion.Forms.frmFacturacionExpocentro(this.pscConnection,
+				this.ulUsuario.CodigoEmpleado, this.sSucursal));
+			this.Agregar("Facturación", "Reimprimir Factura Expocentro", () => new V2.Facturacion.Forms.frmReimprimirFacturaExpocentro(this.pscConnection,
+				this.sSucursal));
 		}
 
 		/// <summary>

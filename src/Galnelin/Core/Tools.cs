@@ -34,7 +34,8 @@ namespace Galnelin.Core
 			Factura,
 			TarjetaDebito,
 			TarjetaExtraFinanciamiento,
-			NoDefinido
+			NoDefinido,
+			Contado
 		}
 
 		/// <summary>
@@ -98,7 +99,8 @@ namespace Galnelin.Core
 			NoDefinido,
 			OrdenDeVenta,
 			Apartado,
-			Venta_Directa
+			Venta_Directa,
+			FAC
 		}
 
 		/// <summary>
@@ -109,7 +111,8 @@ namespace Galnelin.Core
 			NoAplica,
 			Registro,
 			Orden,
-			Constancia
+			Constancia,
+			Ninguno
 		}
 
 		/// <summary>

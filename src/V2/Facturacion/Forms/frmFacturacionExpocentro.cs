@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using Devart.Data.PostgreSql;
+using Galnelin.Core;
 
 namespace Galnelin.Bodega.V2.Facturacion.Forms
 {
@@ -248,8 +249,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
     }
 
     /// <summary>
-    /// Inserts payment detail rows for the transaction, one per grid row, using the current
-    /// txtTotal value as the amount.
+    /// Inserts the payment detail of the transaction: the whole of txtTotal, paid in cash.
     /// </summary>
     private void GuardarDetallePago(int NTransaccion, string TipoDocumentoRef, string caja_id, string cajero_id)
     {
@@ -257,8 +257,6 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         strQuery = "select * from public.v2_sp_insert_pagodetalle";
         strQuery += "(:numerotransaccion, :monto, :nombreportador, :numeroidentidad, :telefonoportador, :confirmadopor, :nombreduenio, :telefonoduenio, :codigoemisor,:cajaid,:codigocajero)";
 
-        foreach (Infragistics.Win.UltraWinGrid.UltraGridRow row in this.grDetalleFactura.Rows)
-        {
           PgSqlCommand cc = new PgSqlCommand(strQuery, psConnection);
           cc.Parameters.Add("numerotransaccion", PgSqlType.Int).Value = NTransaccion;
           cc.Parameters.Add("monto", PgSqlType.Numeric).Value = Convert.ToDecimal(this.txtTotal.Text);
@@ -273,7 +271,6 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
           cc.Parameters.Add("codigocajero", PgSqlType.VarChar).Value = cajero_id;
 
           cc.ExecuteNonQuery();
-        }
     }
 
     /// <summary>
@@ -363,7 +360,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         dImpuestos = Convert.ToDecimal(this.txtImpuesto.Value);
         dTotal = Convert.ToDecimal(this.txtTotal.Value);
         fResult.AgregarRegistro(sNumeroCotizacion, this.soSucursal.NumSucursal, cCliente, cCredito, 
-          (cliente_lealtad.Nombres + " " + cliente_lealtad.Apellido1), Convert.ToInt32(Core.Tools.TipoFacturacion.VR), 
+          (cliente_lealtad.Nombres + " " + cliente_lealtad.Apellido1), (int)Core.Tools.Consts.FormaFactura.Contado, 
           "", "", "", Core.Tools.TipoDocumentosExonerados.Ninguno, 
           Galnelin.Core.Tools.FacturacionDate(ref this.psConnection, this.sSucursal), 0, dSubTotal, dDescuento, dImpuestos, dTotal, "", "",
           false, "", 1, "", "", "", "", "", this.BuildCotizacionDetalle().CrearFacturaDetalleCollection(Galnelin.Core.Tools.FacturacionDate(ref this.psConnection, this.sSucursal), ref this.psConnection));
@@ -453,33 +450,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
                 if ((ahora_fecha >= promo.Fecha_Desde) && (ahora_fecha <= promo.Fecha_Hasta))
                 {
-                  //hora
-                  string temp = Convert.ToString(Core.Tools.Now(psConnection));
-                  string ampmhora;
-                  // The clock text is cut at fixed positions: the hour sits at indexes 11–12 and
-                  // the marker at 20–23. This holds only when Now() prints a two-digit day and
-                  // month, a four-digit year and a two-digit hour, e.g. "dd/MM/yyyy 03:15:20
-                  // p.m.". Other layouts give wrong slices or throw.
-                  if (temp.Substring(20, 4) == "p.m.")
-                  {
-                      ampmhora = temp.Substring(11, 2);
-                      int ampmhoraint = Convert.ToInt32(ampmhora);
-                      // Converts the afternoon hour to 24-hour form, so 03 p.m. becomes 15 and 12
-                      // p.m. stays 12. Morning hours are left as printed.
-                      if (ampmhoraint < 12)
-                        ampmhoraint += 12;
-
-                      ampmhora = Convert.ToString(ampmhoraint);
-                      // Rebuilds the text with the new hour in place of indexes 11–12. Length - 14
-                      // drops the last character, which leaves 24-character text one character
-                      // shorter. Every position used below stays the same.
-                      temp = temp.Substring(0, 11) + ampmhora + temp.Substring(13, temp.Length - 14);
-                  }
-                  // Indexes 11 to 19 hold hh:mm:ss plus the space after it. TimeSpan.Parse accepts
-                  // that trailing space, so "15:15:20 " parses as 15:15:20.
-                  temp = temp.Substring(11, 9);
-
-                  TimeSpan ahora_hora = TimeSpan.Parse(temp);
+                  TimeSpan ahora_hora = ahora_fecha.TimeOfDay;
 
                   // The start hour is inclusive and the end hour is exclusive. A window of
                   // 14:00–16:00 accepts 15:59:59 but not 16:00:00. The date range above is
