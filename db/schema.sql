@@ -1010,3 +1010,33 @@ create function sp_validar_cambio_devolucion_productos_en_resurtido(p_cd varchar
 	select p_sucursal, d.codigoproducto, 'C/D', p_cd, case when d.tipotransaccion = 'D' then d.cantidad else -d.cantidad end
 	from cambiosdevolucionesdetalle d where d.numerodocumento = p_cd and d.sucursal = p_sucursal;
 $$ language sql;
+
+-- Products also stand under the name the invoice-line grid reads; facturable null counts as billable.
+alter table productos add column facturable boolean;
+create view producto as select * from productos;
+
+-- Price authorizations: the price tier and discount agreed with a credit account for a product (none agreed: the
+-- default tier, no discount), and the branch's mandatory discount on a product (none).
+create schema autorizaciones_precio;
+create function autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto varchar, p_cuentacredito varchar, p_tipo varchar)
+	returns table (tipoprecioacordado int, descuento numeric) as $$
+	select p_tipo::int, 0::numeric;
+$$ language sql;
+create function autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto varchar, p_cuentacredito varchar, p_tipo int)
+	returns table (tipoprecioacordado int, descuento numeric) as $$
+	select * from autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto, p_cuentacredito, p_tipo::varchar);
+$$ language sql;
+create function autorizaciones_precio.determina_descuento_obligatorio(p_codigoproducto varchar, p_credito boolean, p_sucursal varchar)
+	returns table (descuento_obligatorio_aprobado numeric, aplica_descuento_obligatorio_contado boolean, aplica_descuento_obligatorio_credito boolean) as $$
+	select 0::numeric, false, false where false;
+$$ language sql;
+
+-- Products that go with a product on an invoice line: services ('S', for each cantidad_b of the base) and combos ('C').
+create table t_producto_producto (
+	codigoproducto_b varchar(20) not null references productos,
+	cantidad_b int not null default 1,
+	codigoproducto_r varchar(20) not null references productos,
+	cantidad int not null default 1,
+	descuento numeric(14,2) not null default 0,
+	tipo char(1) not null
+);

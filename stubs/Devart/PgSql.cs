@@ -117,6 +117,7 @@ namespace Devart.Data.PostgreSql
 			{
 				this.inner.Close();
 			}
+			this.lector = null;
 		}
 
 		protected override void Dispose(bool disposing)
@@ -492,13 +493,15 @@ namespace Devart.Data.PostgreSql
 
 	/// <summary>
 	/// Like Devart's, whose readers fetch all rows: a reader still open when another command runs on its connection
-	/// keeps its remaining rows (from the current one) in memory and frees the connection.
+	/// keeps its remaining rows (from the current one) in memory and frees the connection. Npgsql hands the same reader
+	/// object to the next command of its connection, so a closed reader keeps its own state.
 	/// </summary>
 	public class PgSqlDataReader : DbDataReader
 	{
 		private DbDataReader inner;
 		private bool enFila;
 		private bool leido;
+		private bool cerrado;
 
 		internal PgSqlDataReader(NpgsqlDataReader inner)
 		{
@@ -540,7 +543,7 @@ namespace Devart.Data.PostgreSql
 		public override int Depth { get { return this.inner.Depth; } }
 		public override int FieldCount { get { return this.inner.FieldCount; } }
 		public override bool HasRows { get { return this.inner.HasRows; } }
-		public override bool IsClosed { get { return this.inner.IsClosed; } }
+		public override bool IsClosed { get { return this.cerrado || this.inner.IsClosed; } }
 		public override int RecordsAffected { get { return this.inner.RecordsAffected; } }
 		public override bool GetBoolean(int ordinal) { return this.inner.GetBoolean(ordinal); }
 		public override byte GetByte(int ordinal) { return this.inner.GetByte(ordinal); }
@@ -576,6 +579,7 @@ namespace Devart.Data.PostgreSql
 
 		public override void Close()
 		{
+			this.cerrado = true;
 			this.inner.Close();
 		}
 	}

@@ -30,10 +30,19 @@ namespace Infragistics.Win.UltraWinEditors
 			set { this.appearance = Appearance.Asignar(this, this.appearance, value); }
 		}
 
+		private object valorNulo;
+
+		/// <summary>
+		/// The text; DBNull where DBNull was given and nothing typed since.
+		/// </summary>
 		public object Value
 		{
-			get { return this.Text; }
-			set { this.Text = Convert.ToString(value); }
+			get { return this.Text.Length == 0 && this.valorNulo != null ? this.valorNulo : this.Text; }
+			set
+			{
+				this.valorNulo = value == DBNull.Value ? value : null;
+				this.Text = Convert.ToString(value);
+			}
 		}
 
 		public void BeginInit()

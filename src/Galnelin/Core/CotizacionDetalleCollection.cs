@@ -193,7 +193,7 @@ namespace Galnelin.Core
 		/// </summary>
 		public void Add(CotizacionDetalle pDetalle)
 		{
-			this.dtDetalle.ImportRow(pDetalle.Fila);
+			this.dtDetalle.Rows.Add(pDetalle.Fila.ItemArray);
 			this.alElementos.Add(new CotizacionDetalle(this.pscConnection, this.dtDetalle.Rows[this.dtDetalle.Rows.Count - 1]));
 		}
 	}
