@@ -151,5 +151,27 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("N/C 172.50", Pantallas.Escalar("select tipodocumento || ' ' || credito from movimientosclientes where numerodocumento = :p0", sNota.Split('|')[0]));
 			}
 		}
+
+		[Fact]
+		public void LineaDelDetalleRedondeaALaUnidadDeVentaRechazaDescuentoMayorAlPrecioYSeBorra()
+		{
+			Factura("T7003");
+			Pantallas.Escalar("insert into productos (codigoproducto, descripcion, unidadventa) values ('T7-BUJ', 'BUJIA EN CAJA', 4) on conflict do nothing; " +
+				"insert into inventarios (codigoproducto, sucursal, existencia, precioventa, precioflota, preciomayorista) values ('T7-BUJ', '01', 40, 20, 18, 16) on conflict do nothing");
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Abrir(p, "T7003");
+				cDetalleFactura cDetalle = Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1");
+				UltraGridRow r = cDetalle.grdDetalle.Rows.TemplateAddRow;
+				p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = "T7-BUJ"; });
+				r = cDetalle.grdDetalle.Rows[0];
+				p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = 3; });
+				p.Responder(() => { r.Cells["descuento"].Activate(); r.Cells["descuento"].Value = 25m; });
+				Assert.Equal("El descuento no puede ser mayor que el precio unitario del producto!", p.Mensajes.Single().Split('|')[0]);
+				Assert.Equal("4 0 80.00 92.00", r.Cells["cantidad"].Value + " " + r.Cells["descuento"].Value + " " + r.Cells["subtotal"].Value + " " + cDetalle.Total);
+				p.Responder(() => r.Delete(false));
+				Assert.Equal("0 0.00", cDetalle.grdDetalle.Rows.Count + " " + cDetalle.Total);
+			}
+		}
 	}
 }
