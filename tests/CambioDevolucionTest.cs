@@ -153,7 +153,7 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
-		public void LineaDelDetalleRedondeaALaUnidadDeVentaRechazaDescuentoMayorAlPrecioYSeBorra()
+		public void ReglasDeLineaDelDetalleYCierreConF12()
 		{
 			Factura("T7003");
 			Pantallas.Escalar("insert into productos (codigoproducto, descripcion, unidadventa) values ('T7-BUJ', 'BUJIA EN CAJA', 4) on conflict do nothing; " +
@@ -171,6 +171,8 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("4 0 80.00 92.00", r.Cells["cantidad"].Value + " " + r.Cells["descuento"].Value + " " + r.Cells["subtotal"].Value + " " + cDetalle.Total);
 				p.Responder(() => r.Delete(false));
 				Assert.Equal("0 0.00", cDetalle.grdDetalle.Rows.Count + " " + cDetalle.Total);
+				Pantallas.Tecla(f, Keys.F12);
+				Assert.True(f.IsDisposed);
 			}
 		}
 	}
