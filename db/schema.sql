@@ -1457,3 +1457,9 @@ $$ language sql;
 alter table lealtad.promociones
 	add column hora_inicio time not null default '00:00',
 	add column hora_fin time not null default '24:00';
+
+-- The branch's mandatory discount on a product (none).
+create function autorizaciones_precio.determina_descuento_obligatorio(p_codigoproducto varchar, p_credito boolean, p_sucursal varchar)
+	returns table (descuento_obligatorio_aprobado numeric, aplica_descuento_obligatorio_contado boolean, aplica_descuento_obligatorio_credito boolean) as $$
+	select 0::numeric, false, false where false;
+$$ language sql;
