@@ -1298,7 +1298,7 @@ $$ language plpgsql;
 -- What the invoice-line grid reads of the lines the new billing screen enters: whether a product may be billed, the
 -- products that go with another (tipo 'S' its services, 'C' its components), the price type agreed with the customer
 -- of a credit account (the given one where none is) and its discount.
-create view producto as select codigoproducto, not inhabilitado as facturable from productos;
+create view producto as select p.*, not p.inhabilitado as facturable from productos p;
 
 create table t_producto_producto (
 	codigoproducto_b varchar(20) not null references productos,

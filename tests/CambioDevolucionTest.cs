@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Galnelin.Bodega.V2.Facturacion.Components;
+using Infragistics.Win.UltraWinTabControl;
 using Galnelin.Bodega.V2.Facturacion.Forms;
 using Galnelin.Core.CambiosFiscales;
 using Infragistics.Win.Misc;
@@ -69,6 +71,26 @@ namespace Galnelin.Bodega.Tests
 			}
 		}
 
+		/// <summary>
+		/// F9 with the seller 01-01: the supervisor's authorization with a reason and the observations, and the credit
+		/// note's recipient.
+		/// </summary>
+		private static void Registrar(Pantallas p, frmCambioDevolucion f, string psObservaciones)
+		{
+			Pantallas.Control<UltraCombo>(f, "cbxCodigoVendedor").Value = "01-01";
+			Dialogos(p, () => Pantallas.Tecla(f, Keys.F9), d =>
+			{
+				Pantallas.Control<UltraCombo>(d, "cbxMotivo").Value = 1;
+				Pantallas.Control<UltraTextEditor>(d, "txtObservaciones").Text = psObservaciones;
+				Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
+			}, d =>
+			{
+				((frmDatosAdicionalesCliente)d).txtNumeroDocumento.Text = "0501-1980-00001";
+				((frmDatosAdicionalesCliente)d).txtNombreCliente.Text = "Juan Pérez";
+				((frmDatosAdicionalesCliente)d).AcceptButton.PerformClick();
+			});
+		}
+
 		[Fact]
 		public void DevolucionDeUnaLineaDeFactura()
 		{
@@ -86,18 +108,7 @@ namespace Galnelin.Bodega.Tests
 				p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["cantidad"].Value = 1);
 				Assert.Empty(p.Mensajes);
 				Assert.Equal("-150.00|-172.50", Pantallas.Control<UltraTextEditor>(f, "txtSubTotal").Text + "|" + Pantallas.Control<UltraTextEditor>(f, "txtTotal").Text);
-				Pantallas.Control<UltraCombo>(f, "cbxCodigoVendedor").Value = "01-01";
-				Dialogos(p, () => Pantallas.Tecla(f, Keys.F9), d =>
-				{
-					Pantallas.Control<UltraCombo>(d, "cbxMotivo").Value = 1;
-					Pantallas.Control<UltraTextEditor>(d, "txtObservaciones").Text = "Filtro defectuoso";
-					Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
-				}, d =>
-				{
-					((frmDatosAdicionalesCliente)d).txtNumeroDocumento.Text = "0501-1980-00001";
-					((frmDatosAdicionalesCliente)d).txtNombreCliente.Text = "Juan Pérez";
-					((frmDatosAdicionalesCliente)d).AcceptButton.PerformClick();
-				});
+				Registrar(p, f, "Filtro defectuoso");
 				Assert.StartsWith("¡Se Generó la Devolución No: CD01-", p.Mensajes.Last());
 				Assert.Equal("T7001|-150.00|-172.50|D FIL-001 1.00", Pantallas.Escalar("select c.numerodocumentoref || '|' || c.subtotal || '|' || c.total || '|' || " +
 					"d.tipotransaccion || ' ' || d.codigoproducto || ' ' || d.cantidad from cambiosdevoluciones c join cambiosdevolucionesdetalle d using (numerodocumento, sucursal) " +
@@ -105,6 +116,66 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("172.50|Juan Pérez|FIL-001 1 150.00", Pantallas.Escalar("select n.total || '|' || n.nombrecliente || '|' || d.codigoproducto || ' ' || " +
 					"d.cantidad || ' ' || d.precioventa from notascredito n join notascreditodetalle d using (numeronota) where n.numerodocumentoref = 'T7001'"));
 				Assert.Equal(dExistencia + 1, Convert.ToDecimal(Pantallas.Escalar("select existencia from inventarios where codigoproducto = 'FIL-001' and sucursal = '01'")));
+			}
+		}
+		[Fact]
+		public void CambioPorOtroProducto()
+		{
+			Factura("T7002");
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Abrir(p, "T7002");
+				Pantallas.Tecla(f, Keys.F8);
+				Assert.True(Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroDocumentoRef").Enabled);
+				UltraMaskedEdit txtNumeroDocumentoRef = Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroDocumentoRef");
+				txtNumeroDocumentoRef.Text = "T7002";
+				p.Responder(() => Pantallas.Evento(txtNumeroDocumentoRef, "KeyDown", new KeyEventArgs(Keys.Return)));
+				int iTransaccion = Convert.ToInt32(Pantallas.Escalar("select numerotransaccion from facturasdetalle where numerofactura = 'T7002'"));
+				UltraGrid grdDetalleDevolucion = Pantallas.Control<UltraGrid>(f, "grdDetalleDevolucion");
+				p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["numerotransaccion"].Value = iTransaccion);
+				p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["cantidad"].Value = 1);
+				Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").SelectedTab = Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").Tabs[1];
+				UltraGrid grdDetalle = Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1").grdDetalle;
+				UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
+				p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = "BUJ-002"; });
+				r = grdDetalle.Rows[0];
+				p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = 2; });
+				Assert.Empty(p.Mensajes);
+				Assert.Equal("95.00 190.00 218.50", r.Cells["precioventa"].Value + " " + r.Cells["subtotal"].Value + " " + Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1").Total);
+				Registrar(p, f, "Cambia por bujias");
+				Assert.StartsWith("¡Se Generó el Cambio/Devolución No: CD01-", p.Mensajes.Last());
+				Assert.Equal("-172.50|D FIL-001 1.00", Pantallas.Escalar("select c.total || '|' || d.tipotransaccion || ' ' || d.codigoproducto || ' ' || d.cantidad " +
+					"from cambiosdevoluciones c join cambiosdevolucionesdetalle d using (numerodocumento, sucursal) where c.numerodocumentoref = 'T7002'"));
+				string sNota = Convert.ToString(Pantallas.Escalar("select numeronota || '|' || total from notascredito where numerodocumentoref = 'T7002'"));
+				Assert.EndsWith("|172.50", sNota);
+				Assert.Equal("218.50|BUJ-002 2.00 95.00", Pantallas.Escalar("select f.total || '|' || d.codigoproducto || ' ' || d.cantidad || ' ' || d.precioventa " +
+					"from facturas f join facturasdetalle d using (numerofactura, sucursal) where f.numeronotacreditoasociada = :p0", sNota.Split('|')[0]));
+				Assert.Equal("N/C 172.50", Pantallas.Escalar("select tipodocumento || ' ' || credito from movimientosclientes where numerodocumento = :p0", sNota.Split('|')[0]));
+			}
+		}
+
+		[Fact]
+		public void ReglasDeLineaDelDetalleYCierreConF12()
+		{
+			Factura("T7003");
+			Pantallas.Escalar("insert into productos (codigoproducto, descripcion, unidadventa) values ('T7-BUJ', 'BUJIA EN CAJA', 4) on conflict do nothing; " +
+				"insert into inventarios (codigoproducto, sucursal, existencia, precioventa, precioflota, preciomayorista) values ('T7-BUJ', '01', 40, 20, 18, 16) on conflict do nothing");
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Abrir(p, "T7003");
+				cDetalleFactura cDetalle = Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1");
+				Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").SelectedTab = Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").Tabs[1];
+				UltraGridRow r = cDetalle.grdDetalle.Rows.TemplateAddRow;
+				p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = "T7-BUJ"; });
+				r = cDetalle.grdDetalle.Rows[0];
+				p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = 3; });
+				p.Responder(() => { r.Cells["descuento"].Activate(); r.Cells["descuento"].Value = 25m; });
+				Assert.Equal("El descuento no puede ser mayor que el precio unitario del producto!", p.Mensajes.Single().Split('|')[0]);
+				Assert.Equal("4 0 80.00 92.00", r.Cells["cantidad"].Value + " " + r.Cells["descuento"].Value + " " + r.Cells["subtotal"].Value + " " + cDetalle.Total);
+				p.Responder(() => r.Delete(false));
+				Assert.Equal("0 0.00", cDetalle.grdDetalle.Rows.Count + " " + cDetalle.Total);
+				Pantallas.Tecla(f, Keys.F12);
+				Assert.True(f.IsDisposed);
 			}
 		}
 	}

@@ -136,6 +136,7 @@ namespace Infragistics.Win.UltraWinGrid
 					{
 						this.CurrentCell = base.Rows[indice].Cells[columna];
 					}
+					this.Activada(indice);
 				}
 			}
 		}
@@ -165,6 +166,7 @@ namespace Infragistics.Win.UltraWinGrid
 				if (indice >= 0 && indice < base.Rows.Count && columna != null && columna.Visible)
 				{
 					this.CurrentCell = base.Rows[indice].Cells[columna.Index];
+					this.Activada(indice);
 				}
 			}
 		}
@@ -995,10 +997,28 @@ namespace Infragistics.Win.UltraWinGrid
 		/// </summary>
 		protected override void OnBindingContextChanged(EventArgs e)
 		{
+			this.SinActivar(() => base.OnBindingContextChanged(e));
+		}
+
+		/// <summary>
+		/// Creating or showing the grid puts a row under the current cell too, which activates no row either.
+		/// </summary>
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			this.SinActivar(() => base.OnHandleCreated(e));
+		}
+
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			this.SinActivar(() => base.OnVisibleChanged(e));
+		}
+
+		private void SinActivar(Action pAccion)
+		{
 			this.enlazando = true;
 			try
 			{
-				base.OnBindingContextChanged(e);
+				pAccion();
 			}
 			finally
 			{
@@ -1009,11 +1029,21 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnCurrentCellChanged(EventArgs e)
 		{
 			base.OnCurrentCellChanged(e);
-			int fila = this.CurrentCell == null ? -1 : this.CurrentCell.RowIndex;
-			if (fila != this.filaAnterior && fila >= 0 && this.IsHandleCreated)
+			if (!this.enlazando && this.IsHandleCreated)
+			{
+				this.Activada(this.CurrentCell == null ? -1 : this.CurrentCell.RowIndex);
+			}
+		}
+
+		/// <summary>
+		/// AfterRowActivate for a row the user or the code moved to, once per row.
+		/// </summary>
+		private void Activada(int fila)
+		{
+			if (fila != this.filaAnterior && fila >= 0)
 			{
 				this.filaAnterior = fila;
-				if (this.AfterRowActivate != null && this.eventManager.AllEventsEnabled && !this.enlazando)
+				if (this.AfterRowActivate != null && this.eventManager.AllEventsEnabled)
 				{
 					this.AfterRowActivate(this, EventArgs.Empty);
 				}
