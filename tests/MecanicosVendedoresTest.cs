@@ -41,9 +41,12 @@ namespace Galnelin.Bodega.Tests
 				"on conflict (codigoempleado) do update set codigovendedor = null", psCodigo, psNombre, psApellido);
 		}
 
-		private static DataTable Lista(UltraCombo pCombo)
+		/// <summary>
+		/// The codes a combo lists: its table's first column.
+		/// </summary>
+		private static string[] Codigos(UltraCombo pCombo)
 		{
-			return ((DataSet)pCombo.DataSource).Tables[pCombo.DataMember];
+			return ((DataSet)pCombo.DataSource).Tables[pCombo.DataMember].Rows.Cast<DataRow>().Select(r => (string)r[0]).ToArray();
 		}
 
 		/// <summary>
@@ -84,7 +87,7 @@ namespace Galnelin.Bodega.Tests
 			{
 				frmModificacionMecanicos f = p.Abrir<frmModificacionMecanicos>("Mecánicos", "Modificación de Mecánicos");
 				UltraCombo cbxCodigo = Pantallas.Control<UltraCombo>(f, "cbxCodigo");
-				string[] asCodigos = Lista(cbxCodigo).Rows.Cast<DataRow>().Select(r => (string)r[0]).ToArray();
+				string[] asCodigos = Codigos(cbxCodigo);
 				Assert.Contains("711", asCodigos);
 				Assert.DoesNotContain("712", asCodigos);
 				Assert.DoesNotContain("713", asCodigos);
@@ -143,7 +146,7 @@ namespace Galnelin.Bodega.Tests
 
 				Assert.Contains("¿Está seguro que desea inhabilitar el registro?", p.Mensajes.Single());
 				Assert.Equal(false, Pantallas.Escalar("select activo from mecanicos where codigomecanico = '715'"));
-				Assert.DoesNotContain("715", Lista(cbxCodigo).Rows.Cast<DataRow>().Select(r => (string)r[0]));
+				Assert.DoesNotContain("715", Codigos(cbxCodigo));
 			}
 		}
 
@@ -174,7 +177,7 @@ namespace Galnelin.Bodega.Tests
 
 				Assert.Contains("¿Está seguro que desea inhabilitar el registro?", p.Mensajes.Single());
 				Assert.Equal(false, Pantallas.Escalar("select activo from mecanicos where codigomecanico = '717'"));
-				Assert.DoesNotContain("717", Lista(cbxCodigo).Rows.Cast<DataRow>().Select(r => (string)r[0]));
+				Assert.DoesNotContain("717", Codigos(cbxCodigo));
 				Assert.False(Pantallas.Control<UltraButton>(f, "cmdInhabilitar").Enabled);
 			}
 		}
@@ -268,13 +271,13 @@ namespace Galnelin.Bodega.Tests
 			{
 				frmModificacionVendedores f = p.Abrir<frmModificacionVendedores>("Vendedores", "Modificación de Vendedores");
 				UltraCombo cbxCodigo = Pantallas.Control<UltraCombo>(f, "cbxCodigo");
-				Assert.Contains("72-01", Lista(cbxCodigo).Rows.Cast<DataRow>().Select(r => (string)r["codigo"]));
-				Assert.DoesNotContain("72-02", Lista(cbxCodigo).Rows.Cast<DataRow>().Select(r => (string)r["codigo"]));
-				Assert.Equal(new[] { "01", "02" }, Lista(Pantallas.Control<UltraCombo>(f, "cbxSucursal")).Rows.Cast<DataRow>().Select(r => (string)r["codigo"]));
+				Assert.Contains("72-01", Codigos(cbxCodigo));
+				Assert.DoesNotContain("72-02", Codigos(cbxCodigo));
+				Assert.Equal(new[] { "01", "02" }, Codigos(Pantallas.Control<UltraCombo>(f, "cbxSucursal")));
 				Assert.Equal(3, ((dsCategoriasVendedores)Pantallas.Control<UltraCombo>(f, "cmbCategoriaAsesor").DataSource).dtCategoriaVendedores.Rows.Count);
 
 				Pantallas.Control<UltraCheckEditor>(f, "chkMostrarInactivos").Checked = false;
-				Assert.Contains("72-02", Lista(cbxCodigo).Rows.Cast<DataRow>().Select(r => (string)r["codigo"]));
+				Assert.Contains("72-02", Codigos(cbxCodigo));
 			}
 		}
 
@@ -332,7 +335,7 @@ namespace Galnelin.Bodega.Tests
 
 				Assert.Contains("Vendedor Modificado Satisfactoriamente", p.Mensajes.Last());
 				Assert.Equal(false, Pantallas.Escalar("select activo from vendedores where codigovendedor = '72-04'"));
-				Assert.DoesNotContain("72-04", Lista(cbxCodigo).Rows.Cast<DataRow>().Select(r => (string)r["codigo"]));
+				Assert.DoesNotContain("72-04", Codigos(cbxCodigo));
 			}
 		}
 
@@ -369,14 +372,14 @@ namespace Galnelin.Bodega.Tests
 				p.Respuesta = DialogResult.Yes;
 				frmInhabilitacionVendedores f = p.Abrir<frmInhabilitacionVendedores>("Vendedores", "Inhabilitación de Vendedores");
 				UltraCombo cbxCodigo = Pantallas.Control<UltraCombo>(f, "cbxCodigo");
-				Assert.Contains("73-01", Lista(cbxCodigo).Rows.Cast<DataRow>().Select(r => (string)r[0]));
+				Assert.Contains("73-01", Codigos(cbxCodigo));
 				cbxCodigo.Text = "73-01";
 				Assert.Equal("Luis Salida", Pantallas.Control<UltraTextEditor>(f, "txtNombre").Text);
 				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
 
 				Assert.Contains("¿Está seguro que desea inhabilitar el registro?", p.Mensajes.Single());
 				Assert.Equal(false, Pantallas.Escalar("select activo from vendedores where codigovendedor = '73-01'"));
-				Assert.DoesNotContain("73-01", Lista(cbxCodigo).Rows.Cast<DataRow>().Select(r => (string)r[0]));
+				Assert.DoesNotContain("73-01", Codigos(cbxCodigo));
 			}
 		}
 	}

@@ -103,16 +103,11 @@ namespace Galnelin.Core
 		}
 
 		/// <summary>
-		/// Whether the quantity can still be returned from the line: what it took less what was returned of it.
+		/// Whether the quantity can still be returned from the line.
 		/// </summary>
 		public bool VerificarCantidades(int piNumeroTransaccion, int piCantidad, ref PgSqlConnection pConnection, string psSucursal)
 		{
-			PgSqlCommand pscCommand = new PgSqlCommand("select cantidad - cantidaddevuelta from cambiosdevolucionesdetalle " +
-				"where numerotransaccion = :numerotransaccion and sucursal = :sucursal", pConnection);
-			pscCommand.Parameters.Add("numerotransaccion", PgSqlType.Int).Value = piNumeroTransaccion;
-			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal;
-			object oDisponible = pscCommand.ExecuteScalar();
-			return oDisponible != null && piCantidad <= Convert.ToDecimal(oDisponible);
+			return CantidadesDevueltas.Verificar("cambiosdevolucionesdetalle", piNumeroTransaccion, piCantidad, pConnection, psSucursal);
 		}
 
 		/// <summary>
@@ -120,12 +115,7 @@ namespace Galnelin.Core
 		/// </summary>
 		public void ActualizarCantidades(int piNumeroTransaccion, int piCantidad, PgSqlConnection pConnection, string psSucursal)
 		{
-			PgSqlCommand pscCommand = new PgSqlCommand("update cambiosdevolucionesdetalle set cantidaddevuelta = cantidaddevuelta + :cantidad " +
-				"where numerotransaccion = :numerotransaccion and sucursal = :sucursal", pConnection);
-			pscCommand.Parameters.Add("cantidad", PgSqlType.Numeric).Value = piCantidad;
-			pscCommand.Parameters.Add("numerotransaccion", PgSqlType.Int).Value = piNumeroTransaccion;
-			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal;
-			pscCommand.ExecuteNonQuery();
+			CantidadesDevueltas.Actualizar("cambiosdevolucionesdetalle", piNumeroTransaccion, piCantidad, pConnection, psSucursal);
 		}
 	}
 }

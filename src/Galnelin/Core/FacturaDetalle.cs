@@ -60,16 +60,11 @@ namespace Galnelin.Core
 		}
 
 		/// <summary>
-		/// Whether the quantity can still be returned from the line: what was billed less what was returned of it.
+		/// Whether the quantity can still be returned from the line.
 		/// </summary>
 		public bool VerificarCantidades(int piNumeroTransaccion, int piCantidad, ref PgSqlConnection pConnection, string psSucursal)
 		{
-			PgSqlCommand pscCommand = new PgSqlCommand("select cantidad - cantidaddevuelta from facturasdetalle " +
-				"where numerotransaccion = :numerotransaccion and sucursal = :sucursal", pConnection);
-			pscCommand.Parameters.Add("numerotransaccion", PgSqlType.Int).Value = piNumeroTransaccion;
-			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal;
-			object oDisponible = pscCommand.ExecuteScalar();
-			return oDisponible != null && piCantidad <= Convert.ToDecimal(oDisponible);
+			return CantidadesDevueltas.Verificar("facturasdetalle", piNumeroTransaccion, piCantidad, pConnection, psSucursal);
 		}
 
 		/// <summary>
@@ -77,12 +72,7 @@ namespace Galnelin.Core
 		/// </summary>
 		public void ActualizarCantidades(int piNumeroTransaccion, int piCantidad, PgSqlConnection pConnection, string psSucursal)
 		{
-			PgSqlCommand pscCommand = new PgSqlCommand("update facturasdetalle set cantidaddevuelta = cantidaddevuelta + :cantidad " +
-				"where numerotransaccion = :numerotransaccion and sucursal = :sucursal", pConnection);
-			pscCommand.Parameters.Add("cantidad", PgSqlType.Numeric).Value = piCantidad;
-			pscCommand.Parameters.Add("numerotransaccion", PgSqlType.Int).Value = piNumeroTransaccion;
-			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal;
-			pscCommand.ExecuteNonQuery();
+			CantidadesDevueltas.Actualizar("facturasdetalle", piNumeroTransaccion, piCantidad, pConnection, psSucursal);
 		}
 	}
 }
