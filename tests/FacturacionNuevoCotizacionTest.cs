@@ -181,5 +181,49 @@ namespace Galnelin.Bodega.Tests
 				FacturacionNuevoTest.Cerrar(p);
 			}
 		}
+
+		[Fact]
+		public void RefacturarRechazaLaFacturaDesconocidaLaNoPreAnuladaYLaYaRefacturada()
+		{
+			Factura("T8302", false);
+			Factura("T8303", true);
+			Pantallas.Escalar("update facturas set numero_factura_referencia = 'T8303' where numerofactura = 'T8302'");
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Ferretería Rojas");
+				Refacturar(p, f, "T8399");
+				Refacturar(p, f, "T8302");
+				Refacturar(p, f, "T8303");
+				Assert.Equal(new[] { "El numero de factura ingresado no es correcto!",
+					"Esta factura aun no ha sido pre anulada! Se requiere que la factura se pre-anule para poder efectuar la refactura!",
+					"Esta factura ya fue Refacturada ó tiene una Orden de Trabajo vinculada!" }, p.Mensajes.Select(m => m.Split('|')[0]));
+				Assert.Empty(f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>());
+				FacturacionNuevoTest.Cerrar(p);
+			}
+		}
+
+		[Fact]
+		public void CotizadorRapidoCambiaLaCantidadDeUnaLinea()
+		{
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Rosa Rapida");
+				Linea(p, f, "BUJ-002", 2);
+				Linea(p, f, "FIL-001", 1);
+				Pantallas.EnDialogo<V2.Busqueda.CotizadorRapido.frmCotizadorRapidoProductos>(() => p.Responder(() => Opcion(f, "cotizador_rapido")), d =>
+				{
+					DataGridViewCell dgvcCantidad = d.grdLineas.Rows[1].Cells["cantidad"];
+					dgvcCantidad.Value = 3;
+					typeof(DataGridView).GetMethod("OnCellEndEdit", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+						.Invoke(d.grdLineas, new object[] { new DataGridViewCellEventArgs(dgvcCantidad.ColumnIndex, 1) });
+					((Button)d.Controls.OfType<Button>().Single(b => b.Text == "Aceptar")).PerformClick();
+				});
+				Assert.Empty(p.Mensajes);
+				Assert.Equal("BUJ-002 2 190.00|FIL-001 3 450.00", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>()
+					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["subtotal"].Value)));
+				Assert.Equal(640m, f.cDetalleFactura1.SubTotal);
+				FacturacionNuevoTest.Cerrar(p);
+			}
+		}
 	}
 }
