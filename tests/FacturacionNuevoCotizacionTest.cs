@@ -13,9 +13,10 @@ namespace Galnelin.Bodega.Tests
 	public class FacturacionNuevoCotizacionTest
 	{
 		/// <summary>
-		/// Opens the new billing screen from the menu with the cash customer named and the seller 01-01.
+		/// Opens the new billing screen from the menu with the cash customer named and the seller 01-01; pbLineas, with
+		/// two BUJ-002 and a FIL-001 in its lines.
 		/// </summary>
-		private static frmFacturacion_Nuevo Abrir(Pantallas p, string psNombre)
+		private static frmFacturacion_Nuevo Abrir(Pantallas p, string psNombre, bool pbLineas = false)
 		{
 			frmFacturacion_Nuevo f = null;
 			FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", "Facturación Detalle (Nueva)")));
@@ -25,6 +26,11 @@ namespace Galnelin.Bodega.Tests
 			cOpcionesFactura cOpciones = Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1");
 			cOpciones.txtCodigoVendedor.Text = "01-01";
 			p.Responder(() => cOpciones.txtCodigoVendedor_Validated(cOpciones.txtCodigoVendedor, EventArgs.Empty));
+			if (pbLineas)
+			{
+				Linea(p, f, "BUJ-002", 2);
+				Linea(p, f, "FIL-001", 1);
+			}
 			return f;
 		}
 
@@ -74,9 +80,7 @@ namespace Galnelin.Bodega.Tests
 		{
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Ana Cotiza");
-				Linea(p, f, "BUJ-002", 2);
-				Linea(p, f, "FIL-001", 1);
+				frmFacturacion_Nuevo f = Abrir(p, "Ana Cotiza", true);
 				Assert.Empty(p.Mensajes);
 				Cotizar(p, f);
 				object oNumero = Pantallas.Escalar("select numerocotizacion from cotizaciones where nombrecliente = 'Ana Cotiza'");
@@ -109,8 +113,8 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("ACE-003 3 520.00", r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value);
 				p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = 4; });
 				Cotizar(p, f);
-				Assert.Equal("ACE-003 4.00 2080.00", Pantallas.Escalar("select d.codigoproducto || ' ' || d.cantidad || ' ' || c.subtotal from cotizaciones c " +
-					"join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Luis Call' and c.numerocotizacion <> 'CT801'"));
+				Assert.Equal("ACE-003 4.00 2080.00", Pantallas.Escalar("select string_agg(d.codigoproducto || ' ' || d.cantidad || ' ' || c.subtotal, '|') " +
+					"from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Luis Call' and c.numerocotizacion <> 'CT801'"));
 				FacturacionNuevoTest.Cerrar(p);
 			}
 		}
@@ -207,9 +211,7 @@ namespace Galnelin.Bodega.Tests
 		{
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Rosa Rapida");
-				Linea(p, f, "BUJ-002", 2);
-				Linea(p, f, "FIL-001", 1);
+				frmFacturacion_Nuevo f = Abrir(p, "Rosa Rapida", true);
 				Pantallas.EnDialogo<V2.Busqueda.CotizadorRapido.frmCotizadorRapidoProductos>(() => p.Responder(() => Opcion(f, "cotizador_rapido")), d =>
 				{
 					DataGridViewCell dgvcCantidad = d.grdLineas.Rows[1].Cells["cantidad"];
@@ -222,6 +224,24 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("BUJ-002 2 190.00|FIL-001 3 450.00", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>()
 					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["subtotal"].Value)));
 				Assert.Equal(640m, f.cDetalleFactura1.SubTotal);
+				FacturacionNuevoTest.Cerrar(p);
+			}
+		}
+
+		[Fact]
+		public void TrabajoSugeridoDeUnaOrdenPasaALasLineas()
+		{
+			Pantallas.Escalar("delete from taller.trabajosugerido; update taller.ordentrabajo set cerrada = true");
+			object oOrden = Pantallas.Escalar("insert into taller.ordentrabajo (sucursal, cono, codigovendedor) values ('01', 'C-83', '01-01') returning ordentrabajoid");
+			Pantallas.Escalar("insert into taller.trabajosugerido (ordentrabajoid, codigoproducto, descripcion, cantidadsugerida, precio, en_ordentrabajo) values " +
+				"(:p0, 'ACE-003', 'ACEITE 20W50 GALON', 2, 520, false), (:p0, 'FIL-001', 'FILTRO DE ACEITE', 1, 150, true)", oOrden);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Pedro Taller");
+				Pantallas.EnDialogo<frmBuscarVehiculoTrabajoSugerido>(() => p.Responder(() => Opcion(f, "trabajosugerido")), d => d.AcceptButton.PerformClick());
+				Assert.Empty(p.Mensajes);
+				Assert.Equal("ACE-003 2 520.00", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Where(r => !r.IsAddRow)
+					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value)));
 				FacturacionNuevoTest.Cerrar(p);
 			}
 		}

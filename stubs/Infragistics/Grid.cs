@@ -593,7 +593,7 @@ namespace Infragistics.Win.UltraWinGrid
 				case UltraGridAction.PrevRowFromCell:
 					return this.IrAFila(actual == null ? 0 : actual.RowIndex - 1, actual);
 				case UltraGridAction.LastRowInGrid:
-					return this.IrAFila(base.Rows.Count - 1, actual);
+					return this.IrAFila(base.Rows.Count - (this.ConPlantilla ? 2 : 1), actual);
 			}
 			return false;
 		}
