@@ -35,6 +35,18 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		/// <summary>
+		/// Opens the screen as Abrir does, works it with the steps and closes it with F12.
+		/// </summary>
+		private static void EnPantalla(string psNombre, Action<Pantallas, frmFacturacion_Nuevo> pPasos, bool pbLineas = false)
+		{
+			using (Pantallas p = new Pantallas())
+			{
+				pPasos(p, Abrir(p, psNombre, pbLineas));
+				FacturacionNuevoTest.Cerrar(p);
+			}
+		}
+
+		/// <summary>
 		/// Types a line into the invoice-line grid: the product, then its quantity.
 		/// </summary>
 		private static void Linea(Pantallas p, frmFacturacion_Nuevo f, string psProducto, int piCantidad)
@@ -78,9 +90,8 @@ namespace Galnelin.Bodega.Tests
 		[Fact]
 		public void CotizacionConDosLineasSeGuardaConF5()
 		{
-			using (Pantallas p = new Pantallas())
+			EnPantalla("Ana Cotiza", (p, f) =>
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Ana Cotiza", true);
 				Assert.Empty(p.Mensajes);
 				Cotizar(p, f);
 				object oNumero = Pantallas.Escalar("select numerocotizacion from cotizaciones where nombrecliente = 'Ana Cotiza'");
@@ -88,17 +99,15 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("Ana Cotiza|99887766|340.00|BUJ-002 2.00 95.00,FIL-001 1.00 150.00", Pantallas.Escalar("select c.nombrecliente || '|' || " +
 					"c.celular || '|' || c.subtotal || '|' || string_agg(d.codigoproducto || ' ' || d.cantidad || ' ' || d.precioventa, ',' order by d.codigoproducto) " +
 					"from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Ana Cotiza' group by c.numerocotizacion, c.sucursal"));
-				FacturacionNuevoTest.Cerrar(p);
-			}
+			}, true);
 		}
 
 		[Fact]
 		public void CotizacionRecuperadaMuestraSusLineasYLaNotaYSeGuardaDeNuevo()
 		{
 			Cotizacion("CT801");
-			using (Pantallas p = new Pantallas())
+			EnPantalla("Luis Call", (p, f) =>
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Luis Call");
 				Pantallas.EnDialogo<frmBuscarDocumento>(() => FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => Opcion(f, "recuperarcotizacion"))), d =>
 				{
 					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
@@ -115,8 +124,7 @@ namespace Galnelin.Bodega.Tests
 				Cotizar(p, f);
 				Assert.Equal("ACE-003 4.00 2080.00", Pantallas.Escalar("select string_agg(d.codigoproducto || ' ' || d.cantidad || ' ' || c.subtotal, '|') " +
 					"from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Luis Call' and c.numerocotizacion <> 'CT801'"));
-				FacturacionNuevoTest.Cerrar(p);
-			}
+			});
 		}
 
 		[Fact]
@@ -126,9 +134,8 @@ namespace Galnelin.Bodega.Tests
 			Pantallas.Escalar("delete from lealtad.tarjetas where numerotarjeta = 80201; insert into lealtad.tarjetas values (80201, :p0)", oCliente);
 			Cotizacion("CT802");
 			Pantallas.Escalar("update cotizaciones set cliente_exclusivo_id = :p0 where numerocotizacion = 'CT802'", oCliente);
-			using (Pantallas p = new Pantallas())
+			EnPantalla("Maria Callcenter", (p, f) =>
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Maria Callcenter");
 				CambioDevolucionTest.Dialogos(p, () => Opcion(f, "asignar_cliente_exclusivo"), d =>
 				{
 					UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
@@ -144,8 +151,7 @@ namespace Galnelin.Bodega.Tests
 				Assert.Empty(p.Mensajes);
 				Assert.Equal("ACE-003 3", f.cDetalleFactura1.grdDetalle.Rows[0].Cells["codigoproducto"].Value + " " + f.cDetalleFactura1.grdDetalle.Rows[0].Cells["cantidad"].Value);
 				Assert.Equal("Entregar por la tarde", Pantallas.Control<Control>(p.Principal.MdiChildren.OfType<frmNotaAdicionalCallCenter>().Single(), "lblMensaje").Text);
-				FacturacionNuevoTest.Cerrar(p);
-			}
+			});
 		}
 
 		/// <summary>
@@ -174,16 +180,14 @@ namespace Galnelin.Bodega.Tests
 		public void FacturaPreAnuladaVuelveConSusLineasParaRefacturarse()
 		{
 			Factura("T8301", true);
-			using (Pantallas p = new Pantallas())
+			EnPantalla("Ferretería Rojas", (p, f) =>
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Ferretería Rojas");
 				Refacturar(p, f, "T8301");
 				Assert.Empty(p.Mensajes);
 				Assert.Equal("ACE-003 1 520.00|FIL-001 2 150.00", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>()
 					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value)));
 				Assert.Equal("REFACTURACION - FACTURACION DETALLE", Pantallas.Control<Control>(f, "lblTitulo").Text);
-				FacturacionNuevoTest.Cerrar(p);
-			}
+			});
 		}
 
 		[Fact]
@@ -192,9 +196,8 @@ namespace Galnelin.Bodega.Tests
 			Factura("T8302", false);
 			Factura("T8303", true);
 			Pantallas.Escalar("update facturas set numero_factura_referencia = 'T8303' where numerofactura = 'T8302'");
-			using (Pantallas p = new Pantallas())
+			EnPantalla("Ferretería Rojas", (p, f) =>
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Ferretería Rojas");
 				Refacturar(p, f, "T8399");
 				Refacturar(p, f, "T8302");
 				Refacturar(p, f, "T8303");
@@ -202,16 +205,14 @@ namespace Galnelin.Bodega.Tests
 					"Esta factura aun no ha sido pre anulada! Se requiere que la factura se pre-anule para poder efectuar la refactura!",
 					"Esta factura ya fue Refacturada ó tiene una Orden de Trabajo vinculada!" }, p.Mensajes.Select(m => m.Split('|')[0]));
 				Assert.Empty(f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>());
-				FacturacionNuevoTest.Cerrar(p);
-			}
+			});
 		}
 
 		[Fact]
 		public void CotizadorRapidoCambiaLaCantidadDeUnaLinea()
 		{
-			using (Pantallas p = new Pantallas())
+			EnPantalla("Rosa Rapida", (p, f) =>
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Rosa Rapida", true);
 				Pantallas.EnDialogo<V2.Busqueda.CotizadorRapido.frmCotizadorRapidoProductos>(() => p.Responder(() => Opcion(f, "cotizador_rapido")), d =>
 				{
 					DataGridViewCell dgvcCantidad = d.grdLineas.Rows[1].Cells["cantidad"];
@@ -224,8 +225,7 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("BUJ-002 2 190.00|FIL-001 3 450.00", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>()
 					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["subtotal"].Value)));
 				Assert.Equal(640m, f.cDetalleFactura1.SubTotal);
-				FacturacionNuevoTest.Cerrar(p);
-			}
+			}, true);
 		}
 
 		[Fact]
@@ -235,15 +235,54 @@ namespace Galnelin.Bodega.Tests
 			object oOrden = Pantallas.Escalar("insert into taller.ordentrabajo (sucursal, cono, codigovendedor) values ('01', 'C-83', '01-01') returning ordentrabajoid");
 			Pantallas.Escalar("insert into taller.trabajosugerido (ordentrabajoid, codigoproducto, descripcion, cantidadsugerida, precio, en_ordentrabajo) values " +
 				"(:p0, 'ACE-003', 'ACEITE 20W50 GALON', 2, 520, false), (:p0, 'FIL-001', 'FILTRO DE ACEITE', 1, 150, true)", oOrden);
-			using (Pantallas p = new Pantallas())
+			EnPantalla("Pedro Taller", (p, f) =>
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Pedro Taller");
 				Pantallas.EnDialogo<frmBuscarVehiculoTrabajoSugerido>(() => p.Responder(() => Opcion(f, "trabajosugerido")), d => d.AcceptButton.PerformClick());
 				Assert.Empty(p.Mensajes);
 				Assert.Equal("ACE-003 2 520.00", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Where(r => !r.IsAddRow)
 					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value)));
-				FacturacionNuevoTest.Cerrar(p);
-			}
+			});
+		}
+
+		/// <summary>
+		/// Works the explorer's print or mail item on the quote number and address given, pressing the button named.
+		/// </summary>
+		private static void Enviar(Pantallas p, frmFacturacion_Nuevo f, string psItem, string psNumero, string psCorreo, string psBoton)
+		{
+			Pantallas.EnDialogo<frmEnviarCotizacion>(() => p.Responder(() => Opcion(f, psItem)), d =>
+			{
+				d.txtNumeroCotizacion.Text = psNumero;
+				d.txtCorreo.Text = psCorreo;
+				p.Responder(() => (psBoton == "Imprimir" ? d.cmdImprimir : d.cmdEnviar).PerformClick());
+				d.Close();
+			});
+		}
+
+		[Fact]
+		public void CotizacionSeImprimeDesdeElExplorador()
+		{
+			Cotizacion("CT803");
+			EnPantalla("Luis Call", (p, f) =>
+			{
+				Enviar(p, f, "imprimir", "CT803", "", "Imprimir");
+				Assert.Empty(p.Mensajes);
+				Assert.Contains("ACEITE 20W50 GALON", FacturacionClasicaTest.Impresion("cotizacion-CT803"));
+			});
+		}
+
+		[Fact]
+		public void CotizacionDesconocidaOSinServidorDeCorreoSeAvisa()
+		{
+			Cotizacion("CT804");
+			EnPantalla("Luis Call", (p, f) =>
+			{
+				Enviar(p, f, "imprimir", "CT899", "", "Imprimir");
+				Enviar(p, f, "enviarcorreo", "CT804", "luis@correo.hn", "Enviar");
+				Assert.Equal("No existe la cotización CT899.", p.Mensajes[0].Split('|')[0]);
+				Assert.StartsWith("No se pudo enviar la cotización.\n", p.Mensajes[1]);
+				Assert.Equal(2, p.Mensajes.Count);
+				Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.StartupPath, "CT804.pdf")));
+			});
 		}
 	}
 }
