@@ -284,5 +284,31 @@ namespace Galnelin.Bodega.Tests
 				Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.StartupPath, "CT804.pdf")));
 			});
 		}
+
+		[Fact]
+		public void CotizarSinSubtotalSinVendedorOSinCelularNoGuardaYElCotizadorPideLineas()
+		{
+			EnPantalla("Eva Errores", (p, f) =>
+			{
+				p.Responder(() => Pantallas.Tecla(f, Keys.F5));
+				Linea(p, f, "ACE-003", 1);
+				p.Responder(() => Opcion(f, "cotizador_rapido"));
+				cOpcionesFactura cOpciones = Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1");
+				cOpciones.txtCodigoVendedor.Text = "";
+				Cotizar(p, f);
+				cOpciones.txtCodigoVendedor.Text = "01-01";
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F5), d =>
+				{
+					((frmIngresarTelefono)d).txtTelefono.Text = "9988";
+					p.Responder(() => d.AcceptButton.PerformClick());
+					d.CancelButton.PerformClick();
+				});
+				Assert.Equal(new[] { "El Subtotal debe ser mayor a Cero",
+					"¡No hay productos que operar en el cotizador rapido. Agregue por lo menos 1 producto!",
+					"En este momento no puede Cotizar o Facturar hacen falta algunos datos importantes:",
+					"Ingrese el número celular del cliente (8 dígitos)." }, p.Mensajes.Select(m => m.Split('|', '\n')[0]));
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from cotizaciones where nombrecliente = 'Eva Errores'"));
+			});
+		}
 	}
 }
