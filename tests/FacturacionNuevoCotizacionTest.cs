@@ -278,9 +278,13 @@ namespace Galnelin.Bodega.Tests
 			{
 				Enviar(p, f, "imprimir", "CT899", "", "Imprimir");
 				Enviar(p, f, "enviarcorreo", "CT804", "luis@correo.hn", "Enviar");
+				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtCorreoElectronico.Text = "luis@correo.hn";
+				Linea(p, f, "ACE-003", 1);
+				Cotizar(p, f);
 				Assert.Equal("No existe la cotización CT899.", p.Mensajes[0].Split('|')[0]);
 				Assert.StartsWith("No se pudo enviar la cotización.\n", p.Mensajes[1]);
-				Assert.Equal(2, p.Mensajes.Count);
+				Assert.StartsWith("No se pudo enviar la cotización por email! ", p.Mensajes[4]);
+				Assert.Equal(5, p.Mensajes.Count);
 				Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.StartupPath, "CT804.pdf")));
 			});
 		}
