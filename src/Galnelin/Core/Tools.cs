@@ -24,17 +24,20 @@ namespace Galnelin.Core
 			return Convert.ToDateTime(pscCommand.ExecuteScalar());
 		}
 
+		/// <summary>
+		/// How a sale is paid, by the codes of the billing header's payment form and of <c>facturas.formapago</c>.
+		/// </summary>
 		public enum TiposPago
 		{
+			NoDefinido,
 			Efectivo,
 			Cheque,
 			TarjetaCredito,
+			TarjetaExtraFinanciamiento,
 			Credito,
 			Zeta,
 			Factura,
 			TarjetaDebito,
-			TarjetaExtraFinanciamiento,
-			NoDefinido,
 			Contado
 		}
 
@@ -64,11 +67,12 @@ namespace Galnelin.Core
 		}
 
 		/// <summary>
-		/// The price list a sale is billed at: retail, fleet or wholesale.
+		/// The price list a sale is billed at: retail, fleet or wholesale, by the codes of <c>clientes.tipofacturacion</c>;
+		/// 0 is none assigned.
 		/// </summary>
 		public enum TipoFacturacion
 		{
-			Detallista,
+			Detallista = 1,
 			Flota,
 			Mayorista,
 			Cliente,
