@@ -1463,3 +1463,8 @@ create function autorizaciones_precio.determina_descuento_obligatorio(p_codigopr
 	returns table (descuento_obligatorio_aprobado numeric, aplica_descuento_obligatorio_contado boolean, aplica_descuento_obligatorio_credito boolean) as $$
 	select 0::numeric, false, false where false;
 $$ language sql;
+
+-- New billing: invoice (issue 8, session 2)
+-- The bank and the months of an invoice paid with extra financing (0 for none).
+alter table facturas add column codigoemisor_extrafinanciamiento int not null default 0,
+	add column meses_extrafinanciamiento int not null default 0;

@@ -139,12 +139,18 @@ namespace Galnelin.Bodega.Tests
 			}
 		}
 
+		/// <summary>
+		/// Closes the screens left open, answering the boxes their closing shows (a field's validation).
+		/// </summary>
 		public void Dispose()
 		{
-			foreach (Form fForm in this.Principal.MdiChildren)
+			this.Responder(() =>
 			{
-				fForm.Close();
-			}
+				foreach (Form fForm in this.Principal.MdiChildren)
+				{
+					fForm.Close();
+				}
+			});
 			this.Principal.Close();
 			this.Principal.Dispose();
 		}

@@ -109,10 +109,12 @@ namespace Galnelin.Core
 			PgSqlCommand pscCommand = this.Comando("insert into facturas (numerofactura, sucursal, tipofactura, fechaemision, codigocliente, cuentacredito, " +
 				"nombrecliente, subtotal, descuento, impuesto, total, nula, tipofacturacion, ordencompra, ordentrabajo, carnetexoneracion, " +
 				"tipodocumentoexonerado, diascredito, fechavencimiento, numerocotizacion, observaciones, atencion, formapago, telefono1, telefono2, fax, " +
-				"celular, correoelectronico) values (:numerofactura, :sucursal, :tipofactura, :fechaemision, :codigocliente, :cuentacredito, " +
-				":nombrecliente, :subtotal, :descuento, :impuesto, :total, :nula, :tipofacturacion, :ordencompra, :ordentrabajo, :carnetexoneracion, " +
-				":tipodocumentoexonerado, :diascredito, :fechavencimiento, :numerocotizacion, :observaciones, :atencion, :formapago, :telefono1, " +
-				":telefono2, :fax, :celular, :correoelectronico)", ptTransaccion);
+				"celular, correoelectronico, codigovendedor, rtn_cliente, es_ccp, cliente_experto_id, cliente_exclusivo_id, numero_factura_referencia, " +
+				"codigoemisor_extrafinanciamiento, meses_extrafinanciamiento) values (:numerofactura, :sucursal, :tipofactura, :fechaemision, " +
+				":codigocliente, :cuentacredito, :nombrecliente, :subtotal, :descuento, :impuesto, :total, :nula, :tipofacturacion, :ordencompra, " +
+				":ordentrabajo, :carnetexoneracion, :tipodocumentoexonerado, :diascredito, :fechavencimiento, :numerocotizacion, :observaciones, " +
+				":atencion, :formapago, :telefono1, :telefono2, :fax, :celular, :correoelectronico, :codigovendedor, :rtn_cliente, :es_ccp, " +
+				":cliente_experto_id, :cliente_exclusivo_id, :numero_factura_referencia, :codigoemisor, :meses)", ptTransaccion);
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 			pscCommand.Parameters.Add("tipofactura", PgSqlType.Int).Value = this.TipoFactura;
@@ -141,6 +143,14 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("fax", PgSqlType.VarChar).Value = this.Fax;
 			pscCommand.Parameters.Add("celular", PgSqlType.VarChar).Value = this.Celular;
 			pscCommand.Parameters.Add("correoelectronico", PgSqlType.VarChar).Value = this.CorreoElectronico;
+			pscCommand.Parameters.Add("codigovendedor", PgSqlType.VarChar).Value = this.sCodigoVendedor;
+			pscCommand.Parameters.Add("rtn_cliente", PgSqlType.VarChar).Value = this.RTN_Cliente;
+			pscCommand.Parameters.Add("es_ccp", PgSqlType.Boolean).Value = this.Es_CCP;
+			pscCommand.Parameters.Add("cliente_experto_id", PgSqlType.Int).Value = this.Cliente_Experto_ID;
+			pscCommand.Parameters.Add("cliente_exclusivo_id", PgSqlType.Int).Value = this.Cliente_Exclusivo_ID;
+			pscCommand.Parameters.Add("numero_factura_referencia", PgSqlType.VarChar).Value = this.Numero_Factura_Referencia;
+			pscCommand.Parameters.Add("codigoemisor", PgSqlType.Int).Value = this.CodigoEmisorExtraFinanciamiento;
+			pscCommand.Parameters.Add("meses", PgSqlType.Int).Value = this.NumMesesExtraF;
 			pscCommand.ExecuteNonQuery();
 			this.Detalle.Insertar(this.NumeroFactura, this.Sucursal, ptTransaccion);
 			if (this.TipoFactura == 2)
@@ -524,7 +534,8 @@ namespace Galnelin.Core
 
 		/// <summary>
 		/// Whether the identification the fiscal rules ask for is there: above the amount a final consumer may be billed
-		/// without it (appSettings MontoMaximoConsumidorFinal), a name and a number; a message says what is missing.
+		/// without it (appSettings MontoMaximoConsumidorFinal), a name and a number; a message says what is missing. The
+		/// name and number become the invoice's fiscal name and RTN.
 		/// </summary>
 		public bool ValidarRequisitosDEI(decimal pdMonto, string psIdentificacion, object pTipoIdentificacion, string psNombre)
 		{
@@ -533,6 +544,8 @@ namespace Galnelin.Core
 			this.CambiosFiscales_NumeroIdentificacionCliente = (psIdentificacion ?? "").Trim();
 			this.CambiosFiscales_TipoDocumentoCliente = pTipoIdentificacion == null || pTipoIdentificacion == DBNull.Value ? 0 : Convert.ToInt32(pTipoIdentificacion);
 			this.CambiosFiscales_NombreyApellidoCliente = (psNombre ?? "").Trim();
+			this.NombreCliente = this.CambiosFiscales_NombreyApellidoCliente;
+			this.RTN_Cliente = this.CambiosFiscales_NumeroIdentificacionCliente;
 			if (pdMonto > dMaximo && (this.CambiosFiscales_NumeroIdentificacionCliente == "" || this.CambiosFiscales_NombreyApellidoCliente == ""))
 			{
 				System.Windows.Forms.MessageBox.Show("Una factura de más de " + dMaximo.ToString("#,##0.00") + " necesita el nombre y la identificación del cliente.",

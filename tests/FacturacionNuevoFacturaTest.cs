@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Galnelin.Bodega.V2.Facturacion.Components;
+using Galnelin.Bodega.V2.Facturacion.Forms;
+using Galnelin.Core.Facturacion.Formas;
+using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinGrid;
+using Xunit;
+
+namespace Galnelin.Bodega.Tests
+{
+	[Collection("Pantallas")]
+	public class FacturacionNuevoFacturaTest
+	{
+		/// <summary>
+		/// Runs the action, working each modal dialog it opens with the handler given for its type, once; the
+		/// loyalty-card dialog the screen opens by itself is closed with no card passed.
+		/// </summary>
+		private static void Dialogos(Action pAccion, params KeyValuePair<Type, Action<Form>>[] pManejadores)
+		{
+			HashSet<Form> hVistos = new HashSet<Form>();
+			Timer tTimer = new Timer { Interval = 50 };
+			tTimer.Tick += (sender, e) =>
+			{
+				foreach (Form d in Application.OpenForms.Cast<Form>().Where(d => d.Modal && hVistos.Add(d)).ToList())
+				{
+					KeyValuePair<Type, Action<Form>> kvManejador = pManejadores.FirstOrDefault(m => m.Key == d.GetType());
+					tTimer.Stop();
+					if (kvManejador.Value != null)
+					{
+						kvManejador.Value(d);
+					}
+					else if (d is frmDeslizarTarjeta)
+					{
+						d.Close();
+					}
+					else
+					{
+						hVistos.Remove(d);
+					}
+					tTimer.Start();
+				}
+			};
+			tTimer.Start();
+			try
+			{
+				pAccion();
+			}
+			finally
+			{
+				tTimer.Dispose();
+			}
+		}
+
+		private static KeyValuePair<Type, Action<Form>> En<T>(Action<T> pAccion) where T : Form
+		{
+			return new KeyValuePair<Type, Action<Form>>(typeof(T), d => pAccion((T)d));
+		}
+
+		/// <summary>
+		/// Opens the screen from the main menu and identifies the customer by name in the header.
+		/// </summary>
+		private static frmFacturacion_Nuevo Abrir(Pantallas p, string psNombre)
+		{
+			frmFacturacion_Nuevo f = null;
+			Dialogos(() => p.Responder(() => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", "Facturación Detalle (Nueva)")));
+			cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+			cEncabezado.txtNombreCliente.Text = psNombre;
+			Dialogos(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente,
+				new System.ComponentModel.CancelEventArgs())), En<frmBuscarClientesCredito>(d => d.Seleccionar(0)));
+			Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1").txtCodigoVendedor.Text = "01-01";
+			return f;
+		}
+
+		private static void Linea(Pantallas p, frmFacturacion_Nuevo f, string psCodigo, int piCantidad)
+		{
+			UltraGrid grdDetalle = f.cDetalleFactura1.grdDetalle;
+			UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
+			p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = psCodigo; });
+			r = grdDetalle.Rows[grdDetalle.Rows.Count - 1];
+			p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = piCantidad; });
+		}
+
+		/// <summary>
+		/// Cash invoice of two lines: F9, Yes, Efectivo in the payment choice, F5 (cash side) in the counter
+		/// confirmation and Yes.
+		/// </summary>
+		private static string FacturarContado(Pantallas p, frmFacturacion_Nuevo f)
+		{
+			Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
+				En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdEfectivo").PerformClick()),
+				En<frmConfirmacionFacturaMostrador>(d => Pantallas.Tecla(d, Keys.F5)));
+			return p.Mensajes.Last().Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+		}
+
+		private static void Cerrar(Pantallas p, frmFacturacion_Nuevo f)
+		{
+			p.Responder(() => Pantallas.Tecla(f, Keys.F12));
+			Assert.True(f.IsDisposed);
+		}
+
+		[Fact]
+		public void FacturaDeContadoDeDosLineasPorLaConfirmacionDelMostrador()
+		{
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Juan Pérez");
+				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
+				Linea(p, f, "FIL-001", 2);
+				Linea(p, f, "BUJ-002", 1);
+				string sFactura = FacturarContado(p, f);
+
+				Assert.Equal(new[] { "¿Esta seguro que desea facturar los productos actuales?", "Desea generar la factura?" },
+					p.Mensajes.Take(2).Select(m => m.Split('|')[0]));
+				Assert.Equal("1|1|99X-99|Juan Pérez|01-01|Detallista|395.00|59.25|454.25", Pantallas.Escalar("select tipofactura || '|' || formapago || '|' || " +
+					"codigocliente || '|' || nombrecliente || '|' || codigovendedor || '|' || tipofacturacion || '|' || subtotal || '|' || impuesto || '|' || total " +
+					"from facturas where numerofactura = :p0", sFactura));
+				Assert.Equal("BUJ-002 1.00 95.00, FIL-001 2.00 150.00", Pantallas.Escalar("select string_agg(codigoproducto || ' ' || cantidad || ' ' || precioventa, ', ' " +
+					"order by codigoproducto) from facturasdetalle where numerofactura = :p0", sFactura));
+				Assert.Equal("01-01 7.11", Pantallas.Escalar("select codigovendedor || ' ' || comision from comisionvendedores where numerofactura = :p0", sFactura));
+				Assert.Equal(0, f.cDetalleFactura1.grdDetalle.Rows.Count);
+				Cerrar(p, f);
+			}
+		}
+	}
+}
