@@ -124,5 +124,39 @@ namespace Galnelin.Bodega.Tests
 				Cerrar(p, f);
 			}
 		}
+
+		[Fact]
+		public void FacturaConExtraFinanciamientoPorElLadoDeTarjetaDeLaConfirmacion()
+		{
+			Pantallas.Escalar("insert into emisores_extra_financiamiento values (71, 'BANCO DEL NORTE') on conflict do nothing; " +
+				"insert into extrafinanciamiento_planes values ('01', 'BANCO DEL NORTE', 12, 3.5) on conflict do nothing");
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Ana López");
+				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
+				Linea(p, f, "ACE-003", 1);
+				frmConfirmacionFacturaMostrador fConfirmacion = null;
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
+					En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdExtraFinanciamiento").PerformClick()),
+					En<frmCambiarFormaPago>(d =>
+					{
+						Pantallas.Control<UltraCombo>(d, "cbxEmisorExtraF").Value = 71;
+						Pantallas.Control<UltraCombo>(d, "cbxPlazos").Value = 3.5m;
+						Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
+					}),
+					En<frmConfirmacionFacturaMostrador>(d =>
+					{
+						fConfirmacion = d;
+						Pantallas.Tecla(d, Keys.F8);
+					}));
+
+				Assert.Equal("Factura Extra Financiamiento [ F8 ]|1", Pantallas.Control<UltraButton>(fConfirmacion, "cmdFacturaNueva").Text + "|" +
+					fConfirmacion.dsCotizacion2.cotizacionesdetalle.Rows.Count);
+				string sFactura = p.Mensajes.Last().Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+				Assert.Equal("1|4|71|12|Ana López|598.00", Pantallas.Escalar("select tipofactura || '|' || formapago || '|' || codigoemisor_extrafinanciamiento || " +
+					"'|' || meses_extrafinanciamiento || '|' || nombrecliente || '|' || total from facturas where numerofactura = :p0", sFactura));
+				Cerrar(p, f);
+			}
+		}
 	}
 }

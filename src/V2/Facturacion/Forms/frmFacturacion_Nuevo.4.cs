@@ -409,9 +409,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                                 break;
                                             case TiposPago.TarjetaExtraFinanciamiento:
                                                 factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.ACREDITO;
-                                                this.cEncabezadoFactura2.cmbFormaPago.Value = (object)4;
                                                 this.cEncabezadoFactura2.CodigoEmisorExtraF = factura2.CodigoEmisorExtraFinanciamiento = confirmacionFacturaMostrador.ExtraFinanciamiento_CodigoBancoSeleccionado;
                                                 this.cEncabezadoFactura2.NumMeses = factura2.NumMesesExtraF = confirmacionFacturaMostrador.ExtraFinanciamiento_PlazoMeses;
+                                                this.cEncabezadoFactura2.cmbFormaPago.Value = (object)4;
                                                 break;
                                         }
                                         // The detail rows are replaced with the rows from the
