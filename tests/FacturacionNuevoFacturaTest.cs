@@ -158,5 +158,37 @@ namespace Galnelin.Bodega.Tests
 				Cerrar(p, f);
 			}
 		}
+
+		[Fact]
+		public void FacturaDeCreditoSobreElLimiteAutorizadaEnLaConsultaDeSaldos()
+		{
+			Pantallas.Escalar("insert into clientes (codigocliente, primernombre, primerapellido) values ('2081', 'Ferreteria', 'El Pino') on conflict do nothing; " +
+				"insert into clientescredito (cuentacredito, codigocliente, nombre, codigociudad, limitecredito, diasplazo) " +
+				"values ('CR-2081', '2081', 'FERRETERIA EL PINO', '01', 100, 30) on conflict do nothing; " +
+				"delete from movimientosclientes where cuentacredito = 'CR-2081'; insert into movimientosclientes (sucursal, numerodocumento, " +
+				"numerodocumentoref, tipodocumento, cuentacredito, cargo, numeroorden, fecha, fechavencimiento) values ('01', 'T81', 'T81', 'FAC', 'CR-2081', 50, " +
+				"'OC-80', now(), now() + interval '30 days')");
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "FERRETERIA EL PINO");
+				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtOrdenCompra.Text = "OC-81";
+				Linea(p, f, "FIL-001", 1);
+				string sSaldos = null;
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes),
+					En<frmConsultaSaldosClientesCreditoParaAutorizacion>(d =>
+					{
+						UltraGridRow r = Pantallas.Control<UltraGrid>(d, "grdDetalle").Rows[0];
+						sSaldos = r.Cells["cuentacredito"].Value + " " + r.Cells["limitecredito"].Value;
+						Pantallas.Control<UltraButton>(d, "cmdAutorizar").PerformClick();
+					}));
+
+				Assert.Equal("CR-2081 100.00", sSaldos);
+				string sFactura = p.Mensajes.Last().Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+				Assert.Equal("2|2081|CR-2081|OC-81|172.50|FAC 172.50 OC-81", Pantallas.Escalar("select f.tipofactura || '|' || f.codigocliente || '|' || " +
+					"f.cuentacredito || '|' || f.ordencompra || '|' || f.total || '|' || m.tipodocumento || ' ' || m.cargo || ' ' || m.numeroorden " +
+					"from facturas f join movimientosclientes m on m.numerodocumento = f.numerofactura where f.numerofactura = :p0", sFactura));
+				Cerrar(p, f);
+			}
+		}
 	}
 }

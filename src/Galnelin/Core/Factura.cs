@@ -528,6 +528,7 @@ namespace Galnelin.Core
 				psCarnetExoneracion, pTipoDocumentoExonerado, pdFechaEmision, piDiasCredito, pdSubTotal, pdDescuento, pdImpuesto, pdTotal,
 				psNumeroCotizacion, psObservaciones, pbNula, psAtencion, piFormaPago, psTelefono1, psTelefono2, psFax, psCelular,
 				string.IsNullOrEmpty(psCorreoElectronico) ? psEmail : psCorreoElectronico, pDetalle);
+			this.Tipo_Factura = piTipoFactura == 2 ? Tipo_Factura_.Credito : Tipo_Factura_.Consumidor_Final;
 			this.NumMesesExtraF = piNumMesesExtraF;
 			this.CodigoEmisorExtraFinanciamiento = piCodigoEmisorExtraF;
 		}
