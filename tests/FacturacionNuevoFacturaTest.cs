@@ -6,6 +6,7 @@ using Galnelin.Bodega.V2.Facturacion.Components;
 using Galnelin.Bodega.V2.Facturacion.Forms;
 using Galnelin.Core.Facturacion.Formas;
 using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
@@ -92,7 +93,7 @@ namespace Galnelin.Bodega.Tests
 			Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
 				En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdEfectivo").PerformClick()),
 				En<frmConfirmacionFacturaMostrador>(d => Pantallas.Tecla(d, Keys.F5)));
-			return p.Mensajes.Last().Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+			return p.Mensajes.Last(m => m.StartsWith("Se ha creado la Factura No. ")).Split('|')[0].Replace("Se ha creado la Factura No. ", "");
 		}
 
 		private static void Cerrar(Pantallas p, frmFacturacion_Nuevo f)
@@ -187,6 +188,44 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("2|2081|CR-2081|OC-81|172.50|FAC 172.50 OC-81", Pantallas.Escalar("select f.tipofactura || '|' || f.codigocliente || '|' || " +
 					"f.cuentacredito || '|' || f.ordencompra || '|' || f.total || '|' || m.tipodocumento || ' ' || m.cargo || ' ' || m.numeroorden " +
 					"from facturas f join movimientosclientes m on m.numerodocumento = f.numerofactura where f.numerofactura = :p0", sFactura));
+				Cerrar(p, f);
+			}
+		}
+
+		[Fact]
+		public void TarjetaDeClienteExclusivoTecleadaMuestraSuResumenYLaFacturaLoLleva()
+		{
+			int iCliente = Convert.ToInt32(Pantallas.Escalar("delete from lealtad.tarjetas where numerotarjeta = 8101; " +
+				"insert into lealtad.clientes (nombres, apellido1, tipo_cliente) values ('PEDRO', 'MARTINEZ', 1) returning clienteid"));
+			Pantallas.Escalar("insert into lealtad.tarjetas values (8101, :p0)", iCliente);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Pedro Martínez");
+				Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
+				List<string> lTarjetas = new List<string>();
+				Dialogos(() => p.Responder(() => uExplorer.Controls.OfType<Button>().Single(b => b.Name == "asignar_cliente_exclusivo").PerformClick()),
+					En<frmDeslizarTarjeta>(d =>
+					{
+						lTarjetas.Add(d.Text);
+						if (lTarjetas.Count > 1)
+						{
+							d.Close();
+							return;
+						}
+						UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
+						txtNumeroTarjeta.Text = "8101";
+						Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+					}));
+
+				Assert.Equal(new[] { "Cliente Exclusivo.", "Cliente Experto." }, lTarjetas.Select(t => t.Substring(t.LastIndexOf('-') + 2)));
+				frmResumenDatosClienteLealtad fResumen = p.Principal.MdiChildren.OfType<frmResumenDatosClienteLealtad>().Single();
+				Assert.Equal("PEDRO MARTINEZ|Exclusivos Club", Pantallas.Control<Control>(fResumen, "lblNombreClienteTipoCliente").Text + "|" +
+					Pantallas.Control<Control>(fResumen, "lblTipoCliente").Text);
+				Assert.Equal(iCliente, Convert.ToInt32(Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtClienteExclusivo.Value));
+				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
+				Linea(p, f, "BUJ-002", 2);
+				string sFactura = FacturarContado(p, f);
+				Assert.Equal(iCliente, Pantallas.Escalar("select cliente_exclusivo_id from facturas where numerofactura = :p0", sFactura));
 				Cerrar(p, f);
 			}
 		}

@@ -269,10 +269,18 @@ namespace Infragistics.Win.UltraWinGrid
 			return this.cells.TryGetValue(columna, out celda) ? celda : null;
 		}
 
+		/// <summary>
+		/// An unbound cell's value; one never set reads the column's DefaultCellValue, false for a check column.
+		/// </summary>
 		internal object Suelto(string columna)
 		{
 			object valor;
-			return this.sueltos.TryGetValue(columna, out valor) ? valor : DBNull.Value;
+			if (this.sueltos.TryGetValue(columna, out valor))
+			{
+				return valor;
+			}
+			UltraGridColumn ugcColumna = this.row.Band.Columns.Exists(columna) ? this.row.Band.Columns[columna] : null;
+			return ugcColumna == null ? DBNull.Value : ugcColumna.DefaultCellValue ?? (ugcColumna.DataType == typeof(bool) ? (object)false : DBNull.Value);
 		}
 
 		internal void Guardar(string columna, object valor)

@@ -29,10 +29,10 @@ namespace Galnelin.Core
 		public string PrimerApellido { get; private set; }
 		public string SegundoApellido { get; private set; }
 		public string Telefono1 { get; private set; }
-		public string Telefono2 { get; private set; }
-		public string Fax { get; private set; }
+		public string Telefono2 { get; private set; } = "";
+		public string Fax { get; private set; } = "";
 		public string Celular { get; private set; }
-		public string CorreoElectronico { get; private set; }
+		public string CorreoElectronico { get; private set; } = "";
 
 		/// <summary>
 		/// Reads the customer, table <c>clientes</c>.
