@@ -229,5 +229,30 @@ namespace Galnelin.Bodega.Tests
 				Cerrar(p, f);
 			}
 		}
+
+		[Fact]
+		public void F4MuestraLosDatosRealesF8EmpiezaDeNuevoYF12Cierra()
+		{
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Luis Reyes");
+				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
+				Linea(p, f, "FIL-001", 1);
+				string sDatos = null;
+				Dialogos(() => p.Responder(() => Pantallas.Evento(f.cDetalleFactura1.grdDetalle, "KeyDown", new KeyEventArgs(Keys.F4))),
+					En<frmDatosReales>(d =>
+					{
+						sDatos = string.Join(" ", new[] { "txtSubtotal", "txtDescuento", "txtImpuesto", "txtTotal" }.Select(c => Pantallas.Control<UltraCurrencyEditor>(d, c).Value));
+						Pantallas.Control<UltraButton>(d, "cmdCerrar").PerformClick();
+					}));
+				Assert.Equal("150.00 0.00 22.50 172.50", sDatos);
+
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F8), DialogResult.Yes));
+				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+				Assert.Equal("Esta seguro que desea borrar el contenido actual y crear una cotización/factura nueva?.", p.Mensajes.Last().Split('|')[0]);
+				Assert.Equal("0||0.00", f.cDetalleFactura1.grdDetalle.Rows.Count + "|" + cEncabezado.txtNombreCliente.Text + "|" + f.cDetalleFactura1.Total);
+				Cerrar(p, f);
+			}
+		}
 	}
 }
