@@ -254,5 +254,38 @@ namespace Galnelin.Bodega.Tests
 				Cerrar(p, f);
 			}
 		}
+
+		[Fact]
+		public void CambiarTipoDeFacturaDelExploradorYCambiarNombreConF7()
+		{
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Rosa Díaz");
+				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+				cEncabezado.cmbFormaPago.Value = 1;
+				Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
+				Dialogos(() => p.Responder(() => uExplorer.Controls.OfType<Button>().Single(b => b.Name == "cambiar_tipo_factura").PerformClick()),
+					En<frmCambiarTipoFactura>(d =>
+					{
+						Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
+						d.cbxForma.Value = 3;
+						Pantallas.Control<UltraComboEditor>(d, "cbxTipo").Value = 1;
+						Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
+					}));
+				Assert.Equal("Debe selecciona la nueva forma de pago y tipo de factura.", p.Mensajes.Single().Split('|')[0]);
+				Assert.Equal("3|1", cEncabezado.FormaPago + "|" + cEncabezado.TipoPago);
+
+				Pantallas.Evento(cEncabezado, "Leave");
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F7)),
+					En<frmOpcionSeleccionCambiarNombre>(d => Pantallas.Control<UltraButton>(d, "cmdCambiarNombreFactura").PerformClick()),
+					En<frmCambioNombreCliente>(d =>
+					{
+						d.txtNombreCliente.Text = "Rosa María Díaz";
+						Pantallas.Control<Button>(d, "cmdAceptar").PerformClick();
+					}));
+				Assert.Equal("Rosa María Díaz", cEncabezado.txtNombreCliente.Text);
+				Cerrar(p, f);
+			}
+		}
 	}
 }

@@ -631,6 +631,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
                 AlertasSistema.Error("Debe selecciona la nueva forma de pago y tipo de factura.");
 
+                base.DialogResult = DialogResult.None;
+
                 this.cbxForma.Focus();
 
             }
