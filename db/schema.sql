@@ -1476,3 +1476,8 @@ $$ language sql stable;
 create function ft_recuperar_detalle_factura(p_numero_factura varchar) returns table (codigoproducto varchar, cantidad int) as $$
 	select d.codigoproducto, d.cantidad::int from facturasdetalle d where d.numerofactura = p_numero_factura order by d.numerotransaccion;
 $$ language sql stable;
+
+-- New billing: invoice (issue 8, session 2)
+-- The bank and the months of an invoice paid with extra financing (0 for none).
+alter table facturas add column codigoemisor_extrafinanciamiento int not null default 0,
+	add column meses_extrafinanciamiento int not null default 0;
