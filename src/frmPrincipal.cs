@@ -73,6 +73,8 @@ namespace Galnelin.Bodega
 				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Detallista, this.ulUsuario));
 			this.Agregar("Devoluciones", "Cambio/Devolución", () => new frmCambioDevolucion(this.pscConnection, this.sSucursal, Tools.TipoFacturacion.Detallista,
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
+			this.Agregar("Facturación", "Televentas", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo_Televendedores(this.pscConnection, this.sSucursal,
+				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Detallista, null, this.ulUsuario));
 			this.Agregar("Facturación", "Televentas por Ticket", () => this.AbrirTicketTeleventas());
 			this.Agregar("Facturación", "Venta Rápida Expocentro", () => new V2.Facturacion.Forms.frmFacturacionExpocentro(this.pscConnection,
 				this.ulUsuario.CodigoEmpleado, this.sSucursal));

@@ -60,6 +60,23 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void SinTicketNuevoYCerrar()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				Encabezado(f).txtNombreCliente.Text = "Pedro Perez";
+				Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaTaller>(() => Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaMiembroTaller>(
+					() => p.Responder(() => Pantallas.Tecla(f, Keys.F8), DialogResult.Yes), d => d.Close()), d => d.Close());
+				Assert.Equal("", Encabezado(f).txtNombreCliente.Text);
+				Assert.StartsWith("Esta seguro que desea borrar", p.Mensajes.Single());
+				Assert.True(Pantallas.Control<UltraButton>(f, "cmdNuevo").Visible);
+				p.Responder(() => Pantallas.Tecla(f, Keys.F12));
+				Assert.Empty(p.Principal.MdiChildren);
+			});
+		}
+
+		[Fact]
 		public void CotizadorRapidoSinProductosYLealtadSoloEnDetalle()
 		{
 			object oTicket = Pantallas.Escalar("insert into televentas.ticket (sucursal, codigovendedor) values ('01', '01-01') returning ticketid");

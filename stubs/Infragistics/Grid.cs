@@ -977,7 +977,7 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnCellLeave(DataGridViewCellEventArgs e)
 		{
 			base.OnCellLeave(e);
-			if (this.BeforeCellDeactivate != null && this.eventManager.AllEventsEnabled && this.Celda(e.RowIndex, e.ColumnIndex) != null)
+			if (this.BeforeCellDeactivate != null && !this.enlazando && this.eventManager.AllEventsEnabled && this.Celda(e.RowIndex, e.ColumnIndex) != null)
 			{
 				this.BeforeCellDeactivate(this, new CancelEventArgs());
 			}
@@ -1011,6 +1011,21 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnVisibleChanged(EventArgs e)
 		{
 			this.SinActivar(() => base.OnVisibleChanged(e));
+		}
+
+		/// <summary>
+		/// The grid is activated through its form, which keeps the focus where a control fails its validation: Mono's
+		/// user control would name that control, which is not its own, as its active control and throw on its next focus.
+		/// </summary>
+		protected override void Select(bool directed, bool forward)
+		{
+			Form fForm = this.FindForm();
+			if (fForm == null || fForm.ActiveControl == null || fForm.ActiveControl.Contains(this))
+			{
+				base.Select(directed, forward);
+				return;
+			}
+			fForm.ActiveControl = this;
 		}
 
 		private void SinActivar(Action pAccion)
