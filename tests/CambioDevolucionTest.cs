@@ -42,7 +42,7 @@ namespace Galnelin.Bodega.Tests
 		/// <summary>
 		/// Runs the action answering its message boxes Yes and working the dialogs it opens, in turn, with the steps.
 		/// </summary>
-		private static void Dialogos(Pantallas p, Action pAccion, params Action<Form>[] pPasos)
+		internal static void Dialogos(Pantallas p, Action pAccion, params Action<Form>[] pPasos)
 		{
 			int iPaso = 0;
 			HashSet<Form> hsVistos = new HashSet<Form>();

@@ -16,7 +16,7 @@ namespace Galnelin.Bodega.Tests
 		/// Runs the action, closing each loyalty-card dialog it opens with no card passed and taking the first credit
 		/// account each customer search lists.
 		/// </summary>
-		private static void SinTarjeta(Action pAccion)
+		internal static void SinTarjeta(Action pAccion)
 		{
 			Timer tTimer = new Timer { Interval = 50 };
 			tTimer.Tick += (sender, e) =>
@@ -44,7 +44,7 @@ namespace Galnelin.Bodega.Tests
 		/// <summary>
 		/// Closes the billing screens with F12, as the user does.
 		/// </summary>
-		private static void Cerrar(Pantallas p)
+		internal static void Cerrar(Pantallas p)
 		{
 			foreach (frmFacturacion_Nuevo f in p.Principal.MdiChildren.OfType<frmFacturacion_Nuevo>().ToList())
 			{
@@ -53,7 +53,7 @@ namespace Galnelin.Bodega.Tests
 			Assert.Empty(p.Principal.MdiChildren.OfType<frmFacturacion_Nuevo>());
 		}
 
-		private static void Nombre(Pantallas p, cEncabezadoFactura cEncabezado, string psNombre)
+		internal static void Nombre(Pantallas p, cEncabezadoFactura cEncabezado, string psNombre)
 		{
 			cEncabezado.txtNombreCliente.Text = psNombre;
 			SinTarjeta(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente,

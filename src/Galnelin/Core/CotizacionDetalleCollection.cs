@@ -196,7 +196,9 @@ namespace Galnelin.Core
 			this.dtDetalle.Rows.Add(pDetalle.Fila.ItemArray);
 			this.alElementos.Add(new CotizacionDetalle(this.pscConnection, this.dtDetalle.Rows[this.dtDetalle.Rows.Count - 1])
 			{
-				OperacionSql = pDetalle.OperacionSql
+				OperacionSql = pDetalle.OperacionSql,
+				Sucursal = pDetalle.Sucursal,
+				Producto = pDetalle.Producto
 			});
 		}
 	}
