@@ -6,6 +6,7 @@ using Galnelin.Bodega.V2.Facturacion.Components;
 using Galnelin.Bodega.V2.Facturacion.Forms;
 using Galnelin.Core.InputBoxD;
 using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
 namespace Galnelin.Bodega.Tests
@@ -57,6 +58,57 @@ namespace Galnelin.Bodega.Tests
 		{
 			Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
 			p.Responder(() => uExplorer.Controls.OfType<Button>().Single(b => b.Name == psClave).PerformClick());
+		}
+
+		/// <summary>
+		/// Opens the telesales screen without a ticket with the customer named, paid cash, and the telesales seller 01-07.
+		/// </summary>
+		private static frmFacturacion_Nuevo_Televendedores Abrir(Pantallas p, string psNombre)
+		{
+			Pantallas.Escalar("insert into vendedores (codigovendedor, nombre, sucursal, fechaingreso, es_vendedor_virtual) values ('01-07', 'Tele Venta', '01', " +
+				"now(), true) on conflict do nothing");
+			frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+			cEncabezadoFactura_Televendedores cEncabezado = Encabezado(f);
+			cEncabezado.txtNombreCliente.Text = psNombre;
+			FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente, new CancelEventArgs())));
+			p.Responder(() => cEncabezado.cmbFormaPago.Value = 1);
+			Opciones(f).txtCodigoVendedor.Text = "01-07";
+			p.Responder(() => Opciones(f).txtCodigoVendedor_Validated(Opciones(f).txtCodigoVendedor, EventArgs.Empty));
+			return f;
+		}
+
+		/// <summary>
+		/// Types a line into the invoice-line grid: the product, then its quantity.
+		/// </summary>
+		private static void Linea(Pantallas p, frmFacturacion_Nuevo_Televendedores f, string psProducto, int piCantidad)
+		{
+			UltraGrid grdDetalle = f.cDetalleFactura1.grdDetalle;
+			UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
+			FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = psProducto; }));
+			r = grdDetalle.Rows[grdDetalle.Rows.Count - 1];
+			p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = piCantidad; });
+		}
+
+		[Fact]
+		public void CotizacionSinTicketSeGuardaConF5()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Rosa Televenta");
+				Linea(p, f, "BUJ-002", 3);
+				Assert.Empty(p.Mensajes);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F5), d =>
+				{
+					((frmIngresarTelefono)d).txtTelefono.Text = "9911-2233";
+					d.AcceptButton.PerformClick();
+				}, d => d.Close(), d => d.Close());
+				object oNumero = Pantallas.Escalar("select numerocotizacion from cotizaciones where nombrecliente = 'Rosa Televenta'");
+				Assert.Equal("Desea crear la cotizacion?|Se ha creado la Cotización No. " + oNumero + "\n¿Desea Imprimirla?", string.Join("|", p.Mensajes.Select(m => m.Split('|')[0])));
+				Assert.Equal("Rosa Televenta|99112233|285.00|BUJ-002 3.00", Pantallas.Escalar("select c.nombrecliente || '|' || c.celular || '|' || c.subtotal || '|' || " +
+					"string_agg(d.codigoproducto || ' ' || d.cantidad, ',') from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) " +
+					"where c.nombrecliente = 'Rosa Televenta' group by c.numerocotizacion, c.sucursal"));
+				Assert.Equal("", Encabezado(f).txtNombreCliente.Text);
+			});
 		}
 
 		[Fact]
