@@ -112,6 +112,24 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void FacturaSinTicketSeGuardaConF9()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Luis Televenta");
+				Linea(p, f, "FIL-001", 2);
+				Assert.Empty(p.Mensajes);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9), d => d.Close(), d => d.Close());
+				object oNumero = Pantallas.Escalar("select numerofactura from facturas where nombrecliente = 'Luis Televenta'");
+				Assert.Equal("¿Esta seguro que desea facturar los productos actuales?|Se ha creado la Factura No. " + oNumero,
+					string.Join("|", p.Mensajes.Select(m => m.Split('|')[0])));
+				Assert.Equal("99X-99|01-07|300.00|345.00|FIL-001 2.00", Pantallas.Escalar("select f.codigocliente || '|' || f.codigovendedor || '|' || f.subtotal || '|' || " +
+					"f.total || '|' || string_agg(d.codigoproducto || ' ' || d.cantidad, ',') from facturas f join facturasdetalle d using (numerofactura, sucursal) " +
+					"where f.numerofactura = :p0 group by f.numerofactura, f.sucursal", oNumero));
+			});
+		}
+
+		[Fact]
 		public void SinTicketNuevoYCerrar()
 		{
 			Probar(p =>

@@ -109,10 +109,10 @@ namespace Galnelin.Core
 			PgSqlCommand pscCommand = this.Comando("insert into facturas (numerofactura, sucursal, tipofactura, fechaemision, codigocliente, cuentacredito, " +
 				"nombrecliente, subtotal, descuento, impuesto, total, nula, tipofacturacion, ordencompra, ordentrabajo, carnetexoneracion, " +
 				"tipodocumentoexonerado, diascredito, fechavencimiento, numerocotizacion, observaciones, atencion, formapago, telefono1, telefono2, fax, " +
-				"celular, correoelectronico) values (:numerofactura, :sucursal, :tipofactura, :fechaemision, :codigocliente, :cuentacredito, " +
+				"celular, correoelectronico, rtn_cliente, codigovendedor) values (:numerofactura, :sucursal, :tipofactura, :fechaemision, :codigocliente, :cuentacredito, " +
 				":nombrecliente, :subtotal, :descuento, :impuesto, :total, :nula, :tipofacturacion, :ordencompra, :ordentrabajo, :carnetexoneracion, " +
 				":tipodocumentoexonerado, :diascredito, :fechavencimiento, :numerocotizacion, :observaciones, :atencion, :formapago, :telefono1, " +
-				":telefono2, :fax, :celular, :correoelectronico)", ptTransaccion);
+				":telefono2, :fax, :celular, :correoelectronico, :rtn_cliente, :codigovendedor)", ptTransaccion);
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 			pscCommand.Parameters.Add("tipofactura", PgSqlType.Int).Value = this.TipoFactura;
@@ -141,6 +141,8 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("fax", PgSqlType.VarChar).Value = this.Fax;
 			pscCommand.Parameters.Add("celular", PgSqlType.VarChar).Value = this.Celular;
 			pscCommand.Parameters.Add("correoelectronico", PgSqlType.VarChar).Value = this.CorreoElectronico;
+			pscCommand.Parameters.Add("rtn_cliente", PgSqlType.VarChar).Value = this.RTN_Cliente;
+			pscCommand.Parameters.Add("codigovendedor", PgSqlType.VarChar).Value = this.sCodigoVendedor;
 			pscCommand.ExecuteNonQuery();
 			this.Detalle.Insertar(this.NumeroFactura, this.Sucursal, ptTransaccion);
 			if (this.TipoFactura == 2)
@@ -524,7 +526,8 @@ namespace Galnelin.Core
 
 		/// <summary>
 		/// Whether the identification the fiscal rules ask for is there: above the amount a final consumer may be billed
-		/// without it (appSettings MontoMaximoConsumidorFinal), a name and a number; a message says what is missing.
+		/// without it (appSettings MontoMaximoConsumidorFinal), a name and a number; a message says what is missing. The name and
+		/// number given are the invoice's.
 		/// </summary>
 		public bool ValidarRequisitosDEI(decimal pdMonto, string psIdentificacion, object pTipoIdentificacion, string psNombre)
 		{
@@ -533,6 +536,8 @@ namespace Galnelin.Core
 			this.CambiosFiscales_NumeroIdentificacionCliente = (psIdentificacion ?? "").Trim();
 			this.CambiosFiscales_TipoDocumentoCliente = pTipoIdentificacion == null || pTipoIdentificacion == DBNull.Value ? 0 : Convert.ToInt32(pTipoIdentificacion);
 			this.CambiosFiscales_NombreyApellidoCliente = (psNombre ?? "").Trim();
+			this.NombreCliente = this.CambiosFiscales_NombreyApellidoCliente;
+			this.RTN_Cliente = this.CambiosFiscales_NumeroIdentificacionCliente;
 			if (pdMonto > dMaximo && (this.CambiosFiscales_NumeroIdentificacionCliente == "" || this.CambiosFiscales_NombreyApellidoCliente == ""))
 			{
 				System.Windows.Forms.MessageBox.Show("Una factura de más de " + dMaximo.ToString("#,##0.00") + " necesita el nombre y la identificación del cliente.",
