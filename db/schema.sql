@@ -1100,7 +1100,7 @@ $$ language sql stable;
 -- counter; recent: not billed and of the last 15 days.
 alter table cotizaciones
 	add column cliente_exclusivo_id int not null default 0,
-	add column cliente_experto_id int not null default 0,
+	add column cliente_experto_id int,
 	add column call_center boolean not null default false,
 	add column nota_adicional varchar(500) not null default '';
 
@@ -1462,4 +1462,12 @@ alter table lealtad.promociones
 create function autorizaciones_precio.determina_descuento_obligatorio(p_codigoproducto varchar, p_credito boolean, p_sucursal varchar)
 	returns table (descuento_obligatorio_aprobado numeric, aplica_descuento_obligatorio_contado boolean, aplica_descuento_obligatorio_credito boolean) as $$
 	select 0::numeric, false, false where false;
+$$ language sql;
+
+-- Telesales (issue 9, session 2)
+-- The description a recovered quote line shows: the one it was quoted with, else the product's.
+create function funciones.descripcion_producto_sp(p_numerocotizacion varchar, p_sucursal char, p_numerotransaccion int, p_codigoproducto varchar)
+	returns varchar as $$
+	select coalesce((select d.descripcion from cotizacionesdetalle d where d.numerocotizacion = p_numerocotizacion and d.sucursal = p_sucursal
+		and d.numerotransaccion = p_numerotransaccion), (select p.descripcion from productos p where p.codigoproducto = p_codigoproducto));
 $$ language sql;

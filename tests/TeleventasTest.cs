@@ -6,6 +6,7 @@ using Galnelin.Bodega.V2.Facturacion.Components;
 using Galnelin.Bodega.V2.Facturacion.Forms;
 using Galnelin.Core.InputBoxD;
 using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
@@ -126,6 +127,34 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("99X-99|01-07|300.00|345.00|FIL-001 2.00", Pantallas.Escalar("select f.codigocliente || '|' || f.codigovendedor || '|' || f.subtotal || '|' || " +
 					"f.total || '|' || string_agg(d.codigoproducto || ' ' || d.cantidad, ',') from facturas f join facturasdetalle d using (numerofactura, sucursal) " +
 					"where f.numerofactura = :p0 group by f.numerofactura, f.sucursal", oNumero));
+			});
+		}
+
+		[Fact]
+		public void CotizacionRecuperadaSeFactura()
+		{
+			Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = 'CT901'; delete from cotizaciones where numerocotizacion = 'CT901'; " +
+				"insert into cotizaciones (numerocotizacion, sucursal, codigocliente, nombrecliente, tipofactura, formapago, subtotal, impuesto, total, " +
+				"codigovendedor) values ('CT901', '01', '99X-99', 'Marta Recupera', 1, 1, 190, 28.50, 218.50, '01-07'); insert into cotizacionesdetalle " +
+				"(numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa) values ('CT901', '01', 'BUJ-002', 'BUJIA', 2, 95)");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Otro Cliente");
+				CambioDevolucionTest.Dialogos(p, () => Accion(p, f, "recuperarcotizacion"), d =>
+				{
+					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
+					Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = "CT901";
+					Pantallas.Tecla(d, Keys.F4);
+					Pantallas.Tecla(d, Keys.F9);
+				}, d => d.Close(), d => d.Close());
+				Assert.Equal("Marta Recupera", Encabezado(f).txtNombreCliente.Text);
+				Assert.Equal("BUJ-002 2", string.Join(",", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Select(r => r.Cells["codigoproducto"].Value + " " +
+					r.Cells["cantidad"].Value)));
+				Assert.Empty(p.Mensajes);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9), d => d.Close(), d => d.Close());
+				Assert.Equal("Se ha creado la Factura No. " + Pantallas.Escalar("select numerofactura from facturas where numerocotizacion = 'CT901'"), p.Mensajes.Last().Split('|')[0]);
+				Assert.Equal("Marta Recupera|218.50|true", Pantallas.Escalar("select f.nombrecliente || '|' || f.total || '|' || c.facturada from facturas f " +
+					"join cotizaciones c using (numerocotizacion, sucursal) where c.numerocotizacion = 'CT901'"));
 			});
 		}
 

@@ -442,6 +442,13 @@ namespace Infragistics.Win.UltraWinGrid
 			if (vista != null)
 			{
 				DataRow nueva = vista.Table.NewRow();
+				foreach (KeyValuePair<string, object> suelto in fila.Cells.Sueltos)
+				{
+					if (vista.Table.Columns.Contains(suelto.Key))
+					{
+						nueva[suelto.Key] = suelto.Value ?? DBNull.Value;
+					}
+				}
 				if (columna != null && vista.Table.Columns.Contains(columna))
 				{
 					nueva[columna] = valor ?? DBNull.Value;
@@ -1060,10 +1067,24 @@ namespace Infragistics.Win.UltraWinGrid
 				this.filaAnterior = fila;
 				if (this.AfterRowActivate != null && this.eventManager.AllEventsEnabled)
 				{
-					this.AfterRowActivate(this, EventArgs.Empty);
+					this.Activando = true;
+					try
+					{
+						this.AfterRowActivate(this, EventArgs.Empty);
+					}
+					finally
+					{
+						this.Activando = false;
+					}
 				}
 			}
 		}
+
+		/// <summary>
+		/// While AfterRowActivate runs, what it writes on the add row waits there: the row joins the list with the first
+		/// value the user gives it, so activating the add row adds none.
+		/// </summary>
+		internal bool Activando { get; private set; }
 
 		/// <summary>
 		/// Leaving a changed row raises BeforeRowUpdate (which may keep the user on it) and AfterRowUpdate; an add row

@@ -136,12 +136,13 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// Writes a value to the bound item (to its DataRow for a table), or holds it for an unbound column.
+		/// Writes a value to the bound item (to its DataRow for a table), or holds it for an unbound column and, while
+		/// the add row is being activated, for a bound one until the row joins the list.
 		/// </summary>
 		internal void Escribir(string columna, object valor)
 		{
 			PropertyDescriptor propiedad = this.grid.Propiedad(columna);
-			if (propiedad == null)
+			if (propiedad == null || (this.item == null && this.grid.Activando))
 			{
 				this.cells.Guardar(columna, valor);
 				return;
@@ -279,6 +280,8 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			this.sueltos[columna] = valor;
 		}
+
+		internal IEnumerable<KeyValuePair<string, object>> Sueltos { get { return this.sueltos; } }
 
 		public IEnumerator GetEnumerator()
 		{
