@@ -1464,10 +1464,10 @@ create function autorizaciones_precio.determina_descuento_obligatorio(p_codigopr
 	select 0::numeric, false, false where false;
 $$ language sql;
 
--- Telesales (issue 9, session 2)
--- The description a recovered quote line shows: the one it was quoted with, else the product's.
+-- New billing: quotes (issue 8, session 2)
+-- The description of a quote's line as the quote holds it, else the product's.
 create function funciones.descripcion_producto_sp(p_numerocotizacion varchar, p_sucursal char, p_numerotransaccion int, p_codigoproducto varchar)
 	returns varchar as $$
 	select coalesce((select d.descripcion from cotizacionesdetalle d where d.numerocotizacion = p_numerocotizacion and d.sucursal = p_sucursal
 		and d.numerotransaccion = p_numerotransaccion), (select p.descripcion from productos p where p.codigoproducto = p_codigoproducto));
-$$ language sql;
+$$ language sql stable;

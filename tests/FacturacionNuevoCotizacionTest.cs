@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Galnelin.Bodega.V2.Facturacion.Components;
 using Galnelin.Bodega.V2.Facturacion.Forms;
+using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
@@ -51,6 +52,23 @@ namespace Galnelin.Bodega.Tests
 			}, d => d.Close());
 		}
 
+		/// <summary>
+		/// A cash quote for Luis Call with three FIL-001 and the call center's note.
+		/// </summary>
+		private static void Cotizacion(string psNumero)
+		{
+			Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = :p0; delete from cotizaciones where numerocotizacion = :p0; " +
+				"insert into cotizaciones (numerocotizacion, sucursal, codigocliente, nombrecliente, tipofactura, formapago, subtotal, impuesto, total, " +
+				"codigovendedor, call_center, nota_adicional) values (:p0, '01', '99X-99', 'Luis Call', 1, 1, 450, 67.50, 517.50, '01-01', true, " +
+				"'Entregar por la tarde'); insert into cotizacionesdetalle (numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa) " +
+				"values (:p0, '01', 'FIL-001', 'FILTRO DE ACEITE', 3, 150)", psNumero);
+		}
+
+		private static void Opcion(frmFacturacion_Nuevo f, string psItem)
+		{
+			((Button)Pantallas.Control<Control>(f, "uExplorer").Controls[psItem]).PerformClick();
+		}
+
 		[Fact]
 		public void CotizacionConDosLineasSeGuardaConF5()
 		{
@@ -66,6 +84,33 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("Ana Cotiza|99887766|340.00|BUJ-002 2.00 95.00,FIL-001 1.00 150.00", Pantallas.Escalar("select c.nombrecliente || '|' || " +
 					"c.celular || '|' || c.subtotal || '|' || string_agg(d.codigoproducto || ' ' || d.cantidad || ' ' || d.precioventa, ',' order by d.codigoproducto) " +
 					"from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Ana Cotiza' group by c.numerocotizacion, c.sucursal"));
+				FacturacionNuevoTest.Cerrar(p);
+			}
+		}
+
+		[Fact]
+		public void CotizacionRecuperadaMuestraSusLineasYLaNotaYSeGuardaDeNuevo()
+		{
+			Cotizacion("CT801");
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Luis Call");
+				Pantallas.EnDialogo<frmBuscarDocumento>(() => FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => Opcion(f, "recuperarcotizacion"))), d =>
+				{
+					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
+					Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = "CT801";
+					Pantallas.Tecla(d, Keys.F4);
+					Pantallas.Tecla(d, Keys.F9);
+				});
+				frmNotaAdicionalCallCenter fNota = Application.OpenForms.OfType<frmNotaAdicionalCallCenter>().Single();
+				Assert.Equal("Entregar por la tarde", Pantallas.Control<Control>(fNota, "lblMensaje").Text);
+				fNota.Close();
+				UltraGridRow r = f.cDetalleFactura1.grdDetalle.Rows[0];
+				Assert.Equal("FIL-001 3 150.00", r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value);
+				p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = 4; });
+				Cotizar(p, f);
+				Assert.Equal("FIL-001 4.00 600.00", Pantallas.Escalar("select d.codigoproducto || ' ' || d.cantidad || ' ' || c.subtotal from cotizaciones c " +
+					"join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Luis Call' and c.numerocotizacion <> 'CT801'"));
 				FacturacionNuevoTest.Cerrar(p);
 			}
 		}

@@ -29,12 +29,12 @@ namespace Galnelin.Core
 					this.NumeroCotizacion = pdrReader.GetString(0).Trim();
 					this.Sucursal = pdrReader.GetString(1).Trim();
 				}
-				return this.Recuperado;
 			}
 			finally
 			{
 				pdrReader.Close();
 			}
+			return this.Recuperado && this.RecuperarRegistro(this.NumeroCotizacion, this.Sucursal);
 		}
 
 		protected override void Insertar(PgSqlTransaction ptTransaccion)
@@ -206,10 +206,9 @@ namespace Galnelin.Core
 			{
 				pdrReader.Close();
 			}
-			this.CuentaCredito = null;
+			this.CuentaCredito = new ClienteCredito(this.pscConnection);
 			if (sCuentaCredito != "")
 			{
-				this.CuentaCredito = new ClienteCredito(this.pscConnection);
 				this.CuentaCredito.RecuperarRegistro(sCuentaCredito);
 			}
 			this.Detalle = new CotizacionDetalleCollection(this.pscConnection);
