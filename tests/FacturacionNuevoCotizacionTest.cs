@@ -53,15 +53,15 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		/// <summary>
-		/// A cash quote for Luis Call with three FIL-001 and the call center's note.
+		/// A cash quote for Luis Call with three ACE-003 (in no promotion) and the call center's note.
 		/// </summary>
 		private static void Cotizacion(string psNumero)
 		{
 			Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = :p0; delete from cotizaciones where numerocotizacion = :p0; " +
 				"insert into cotizaciones (numerocotizacion, sucursal, codigocliente, nombrecliente, tipofactura, formapago, subtotal, impuesto, total, " +
-				"codigovendedor, call_center, nota_adicional) values (:p0, '01', '99X-99', 'Luis Call', 1, 1, 450, 67.50, 517.50, '01-01', true, " +
+				"codigovendedor, call_center, nota_adicional) values (:p0, '01', '99X-99', 'Luis Call', 1, 1, 1560, 234, 1794, '01-01', true, " +
 				"'Entregar por la tarde'); insert into cotizacionesdetalle (numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa) " +
-				"values (:p0, '01', 'FIL-001', 'FILTRO DE ACEITE', 3, 150)", psNumero);
+				"values (:p0, '01', 'ACE-003', 'ACEITE 20W50 GALON', 3, 520)", psNumero);
 		}
 
 		private static void Opcion(frmFacturacion_Nuevo f, string psItem)
@@ -106,11 +106,40 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("Entregar por la tarde", Pantallas.Control<Control>(fNota, "lblMensaje").Text);
 				fNota.Close();
 				UltraGridRow r = f.cDetalleFactura1.grdDetalle.Rows[0];
-				Assert.Equal("FIL-001 3 150.00", r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value);
+				Assert.Equal("ACE-003 3 520.00", r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value);
 				p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = 4; });
 				Cotizar(p, f);
-				Assert.Equal("FIL-001 4.00 600.00", Pantallas.Escalar("select d.codigoproducto || ' ' || d.cantidad || ' ' || c.subtotal from cotizaciones c " +
+				Assert.Equal("ACE-003 4.00 2080.00", Pantallas.Escalar("select d.codigoproducto || ' ' || d.cantidad || ' ' || c.subtotal from cotizaciones c " +
 					"join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Luis Call' and c.numerocotizacion <> 'CT801'"));
+				FacturacionNuevoTest.Cerrar(p);
+			}
+		}
+
+		[Fact]
+		public void TarjetaExclusivaOfreceLasCotizacionesDelCallCenterYSuNota()
+		{
+			object oCliente = Pantallas.Escalar("insert into lealtad.clientes (nombres, apellido1, tipo_cliente) values ('MARIA', 'CALLCENTER', 1) returning clienteid");
+			Pantallas.Escalar("delete from lealtad.tarjetas where numerotarjeta = 80201; insert into lealtad.tarjetas values (80201, :p0)", oCliente);
+			Cotizacion("CT802");
+			Pantallas.Escalar("update cotizaciones set cliente_exclusivo_id = :p0 where numerocotizacion = 'CT802'", oCliente);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Maria Callcenter");
+				CambioDevolucionTest.Dialogos(p, () => Opcion(f, "asignar_cliente_exclusivo"), d =>
+				{
+					UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
+					txtNumeroTarjeta.Value = "80201";
+					Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+				}, d => d.Close(), d =>
+				{
+					UltraGrid grDetalleCotizaciones = Pantallas.Control<UltraGrid>(d, "grDetalleCotizaciones");
+					Assert.Equal("CT802", grDetalleCotizaciones.Rows.Cast<UltraGridRow>().Single().Cells["numero"].Value);
+					grDetalleCotizaciones.Rows[0].Activate();
+					Pantallas.Tecla(d, Keys.Return);
+				});
+				Assert.Empty(p.Mensajes);
+				Assert.Equal("ACE-003 3", f.cDetalleFactura1.grdDetalle.Rows[0].Cells["codigoproducto"].Value + " " + f.cDetalleFactura1.grdDetalle.Rows[0].Cells["cantidad"].Value);
+				Assert.Equal("Entregar por la tarde", Pantallas.Control<Control>(p.Principal.MdiChildren.OfType<frmNotaAdicionalCallCenter>().Single(), "lblMensaje").Text);
 				FacturacionNuevoTest.Cerrar(p);
 			}
 		}
