@@ -1471,3 +1471,8 @@ create function funciones.descripcion_producto_sp(p_numerocotizacion varchar, p_
 	select coalesce((select d.descripcion from cotizacionesdetalle d where d.numerocotizacion = p_numerocotizacion and d.sucursal = p_sucursal
 		and d.numerotransaccion = p_numerotransaccion), (select p.descripcion from productos p where p.codigoproducto = p_codigoproducto));
 $$ language sql stable;
+
+-- The products and quantities of an invoice, for re-invoicing it.
+create function ft_recuperar_detalle_factura(p_numero_factura varchar) returns table (codigoproducto varchar, cantidad int) as $$
+	select d.codigoproducto, d.cantidad::int from facturasdetalle d where d.numerofactura = p_numero_factura order by d.numerotransaccion;
+$$ language sql stable;

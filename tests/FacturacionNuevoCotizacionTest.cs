@@ -143,5 +143,43 @@ namespace Galnelin.Bodega.Tests
 				FacturacionNuevoTest.Cerrar(p);
 			}
 		}
+
+		/// <summary>
+		/// An invoice of two FIL-001 and an ACE-003, pre-voided or not.
+		/// </summary>
+		private static void Factura(string psNumero, bool pbPreAnulada)
+		{
+			Pantallas.Escalar("delete from facturas_preanuladas where numerofactura = :p0; update facturas set numero_factura_referencia = null " +
+				"where numero_factura_referencia = :p0", psNumero);
+			DocumentosTest.Factura(psNumero);
+			Pantallas.Escalar("insert into facturasdetalle (numerofactura, sucursal, codigoproducto, descripcion, cantidad, precioventa) values " +
+				"(:p0, '01', 'FIL-001', 'FILTRO DE ACEITE', 2, 150), (:p0, '01', 'ACE-003', 'ACEITE 20W50 GALON', 1, 520)", psNumero);
+			if (pbPreAnulada)
+			{
+				Pantallas.Escalar("insert into facturas_preanuladas (numerofactura, sucursal, motivoid, codigoempleadoautoriza) values (:p0, '01', 1, '0001')", psNumero);
+			}
+		}
+
+		private static void Refacturar(Pantallas p, frmFacturacion_Nuevo f, string psNumero)
+		{
+			Pantallas.EnDialogo<Galnelin.Core.InputBoxD.frmInputBoxD>(() => p.Responder(() => Opcion(f, "recuperar_factura")),
+				d => { d.txtValor.Text = psNumero; ((Button)d.AcceptButton).PerformClick(); });
+		}
+
+		[Fact]
+		public void FacturaPreAnuladaVuelveConSusLineasParaRefacturarse()
+		{
+			Factura("T8301", true);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Ferretería Rojas");
+				Refacturar(p, f, "T8301");
+				Assert.Empty(p.Mensajes);
+				Assert.Equal("ACE-003 1 520.00|FIL-001 2 150.00", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>()
+					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value)));
+				Assert.Equal("REFACTURACION - FACTURACION DETALLE", Pantallas.Control<Control>(f, "lblTitulo").Text);
+				FacturacionNuevoTest.Cerrar(p);
+			}
+		}
 	}
 }

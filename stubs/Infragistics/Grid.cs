@@ -346,7 +346,7 @@ namespace Infragistics.Win.UltraWinGrid
 			this.Invalidate();
 		}
 
-		private bool ConPlantilla
+		internal bool ConPlantilla
 		{
 			get
 			{
@@ -420,10 +420,10 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// Turns the add row into an item of the list (a new DataRow for a table, holding the first value given to it),
-		/// raising BeforeRowInsert and AfterRowInsert; the row stays an add row until it is updated or left.
+		/// Turns the add row into an item of the list (a new DataRow for a table, holding the first value given to it, at its
+		/// end or, pbArriba, its top), raising BeforeRowInsert and AfterRowInsert; the row stays an add row until it is updated or left.
 		/// </summary>
-		internal bool Agregar(UltraGridRow fila, string columna, object valor)
+		internal bool Agregar(UltraGridRow fila, string columna, object valor, bool pbArriba = false)
 		{
 			if (this.lista == null)
 			{
@@ -454,7 +454,7 @@ namespace Infragistics.Win.UltraWinGrid
 					nueva[columna] = valor ?? DBNull.Value;
 				}
 				this.filas[nueva] = fila;
-				vista.Table.Rows.Add(nueva);
+				vista.Table.Rows.InsertAt(nueva, pbArriba ? 0 : vista.Table.Rows.Count);
 				foreach (DataRowView elemento in vista)
 				{
 					if (elemento.Row == nueva)

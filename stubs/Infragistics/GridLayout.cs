@@ -245,13 +245,13 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// Adds an item to the bound list and makes its row the active one.
+		/// Adds an item to the bound list and makes its row the active one; under an add row fixed on top, the new row is the first.
 		/// </summary>
 		public UltraGridRow AddNew()
 		{
 			UltraGrid grid = this.Layout.Grid;
 			UltraGridRow fila = new UltraGridRow(grid, null);
-			grid.Agregar(fila, null, null);
+			grid.Agregar(fila, null, null, grid.ConPlantilla);
 			grid.ActiveRow = fila;
 			return fila;
 		}
