@@ -1369,9 +1369,10 @@ create table televentas.configuracion_impresoras_sucursal (
 	impresora_laser varchar(100) not null
 );
 
--- Drops the lines of a ticket's quote before they are written anew.
+-- Drops a ticket's quote and its lines before they are written anew under the same number.
 create function televentas.borrar_detalle_cotizacion_ticket(p_num_cotizacion varchar) returns boolean as $$
 	delete from cotizacionesdetalle where numerocotizacion = p_num_cotizacion;
+	delete from cotizaciones where numerocotizacion = p_num_cotizacion;
 	select true;
 $$ language sql;
 

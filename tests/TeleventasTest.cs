@@ -159,6 +159,37 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void CotizacionDelTicketSeModifica()
+		{
+			object oTicket = Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = 'CT902'; delete from cotizaciones where numerocotizacion = " +
+				"'CT902'; insert into cotizaciones (numerocotizacion, sucursal, codigocliente, cuentacredito, nombrecliente, tipofactura, formapago, subtotal, total, " +
+				"codigovendedor) values ('CT902', '01', '2000', 'CR-2000', 'TRANSPORTES RAPIDOS S.A.', 2, 2, 190, 218.50, '01-07'); insert into cotizacionesdetalle " +
+				"(numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa) values ('CT902', '01', 'BUJ-002', 'BUJIA', 2, 95); " +
+				"insert into vendedores (codigovendedor, nombre, sucursal, fechaingreso, es_vendedor_virtual) values ('01-07', 'Tele Venta', '01', now(), true) " +
+				"on conflict do nothing; insert into televentas.ticket (sucursal, codigovendedor, cliente_credito_codigo) values ('01', '01-07', 'CR-2000') returning ticketid");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = AbrirTicket(p, oTicket);
+				Pantallas.EnDialogo<frmBuscarDocumento>(() => Accion(p, f, "recuperarcotizacion"), d =>
+				{
+					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
+					Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = "CT902";
+					Pantallas.Tecla(d, Keys.F4);
+					Pantallas.Tecla(d, Keys.F9);
+				});
+				Assert.True(f.cmdModificar.Visible);
+				UltraGridRow r = f.cDetalleFactura1.grdDetalle.Rows[0];
+				p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = 5; });
+				p.Responder(() => f.cmdModificar.PerformClick(), DialogResult.No);
+				Assert.Equal("Se ha Modificado la cotizacion No. CT902, Desea imprimirla ahora?|Se Han Realizado Las Modificaciones con Exito",
+					string.Join("|", p.Mensajes.Select(m => m.Split('|')[0])));
+				Assert.Equal("CR-2000|475.00|BUJ-002 5.00", Pantallas.Escalar("select c.cuentacredito || '|' || c.subtotal || '|' || string_agg(d.codigoproducto || ' ' || " +
+					"d.cantidad, ',') from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.numerocotizacion = 'CT902' group by c.numerocotizacion, c.sucursal"));
+				Assert.Empty(p.Principal.MdiChildren);
+			});
+		}
+
+		[Fact]
 		public void SinTicketNuevoYCerrar()
 		{
 			Probar(p =>

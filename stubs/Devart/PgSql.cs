@@ -131,6 +131,10 @@ namespace Devart.Data.PostgreSql
 
 		public new PgSqlTransaction BeginTransaction()
 		{
+			if (this.lector != null && !this.lector.IsClosed)
+			{
+				this.lector.Desprender();
+			}
 			this.transaction = new PgSqlTransaction(this, this.Inner.BeginTransaction());
 			return this.transaction;
 		}
