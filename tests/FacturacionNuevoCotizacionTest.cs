@@ -147,7 +147,7 @@ namespace Galnelin.Bodega.Tests
 		/// <summary>
 		/// An invoice of two FIL-001 and an ACE-003, pre-voided or not.
 		/// </summary>
-		private static void Factura(string psNumero, bool pbPreAnulada)
+		internal static void Factura(string psNumero, bool pbPreAnulada)
 		{
 			Pantallas.Escalar("delete from facturas_preanuladas where numerofactura = :p0; update facturas set numero_factura_referencia = null " +
 				"where numero_factura_referencia = :p0", psNumero);

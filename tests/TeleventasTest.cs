@@ -189,6 +189,44 @@ namespace Galnelin.Bodega.Tests
 			});
 		}
 
+		private static void Refacturar(Pantallas p, Form f, string psNumero)
+		{
+			Pantallas.EnDialogo<Galnelin.Core.InputBoxD.frmInputBoxD>(() => Accion(p, f, "recuperar_factura"),
+				d => { d.txtValor.Text = psNumero; ((Button)d.AcceptButton).PerformClick(); });
+		}
+
+		[Fact]
+		public void FacturaPreAnuladaSeRefactura()
+		{
+			FacturacionNuevoCotizacionTest.Factura("T9301", true);
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Ferreteria Televenta");
+				Refacturar(p, f, "T9301");
+				Assert.Equal("REFACTURACION - FACTURACION DETALLE", Pantallas.Control<Control>(f, "lblTitulo").Text);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9), d => d.Close(), d => d.Close());
+				object oNumero = Pantallas.Escalar("select numerofactura from facturas where nombrecliente = 'Ferreteria Televenta'");
+				Assert.Equal("Se ha creado la Factura No. " + oNumero, p.Mensajes.Last().Split('|')[0]);
+				Assert.Equal("ACE-003 1.00,FIL-001 2.00", Pantallas.Escalar("select string_agg(codigoproducto || ' ' || cantidad, ',' order by codigoproducto) " +
+					"from facturasdetalle where numerofactura = :p0", oNumero));
+			});
+		}
+
+		[Fact]
+		public void SoloUnaFacturaPreAnuladaSeRefactura()
+		{
+			FacturacionNuevoCotizacionTest.Factura("T9302", false);
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Otro Cliente");
+				Refacturar(p, f, "T9302");
+				Refacturar(p, f, "T9399");
+				Assert.Equal(new[] { "Esta factura aun no ha sido pre anulada! Se requiere que la factura se pre-anule para poder efectuar la refactura!",
+					"El numero de factura ingresado no es correcto!" }, p.Mensajes.Select(m => m.Split('|')[0]));
+				Assert.Equal(0, f.cDetalleFactura1.grdDetalle.Rows.Count);
+			});
+		}
+
 		[Fact]
 		public void SinTicketNuevoYCerrar()
 		{
