@@ -71,7 +71,7 @@ namespace Galnelin.Bodega.Tests
 			((Button)pDialogo.AcceptButton).PerformClick();
 		}
 
-		private static string Impresion(string psDocumento)
+		internal static string Impresion(string psDocumento)
 		{
 			string sArchivo = Directory.GetFiles("impresiones", "*-" + psDocumento + "-*.txt").OrderBy(a => File.GetLastWriteTime(a)).Last();
 			return File.ReadAllText(sArchivo);

@@ -228,6 +228,66 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void CotizadorRapidoCambiaLaCantidadDeUnaLinea()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Rapido Cliente");
+				Linea(p, f, "BUJ-002", 1);
+				Linea(p, f, "FIL-001", 1);
+				Pantallas.EnDialogo<Galnelin.Bodega.V2.Busqueda.CotizadorRapido.frmCotizadorRapidoProductos>(() => Accion(p, f, "cotizador_rapido"), d =>
+				{
+					d.grdLineas.CurrentCell = d.grdLineas.Rows[1].Cells["cantidad"];
+					d.grdLineas.BeginEdit(true);
+					d.grdLineas.EditingControl.Text = "4";
+					d.grdLineas.EndEdit();
+					d.Controls.OfType<Button>().Single(b => b.Text == "Aceptar").PerformClick();
+				});
+				Assert.Equal("BUJ-002 1 95.00,FIL-001 4 600.00", string.Join(",", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Select(r =>
+					r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["subtotal"].Value)));
+				Assert.Equal(695m, f.cDetalleFactura1.SubTotal);
+			});
+		}
+
+		[Fact]
+		public void CotizacionSeImprimeDesdeElExplorador()
+		{
+			Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = 'CT903'; delete from cotizaciones where numerocotizacion = 'CT903'; " +
+				"insert into cotizaciones (numerocotizacion, sucursal, codigocliente, nombrecliente, tipofactura, formapago, subtotal, impuesto, total, " +
+				"codigovendedor) values ('CT903', '01', '99X-99', 'Imprime Cliente', 1, 1, 150, 22.50, 172.50, '01-07'); insert into cotizacionesdetalle " +
+				"(numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa) values ('CT903', '01', 'FIL-001', 'FILTRO DE ACEITE', 1, 150)");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				Pantallas.EnDialogo<frmEnviarCotizacion>(() => Accion(p, f, "imprimir"), d =>
+				{
+					d.txtNumeroCotizacion.Text = "CT903";
+					d.cmdImprimir.PerformClick();
+				});
+				string sImpresion = FacturacionClasicaTest.Impresion("CT903");
+				Assert.Contains("Imprime Cliente", sImpresion);
+				Assert.Matches(@"FIL-001\s+FILTRO DE ACEITE\s+1\s+150.00\s+150.00", sImpresion);
+				Assert.Matches(@"Total:\s+172.50", sImpresion);
+				Assert.Empty(p.Mensajes);
+			});
+		}
+
+		[Fact]
+		public void ClienteCreditoSeEligePorSuNombre()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				cEncabezadoFactura_Televendedores cEncabezado = Encabezado(f);
+				cEncabezado.txtNombreCliente.Text = "TRANSPORTES";
+				FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente, new CancelEventArgs())));
+				Assert.Equal("CR-2000|TRANSPORTES RAPIDOS S.A.|2|2|CR-2000|30", cEncabezado.txtCuentaCredito.Text + "|" + cEncabezado.txtNombreCliente.Text + "|" +
+					cEncabezado.cmbTipoPago.Value + "|" + cEncabezado.cmbFormaPago.Value + "|" + f.cDetalleFactura1.CuentaCredito + "|" + Opciones(f).txtDias.Value);
+				Assert.Empty(p.Mensajes);
+			});
+		}
+
+		[Fact]
 		public void SinTicketNuevoYCerrar()
 		{
 			Probar(p =>
