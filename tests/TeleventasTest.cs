@@ -288,6 +288,28 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void TrabajoSugeridoDeUnaOrdenPasaALasLineas()
+		{
+			object oOrden = Pantallas.Escalar("with o as (insert into taller.ordentrabajo (sucursal, cono, codigovendedor, nombrecliente_enfactura) values ('01', 'C-91', " +
+				"'01-07', 'Taller Sugerido') returning ordentrabajoid) insert into taller.trabajosugerido (ordentrabajoid, codigoproducto, descripcion, " +
+				"cantidadsugerida, precio) select ordentrabajoid, 'FIL-001', 'FILTRO DE ACEITE', 3, 150 from o returning ordentrabajoid");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Taller Sugerido");
+				Pantallas.EnDialogo<frmBuscarVehiculoTrabajoSugerido>(() => Accion(p, f, "trabajosugerido"), d =>
+				{
+					DataGridView grdOrdenes = Pantallas.Control<DataGridView>(d, "grdOrdenes");
+					grdOrdenes.CurrentCell = grdOrdenes.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["ordentrabajoid"].Value.Equals(oOrden)).Cells[0];
+					d.AcceptButton.PerformClick();
+				});
+				Assert.Equal("FIL-001 3 450.00", string.Join(",", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Select(r => r.Cells["codigoproducto"].Value + " " +
+					r.Cells["cantidad"].Value + " " + r.Cells["subtotal"].Value)));
+				Assert.Equal(450m, f.cDetalleFactura1.SubTotal);
+				Assert.Empty(p.Mensajes);
+			});
+		}
+
+		[Fact]
 		public void SinTicketNuevoYCerrar()
 		{
 			Probar(p =>

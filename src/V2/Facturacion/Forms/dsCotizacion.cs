@@ -104,7 +104,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 		{
 			public cotizacionesdetalleDataTable() : base("cotizacionesdetalle")
 			{
-				this.Columns.Add("numerotransaccion", typeof(int));
+				this.Columns.Add("numerotransaccion", typeof(int)).AutoIncrement = true;
 				this.Columns.Add("numerocotizacion", typeof(string));
 				this.Columns.Add("sucursal", typeof(string));
 				this.Columns.Add("codigoproducto", typeof(string));
