@@ -6,6 +6,8 @@ using Galnelin.Bodega.V2.Facturacion.Components;
 using Galnelin.Bodega.V2.Facturacion.Forms;
 using Galnelin.Core.InputBoxD;
 using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
 namespace Galnelin.Bodega.Tests
@@ -57,6 +59,271 @@ namespace Galnelin.Bodega.Tests
 		{
 			Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
 			p.Responder(() => uExplorer.Controls.OfType<Button>().Single(b => b.Name == psClave).PerformClick());
+		}
+
+		/// <summary>
+		/// Opens the telesales screen without a ticket with the customer named, paid cash, and the telesales seller 01-07.
+		/// </summary>
+		private static frmFacturacion_Nuevo_Televendedores Abrir(Pantallas p, string psNombre)
+		{
+			Pantallas.Escalar("insert into vendedores (codigovendedor, nombre, sucursal, fechaingreso, es_vendedor_virtual) values ('01-07', 'Tele Venta', '01', " +
+				"now(), true) on conflict do nothing");
+			frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+			cEncabezadoFactura_Televendedores cEncabezado = Encabezado(f);
+			cEncabezado.txtNombreCliente.Text = psNombre;
+			FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente, new CancelEventArgs())));
+			p.Responder(() => cEncabezado.cmbFormaPago.Value = 1);
+			Opciones(f).txtCodigoVendedor.Text = "01-07";
+			p.Responder(() => Opciones(f).txtCodigoVendedor_Validated(Opciones(f).txtCodigoVendedor, EventArgs.Empty));
+			return f;
+		}
+
+		/// <summary>
+		/// Types a line into the invoice-line grid: the product, then its quantity.
+		/// </summary>
+		private static void Linea(Pantallas p, frmFacturacion_Nuevo_Televendedores f, string psProducto, int piCantidad)
+		{
+			UltraGrid grdDetalle = f.cDetalleFactura1.grdDetalle;
+			UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
+			FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = psProducto; }));
+			r = grdDetalle.Rows[grdDetalle.Rows.Count - 1];
+			p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = piCantidad; });
+		}
+
+		[Fact]
+		public void CotizacionSinTicketSeGuardaConF5()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Rosa Televenta");
+				Linea(p, f, "BUJ-002", 3);
+				Assert.Empty(p.Mensajes);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F5), d =>
+				{
+					((frmIngresarTelefono)d).txtTelefono.Text = "9911-2233";
+					d.AcceptButton.PerformClick();
+				}, d => d.Close(), d => d.Close());
+				object oNumero = Pantallas.Escalar("select numerocotizacion from cotizaciones where nombrecliente = 'Rosa Televenta'");
+				Assert.Equal("Desea crear la cotizacion?|Se ha creado la Cotización No. " + oNumero + "\n¿Desea Imprimirla?", string.Join("|", p.Mensajes.Select(m => m.Split('|')[0])));
+				Assert.Equal("Rosa Televenta|99112233|285.00|BUJ-002 3.00", Pantallas.Escalar("select c.nombrecliente || '|' || c.celular || '|' || c.subtotal || '|' || " +
+					"string_agg(d.codigoproducto || ' ' || d.cantidad, ',') from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) " +
+					"where c.nombrecliente = 'Rosa Televenta' group by c.numerocotizacion, c.sucursal"));
+				Assert.Equal("", Encabezado(f).txtNombreCliente.Text);
+			});
+		}
+
+		[Fact]
+		public void FacturaSinTicketSeGuardaConF9()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Luis Televenta");
+				Linea(p, f, "FIL-001", 2);
+				Assert.Empty(p.Mensajes);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9), d => d.Close(), d => d.Close());
+				object oNumero = Pantallas.Escalar("select numerofactura from facturas where nombrecliente = 'Luis Televenta'");
+				Assert.Equal("¿Esta seguro que desea facturar los productos actuales?|Se ha creado la Factura No. " + oNumero,
+					string.Join("|", p.Mensajes.Select(m => m.Split('|')[0])));
+				Assert.Equal("99X-99|01-07|300.00|345.00|FIL-001 2.00", Pantallas.Escalar("select f.codigocliente || '|' || f.codigovendedor || '|' || f.subtotal || '|' || " +
+					"f.total || '|' || string_agg(d.codigoproducto || ' ' || d.cantidad, ',') from facturas f join facturasdetalle d using (numerofactura, sucursal) " +
+					"where f.numerofactura = :p0 group by f.numerofactura, f.sucursal", oNumero));
+			});
+		}
+
+		[Fact]
+		public void CotizacionRecuperadaSeFactura()
+		{
+			Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = 'CT901'; delete from cotizaciones where numerocotizacion = 'CT901'; " +
+				"insert into cotizaciones (numerocotizacion, sucursal, codigocliente, nombrecliente, tipofactura, formapago, subtotal, impuesto, total, " +
+				"codigovendedor) values ('CT901', '01', '99X-99', 'Marta Recupera', 1, 1, 190, 28.50, 218.50, '01-07'); insert into cotizacionesdetalle " +
+				"(numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa) values ('CT901', '01', 'BUJ-002', 'BUJIA', 2, 95)");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Otro Cliente");
+				CambioDevolucionTest.Dialogos(p, () => Accion(p, f, "recuperarcotizacion"), d =>
+				{
+					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
+					Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = "CT901";
+					Pantallas.Tecla(d, Keys.F4);
+					Pantallas.Tecla(d, Keys.F9);
+				}, d => d.Close(), d => d.Close());
+				Assert.Equal("Marta Recupera", Encabezado(f).txtNombreCliente.Text);
+				Assert.Equal("BUJ-002 2", string.Join(",", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Select(r => r.Cells["codigoproducto"].Value + " " +
+					r.Cells["cantidad"].Value)));
+				Assert.Empty(p.Mensajes);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9), d => d.Close(), d => d.Close());
+				Assert.Equal("Se ha creado la Factura No. " + Pantallas.Escalar("select numerofactura from facturas where numerocotizacion = 'CT901'"), p.Mensajes.Last().Split('|')[0]);
+				Assert.Equal("Marta Recupera|218.50|true", Pantallas.Escalar("select f.nombrecliente || '|' || f.total || '|' || c.facturada from facturas f " +
+					"join cotizaciones c using (numerocotizacion, sucursal) where c.numerocotizacion = 'CT901'"));
+			});
+		}
+
+		[Fact]
+		public void CotizacionDelTicketSeModifica()
+		{
+			object oTicket = Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = 'CT902'; delete from cotizaciones where numerocotizacion = " +
+				"'CT902'; insert into cotizaciones (numerocotizacion, sucursal, codigocliente, cuentacredito, nombrecliente, tipofactura, formapago, subtotal, total, " +
+				"codigovendedor) values ('CT902', '01', '2000', 'CR-2000', 'TRANSPORTES RAPIDOS S.A.', 2, 2, 190, 218.50, '01-07'); insert into cotizacionesdetalle " +
+				"(numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa) values ('CT902', '01', 'BUJ-002', 'BUJIA', 2, 95); " +
+				"insert into vendedores (codigovendedor, nombre, sucursal, fechaingreso, es_vendedor_virtual) values ('01-07', 'Tele Venta', '01', now(), true) " +
+				"on conflict do nothing; insert into televentas.ticket (sucursal, codigovendedor, cliente_credito_codigo) values ('01', '01-07', 'CR-2000') returning ticketid");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = AbrirTicket(p, oTicket);
+				Pantallas.EnDialogo<frmBuscarDocumento>(() => Accion(p, f, "recuperarcotizacion"), d =>
+				{
+					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
+					Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = "CT902";
+					Pantallas.Tecla(d, Keys.F4);
+					Pantallas.Tecla(d, Keys.F9);
+				});
+				Assert.True(f.cmdModificar.Visible);
+				UltraGridRow r = f.cDetalleFactura1.grdDetalle.Rows[0];
+				p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = 5; });
+				p.Responder(() => f.cmdModificar.PerformClick(), DialogResult.No);
+				Assert.Equal("Se ha Modificado la cotizacion No. CT902, Desea imprimirla ahora?|Se Han Realizado Las Modificaciones con Exito",
+					string.Join("|", p.Mensajes.Select(m => m.Split('|')[0])));
+				Assert.Equal("CR-2000|475.00|BUJ-002 5.00", Pantallas.Escalar("select c.cuentacredito || '|' || c.subtotal || '|' || string_agg(d.codigoproducto || ' ' || " +
+					"d.cantidad, ',') from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.numerocotizacion = 'CT902' group by c.numerocotizacion, c.sucursal"));
+				Assert.Empty(p.Principal.MdiChildren);
+			});
+		}
+
+		private static void Refacturar(Pantallas p, Form f, string psNumero)
+		{
+			Pantallas.EnDialogo<Galnelin.Core.InputBoxD.frmInputBoxD>(() => Accion(p, f, "recuperar_factura"),
+				d => { d.txtValor.Text = psNumero; ((Button)d.AcceptButton).PerformClick(); });
+		}
+
+		[Fact]
+		public void FacturaPreAnuladaSeRefactura()
+		{
+			FacturacionNuevoCotizacionTest.Factura("T9301", true);
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Ferreteria Televenta");
+				Refacturar(p, f, "T9301");
+				Assert.Equal("REFACTURACION - FACTURACION DETALLE", Pantallas.Control<Control>(f, "lblTitulo").Text);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9), d => d.Close(), d => d.Close());
+				object oNumero = Pantallas.Escalar("select numerofactura from facturas where nombrecliente = 'Ferreteria Televenta'");
+				Assert.Equal("Se ha creado la Factura No. " + oNumero, p.Mensajes.Last().Split('|')[0]);
+				Assert.Equal("ACE-003 1.00,FIL-001 2.00", Pantallas.Escalar("select string_agg(codigoproducto || ' ' || cantidad, ',' order by codigoproducto) " +
+					"from facturasdetalle where numerofactura = :p0", oNumero));
+			});
+		}
+
+		[Fact]
+		public void SoloUnaFacturaPreAnuladaSeRefactura()
+		{
+			FacturacionNuevoCotizacionTest.Factura("T9302", false);
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Otro Cliente");
+				Refacturar(p, f, "T9302");
+				Refacturar(p, f, "T9399");
+				Assert.Equal(new[] { "Esta factura aun no ha sido pre anulada! Se requiere que la factura se pre-anule para poder efectuar la refactura!",
+					"El numero de factura ingresado no es correcto!" }, p.Mensajes.Select(m => m.Split('|')[0]));
+				Assert.Equal(0, f.cDetalleFactura1.grdDetalle.Rows.Count);
+			});
+		}
+
+		[Fact]
+		public void CotizadorRapidoCambiaLaCantidadDeUnaLinea()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Rapido Cliente");
+				Linea(p, f, "BUJ-002", 1);
+				Linea(p, f, "FIL-001", 1);
+				Pantallas.EnDialogo<Galnelin.Bodega.V2.Busqueda.CotizadorRapido.frmCotizadorRapidoProductos>(() => Accion(p, f, "cotizador_rapido"), d =>
+				{
+					d.grdLineas.CurrentCell = d.grdLineas.Rows[1].Cells["cantidad"];
+					d.grdLineas.BeginEdit(true);
+					d.grdLineas.EditingControl.Text = "4";
+					d.grdLineas.EndEdit();
+					d.Controls.OfType<Button>().Single(b => b.Text == "Aceptar").PerformClick();
+				});
+				Assert.Equal("BUJ-002 1 95.00,FIL-001 4 600.00", string.Join(",", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Select(r =>
+					r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["subtotal"].Value)));
+				Assert.Equal(695m, f.cDetalleFactura1.SubTotal);
+			});
+		}
+
+		[Fact]
+		public void CotizacionSeImprimeDesdeElExplorador()
+		{
+			Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = 'CT903'; delete from cotizaciones where numerocotizacion = 'CT903'; " +
+				"insert into cotizaciones (numerocotizacion, sucursal, codigocliente, nombrecliente, tipofactura, formapago, subtotal, impuesto, total, " +
+				"codigovendedor) values ('CT903', '01', '99X-99', 'Imprime Cliente', 1, 1, 150, 22.50, 172.50, '01-07'); insert into cotizacionesdetalle " +
+				"(numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa) values ('CT903', '01', 'FIL-001', 'FILTRO DE ACEITE', 1, 150)");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				Pantallas.EnDialogo<frmEnviarCotizacion>(() => Accion(p, f, "imprimir"), d =>
+				{
+					d.txtNumeroCotizacion.Text = "CT903";
+					d.cmdImprimir.PerformClick();
+				});
+				string sImpresion = FacturacionClasicaTest.Impresion("CT903");
+				Assert.Contains("Imprime Cliente", sImpresion);
+				Assert.Matches(@"FIL-001\s+FILTRO DE ACEITE\s+1\s+150.00\s+150.00", sImpresion);
+				Assert.Matches(@"Total:\s+172.50", sImpresion);
+				Assert.Empty(p.Mensajes);
+			});
+		}
+
+		[Fact]
+		public void ClienteCreditoSeEligePorSuNombre()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				cEncabezadoFactura_Televendedores cEncabezado = Encabezado(f);
+				cEncabezado.txtNombreCliente.Text = "TRANSPORTES";
+				FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente, new CancelEventArgs())));
+				Assert.Equal("CR-2000|TRANSPORTES RAPIDOS S.A.|2|2|CR-2000|30", cEncabezado.txtCuentaCredito.Text + "|" + cEncabezado.txtNombreCliente.Text + "|" +
+					cEncabezado.cmbTipoPago.Value + "|" + cEncabezado.cmbFormaPago.Value + "|" + f.cDetalleFactura1.CuentaCredito + "|" + Opciones(f).txtDias.Value);
+				Assert.Empty(p.Mensajes);
+			});
+		}
+
+		[Fact]
+		public void TrabajoSugeridoDeUnaOrdenPasaALasLineas()
+		{
+			object oOrden = Pantallas.Escalar("with o as (insert into taller.ordentrabajo (sucursal, cono, codigovendedor, nombrecliente_enfactura) values ('01', 'C-91', " +
+				"'01-07', 'Taller Sugerido') returning ordentrabajoid) insert into taller.trabajosugerido (ordentrabajoid, codigoproducto, descripcion, " +
+				"cantidadsugerida, precio) select ordentrabajoid, 'FIL-001', 'FILTRO DE ACEITE', 3, 150 from o returning ordentrabajoid");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Taller Sugerido");
+				Pantallas.EnDialogo<frmBuscarVehiculoTrabajoSugerido>(() => Accion(p, f, "trabajosugerido"), d =>
+				{
+					DataGridView grdOrdenes = Pantallas.Control<DataGridView>(d, "grdOrdenes");
+					grdOrdenes.CurrentCell = grdOrdenes.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["ordentrabajoid"].Value.Equals(oOrden)).Cells[0];
+					d.AcceptButton.PerformClick();
+				});
+				Assert.Equal("FIL-001 3 450.00", string.Join(",", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Select(r => r.Cells["codigoproducto"].Value + " " +
+					r.Cells["cantidad"].Value + " " + r.Cells["subtotal"].Value)));
+				Assert.Equal(450m, f.cDetalleFactura1.SubTotal);
+				Assert.Empty(p.Mensajes);
+			});
+		}
+
+		[Fact]
+		public void SinTicketNuevoYCerrar()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				Encabezado(f).txtNombreCliente.Text = "Pedro Perez";
+				Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaTaller>(() => Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaMiembroTaller>(
+					() => p.Responder(() => Pantallas.Tecla(f, Keys.F8), DialogResult.Yes), d => d.Close()), d => d.Close());
+				Assert.Equal("", Encabezado(f).txtNombreCliente.Text);
+				Assert.StartsWith("Esta seguro que desea borrar", p.Mensajes.Single());
+				Assert.True(Pantallas.Control<UltraButton>(f, "cmdNuevo").Visible);
+				p.Responder(() => Pantallas.Tecla(f, Keys.F12));
+				Assert.Empty(p.Principal.MdiChildren);
+			});
 		}
 
 		[Fact]

@@ -442,6 +442,13 @@ namespace Infragistics.Win.UltraWinGrid
 			if (vista != null)
 			{
 				DataRow nueva = vista.Table.NewRow();
+				foreach (KeyValuePair<string, object> suelto in fila.Cells.Sueltos)
+				{
+					if (vista.Table.Columns.Contains(suelto.Key))
+					{
+						nueva[suelto.Key] = suelto.Value ?? DBNull.Value;
+					}
+				}
 				if (columna != null && vista.Table.Columns.Contains(columna))
 				{
 					nueva[columna] = valor ?? DBNull.Value;
@@ -977,7 +984,7 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnCellLeave(DataGridViewCellEventArgs e)
 		{
 			base.OnCellLeave(e);
-			if (this.BeforeCellDeactivate != null && this.eventManager.AllEventsEnabled && this.Celda(e.RowIndex, e.ColumnIndex) != null)
+			if (this.BeforeCellDeactivate != null && !this.enlazando && this.eventManager.AllEventsEnabled && this.Celda(e.RowIndex, e.ColumnIndex) != null)
 			{
 				this.BeforeCellDeactivate(this, new CancelEventArgs());
 			}
@@ -1013,6 +1020,21 @@ namespace Infragistics.Win.UltraWinGrid
 			this.SinActivar(() => base.OnVisibleChanged(e));
 		}
 
+		/// <summary>
+		/// The grid is activated through its form, which keeps the focus where a control fails its validation: Mono's
+		/// user control would name that control, which is not its own, as its active control and throw on its next focus.
+		/// </summary>
+		protected override void Select(bool directed, bool forward)
+		{
+			Form fForm = this.FindForm();
+			if (fForm == null || fForm.ActiveControl == null || fForm.ActiveControl.Contains(this))
+			{
+				base.Select(directed, forward);
+				return;
+			}
+			fForm.ActiveControl = this;
+		}
+
 		private void SinActivar(Action pAccion)
 		{
 			this.enlazando = true;
@@ -1045,10 +1067,24 @@ namespace Infragistics.Win.UltraWinGrid
 				this.filaAnterior = fila;
 				if (this.AfterRowActivate != null && this.eventManager.AllEventsEnabled)
 				{
-					this.AfterRowActivate(this, EventArgs.Empty);
+					this.Activando = true;
+					try
+					{
+						this.AfterRowActivate(this, EventArgs.Empty);
+					}
+					finally
+					{
+						this.Activando = false;
+					}
 				}
 			}
 		}
+
+		/// <summary>
+		/// While AfterRowActivate runs, what it writes on the add row waits there: the row joins the list with the first
+		/// value the user gives it, so activating the add row adds none.
+		/// </summary>
+		internal bool Activando { get; private set; }
 
 		/// <summary>
 		/// Leaving a changed row raises BeforeRowUpdate (which may keep the user on it) and AfterRowUpdate; an add row
