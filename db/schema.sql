@@ -1100,7 +1100,7 @@ $$ language sql stable;
 -- counter; recent: not billed and of the last 15 days.
 alter table cotizaciones
 	add column cliente_exclusivo_id int not null default 0,
-	add column cliente_experto_id int not null default 0,
+	add column cliente_experto_id int,
 	add column call_center boolean not null default false,
 	add column nota_adicional varchar(500) not null default '';
 
@@ -1369,9 +1369,10 @@ create table televentas.configuracion_impresoras_sucursal (
 	impresora_laser varchar(100) not null
 );
 
--- Drops the lines of a ticket's quote before they are written anew.
+-- Drops a ticket's quote and its lines before they are written anew under the same number.
 create function televentas.borrar_detalle_cotizacion_ticket(p_num_cotizacion varchar) returns boolean as $$
 	delete from cotizacionesdetalle where numerocotizacion = p_num_cotizacion;
+	delete from cotizaciones where numerocotizacion = p_num_cotizacion;
 	select true;
 $$ language sql;
 
