@@ -13,13 +13,17 @@ namespace Galnelin.Bodega.Tests
 	public class FacturacionNuevoCotizacionTest
 	{
 		/// <summary>
-		/// Opens the new billing screen from the menu with the cash customer named and the seller 01-01; pbLineas, with
-		/// two BUJ-002 and a FIL-001 in its lines.
+		/// Opens the new billing screen from the menu with the cash customer named (none, null) and the seller 01-01;
+		/// pbLineas, with two BUJ-002 and a FIL-001 in its lines.
 		/// </summary>
 		private static frmFacturacion_Nuevo Abrir(Pantallas p, string psNombre, bool pbLineas = false)
 		{
 			frmFacturacion_Nuevo f = null;
 			FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", "Facturación Detalle (Nueva)")));
+			if (psNombre == null)
+			{
+				return f;
+			}
 			cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
 			FacturacionNuevoTest.Nombre(p, cEncabezado, psNombre);
 			p.Responder(() => cEncabezado.cmbFormaPago.Value = 1);
@@ -313,6 +317,39 @@ namespace Galnelin.Bodega.Tests
 					"Ingrese el número celular del cliente (8 dígitos)." }, p.Mensajes.Select(m => m.Split('|', '\n')[0]));
 				Assert.Equal(0L, Pantallas.Escalar("select count(*) from cotizaciones where nombrecliente = 'Eva Errores'"));
 			});
+		}
+
+		[Fact]
+		public void CuentaDeCreditoOfreceSusCotizacionesDelCallCenter()
+		{
+			Cotizacion("CT805");
+			Pantallas.Escalar("update cotizaciones set codigocliente = '2000', cuentacredito = 'CR-2000', nombrecliente = 'TRANSPORTES RAPIDOS S.A.' " +
+				"where numerocotizacion = 'CT805'");
+			try
+			{
+				using (Pantallas p = new Pantallas())
+				{
+					frmFacturacion_Nuevo f = Abrir(p, null);
+					cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+					cEncabezado.txtNombreCliente.Text = "TRANSPORTES";
+					cEncabezado.txtNombreCliente.Focus();
+					Pantallas.EnDialogo<frmRecuperarCotizacionesDeCallCenter>(() => FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => cEncabezado.txtCelular.Focus())),
+						d =>
+					{
+						Pantallas.Control<UltraGrid>(d, "grDetalleCotizaciones").Rows[0].Activate();
+						Pantallas.Tecla(d, Keys.Return);
+					});
+					Assert.Empty(p.Mensajes);
+					Assert.Equal("CR-2000|ACE-003 3", cEncabezado.txtCuentaCredito.Text + "|" + f.cDetalleFactura1.grdDetalle.Rows[0].Cells["codigoproducto"].Value + " " +
+						f.cDetalleFactura1.grdDetalle.Rows[0].Cells["cantidad"].Value);
+					Assert.Single(p.Principal.MdiChildren.OfType<frmNotaAdicionalCallCenter>());
+					FacturacionNuevoTest.Cerrar(p);
+				}
+			}
+			finally
+			{
+				Pantallas.Escalar("update cotizaciones set facturada = true where numerocotizacion = 'CT805'");
+			}
 		}
 	}
 }
