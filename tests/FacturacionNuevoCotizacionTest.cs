@@ -75,15 +75,29 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		/// <summary>
-		/// A cash quote for Luis Call with three ACE-003 (in no promotion) and the call center's note.
+		/// A cash quote for "Cliente" and its number with three ACE-003 (in no promotion) and the call center's note.
 		/// </summary>
 		private static void Cotizacion(string psNumero)
 		{
 			Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = :p0; delete from cotizaciones where numerocotizacion = :p0; " +
 				"insert into cotizaciones (numerocotizacion, sucursal, codigocliente, nombrecliente, tipofactura, formapago, subtotal, impuesto, total, " +
-				"codigovendedor, call_center, nota_adicional) values (:p0, '01', '99X-99', 'Luis Call', 1, 1, 1560, 234, 1794, '01-01', true, " +
+				"codigovendedor, call_center, nota_adicional) values (:p0, '01', '99X-99', 'Cliente ' || :p0, 1, 1, 1560, 234, 1794, '01-01', true, " +
 				"'Entregar por la tarde'); insert into cotizacionesdetalle (numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa) " +
 				"values (:p0, '01', 'ACE-003', 'ACEITE 20W50 GALON', 3, 520)", psNumero);
+		}
+
+		/// <summary>
+		/// Recovers the quote through the explorer's document search, by its number.
+		/// </summary>
+		private static void Recuperar(Pantallas p, frmFacturacion_Nuevo f, string psNumero)
+		{
+			Pantallas.EnDialogo<frmBuscarDocumento>(() => FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => Opcion(f, "recuperarcotizacion"))), d =>
+			{
+				Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
+				Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = psNumero;
+				Pantallas.Tecla(d, Keys.F4);
+				Pantallas.Tecla(d, Keys.F9);
+			});
 		}
 
 		private static void Opcion(frmFacturacion_Nuevo f, string psItem)
@@ -112,13 +126,7 @@ namespace Galnelin.Bodega.Tests
 			Cotizacion("CT801");
 			EnPantalla("Luis Call", (p, f) =>
 			{
-				Pantallas.EnDialogo<frmBuscarDocumento>(() => FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => Opcion(f, "recuperarcotizacion"))), d =>
-				{
-					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
-					Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = "CT801";
-					Pantallas.Tecla(d, Keys.F4);
-					Pantallas.Tecla(d, Keys.F9);
-				});
+				Recuperar(p, f, "CT801");
 				frmNotaAdicionalCallCenter fNota = Application.OpenForms.OfType<frmNotaAdicionalCallCenter>().Single();
 				Assert.Equal("Entregar por la tarde", Pantallas.Control<Control>(fNota, "lblMensaje").Text);
 				fNota.Close();
@@ -127,7 +135,7 @@ namespace Galnelin.Bodega.Tests
 				p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = 4; });
 				Cotizar(p, f);
 				Assert.Equal("ACE-003 4.00 2080.00", Pantallas.Escalar("select string_agg(d.codigoproducto || ' ' || d.cantidad || ' ' || c.subtotal, '|') " +
-					"from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Luis Call' and c.numerocotizacion <> 'CT801'"));
+					"from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Cliente CT801' and c.numerocotizacion <> 'CT801'"));
 			});
 		}
 
@@ -350,6 +358,21 @@ namespace Galnelin.Bodega.Tests
 			{
 				Pantallas.Escalar("update cotizaciones set facturada = true where numerocotizacion = 'CT805'");
 			}
+		}
+
+		[Fact]
+		public void CotizacionConDescuentoPideLaTarjetaDelCliente()
+		{
+			Cotizacion("CT806");
+			Pantallas.Escalar("update cotizaciones set descuento = 60, nota_adicional = '' where numerocotizacion = 'CT806'; update cotizacionesdetalle set descuento = 20 " +
+				"where numerocotizacion = 'CT806'");
+			EnPantalla("Luis Call", (p, f) =>
+			{
+				Recuperar(p, f, "CT806");
+				Assert.Equal("Esta cotizacion tiene descuentos.Para aprobarlos, favor pasar la tarjeta exclusivo o experto del cliente.", p.Mensajes.Single().Split('|')[0]);
+				Assert.Equal("ACE-003 3", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Where(r => !r.IsAddRow)
+					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value)));
+			});
 		}
 	}
 }

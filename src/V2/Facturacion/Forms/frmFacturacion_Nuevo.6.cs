@@ -103,7 +103,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 // A discount on a quote with no credit account needs loyalty-card approval, unless
                 // the branch allows discounts without a card. In that case the branch's default
                 // store customer is loaded instead.
-                if ((Recuperar_cotizacion.Descuento > 0) && (Recuperar_cotizacion.CuentaCredito == null))
+                if ((Recuperar_cotizacion.Descuento > 0) && (Recuperar_cotizacion.CuentaCredito.CuentaCredito == null))
                 {
                     if (!soSucursal.habilitar_descuentos_sin_tarjeta_lealtad)
                     {
