@@ -104,10 +104,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 		{
 			public cotizacionesdetalleDataTable() : base("cotizacionesdetalle")
 			{
-				DataColumn dcTransaccion = this.Columns.Add("numerotransaccion", typeof(int));
-				dcTransaccion.AutoIncrement = true;
-				dcTransaccion.AutoIncrementSeed = -1;
-				dcTransaccion.AutoIncrementStep = -1;
+				this.Columns.Add("numerotransaccion", typeof(int)).AutoIncrement = true;
 				this.Columns.Add("numerocotizacion", typeof(string));
 				this.Columns.Add("sucursal", typeof(string));
 				this.Columns.Add("codigoproducto", typeof(string));
