@@ -114,6 +114,7 @@ namespace Galnelin.Bodega.Tests
 				Cotizar(p, f);
 				object oNumero = Pantallas.Escalar("select numerocotizacion from cotizaciones where nombrecliente = 'Ana Cotiza'");
 				Assert.Equal("Desea crear la cotizacion?|Se ha creado la Cotización No. " + oNumero + "\n¿Desea Imprimirla?", string.Join("|", p.Mensajes.Select(m => m.Split('|')[0])));
+				Assert.Contains("BUJIA DE IRIDIO", FacturacionClasicaTest.Impresion("Cotizacion No " + oNumero));
 				Assert.Equal("Ana Cotiza|99887766|340.00|BUJ-002 2.00 95.00,FIL-001 1.00 150.00", Pantallas.Escalar("select c.nombrecliente || '|' || " +
 					"c.celular || '|' || c.subtotal || '|' || string_agg(d.codigoproducto || ' ' || d.cantidad || ' ' || d.precioventa, ',' order by d.codigoproducto) " +
 					"from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Ana Cotiza' group by c.numerocotizacion, c.sucursal"));
