@@ -13,13 +13,17 @@ namespace Galnelin.Bodega.Tests
 	public class FacturacionNuevoCotizacionTest
 	{
 		/// <summary>
-		/// Opens the new billing screen from the menu with the cash customer named and the seller 01-01; pbLineas, with
-		/// two BUJ-002 and a FIL-001 in its lines.
+		/// Opens the new billing screen from the menu with the cash customer named (none, null) and the seller 01-01;
+		/// pbLineas, with two BUJ-002 and a FIL-001 in its lines.
 		/// </summary>
 		private static frmFacturacion_Nuevo Abrir(Pantallas p, string psNombre, bool pbLineas = false)
 		{
 			frmFacturacion_Nuevo f = null;
 			FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", "Facturación Detalle (Nueva)")));
+			if (psNombre == null)
+			{
+				return f;
+			}
 			cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
 			FacturacionNuevoTest.Nombre(p, cEncabezado, psNombre);
 			p.Responder(() => cEncabezado.cmbFormaPago.Value = 1);
@@ -71,15 +75,29 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		/// <summary>
-		/// A cash quote for Luis Call with three ACE-003 (in no promotion) and the call center's note.
+		/// A cash quote for "Cliente" and its number with three ACE-003 (in no promotion) and the call center's note.
 		/// </summary>
 		private static void Cotizacion(string psNumero)
 		{
 			Pantallas.Escalar("delete from cotizacionesdetalle where numerocotizacion = :p0; delete from cotizaciones where numerocotizacion = :p0; " +
 				"insert into cotizaciones (numerocotizacion, sucursal, codigocliente, nombrecliente, tipofactura, formapago, subtotal, impuesto, total, " +
-				"codigovendedor, call_center, nota_adicional) values (:p0, '01', '99X-99', 'Luis Call', 1, 1, 1560, 234, 1794, '01-01', true, " +
+				"codigovendedor, call_center, nota_adicional) values (:p0, '01', '99X-99', 'Cliente ' || :p0, 1, 1, 1560, 234, 1794, '01-01', true, " +
 				"'Entregar por la tarde'); insert into cotizacionesdetalle (numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa) " +
 				"values (:p0, '01', 'ACE-003', 'ACEITE 20W50 GALON', 3, 520)", psNumero);
+		}
+
+		/// <summary>
+		/// Recovers the quote through the explorer's document search, by its number.
+		/// </summary>
+		private static void Recuperar(Pantallas p, frmFacturacion_Nuevo f, string psNumero)
+		{
+			Pantallas.EnDialogo<frmBuscarDocumento>(() => FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => Opcion(f, "recuperarcotizacion"))), d =>
+			{
+				Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
+				Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = psNumero;
+				Pantallas.Tecla(d, Keys.F4);
+				Pantallas.Tecla(d, Keys.F9);
+			});
 		}
 
 		private static void Opcion(frmFacturacion_Nuevo f, string psItem)
@@ -96,6 +114,7 @@ namespace Galnelin.Bodega.Tests
 				Cotizar(p, f);
 				object oNumero = Pantallas.Escalar("select numerocotizacion from cotizaciones where nombrecliente = 'Ana Cotiza'");
 				Assert.Equal("Desea crear la cotizacion?|Se ha creado la Cotización No. " + oNumero + "\n¿Desea Imprimirla?", string.Join("|", p.Mensajes.Select(m => m.Split('|')[0])));
+				Assert.Contains("BUJIA DE IRIDIO", FacturacionClasicaTest.Impresion("Cotizacion No " + oNumero));
 				Assert.Equal("Ana Cotiza|99887766|340.00|BUJ-002 2.00 95.00,FIL-001 1.00 150.00", Pantallas.Escalar("select c.nombrecliente || '|' || " +
 					"c.celular || '|' || c.subtotal || '|' || string_agg(d.codigoproducto || ' ' || d.cantidad || ' ' || d.precioventa, ',' order by d.codigoproducto) " +
 					"from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Ana Cotiza' group by c.numerocotizacion, c.sucursal"));
@@ -108,13 +127,7 @@ namespace Galnelin.Bodega.Tests
 			Cotizacion("CT801");
 			EnPantalla("Luis Call", (p, f) =>
 			{
-				Pantallas.EnDialogo<frmBuscarDocumento>(() => FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => Opcion(f, "recuperarcotizacion"))), d =>
-				{
-					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
-					Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = "CT801";
-					Pantallas.Tecla(d, Keys.F4);
-					Pantallas.Tecla(d, Keys.F9);
-				});
+				Recuperar(p, f, "CT801");
 				frmNotaAdicionalCallCenter fNota = Application.OpenForms.OfType<frmNotaAdicionalCallCenter>().Single();
 				Assert.Equal("Entregar por la tarde", Pantallas.Control<Control>(fNota, "lblMensaje").Text);
 				fNota.Close();
@@ -123,7 +136,7 @@ namespace Galnelin.Bodega.Tests
 				p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = 4; });
 				Cotizar(p, f);
 				Assert.Equal("ACE-003 4.00 2080.00", Pantallas.Escalar("select string_agg(d.codigoproducto || ' ' || d.cantidad || ' ' || c.subtotal, '|') " +
-					"from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Luis Call' and c.numerocotizacion <> 'CT801'"));
+					"from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Cliente CT801' and c.numerocotizacion <> 'CT801'"));
 			});
 		}
 
@@ -312,6 +325,54 @@ namespace Galnelin.Bodega.Tests
 					"En este momento no puede Cotizar o Facturar hacen falta algunos datos importantes:",
 					"Ingrese el número celular del cliente (8 dígitos)." }, p.Mensajes.Select(m => m.Split('|', '\n')[0]));
 				Assert.Equal(0L, Pantallas.Escalar("select count(*) from cotizaciones where nombrecliente = 'Eva Errores'"));
+			});
+		}
+
+		[Fact]
+		public void CuentaDeCreditoOfreceSusCotizacionesDelCallCenter()
+		{
+			Cotizacion("CT805");
+			Pantallas.Escalar("update cotizaciones set codigocliente = '2000', cuentacredito = 'CR-2000', nombrecliente = 'TRANSPORTES RAPIDOS S.A.' " +
+				"where numerocotizacion = 'CT805'");
+			try
+			{
+				using (Pantallas p = new Pantallas())
+				{
+					frmFacturacion_Nuevo f = Abrir(p, null);
+					cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+					cEncabezado.txtNombreCliente.Text = "TRANSPORTES";
+					cEncabezado.txtNombreCliente.Focus();
+					Pantallas.EnDialogo<frmRecuperarCotizacionesDeCallCenter>(() => FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => cEncabezado.txtCelular.Focus())),
+						d =>
+					{
+						Pantallas.Control<UltraGrid>(d, "grDetalleCotizaciones").Rows[0].Activate();
+						Pantallas.Tecla(d, Keys.Return);
+					});
+					Assert.Empty(p.Mensajes);
+					Assert.Equal("CR-2000|ACE-003 3", cEncabezado.txtCuentaCredito.Text + "|" + f.cDetalleFactura1.grdDetalle.Rows[0].Cells["codigoproducto"].Value + " " +
+						f.cDetalleFactura1.grdDetalle.Rows[0].Cells["cantidad"].Value);
+					Assert.Single(p.Principal.MdiChildren.OfType<frmNotaAdicionalCallCenter>());
+					FacturacionNuevoTest.Cerrar(p);
+				}
+			}
+			finally
+			{
+				Pantallas.Escalar("update cotizaciones set facturada = true where numerocotizacion = 'CT805'");
+			}
+		}
+
+		[Fact]
+		public void CotizacionConDescuentoPideLaTarjetaDelCliente()
+		{
+			Cotizacion("CT806");
+			Pantallas.Escalar("update cotizaciones set descuento = 60, nota_adicional = '' where numerocotizacion = 'CT806'; update cotizacionesdetalle set descuento = 20 " +
+				"where numerocotizacion = 'CT806'");
+			EnPantalla("Luis Call", (p, f) =>
+			{
+				Recuperar(p, f, "CT806");
+				Assert.Equal("Esta cotizacion tiene descuentos.Para aprobarlos, favor pasar la tarjeta exclusivo o experto del cliente.", p.Mensajes.Single().Split('|')[0]);
+				Assert.Equal("ACE-003 3", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Where(r => !r.IsAddRow)
+					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value)));
 			});
 		}
 	}
