@@ -310,6 +310,57 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void SinLineasNiSeCotizaNiSeFactura()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Sin Lineas");
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F5), d =>
+				{
+					((frmIngresarTelefono)d).txtTelefono.Text = "99001122";
+					d.AcceptButton.PerformClick();
+				});
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.Equal(new[] { "El Subtotal debe ser mayor a Cero", "El Subtotal debe ser mayor a Cero" }, p.Mensajes.Select(m => m.Split('|')[0]));
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from cotizaciones where nombrecliente = 'Sin Lineas'"));
+			});
+		}
+
+		[Fact]
+		public void SoloUnVendedorDeTeleventasVende()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Otro Cliente");
+				Opciones(f).txtCodigoVendedor.Text = "01-01";
+				p.Responder(() => Opciones(f).txtCodigoVendedor_Validated(Opciones(f).txtCodigoVendedor, EventArgs.Empty));
+				Assert.Equal("", Opciones(f).txtCodigoVendedor.Text);
+				Opciones(f).txtCodigoVendedor.Text = "99-99";
+				p.Responder(() => Opciones(f).txtCodigoVendedor_Validated(Opciones(f).txtCodigoVendedor, EventArgs.Empty));
+				Assert.Equal(new[] { "Este vendedor NO esta configurado para vender por este canal 'ventas a domicilio'",
+					"El código de vendedor ingresado, no ha podido ser verificado. Revise el mismo en busca de un posible Error." }, p.Mensajes.Select(m => m.Split('|')[0]));
+			});
+		}
+
+		[Fact]
+		public void CreditoPideOrdenDeCompraYElCortoPlazoLaSucursal()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "TRANSPORTES");
+				Linea(p, f, "FIL-001", 1);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9));
+				f = Abrir(p, "Corto Plazo");
+				Linea(p, f, "FIL-001", 1);
+				p.Responder(() => Encabezado(f).cmbFormaPago.Value = 6);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9));
+				Assert.Equal(new[] { "Esta compra es al credito, Favor ingrese el Numero de Orden de Compra!", "Esta sucursal no tiene habilitada la facturación por " +
+					"Credito a Corto Plazo. Por favor cambie la forma de pago." }, p.Mensajes.Select(m => m.Split('|')[0]));
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where nombrecliente in ('TRANSPORTES RAPIDOS S.A.', 'Corto Plazo')"));
+			});
+		}
+
+		[Fact]
 		public void SinTicketNuevoYCerrar()
 		{
 			Probar(p =>
