@@ -361,6 +361,33 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void NuevoAsignaElTallerYSuClienteExperto()
+		{
+			object oTaller = Pantallas.Escalar("with t as (insert into lealtad.talleres (nombre_taller) values ('TALLER SUR') returning tallerid) insert into " +
+				"lealtad.clientes (nombres, apellido1, tipo_cliente, tallerid) select 'PEDRO', 'EXPERTO', 2, tallerid from t returning tallerid");
+			object oCliente = Pantallas.Escalar("select clienteid from lealtad.clientes where tallerid = :p0", oTaller);
+			Pantallas.Escalar("insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, codigociudad) select :p0, 'PEDRO EXPERTO', now(), " +
+				"'1980-01-01', min(codigociudad) from ciudades", oCliente.ToString());
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				Action<SistemaLealtad.Formas.frmConsultaTaller> aElegir = d =>
+				{
+					UltraGrid grdDetalle = d.grdDetalle;
+					grdDetalle.ActiveRow = grdDetalle.Rows.Cast<UltraGridRow>().First(r => d is SistemaLealtad.Formas.frmConsultaMiembroTaller || r.Cells["tallerid"].Value.Equals(oTaller));
+					d.Controls.OfType<Button>().Single(b => b.Text == "Aceptar").PerformClick();
+				};
+				Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaTaller>(() => Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaMiembroTaller>(
+					() => p.Responder(() => Pantallas.Tecla(f, Keys.F8), DialogResult.Yes), aElegir), aElegir);
+				Form fResumen = Application.OpenForms.OfType<frmResumenDatosClienteLealtad>().Single();
+				fResumen.Close();
+				Assert.Equal("TALLER SUR|" + oCliente + "|PEDRO EXPERTO|" + oCliente, Encabezado(f).txtNombreCliente.Text + "|" + Opciones(f).txtClienteExpertoID.Value + "|" +
+					Opciones(f).txtNombreClienteExperto.Text + "|" + f.cDetalleFactura1.ClienteExperto);
+				Assert.Single(p.Mensajes);
+			});
+		}
+
+		[Fact]
 		public void SinTicketNuevoYCerrar()
 		{
 			Probar(p =>
