@@ -310,6 +310,84 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void SinLineasNiSeCotizaNiSeFactura()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Sin Lineas");
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F5), d =>
+				{
+					((frmIngresarTelefono)d).txtTelefono.Text = "99001122";
+					d.AcceptButton.PerformClick();
+				});
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.Equal(new[] { "El Subtotal debe ser mayor a Cero", "El Subtotal debe ser mayor a Cero" }, p.Mensajes.Select(m => m.Split('|')[0]));
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from cotizaciones where nombrecliente = 'Sin Lineas'"));
+			});
+		}
+
+		[Fact]
+		public void SoloUnVendedorDeTeleventasVende()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Otro Cliente");
+				Opciones(f).txtCodigoVendedor.Text = "01-01";
+				p.Responder(() => Opciones(f).txtCodigoVendedor_Validated(Opciones(f).txtCodigoVendedor, EventArgs.Empty));
+				Assert.Equal("", Opciones(f).txtCodigoVendedor.Text);
+				Opciones(f).txtCodigoVendedor.Text = "99-99";
+				p.Responder(() => Opciones(f).txtCodigoVendedor_Validated(Opciones(f).txtCodigoVendedor, EventArgs.Empty));
+				Assert.Equal(new[] { "Este vendedor NO esta configurado para vender por este canal 'ventas a domicilio'",
+					"El código de vendedor ingresado, no ha podido ser verificado. Revise el mismo en busca de un posible Error." }, p.Mensajes.Select(m => m.Split('|')[0]));
+			});
+		}
+
+		[Fact]
+		public void CreditoPideOrdenDeCompraYElCortoPlazoLaSucursal()
+		{
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "TRANSPORTES");
+				Linea(p, f, "FIL-001", 1);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9));
+				f = Abrir(p, "Corto Plazo");
+				Linea(p, f, "FIL-001", 1);
+				p.Responder(() => Encabezado(f).cmbFormaPago.Value = 6);
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9));
+				Assert.Equal(new[] { "Esta compra es al credito, Favor ingrese el Numero de Orden de Compra!", "Esta sucursal no tiene habilitada la facturación por " +
+					"Credito a Corto Plazo. Por favor cambie la forma de pago." }, p.Mensajes.Select(m => m.Split('|')[0]));
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where nombrecliente in ('TRANSPORTES RAPIDOS S.A.', 'Corto Plazo')"));
+			});
+		}
+
+		[Fact]
+		public void NuevoAsignaElTallerYSuClienteExperto()
+		{
+			object oTaller = Pantallas.Escalar("with t as (insert into lealtad.talleres (nombre_taller) values ('TALLER SUR') returning tallerid) insert into " +
+				"lealtad.clientes (nombres, apellido1, tipo_cliente, tallerid) select 'PEDRO', 'EXPERTO', 2, tallerid from t returning tallerid");
+			object oCliente = Pantallas.Escalar("select clienteid from lealtad.clientes where tallerid = :p0", oTaller);
+			Pantallas.Escalar("insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, codigociudad) select :p0, 'PEDRO EXPERTO', now(), " +
+				"'1980-01-01', min(codigociudad) from ciudades", oCliente.ToString());
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				Action<SistemaLealtad.Formas.frmConsultaTaller> aElegir = d =>
+				{
+					UltraGrid grdDetalle = d.grdDetalle;
+					grdDetalle.ActiveRow = grdDetalle.Rows.Cast<UltraGridRow>().First(r => d is SistemaLealtad.Formas.frmConsultaMiembroTaller || r.Cells["tallerid"].Value.Equals(oTaller));
+					d.Controls.OfType<Button>().Single(b => b.Text == "Aceptar").PerformClick();
+				};
+				Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaTaller>(() => Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaMiembroTaller>(
+					() => p.Responder(() => Pantallas.Tecla(f, Keys.F8), DialogResult.Yes), aElegir), aElegir);
+				Form fResumen = Application.OpenForms.OfType<frmResumenDatosClienteLealtad>().Single();
+				fResumen.Close();
+				Assert.Equal("TALLER SUR|" + oCliente + "|PEDRO EXPERTO|" + oCliente, Encabezado(f).txtNombreCliente.Text + "|" + Opciones(f).txtClienteExpertoID.Value + "|" +
+					Opciones(f).txtNombreClienteExperto.Text + "|" + f.cDetalleFactura1.ClienteExperto);
+				Assert.Single(p.Mensajes);
+			});
+		}
+
+		[Fact]
 		public void SinTicketNuevoYCerrar()
 		{
 			Probar(p =>
