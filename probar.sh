@@ -7,4 +7,4 @@ bash db/preparar.sh "$base" --nueva
 dotnet build Galnelin.Bodega.sln
 sed -i "s/Database=[a-z_0-9]*;/Database=$base;/" tests/bin/Debug/net48/Galnelin.Bodega.Tests.dll.config
 export MONO_IOMAP=all
-xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test tests/Galnelin.Bodega.Tests.csproj --no-build
+xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test tests/Galnelin.Bodega.Tests.csproj --no-build "$@"
