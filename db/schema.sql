@@ -1458,8 +1458,20 @@ alter table lealtad.promociones
 	add column hora_inicio time not null default '00:00',
 	add column hora_fin time not null default '24:00';
 
--- The branch's mandatory discount on a product (none).
+-- Exchange/return (issue 7, session 2)
+
+-- The mandatory discount a branch has approved on a product, as a fraction of the price, on cash and on credit sales.
+create table autorizaciones_precio.descuentos_obligatorios (
+	codigoproducto varchar(20) not null,
+	sucursal varchar(3) not null,
+	descuento_obligatorio_aprobado numeric(6,4) not null,
+	aplica_contado boolean not null default true,
+	aplica_credito boolean not null default true,
+	primary key (codigoproducto, sucursal)
+);
+
 create function autorizaciones_precio.determina_descuento_obligatorio(p_codigoproducto varchar, p_credito boolean, p_sucursal varchar)
 	returns table (descuento_obligatorio_aprobado numeric, aplica_descuento_obligatorio_contado boolean, aplica_descuento_obligatorio_credito boolean) as $$
-	select 0::numeric, false, false where false;
-$$ language sql;
+	select d.descuento_obligatorio_aprobado, d.aplica_contado, d.aplica_credito from autorizaciones_precio.descuentos_obligatorios d
+	where d.codigoproducto = p_codigoproducto and d.sucursal = p_sucursal;
+$$ language sql stable;

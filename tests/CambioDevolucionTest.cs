@@ -91,6 +91,82 @@ namespace Galnelin.Bodega.Tests
 			});
 		}
 
+		/// <summary>
+		/// Selects the Cambio tab and enters a line of the product and quantity in the invoice-line grid.
+		/// </summary>
+		private static UltraGridRow Linea(Pantallas p, frmCambioDevolucion f, string psProducto, int piCantidad)
+		{
+			Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").SelectedTab = Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").Tabs[1];
+			UltraGrid grdDetalle = Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1").grdDetalle;
+			UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
+			p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = psProducto; });
+			r = grdDetalle.Rows.Cast<UltraGridRow>().Last(x => Convert.ToString(x.Cells["codigoproducto"].Value) == psProducto);
+			p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = piCantidad; });
+			return r;
+		}
+
+		/// <summary>
+		/// Types the text and then '%' in the line's discount cell.
+		/// </summary>
+		private static void Porcentaje(Pantallas p, UltraGridRow r, string psTexto, params DialogResult[] pRespuestas)
+		{
+			p.Mensajes.Clear();
+			p.Responder(() =>
+			{
+				r.Cells["descuento"].Activate();
+				r.Grid.PerformAction(UltraGridAction.EnterEditMode);
+				r.Grid.EditingControl.Text = psTexto;
+				Pantallas.Evento(r.Grid.EditingControl, "KeyPress", new KeyPressEventArgs('%'));
+				Pantallas.Evento(r.Grid, "KeyUp", new KeyEventArgs(Keys.D5 | Keys.Shift));
+			}, pRespuestas);
+		}
+
+		/// <summary>
+		/// Returns one line of invoice T7xxx's FIL-001 (172.50 with tax).
+		/// </summary>
+		private static frmCambioDevolucion Devolver(Pantallas p, string psNumero)
+		{
+			Factura(psNumero);
+			frmCambioDevolucion f = Abrir(p, psNumero);
+			int iTransaccion = Convert.ToInt32(Pantallas.Escalar("select numerotransaccion from facturasdetalle where numerofactura = :p0", psNumero));
+			UltraGrid grdDetalleDevolucion = Pantallas.Control<UltraGrid>(f, "grdDetalleDevolucion");
+			p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["numerotransaccion"].Value = iTransaccion);
+			p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["cantidad"].Value = 1);
+			return f;
+		}
+
+		[Fact]
+		public void DescuentoEnPorcentajeSobreElDescuentoObligatorioConAutorizacion()
+		{
+			Pantallas.Escalar("insert into productos (codigoproducto, descripcion) values ('T7-FRE', 'FRENO DE DISCO') on conflict do nothing; " +
+				"insert into inventarios (codigoproducto, sucursal, existencia, precioventa, precioflota, preciomayorista) values ('T7-FRE', '01', 10, 200, 190, 180) on conflict do nothing; " +
+				"insert into autorizaciones_precio.descuentos_obligatorios values ('T7-FRE', '01', 0.10, false, true) on conflict do nothing");
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Devolver(p, "T7004");
+				UltraGridRow r = Linea(p, f, "T7-FRE", 1);
+				Assert.Equal("20.00 True 10.00", r.Cells["descuento"].Value + " " + r.Cells["permitir_cambio_descuento"].Value + " " + r.Cells["porcentaje_descuento_obligatorio"].Value);
+				Porcentaje(p, r, "5");
+				Assert.Equal("No puede bajar el descuento.\nDebe dar por lo menos un 10.00% de Descuento.", p.Mensajes.First().Split('|')[0]);
+				Porcentaje(p, r, "abc");
+				Assert.Equal("El dato ingresado antes del porcentaje debe ser un numero.", p.Mensajes.First().Split('|')[0]);
+				Pantallas.Escalar("delete from autorizaciones_sistema where username = '0001' and nivelautorizacion = 15");
+				try
+				{
+					Porcentaje(p, r, "15", DialogResult.OK, DialogResult.No);
+				}
+				finally
+				{
+					Pantallas.Escalar("insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 15)");
+				}
+				Assert.Equal("El descuento que desea ingresar es mayor al permitido por la gerencia.\n|Usted no tiene permisos para dar ese precio, ¿Desea ingresar clave?",
+					string.Join("|", p.Mensajes.Take(2).Select(m => m.Split('|')[0])));
+				Assert.Equal("20.00", Convert.ToString(r.Cells["descuento"].Value));
+				Porcentaje(p, r, "15");
+				Assert.Equal("30.00 170.00 195.50", Convert.ToDecimal(r.Cells["descuento"].Value).ToString("0.00") + " " + r.Cells["subtotal"].Value + " " + Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1").Total);
+			}
+		}
+
 		[Fact]
 		public void DevolucionDeUnaLineaDeFactura()
 		{

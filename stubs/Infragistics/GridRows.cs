@@ -272,7 +272,11 @@ namespace Infragistics.Win.UltraWinGrid
 		internal object Suelto(string columna)
 		{
 			object valor;
-			return this.sueltos.TryGetValue(columna, out valor) ? valor : DBNull.Value;
+			if (this.sueltos.TryGetValue(columna, out valor))
+			{
+				return valor;
+			}
+			return this.row.Band.Columns.Exists(columna) && this.row.Band.Columns[columna].Suelta ? null : DBNull.Value;
 		}
 
 		internal void Guardar(string columna, object valor)
