@@ -231,6 +231,22 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void CambioDeIgualValorSinNotaNiFactura()
+		{
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Devolver(p, "T7005");
+				Linea(p, f, "FIL-001", 1);
+				Assert.Equal("0.00|0.00", Pantallas.Control<UltraTextEditor>(f, "txtSubTotalDiferencia").Text + "|" + Pantallas.Control<UltraTextEditor>(f, "txtTotalDiferencia").Text);
+				Registrar(p, f, "Cambia filtro defectuoso");
+				Assert.StartsWith("¡Se Generó el Cambio/Devolución No: CD01-", p.Mensajes.Last());
+				Assert.Equal("0.00|D FIL-001 1.00;S FIL-001 1.00", Pantallas.Escalar("select c.total || '|' || string_agg(d.tipotransaccion || ' ' || d.codigoproducto || ' ' || d.cantidad, ';' " +
+					"order by d.tipotransaccion) from cambiosdevoluciones c join cambiosdevolucionesdetalle d using (numerodocumento, sucursal) where c.numerodocumentoref = 'T7005' group by c.total"));
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from notascredito where numerodocumentoref = 'T7005'"));
+			}
+		}
+
+		[Fact]
 		public void ReglasDeLineaDelDetalleYCierreConF12()
 		{
 			Factura("T7003");

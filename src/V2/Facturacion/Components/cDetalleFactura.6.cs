@@ -86,7 +86,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     txtImpuesto.Value = txtImpuestoHidden.Value = (dTotal - dDescuento) * (soSucursal.Impuesto / 100);                    
                 }
                 // This must run after the tax is set, because it reads txtImpuesto.Value.
-                txtTotal.Value = txtTotalHidden.Value = dTotal - dDescuento + txtImpuesto.Value;
+                txtTotalHidden.Value = txtTotal.Value = dTotal - dDescuento + txtImpuesto.Value;
             }
             else
             {
