@@ -122,11 +122,12 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		/// <summary>
-		/// Returns one line of invoice T7xxx's FIL-001 (172.50 with tax).
+		/// Returns one line of invoice T7xxx's FIL-001 (172.50 with tax), the invoice made out to the loyalty customer given.
 		/// </summary>
-		private static frmCambioDevolucion Devolver(Pantallas p, string psNumero)
+		private static frmCambioDevolucion Devolver(Pantallas p, string psNumero, int piClienteExclusivo = 0)
 		{
 			Factura(psNumero);
+			Pantallas.Escalar("update facturas set cliente_exclusivo_id = :p1 where numerofactura = :p0", psNumero, piClienteExclusivo);
 			frmCambioDevolucion f = Abrir(p, psNumero);
 			int iTransaccion = Convert.ToInt32(Pantallas.Escalar("select numerotransaccion from facturasdetalle where numerofactura = :p0", psNumero));
 			UltraGrid grdDetalleDevolucion = Pantallas.Control<UltraGrid>(f, "grdDetalleDevolucion");
@@ -243,6 +244,139 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("0.00|D FIL-001 1.00;S FIL-001 1.00", Pantallas.Escalar("select c.total || '|' || string_agg(d.tipotransaccion || ' ' || d.codigoproducto || ' ' || d.cantidad, ';' " +
 					"order by d.tipotransaccion) from cambiosdevoluciones c join cambiosdevolucionesdetalle d using (numerodocumento, sucursal) where c.numerodocumentoref = 'T7005' group by c.total"));
 				Assert.Equal(0L, Pantallas.Escalar("select count(*) from notascredito where numerodocumentoref = 'T7005'"));
+			}
+		}
+
+		[Fact]
+		public void DevolucionDeLoQueSeLlevoEnUnCambioAnteriorHalladoConF2()
+		{
+			Factura("T7006");
+			Pantallas.Escalar("delete from cambiosdevolucionesdetalle where numerodocumento in (select numerodocumento from cambiosdevoluciones where 'T7C06' in (numerodocumento, " +
+				"numerodocumentoref)); delete from cambiosdevoluciones where 'T7C06' in (numerodocumento, numerodocumentoref); insert into cambiosdevoluciones (numerodocumento, sucursal, numerodocumentoref, nombrecliente, total) values ('T7C06', '01', 'T7006', " +
+				"'Ferretería Rojas', 0); insert into cambiosdevolucionesdetalle (numerodocumento, sucursal, codigoproducto, descripcion, cantidad, precioventa, tipotransaccion) values " +
+				"('T7C06', '01', 'FIL-001', 'FILTRO DE ACEITE', 1, 150, 'D'), ('T7C06', '01', 'BUJ-002', 'BUJIA DE IRIDIO', 2, 95, 'S')");
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = p.Abrir<frmCambioDevolucion>("Devoluciones", "Cambio/Devolución");
+				UltraMaskedEdit txtNumeroDocumentoRef = Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroDocumentoRef");
+				Pantallas.EnDialogo<frmBuscarDocumento>(() => Pantallas.Evento(txtNumeroDocumentoRef, "KeyDown", new KeyEventArgs(Keys.F2)), d =>
+				{
+					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
+					Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = "T7006";
+					Pantallas.Tecla(d, Keys.F4);
+					Pantallas.Tecla(d, Keys.F9);
+				});
+				Assert.Equal("T7006", txtNumeroDocumentoRef.Text);
+				Pantallas.Control<UltraCombo>(f, "cbxTipoDocumentoRef").Text = "Cambio/Devolución";
+				txtNumeroDocumentoRef.Text = "T7C06";
+				p.Responder(() => Pantallas.Evento(txtNumeroDocumentoRef, "KeyDown", new KeyEventArgs(Keys.Return)));
+				Assert.Equal("Ferretería Rojas|FIL-001 D;BUJ-002 S", Pantallas.Control<UltraTextEditor>(f, "txtNombreCliente").Text + "|" + string.Join(";",
+					Pantallas.Control<UltraGrid>(f, "grdDetalleDocumento").Rows.Cast<UltraGridRow>().Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["tipotransaccion"].Value)));
+				UltraGrid grdDetalleDevolucion = Pantallas.Control<UltraGrid>(f, "grdDetalleDevolucion");
+				int iDevuelta = Convert.ToInt32(Pantallas.Escalar("select numerotransaccion from cambiosdevolucionesdetalle where numerodocumento = 'T7C06' and tipotransaccion = 'D'"));
+				p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["numerotransaccion"].Value = iDevuelta);
+				Assert.Equal("Error: La transacción seleccionada no corresponde a una Salida.", p.Mensajes.Single().Split('|')[0]);
+				p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["numerotransaccion"].Value = iDevuelta + 1);
+				p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["cantidad"].Value = 1);
+				Assert.Equal("-95.00|-109.25", Pantallas.Control<UltraTextEditor>(f, "txtSubTotal").Text + "|" + Pantallas.Control<UltraTextEditor>(f, "txtTotal").Text);
+				Registrar(p, f, "Bujia sobrante");
+				Assert.StartsWith("¡Se Generó la Devolución No: CD01-", p.Mensajes.Last());
+				Assert.Equal("T7C06|-109.25|D BUJ-002 1.00", Pantallas.Escalar("select c.numerodocumentoref || '|' || c.total || '|' || d.tipotransaccion || ' ' || d.codigoproducto || ' ' || " +
+					"d.cantidad from cambiosdevoluciones c join cambiosdevolucionesdetalle d using (numerodocumento, sucursal) where c.numerodocumentoref = 'T7C06'"));
+			}
+		}
+
+		[Fact]
+		public void CambioDeMayorValorConLasOpcionesDeLaNuevaFactura()
+		{
+			Pantallas.Escalar("insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, codigociudad) values ('T7M', 'Mecánico Rojas', now(), '1990-01-01', '01') " +
+				"on conflict do nothing");
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Devolver(p, "T7007");
+				Linea(p, f, "BUJ-002", 2);
+				Assert.Equal("40.00|46.00", Pantallas.Control<UltraTextEditor>(f, "txtSubTotalDiferencia").Text + "|" + Pantallas.Control<UltraTextEditor>(f, "txtTotalDiferencia").Text);
+				cOpcionesFactura o = Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1");
+				Assert.Equal("01-01", o.CodigoVendedor);
+				o.txtCodigoMecanico.Text = "T7M";
+				p.Responder(() => Pantallas.Evento(o.txtCodigoMecanico, "Validated"));
+				Pantallas.EnDialogo<frmDatosExonerados>(() => o.chkExento.Checked = true, d =>
+				{
+					d.txtConstancia.Text = "CONST-77";
+					d.AcceptButton.PerformClick();
+				});
+				o.txtDias.Value = 15;
+				o.cmbIdentificacion.Value = 2;
+				o.rtnCliente.Text = "08011990123456";
+				o.txtObservaciones.Text = "Exenta por constancia";
+				Assert.Empty(p.Mensajes);
+				Registrar(p, f, "Cambia por bujias");
+				Assert.StartsWith("¡Se Generó el Cambio/Devolución No: CD01-", p.Mensajes.Last());
+				Assert.Equal("218.50|CONST-77 Constancia 15|Exenta por constancia|01-01|T7M", Pantallas.Escalar("select f.total || '|' || f.carnetexoneracion || ' ' || " +
+					"f.tipodocumentoexonerado || ' ' || f.diascredito || '|' || f.observaciones || '|' || v.codigovendedor || '|' || m.codigomecanico from facturas f " +
+					"join notascredito n on n.numeronota = f.numeronotacreditoasociada join comisionvendedores v on v.numerofactura = f.numerofactura join comisionmecanicos m on m.numerofactura = f.numerofactura " +
+					"where n.numerodocumentoref = 'T7007'"));
+			}
+		}
+
+		[Fact]
+		public void MensajesDeLasOpcionesDeLaFactura()
+		{
+			Pantallas.Escalar("insert into sucursales values ('02', 'Sucursal Norte', '01') on conflict do nothing; " +
+				"insert into vendedores (codigovendedor, nombre, sucursal, fechaingreso) values ('T7-02', 'Vendedor de Otra', '02', now()) on conflict do nothing");
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Devolver(p, "T7008");
+				Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").SelectedTab = Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").Tabs[1];
+				cOpcionesFactura o = Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1");
+				Action<Control, string> Validar = (c, t) => { c.Text = t; p.Responder(() => Pantallas.Evento(c, "Validated")); };
+				Validar(o.txtCodigoVendedor, "99-99");
+				Validar(o.txtCodigoVendedor, "T7-02");
+				Validar(o.txtCodigoVendedor, "");
+				o.txtCodigoVendedor.Text = "01-01";
+				Validar(o.txtCodigoMecanico, "NO-EXISTE");
+				o.txtCodigoMecanico.Text = "";
+				p.Responder(() => Pantallas.EnDialogo<frmDatosExonerados>(() => o.chkExento.Checked = true, d =>
+				{
+					d.txtOrden.Text = "OC-9";
+					d.AcceptButton.PerformClick();
+				}));
+				Validar(o.txtExento, "");
+				Assert.Equal(new[] { "El código de vendedor ingresado, no ha podido ser verificado. Revise el mismo en busca de un posible Error.",
+					"¡No puede Facturar en ésta Sucursal!\nEl código de vendedor ingresado no pertenece a la sucursal: 01\nNo es un televendedor y No tiene permiso para realizar esta Operación.",
+					"El codigo de vendedor no ha sido ingresado.",
+					"El código de mecanico ingresado, no ha podido ser verificado. Revise el mismo en busca de un posible Error.",
+					"Debe ingresar el numero de Carnet u Orden de Exención de Impuesto." }, p.Mensajes.Select(m => m.Split('|')[0]).Distinct());
+				string sMensaje = "";
+				Assert.False(o.IsOk(ref sMensaje));
+				Assert.StartsWith("Error en las opciones de la factura.", sMensaje);
+				o.txtExento.Text = "OC-9";
+			}
+		}
+
+		[Fact]
+		public void PromocionesDeLasLineasYBorradoConElObsequio()
+		{
+			Pantallas.Escalar("insert into productos (codigoproducto, descripcion) values ('T7-OFE', 'AMORTIGUADOR'), ('T7-DOS', 'LIMPIAPARABRISAS') on conflict do nothing; " +
+				"insert into inventarios (codigoproducto, sucursal, existencia, precioventa, precioflota, preciomayorista) values ('T7-OFE', '01', 10, 200, 190, 180), " +
+				"('T7-DOS', '01', 10, 50, 45, 40) on conflict do nothing; delete from lealtad.promociones_productos; delete from lealtad.promociones");
+			int iOferta = Convert.ToInt32(Pantallas.Escalar("insert into lealtad.promociones (descripcion, tipo_promocion, porcentaje_sobre_precio_oferta) values ('OFERTA 10', 2, 10) returning promocionid"));
+			int iDos = Convert.ToInt32(Pantallas.Escalar("insert into lealtad.promociones (descripcion, tipo_promocion, compre_x_unidades, lleve_y_unidades) values ('COMPRE 1 LLEVE 1', 4, 1, 1) returning promocionid"));
+			Pantallas.Escalar("insert into lealtad.promociones_productos values (:p0, 'T7-OFE'), (:p1, 'T7-DOS')", iOferta, iDos);
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Devolver(p, "T7009", 1);
+				cDetalleFactura cDetalle = Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1");
+				UltraGridRow r = Linea(p, f, "T7-OFE", 1);
+				UltraGridRow rDos = Linea(p, f, "T7-DOS", 2);
+				Assert.Equal("T7-OFE N 1 180.00 False;T7-DOS N 2 50.00 False;T7-DOS C 2 50.00 False", string.Join(";", cDetalle.grdDetalle.Rows.Cast<UltraGridRow>().Select(x =>
+					x.Cells["codigoproducto"].Value + " " + x.Cells["tipo"].Value + " " + x.Cells["cantidad"].Value + " " + x.Cells["precioventa"].Value + " " + x.Cells["permitir_cambio_precio"].Value)));
+				p.Responder(() => rDos.Delete(false));
+				Assert.Equal("T7-OFE 207.00", string.Join(";", cDetalle.grdDetalle.Rows.Cast<UltraGridRow>().Select(x => x.Cells["codigoproducto"].Value)) + " " + cDetalle.Total);
+				Registrar(p, f, "Cambia por amortiguador");
+				Assert.Equal("207.00|T7-OFE 1.00 180.00|" + iOferta + " 1", Pantallas.Escalar("select f.total || '|' || d.codigoproducto || ' ' || d.cantidad || ' ' || d.precioventa || '|' || " +
+					"a.promocion_id || ' ' || a.tipo_promocion from facturas f join notascredito n on n.numeronota = f.numeronotacreditoasociada join facturasdetalle d " +
+					"on d.numerofactura = f.numerofactura join facturas_promos_aplicadas a on a.numerofactura = f.numerofactura where n.numerodocumentoref = 'T7009'"));
 			}
 		}
 
