@@ -381,6 +381,33 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void ComboConF3YBorradoDelComboEntero()
+		{
+			Pantallas.Escalar("update lealtad.combos set activo = false; delete from lealtad.promociones_productos; delete from lealtad.promociones");
+			int iCombo = Convert.ToInt32(Pantallas.Escalar("insert into lealtad.combos (combo_nombre, precio_combo) values ('COMBO AFINADO', 200) returning combo_id"));
+			Pantallas.Escalar("insert into lealtad.combo_items (combo_id, codigo_producto, cantidad_producto, precio) values (:p0, 'FIL-001', 1, 130), (:p0, 'BUJ-002', 2, 35)", iCombo);
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Devolver(p, "T7010", 1);
+				Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").SelectedTab = Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").Tabs[1];
+				cDetalleFactura cDetalle = Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1");
+				cDetalle.grdDetalle.Rows.TemplateAddRow.Cells["codigoproducto"].Activate();
+				Pantallas.EnDialogo<frmAdicionarCombos>(() => Pantallas.Evento(cDetalle.grdDetalle, "KeyDown", new KeyEventArgs(Keys.F3)), d =>
+				{
+					UltraGrid grCombosActivos = Pantallas.Control<UltraGrid>(d, "grCombosActivos");
+					typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+						.Invoke(grCombosActivos, new object[] { new DataGridViewCellEventArgs(grCombosActivos.Columns["combo_id"].Index, 0) });
+					Pantallas.Control<Button>(d, "button2").PerformClick();
+				});
+				Assert.Equal("FIL-001 C 1 130.00 " + iCombo + ";BUJ-002 C 2 35.00 " + iCombo + "|230.00", string.Join(";", cDetalle.grdDetalle.Rows.Cast<UltraGridRow>().Select(x =>
+					x.Cells["codigoproducto"].Value + " " + x.Cells["tipo"].Value + " " + x.Cells["cantidad"].Value + " " + x.Cells["precioventa"].Value + " " + x.Cells["comboid"].Value)) + "|" + cDetalle.Total);
+				cDetalle.grdDetalle.Rows[1].Activate();
+				p.Responder(() => Pantallas.Evento(cDetalle.grdDetalle, "KeyDown", new KeyEventArgs(Keys.Delete)));
+				Assert.Equal("0 0.00", cDetalle.grdDetalle.Rows.Cast<UltraGridRow>().Count(x => !x.IsAddRow) + " " + cDetalle.Total);
+			}
+		}
+
+		[Fact]
 		public void ReglasDeLineaDelDetalleYCierreConF12()
 		{
 			Factura("T7003");
