@@ -663,7 +663,7 @@ create table lealtad.promocion_lote_sucursales (
 create function lealtad.sp_recuperar_registro_promo(p_promo_id int)
 	returns table (descripcion varchar, multiplo int, porcentaje numeric, fecha_inicio timestamp, fecha_fin timestamp,
 		query_productos text, promo_por_lote_id int, excluyente boolean) as $$
-	select p.descripcion, p.multiplo_x, p.porcentaje, p.fecha_inicio, coalesce(p.fecha_fin, 'infinity'), p.query_productos,
+	select p.descripcion, p.multiplo_x, p.porcentaje, p.fecha_inicio, coalesce(p.fecha_fin, '9999-12-31'), p.query_productos,
 		p.promo_por_lote_id, p.excluyente
 	from lealtad.promocion_compre_multiplo_x_a_y_descuento p where p.promo_por_lote_id = p_promo_id;
 $$ language sql;

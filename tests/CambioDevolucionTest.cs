@@ -408,6 +408,41 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void PromocionPorLoteSeparaLasUnidadesDelLote()
+		{
+			Pantallas.Escalar("insert into productos (codigoproducto, descripcion) values ('T7-LOT', 'ACEITE 1/4') on conflict do nothing; " +
+				"insert into inventarios (codigoproducto, sucursal, existencia, precioventa, precioflota, preciomayorista) values ('T7-LOT', '01', 50, 50, 45, 40) on conflict do nothing; " +
+				"delete from lealtad.promocion_lote_sucursales; delete from lealtad.promocion_compre_multiplo_x_a_y_descuento; " +
+				"delete from lealtad.promociones_productos; delete from lealtad.promociones");
+			int iLote = Convert.ToInt32(Pantallas.Escalar("insert into lealtad.promocion_compre_multiplo_x_a_y_descuento (descripcion, multiplo_x, porcentaje, query_productos, excluyente) " +
+				"values ('LLEVE 3 CON 10%', 3, 10, 'select codigoproducto from productos where codigoproducto = ''T7-LOT''', true) returning promo_por_lote_id"));
+			Pantallas.Escalar("insert into lealtad.promocion_lote_sucursales values (:p0, '01')", iLote);
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Devolver(p, "T7011", 1);
+				Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").SelectedTab = Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").Tabs[1];
+				cDetalleFactura cDetalle = Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1");
+				UltraGrid g = cDetalle.grdDetalle;
+				Action<UltraGridCell, string> Teclear = (c, t) => p.Responder(() =>
+				{
+					c.Activate();
+					g.PerformAction(UltraGridAction.EnterEditMode);
+					g.EditingControl.Text = t;
+					Pantallas.Evento(g.EditingControl, "KeyDown", new KeyEventArgs(Keys.Return));
+					g.PerformAction(UltraGridAction.ExitEditMode);
+				});
+				Teclear(g.Rows.TemplateAddRow.Cells["codigoproducto"], "T7-LOT");
+				Teclear(g.Rows[0].Cells["cantidad"], "7");
+				Assert.Equal("T7-LOT N 1 50.00 " + iLote + ";T7-LOT C 6 45.00 " + iLote + "|368.00", string.Join(";", g.Rows.Cast<UltraGridRow>().Where(x => Convert.ToString(x.Cells["codigoproducto"].Value) != "").Select(x =>
+					x.Cells["codigoproducto"].Value + " " + x.Cells["tipo"].Value + " " + x.Cells["cantidad"].Value + " " + Convert.ToDecimal(x.Cells["precioventa"].Value).ToString("0.00") + " " +
+					x.Cells["promo_lote_id"].Value)) + "|" + cDetalle.Total);
+				g.Rows[0].Activate();
+				p.Responder(() => Pantallas.Evento(g, "KeyDown", new KeyEventArgs(Keys.Delete)));
+				Assert.Equal("0 0.00", g.Rows.Cast<UltraGridRow>().Count(x => Convert.ToString(x.Cells["codigoproducto"].Value) != "") + " " + cDetalle.Total);
+			}
+		}
+
+		[Fact]
 		public void ReglasDeLineaDelDetalleYCierreConF12()
 		{
 			Factura("T7003");
