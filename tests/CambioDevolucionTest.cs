@@ -244,6 +244,15 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("0.00|D FIL-001 1.00;S FIL-001 1.00", Pantallas.Escalar("select c.total || '|' || string_agg(d.tipotransaccion || ' ' || d.codigoproducto || ' ' || d.cantidad, ';' " +
 					"order by d.tipotransaccion) from cambiosdevoluciones c join cambiosdevolucionesdetalle d using (numerodocumento, sucursal) where c.numerodocumentoref = 'T7005' group by c.total"));
 				Assert.Equal(0L, Pantallas.Escalar("select count(*) from notascredito where numerodocumentoref = 'T7005'"));
+				frmRptRepeticionDevolucion r = p.Abrir<frmRptRepeticionDevolucion>("Reportes", "Repetir Cambio/Devolución");
+				Pantallas.Control<UltraMaskedEdit>(r, "txtNumeroDoc").Text = Convert.ToString(Pantallas.Escalar("select numerodocumento from cambiosdevoluciones where numerodocumentoref = 'T7005'"));
+				string sComprobante = null;
+				Pantallas.EnDialogo<Galnelin.Reportes.frmReporteador>(() => Pantallas.Tecla(r, Keys.F11), d =>
+				{
+					sComprobante = ComisionesTest.Paginas(d);
+					d.Close();
+				});
+				Assert.Contains("FILTRO DE ACEITE", sComprobante);
 			}
 		}
 
