@@ -271,7 +271,8 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// An unbound cell's value; one never set reads the column's DefaultCellValue, false for a check column.
+		/// An unbound cell's value; one never set reads the column's DefaultCellValue, false for a check column, null for a
+		/// column the designer declares unbound.
 		/// </summary>
 		internal object Suelto(string columna)
 		{
@@ -281,7 +282,11 @@ namespace Infragistics.Win.UltraWinGrid
 				return valor;
 			}
 			UltraGridColumn ugcColumna = this.row.Band.Columns.Exists(columna) ? this.row.Band.Columns[columna] : null;
-			return ugcColumna == null ? DBNull.Value : ugcColumna.DefaultCellValue ?? (ugcColumna.DataType == typeof(bool) ? (object)false : DBNull.Value);
+			if (ugcColumna == null)
+			{
+				return DBNull.Value;
+			}
+			return ugcColumna.DefaultCellValue ?? (ugcColumna.DataType == typeof(bool) ? (object)false : ugcColumna.Suelta ? null : DBNull.Value);
 		}
 
 		internal void Guardar(string columna, object valor)
