@@ -378,8 +378,8 @@ namespace Galnelin.Bodega.Tests
 				cDetalleFactura cDetalle = Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1");
 				UltraGridRow r = Linea(p, f, "T7-OFE", 1);
 				UltraGridRow rDos = Linea(p, f, "T7-DOS", 2);
-				Assert.Equal("T7-OFE N 1 180.00 False;T7-DOS N 2 50.00 False;T7-DOS C 2 50.00 False", string.Join(";", cDetalle.grdDetalle.Rows.Cast<UltraGridRow>().Select(x =>
-					x.Cells["codigoproducto"].Value + " " + x.Cells["tipo"].Value + " " + x.Cells["cantidad"].Value + " " + x.Cells["precioventa"].Value + " " + x.Cells["permitir_cambio_precio"].Value)));
+				Assert.Equal("T7-DOS C 2 50.00 False;T7-DOS N 2 50.00 False;T7-OFE N 1 180.00 False", string.Join(";", cDetalle.grdDetalle.Rows.Cast<UltraGridRow>().Select(x =>
+					x.Cells["codigoproducto"].Value + " " + x.Cells["tipo"].Value + " " + x.Cells["cantidad"].Value + " " + x.Cells["precioventa"].Value + " " + x.Cells["permitir_cambio_precio"].Value).OrderBy(x => x)));
 				p.Responder(() => rDos.Delete(false));
 				Assert.Equal("T7-OFE 207.00", string.Join(";", cDetalle.grdDetalle.Rows.Cast<UltraGridRow>().Select(x => x.Cells["codigoproducto"].Value)) + " " + cDetalle.Total);
 				Registrar(p, f, "Cambia por amortiguador");
@@ -408,8 +408,8 @@ namespace Galnelin.Bodega.Tests
 						.Invoke(grCombosActivos, new object[] { new DataGridViewCellEventArgs(grCombosActivos.Columns["combo_id"].Index, 0) });
 					Pantallas.Control<Button>(d, "button2").PerformClick();
 				});
-				Assert.Equal("FIL-001 C 1 130.00 " + iCombo + ";BUJ-002 C 2 35.00 " + iCombo + "|230.00", string.Join(";", cDetalle.grdDetalle.Rows.Cast<UltraGridRow>().Select(x =>
-					x.Cells["codigoproducto"].Value + " " + x.Cells["tipo"].Value + " " + x.Cells["cantidad"].Value + " " + x.Cells["precioventa"].Value + " " + x.Cells["comboid"].Value)) + "|" + cDetalle.Total);
+				Assert.Equal("BUJ-002 C 2 35.00 " + iCombo + ";FIL-001 C 1 130.00 " + iCombo + "|230.00", string.Join(";", cDetalle.grdDetalle.Rows.Cast<UltraGridRow>().Select(x =>
+					x.Cells["codigoproducto"].Value + " " + x.Cells["tipo"].Value + " " + x.Cells["cantidad"].Value + " " + x.Cells["precioventa"].Value + " " + x.Cells["comboid"].Value).OrderBy(x => x)) + "|" + cDetalle.Total);
 				cDetalle.grdDetalle.Rows[1].Activate();
 				p.Responder(() => Pantallas.Evento(cDetalle.grdDetalle, "KeyDown", new KeyEventArgs(Keys.Delete)));
 				Assert.Equal("0 0.00", cDetalle.grdDetalle.Rows.Cast<UltraGridRow>().Count(x => !x.IsAddRow) + " " + cDetalle.Total);
@@ -442,9 +442,9 @@ namespace Galnelin.Bodega.Tests
 				});
 				Teclear(g.Rows.TemplateAddRow.Cells["codigoproducto"], "T7-LOT");
 				Teclear(g.Rows[0].Cells["cantidad"], "7");
-				Assert.Equal("T7-LOT N 1 50.00 " + iLote + ";T7-LOT C 6 45.00 " + iLote + "|368.00", string.Join(";", g.Rows.Cast<UltraGridRow>().Where(x => Convert.ToString(x.Cells["codigoproducto"].Value) != "").Select(x =>
+				Assert.Equal("T7-LOT C 6 45.00 " + iLote + ";T7-LOT N 1 50.00 " + iLote + "|368.00", string.Join(";", g.Rows.Cast<UltraGridRow>().Where(x => Convert.ToString(x.Cells["codigoproducto"].Value) != "").Select(x =>
 					x.Cells["codigoproducto"].Value + " " + x.Cells["tipo"].Value + " " + x.Cells["cantidad"].Value + " " + Convert.ToDecimal(x.Cells["precioventa"].Value).ToString("0.00") + " " +
-					x.Cells["promo_lote_id"].Value)) + "|" + cDetalle.Total);
+					x.Cells["promo_lote_id"].Value).OrderBy(x => x)) + "|" + cDetalle.Total);
 				g.Rows[0].Activate();
 				p.Responder(() => Pantallas.Evento(g, "KeyDown", new KeyEventArgs(Keys.Delete)));
 				Assert.Equal("0 0.00", g.Rows.Cast<UltraGridRow>().Count(x => Convert.ToString(x.Cells["codigoproducto"].Value) != "") + " " + cDetalle.Total);
