@@ -123,6 +123,15 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("01-01 7.11", Pantallas.Escalar("select codigovendedor || ' ' || comision from comisionvendedores where numerofactura = :p0", sFactura));
 				Assert.Equal(0, f.cDetalleFactura1.grdDetalle.Rows.Count);
 				Cerrar(p, f);
+
+				string sCarpeta = System.Configuration.ConfigurationManager.AppSettings["carpeta_impresiones"];
+				System.IO.Directory.CreateDirectory(sCarpeta);
+				string[] sAntes = System.IO.Directory.GetFiles(sCarpeta);
+				frmRepeticionFacturasD fRepeticion = p.Abrir<frmRepeticionFacturasD>("Reportes", "Repetir Factura (Impresión Directa)");
+				Pantallas.Control<Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit>(fRepeticion, "txtNumeroFactura").Text = sFactura;
+				Pantallas.Tecla(fRepeticion, Keys.F11);
+				string sImpresion = System.IO.File.ReadAllText(System.IO.Directory.GetFiles(sCarpeta).Except(sAntes).Single());
+				Assert.True(sImpresion.Contains("FACTURA DE CONTADO") && sImpresion.Contains("Juan Pérez") && sImpresion.Contains("BUJIA DE IRIDIO"), sImpresion);
 			}
 		}
 
