@@ -63,7 +63,7 @@ namespace Galnelin.Bodega.Tests
 		/// <summary>
 		/// Opens the screen from the main menu and identifies the customer by name in the header.
 		/// </summary>
-		private static frmFacturacion_Nuevo Abrir(Pantallas p, string psNombre)
+		private static frmFacturacion_Nuevo Abrir(Pantallas p, string psNombre, int piFormaPago = 0)
 		{
 			frmFacturacion_Nuevo f = null;
 			Dialogos(() => p.Responder(() => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", "Facturación Detalle (Nueva)")));
@@ -72,6 +72,10 @@ namespace Galnelin.Bodega.Tests
 			Dialogos(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente,
 				new System.ComponentModel.CancelEventArgs())), En<frmBuscarClientesCredito>(d => d.Seleccionar(0)));
 			Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1").txtCodigoVendedor.Text = "01-01";
+			if (piFormaPago > 0)
+			{
+				cEncabezado.cmbFormaPago.Value = piFormaPago;
+			}
 			return f;
 		}
 
@@ -93,7 +97,16 @@ namespace Galnelin.Bodega.Tests
 			Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
 				En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdEfectivo").PerformClick()),
 				En<frmConfirmacionFacturaMostrador>(d => Pantallas.Tecla(d, Keys.F5)));
-			return p.Mensajes.Last(m => m.StartsWith("Se ha creado la Factura No. ")).Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+			return p.Mensajes.LastOrDefault(m => m.StartsWith("Se ha creado la Factura No. "))?.Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+		}
+
+		/// <summary>
+		/// An extra-financing issuer with its plan of the branch.
+		/// </summary>
+		private static void Emisor(int piCodigo, string psNombre, int piMeses, decimal pdTasa)
+		{
+			Pantallas.Escalar("insert into emisores_extra_financiamiento values (:p0, :p1) on conflict do nothing; " +
+				"insert into extrafinanciamiento_planes values ('01', :p1, :p2, :p3) on conflict do nothing", piCodigo, psNombre, piMeses, pdTasa);
 		}
 
 		private static void Cerrar(Pantallas p, frmFacturacion_Nuevo f)
@@ -107,8 +120,7 @@ namespace Galnelin.Bodega.Tests
 		{
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Juan Pérez");
-				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
+				frmFacturacion_Nuevo f = Abrir(p, "Juan Pérez", 1);
 				Linea(p, f, "FIL-001", 2);
 				Linea(p, f, "BUJ-002", 1);
 				string sFactura = FacturarContado(p, f);
@@ -138,12 +150,10 @@ namespace Galnelin.Bodega.Tests
 		[Fact]
 		public void FacturaConExtraFinanciamientoPorElLadoDeTarjetaDeLaConfirmacion()
 		{
-			Pantallas.Escalar("insert into emisores_extra_financiamiento values (71, 'BANCO DEL NORTE') on conflict do nothing; " +
-				"insert into extrafinanciamiento_planes values ('01', 'BANCO DEL NORTE', 12, 3.5) on conflict do nothing");
+			Emisor(71, "BANCO DEL NORTE", 12, 3.5m);
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Ana López");
-				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
+				frmFacturacion_Nuevo f = Abrir(p, "Ana López", 1);
 				Linea(p, f, "ACE-003", 1);
 				frmConfirmacionFacturaMostrador fConfirmacion = null;
 				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
@@ -244,8 +254,7 @@ namespace Galnelin.Bodega.Tests
 		{
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Luis Reyes");
-				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
+				frmFacturacion_Nuevo f = Abrir(p, "Luis Reyes", 1);
 				Linea(p, f, "FIL-001", 1);
 				string sDatos = null;
 				Dialogos(() => p.Responder(() => Pantallas.Evento(f.cDetalleFactura1.grdDetalle, "KeyDown", new KeyEventArgs(Keys.F4))),
@@ -293,6 +302,107 @@ namespace Galnelin.Bodega.Tests
 						Pantallas.Control<Button>(d, "cmdAceptar").PerformClick();
 					}));
 				Assert.Equal("Rosa María Díaz", cEncabezado.txtNombreCliente.Text);
+				Cerrar(p, f);
+			}
+		}
+
+		private static string[] Mensajes(Pantallas p)
+		{
+			string[] sMensajes = p.Mensajes.Select(m => m.Split('|')[0]).ToArray();
+			p.Mensajes.Clear();
+			return sMensajes;
+		}
+
+		[Fact]
+		public void FacturarDeContadoAvisaSinLineasSinVendedorConCCPYSobreElMontoSinIdentificacion()
+		{
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Marco Paz");
+				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+				cEncabezado.cmbFormaPago.Value = 1;
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.Equal(new[] { "El subtotal debe ser mayor a Cero" }, Mensajes(p));
+
+				Linea(p, f, "ACE-003", 20);
+				cEncabezado.cmbFormaPago.Value = 5;
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.Equal(new[] { "Esta sucursal no tiene habilitada la facturación por Credito a Corto Plazo. Por favor cambie la forma de pago." }, Mensajes(p));
+
+				cEncabezado.cmbFormaPago.Value = 1;
+				Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1").txtCodigoVendedor.Text = "";
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.StartsWith("En este momento no puede Cotizar o Facturar hacen falta algunos datos importantes:", Mensajes(p).Single());
+
+				Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1").txtCodigoVendedor.Text = "01-01";
+				FacturarContado(p, f);
+				Assert.Equal("Una factura de más de 10,000.00 necesita el nombre y la identificación del cliente.", Mensajes(p).Last());
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where nombrecliente = 'Marco Paz'"));
+				Cerrar(p, f);
+			}
+		}
+
+		[Fact]
+		public void FacturaDeCreditoRechazaCuentaIncobrableSinOrdenSinDiasYLaQueAcumulaPuntosSobreSuLimite()
+		{
+			Pantallas.Escalar("insert into clientes (codigocliente, primernombre, primerapellido) values ('2082', 'Taller', 'La Ceiba'), ('2083', 'Repuestos', 'Sula') " +
+				"on conflict do nothing; insert into clientescredito (cuentacredito, codigocliente, nombre, codigociudad, incobrable, limitecredito, acumula_puntos) " +
+				"values ('CR-2082', '2082', 'TALLER LA CEIBA', '01', true, 0, false), ('CR-2083', '2083', 'REPUESTOS SULA', '01', false, 100, true) on conflict do nothing; " +
+				"delete from movimientosclientes where cuentacredito = 'CR-2083'; insert into movimientosclientes (sucursal, numerodocumento, numerodocumentoref, " +
+				"tipodocumento, cuentacredito, cargo, numeroorden, fecha, fechavencimiento) values ('01', 'T83', 'T83', 'FAC', 'CR-2083', 50, 'OC-1', now(), now() + interval '30 days')");
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "TALLER LA CEIBA");
+				Linea(p, f, "FIL-001", 1);
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.StartsWith("Esta es una cuenta incobrable y como tiene saldos vencidos no se le puede facturar.", Mensajes(p).Single());
+				Cerrar(p, f);
+
+				f = Abrir(p, "REPUESTOS SULA");
+				Linea(p, f, "FIL-001", 1);
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtOrdenCompra.Text = "OC-83";
+				cOpcionesFactura cOpciones = Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1");
+				cOpciones.txtDias.Value = 0;
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				cOpciones.txtDias.Value = 30;
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.Equal(new[] { "Esta compra es al credito, Favor ingrese el Numero de Orden de Compra!",
+					"Esta cuenta no tiene configurado los dias credito...Consulte departamento de credito.",
+					"Este cliente tiene Saldos Vencidos o Excede el limite de credito, no tiene autorizado facturar, debe primero saldar sus cuentas. Avocar con departamento cobros." },
+					Mensajes(p));
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where cuentacredito in ('CR-2082', 'CR-2083')"));
+				Cerrar(p, f);
+			}
+		}
+
+		[Fact]
+		public void ExtraFinanciamientoPideBancoYPlazoYCancelarLaConfirmacionNoFactura()
+		{
+			Emisor(72, "BANCO DEL SUR", 6, 2m);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Elena Cruz", 1);
+				Linea(p, f, "BUJ-002", 3);
+				string[] sAvisos = null;
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes),
+					En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdExtraFinanciamiento").PerformClick()),
+					En<frmCambiarFormaPago>(d =>
+					{
+						UltraButton cmdAceptar = Pantallas.Control<UltraButton>(d, "cmdAceptar");
+						p.Responder(() => cmdAceptar.PerformClick());
+						Pantallas.Control<UltraCombo>(d, "cbxEmisorExtraF").Value = 72;
+						p.Responder(() => cmdAceptar.PerformClick());
+						sAvisos = Mensajes(p).Skip(1).ToArray();
+						Pantallas.Control<UltraCombo>(d, "cbxPlazos").Value = 2m;
+						cmdAceptar.PerformClick();
+					}),
+					En<frmConfirmacionFacturaMostrador>(d => Pantallas.Tecla(d, Keys.Escape)));
+
+				Assert.Equal(new[] { "¡Debe seleccionar un Emisor!", "¡Debe seleccionar los plazos en Meses!" }, sAvisos);
+				Assert.Empty(p.Mensajes);
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where nombrecliente = 'Elena Cruz'"));
+				Assert.Equal(1, f.cDetalleFactura1.grdDetalle.Rows.Count);
 				Cerrar(p, f);
 			}
 		}
