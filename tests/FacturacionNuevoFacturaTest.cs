@@ -109,6 +109,14 @@ namespace Galnelin.Bodega.Tests
 				"insert into extrafinanciamiento_planes values ('01', :p1, :p2, :p3) on conflict do nothing", piCodigo, psNombre, piMeses, pdTasa);
 		}
 
+		/// <summary>
+		/// Clicks the item of the screen's explorer bar.
+		/// </summary>
+		private static void Explorador(frmFacturacion_Nuevo f, string psClave)
+		{
+			Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer").Controls.OfType<Button>().Single(b => b.Name == psClave).PerformClick();
+		}
+
 		private static void Cerrar(Pantallas p, frmFacturacion_Nuevo f)
 		{
 			p.Responder(() => Pantallas.Tecla(f, Keys.F12));
@@ -219,10 +227,9 @@ namespace Galnelin.Bodega.Tests
 			Pantallas.Escalar("insert into lealtad.tarjetas values (8101, :p0)", iCliente);
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Pedro Martínez");
-				Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
+				frmFacturacion_Nuevo f = Abrir(p, "Pedro Martínez", 1);
 				List<string> lTarjetas = new List<string>();
-				Dialogos(() => p.Responder(() => uExplorer.Controls.OfType<Button>().Single(b => b.Name == "asignar_cliente_exclusivo").PerformClick()),
+				Dialogos(() => p.Responder(() => Explorador(f, "asignar_cliente_exclusivo")),
 					En<frmDeslizarTarjeta>(d =>
 					{
 						lTarjetas.Add(d.Text);
@@ -241,7 +248,6 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("PEDRO MARTINEZ|Exclusivos Club", Pantallas.Control<Control>(fResumen, "lblNombreClienteTipoCliente").Text + "|" +
 					Pantallas.Control<Control>(fResumen, "lblTipoCliente").Text);
 				Assert.Equal(iCliente, Convert.ToInt32(Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtClienteExclusivo.Value));
-				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
 				Linea(p, f, "BUJ-002", 2);
 				string sFactura = FacturarContado(p, f);
 				Assert.Equal(iCliente, Pantallas.Escalar("select cliente_exclusivo_id from facturas where numerofactura = :p0", sFactura));
@@ -278,11 +284,9 @@ namespace Galnelin.Bodega.Tests
 		{
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Rosa Díaz");
+				frmFacturacion_Nuevo f = Abrir(p, "Rosa Díaz", 1);
 				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
-				cEncabezado.cmbFormaPago.Value = 1;
-				Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
-				Dialogos(() => p.Responder(() => uExplorer.Controls.OfType<Button>().Single(b => b.Name == "cambiar_tipo_factura").PerformClick()),
+				Dialogos(() => p.Responder(() => Explorador(f, "cambiar_tipo_factura")),
 					En<frmCambiarTipoFactura>(d =>
 					{
 						Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
@@ -318,9 +322,8 @@ namespace Galnelin.Bodega.Tests
 		{
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Marco Paz");
+				frmFacturacion_Nuevo f = Abrir(p, "Marco Paz", 1);
 				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
-				cEncabezado.cmbFormaPago.Value = 1;
 				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
 				Assert.Equal(new[] { "El subtotal debe ser mayor a Cero" }, Mensajes(p));
 
