@@ -117,6 +117,40 @@ namespace Galnelin.Bodega.Tests
 			Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer").Controls.OfType<Button>().Single(b => b.Name == psClave).PerformClick();
 		}
 
+		/// <summary>
+		/// An exclusive member of the loyalty club with his card.
+		/// </summary>
+		private static int Exclusivo(int piTarjeta, string psNombre)
+		{
+			int iCliente = Convert.ToInt32(Pantallas.Escalar("delete from lealtad.tarjetas where numerotarjeta = :p0; " +
+				"insert into lealtad.clientes (nombres, apellido1, tipo_cliente) values (:p1, 'MARTINEZ', 1) returning clienteid", piTarjeta, psNombre));
+			Pantallas.Escalar("insert into lealtad.tarjetas values (:p0, :p1)", piTarjeta, iCliente);
+			return iCliente;
+		}
+
+		/// <summary>
+		/// Types the exclusive card in the card dialog the explorer's Cliente Exclusivo opens and closes the expert one that
+		/// follows; the dialogs' titles.
+		/// </summary>
+		private static List<string> Tarjeta(Pantallas p, frmFacturacion_Nuevo f, int piTarjeta)
+		{
+			List<string> lTarjetas = new List<string>();
+			Dialogos(() => p.Responder(() => Explorador(f, "asignar_cliente_exclusivo")),
+				En<frmDeslizarTarjeta>(d =>
+				{
+					lTarjetas.Add(d.Text);
+					if (lTarjetas.Count > 1)
+					{
+						d.Close();
+						return;
+					}
+					UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
+					txtNumeroTarjeta.Text = piTarjeta.ToString();
+					Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+				}));
+			return lTarjetas;
+		}
+
 		private static void Cerrar(Pantallas p, frmFacturacion_Nuevo f)
 		{
 			p.Responder(() => Pantallas.Tecla(f, Keys.F12));
@@ -222,26 +256,11 @@ namespace Galnelin.Bodega.Tests
 		[Fact]
 		public void TarjetaDeClienteExclusivoTecleadaMuestraSuResumenYLaFacturaLoLleva()
 		{
-			int iCliente = Convert.ToInt32(Pantallas.Escalar("delete from lealtad.tarjetas where numerotarjeta = 8101; " +
-				"insert into lealtad.clientes (nombres, apellido1, tipo_cliente) values ('PEDRO', 'MARTINEZ', 1) returning clienteid"));
-			Pantallas.Escalar("insert into lealtad.tarjetas values (8101, :p0)", iCliente);
+			int iCliente = Exclusivo(8101, "PEDRO");
 			using (Pantallas p = new Pantallas())
 			{
 				frmFacturacion_Nuevo f = Abrir(p, "Pedro Martínez", 1);
-				List<string> lTarjetas = new List<string>();
-				Dialogos(() => p.Responder(() => Explorador(f, "asignar_cliente_exclusivo")),
-					En<frmDeslizarTarjeta>(d =>
-					{
-						lTarjetas.Add(d.Text);
-						if (lTarjetas.Count > 1)
-						{
-							d.Close();
-							return;
-						}
-						UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
-						txtNumeroTarjeta.Text = "8101";
-						Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
-					}));
+				List<string> lTarjetas = Tarjeta(p, f, 8101);
 
 				Assert.Equal(new[] { "Cliente Exclusivo.", "Cliente Experto." }, lTarjetas.Select(t => t.Substring(t.LastIndexOf('-') + 2)));
 				frmResumenDatosClienteLealtad fResumen = p.Principal.MdiChildren.OfType<frmResumenDatosClienteLealtad>().Single();
@@ -406,6 +425,41 @@ namespace Galnelin.Bodega.Tests
 				Assert.Empty(p.Mensajes);
 				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where nombrecliente = 'Elena Cruz'"));
 				Assert.Equal(1, f.cDetalleFactura1.grdDetalle.Rows.Count);
+				Cerrar(p, f);
+			}
+		}
+
+		[Fact]
+		public void ComboElegidoConF3QuedaEnLasPromocionesAplicadasDeLaFactura()
+		{
+			Exclusivo(8102, "CARLA");
+			Pantallas.Escalar("delete from lealtad.promociones_productos; delete from lealtad.promociones");
+			int iCombo = Convert.ToInt32(Pantallas.Escalar("insert into lealtad.combos (combo_nombre, precio_combo) values ('COMBO AFINADO', 260) returning combo_id"));
+			Pantallas.Escalar("insert into lealtad.combo_items (combo_id, codigo_producto, cantidad_producto, precio) values (:p0, 'BUJ-002', 4, 40), " +
+				"(:p0, 'FIL-001', 1, 100)", iCombo);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Carla Martínez", 1);
+				Tarjeta(p, f, 8102);
+				UltraGrid grdDetalle = f.cDetalleFactura1.grdDetalle;
+				UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
+				p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Activate(); });
+				Dialogos(() => p.Responder(() => Pantallas.Evento(grdDetalle, "KeyDown", new KeyEventArgs(Keys.F3))),
+					En<frmAdicionarCombos>(d =>
+					{
+						UltraGrid grCombos = Pantallas.Control<UltraGrid>(d, "grCombosActivos");
+						int iFila = grCombos.Rows.Cast<UltraGridRow>().First(c => Convert.ToInt32(c.Cells["combo_id"].Value) == iCombo).Index;
+						typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+							.Invoke(grCombos, new object[] { new DataGridViewCellEventArgs(grCombos.Columns["combo_id"].Index, iFila) });
+						Pantallas.Control<Button>(d, "button2").PerformClick();
+					}));
+				Assert.Equal("BUJ-002 4 40, FIL-001 1 100", string.Join(", ", grdDetalle.Rows.Cast<UltraGridRow>().Select(l => l.Cells["codigoproducto"].Value + " " +
+					l.Cells["cantidad"].Value + " " + Convert.ToDecimal(l.Cells["precioventa"].Value).ToString("0"))));
+
+				string sFactura = FacturarContado(p, f);
+				Assert.Equal(iCombo + " 2|BUJ-002 4.00 40.00, FIL-001 1.00 100.00", Pantallas.Escalar("select (select promocion_id || ' ' || tipo_promocion " +
+					"from facturas_promos_aplicadas where numerofactura = :p0) || '|' || string_agg(codigoproducto || ' ' || cantidad || ' ' || precioventa, ', ' " +
+					"order by codigoproducto) from facturasdetalle where numerofactura = :p0", sFactura));
 				Cerrar(p, f);
 			}
 		}

@@ -372,7 +372,7 @@ namespace Infragistics.Win.UltraWinGrid
 					}
 					break;
 				default:
-					this.Contar();
+					this.SinActivar(this.Contar);
 					break;
 			}
 		}
@@ -1033,6 +1033,14 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				this.Activada(this.CurrentCell == null ? -1 : this.CurrentCell.RowIndex);
 			}
+		}
+
+		/// <summary>
+		/// A row AddNew puts where the active one stood is activated anew.
+		/// </summary>
+		internal void OlvidarActivacion()
+		{
+			this.filaAnterior = -1;
 		}
 
 		/// <summary>

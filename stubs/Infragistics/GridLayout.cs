@@ -252,6 +252,7 @@ namespace Infragistics.Win.UltraWinGrid
 			UltraGrid grid = this.Layout.Grid;
 			UltraGridRow fila = new UltraGridRow(grid, null);
 			grid.Agregar(fila, null, null);
+			grid.OlvidarActivacion();
 			grid.ActiveRow = fila;
 			return fila;
 		}
