@@ -463,5 +463,46 @@ namespace Galnelin.Bodega.Tests
 				Cerrar(p, f);
 			}
 		}
+
+		[Fact]
+		public void TarjetaDesconocidaODeOtroTipoNoAsignaCliente()
+		{
+			int iExperto = Convert.ToInt32(Pantallas.Escalar("delete from lealtad.tarjetas where numerotarjeta = 8103; " +
+				"insert into lealtad.clientes (nombres, apellido1, tipo_cliente) values ('TOMAS', 'REYES', 2) returning clienteid"));
+			Pantallas.Escalar("insert into lealtad.tarjetas values (8103, :p0); delete from lealtad.tarjetas where numerotarjeta = 8199", iExperto);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Tomás Reyes", 1);
+				string sAvisos = null;
+				Dialogos(() => p.Responder(() => Explorador(f, "asignar_cliente_exclusivo")),
+					En<frmDeslizarTarjeta>(d =>
+					{
+						if (sAvisos != null)
+						{
+							d.Close();
+							return;
+						}
+						UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
+						Control lblError = Pantallas.Control<Control>(d, "lblError");
+						txtNumeroTarjeta.Text = "8199";
+						Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+						for (int i = 0; i < 40 && lblError.Text != "No pudo ser recuperado el cliente de la tarjeta."; i++)
+						{
+							System.Threading.Thread.Sleep(25);
+						}
+						sAvisos = lblError.Text;
+						txtNumeroTarjeta.Text = "8103";
+						Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+						sAvisos += "|" + Pantallas.Control<ErrorProvider>(d, "errorProvider1").GetError(txtNumeroTarjeta) + "|" + d.DialogResult;
+						Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Escape));
+					}));
+
+				Assert.Equal("No pudo ser recuperado el cliente de la tarjeta.|Debe pasar una tarjeta de cliente exclusivo.Cliente Encontrado: TOMAS REYES , " +
+					"Tipo: Cliente Experto|None", sAvisos);
+				Assert.Null(Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtClienteExclusivo.Value as int?);
+				Assert.Empty(p.Principal.MdiChildren.OfType<frmResumenDatosClienteLealtad>());
+				Cerrar(p, f);
+			}
+		}
 	}
 }
