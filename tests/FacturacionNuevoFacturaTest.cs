@@ -504,5 +504,34 @@ namespace Galnelin.Bodega.Tests
 				Cerrar(p, f);
 			}
 		}
+
+		[Fact]
+		public void FacturaConTarjetaLlevaLosDescuentosDelLadoDeTarjeta()
+		{
+			Exclusivo(8104, "SARA");
+			Pantallas.Escalar("delete from lealtad.promociones_productos; delete from lealtad.promociones");
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Sara Martínez", 1);
+				Tarjeta(p, f, 8104);
+				Linea(p, f, "FIL-001", 1);
+				UltraGridRow r = f.cDetalleFactura1.grdDetalle.Rows[0];
+				p.Responder(() => { r.Cells["descuento"].Activate(); r.Cells["descuento"].Value = 15m; });
+				string sLados = null;
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
+					En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdTarjetaCredito").PerformClick()),
+					En<frmConfirmacionFacturaMostrador>(d =>
+					{
+						sLados = d.dsCotizacion1.cotizacionesdetalle[0].descuento + " " + d.dsCotizacion2.cotizacionesdetalle[0].descuento;
+						Pantallas.Tecla(d, Keys.F8);
+					}));
+
+				Assert.Equal("15 0.000", sLados);
+				string sFactura = p.Mensajes.Last(m => m.StartsWith("Se ha creado la Factura No. ")).Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+				Assert.Equal("3|172.50|0.00", Pantallas.Escalar("select f.formapago || '|' || f.total || '|' || d.descuento from facturas f " +
+					"join facturasdetalle d using (numerofactura, sucursal) where f.numerofactura = :p0", sFactura));
+				Cerrar(p, f);
+			}
+		}
 	}
 }

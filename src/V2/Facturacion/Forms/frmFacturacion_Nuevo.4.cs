@@ -425,9 +425,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                         }
                                         else
                                         {
-                                            foreach (dsCotizacion.cotizacionesdetalleRow cotizacionesdetalleRow in confirmacionFacturaMostrador.dsCotizacion1.cotizacionesdetalle.Rows)
+                                            foreach (dsCotizacion.cotizacionesdetalleRow cotizacionesdetalleRow in confirmacionFacturaMostrador.dsCotizacion2.cotizacionesdetalle.Rows)
                                                 this.cDetalleFactura1.dsCotizacion1.cotizacionesdetalle.Rows.Add(cotizacionesdetalleRow.numerotransaccion, cotizacionesdetalleRow.numerocotizacion, cotizacionesdetalleRow.sucursal, cotizacionesdetalleRow.codigoproducto, cotizacionesdetalleRow.cantidad, cotizacionesdetalleRow.descuento, cotizacionesdetalleRow.precioventa, cotizacionesdetalleRow.subtotal, cotizacionesdetalleRow.descripcion, cotizacionesdetalleRow.inventario, cotizacionesdetalleRow.tipo, cotizacionesdetalleRow.tipoprecioacordado, cotizacionesdetalleRow.permitir_cambio_precio, cotizacionesdetalleRow.permitir_cambio_descuento, cotizacionesdetalleRow.unidadventa, cotizacionesdetalleRow.porcentaje_descuento_obligatorio, this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["objeto_promocion"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["celda_padre"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["fila_padre_detalle"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["es_producto_promocional"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["objeto_detalle_promo"]), this.AsignarColumn(cotizacionesdetalleRow.Table.Columns["costo_producto_especial"]));
                                         }
+                                        this.cDetalleFactura1.CalcularTotal();
                                     }
                                     // A re-invoice reuses the referenced invoice's fiscal identity
                                     // for the DEI check, if that invoice is found. A normal
