@@ -35,10 +35,10 @@ namespace Galnelin.Core
 			TarjetaCredito,
 			TarjetaExtraFinanciamiento,
 			Credito,
+			Contado,
 			Zeta,
 			Factura,
-			TarjetaDebito,
-			Contado
+			TarjetaDebito
 		}
 
 		/// <summary>
