@@ -235,6 +235,10 @@ namespace Galnelin.Bodega.Tests
 				frmFacturacion_Nuevo f = Abrir(p, "FERRETERIA EL PINO");
 				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtOrdenCompra.Text = "OC-81";
 				Linea(p, f, "FIL-001", 1);
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes),
+					En<frmConsultaSaldosClientesCreditoParaAutorizacion>(d => Pantallas.Control<UltraButton>(d, "cmdCancelar").PerformClick()));
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from movimientosclientes where cuentacredito = 'CR-2081' and tipodocumento = 'FAC' " +
+					"and numerodocumento <> 'T81'"));
 				string sSaldos = null;
 				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes),
 					En<frmConsultaSaldosClientesCreditoParaAutorizacion>(d =>
