@@ -537,5 +537,44 @@ namespace Galnelin.Bodega.Tests
 				Cerrar(p, f);
 			}
 		}
+
+		[Fact]
+		public void ExtraFinanciamientoElegidoConF11EnElEncabezadoNoSeVuelveAPedir()
+		{
+			Emisor(73, "BANCO DEL ESTE", 18, 4m);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Iris Mejía", 1);
+				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+				Pantallas.Evento(cEncabezado, "Leave");
+				int iDialogos = 0;
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F11)),
+					En<frmCambiarFormaPago>(d =>
+					{
+						iDialogos++;
+						d.cmbFormaPagoNueva.Value = 4;
+						Pantallas.Control<UltraCombo>(d, "cbxEmisorExtraF").Value = 73;
+						Pantallas.Control<UltraCombo>(d, "cbxPlazos").Value = 4m;
+						Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
+					}));
+				Assert.Equal("4|73|18", cEncabezado.FormaPago + "|" + cEncabezado.CodigoEmisorExtraF + "|" + cEncabezado.NumMeses);
+
+				Linea(p, f, "BUJ-002", 1);
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
+					En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdExtraFinanciamiento").PerformClick()),
+					En<frmCambiarFormaPago>(d =>
+					{
+						iDialogos++;
+						d.Close();
+					}),
+					En<frmConfirmacionFacturaMostrador>(d => Pantallas.Tecla(d, Keys.F8)));
+
+				Assert.Equal(1, iDialogos);
+				string sFactura = p.Mensajes.Last(m => m.StartsWith("Se ha creado la Factura No. ")).Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+				Assert.Equal("4|73|18", Pantallas.Escalar("select formapago || '|' || codigoemisor_extrafinanciamiento || '|' || meses_extrafinanciamiento " +
+					"from facturas where numerofactura = :p0", sFactura));
+				Cerrar(p, f);
+			}
+		}
 	}
 }
