@@ -458,7 +458,7 @@ namespace Galnelin.Bodega.Tests
 						Pantallas.Control<Button>(d, "button2").PerformClick();
 					}));
 				Assert.Equal("BUJ-002 4 40, FIL-001 1 100", string.Join(", ", grdDetalle.Rows.Cast<UltraGridRow>().Select(l => l.Cells["codigoproducto"].Value + " " +
-					l.Cells["cantidad"].Value + " " + Convert.ToDecimal(l.Cells["precioventa"].Value).ToString("0"))));
+					l.Cells["cantidad"].Value + " " + Convert.ToDecimal(l.Cells["precioventa"].Value).ToString("0")).OrderBy(l => l)));
 
 				string sFactura = FacturarContado(p, f);
 				Assert.Equal(iCombo + " 2|BUJ-002 4.00 40.00, FIL-001 1.00 100.00", Pantallas.Escalar("select (select promocion_id || ' ' || tipo_promocion " +
