@@ -576,5 +576,38 @@ namespace Galnelin.Bodega.Tests
 				Cerrar(p, f);
 			}
 		}
+
+		[Fact]
+		public void CreditoACortoPlazoPideVendedorAvalYTarjetaDeExperto()
+		{
+			Pantallas.Escalar("update sucursales set factura_ccp = true where numsucursal = '01'");
+			try
+			{
+				using (Pantallas p = new Pantallas())
+				{
+					frmFacturacion_Nuevo f = Abrir(p, "Olga Ruiz", 5);
+					Linea(p, f, "FIL-001", 1);
+					p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+					Cerrar(p, f);
+
+					Pantallas.Escalar("update vendedores set es_aval = true where codigovendedor = '01-01'; " +
+						"update planilla.empleados set codigovendedor = '01-01' where codigoempleado = '0001'");
+					f = Abrir(p, "Olga Ruiz", 5);
+					Linea(p, f, "FIL-001", 1);
+					p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+					cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+					Assert.Equal("1|5", cEncabezado.TipoPago + "|" + cEncabezado.FormaPago);
+					Assert.Equal(new[] { "Usted no está habilitado como aval para otorgar creditos a corto plazo. Por favor comuníquelo a su jefe inmediato. ",
+						"Es necesario que deslice la tarjeta de un cliente experto para poder facturar con Credito a Corto Plazo. " },
+						Mensajes(p).Where(m => m.StartsWith("Usted") || m.StartsWith("Es necesario")));
+					Cerrar(p, f);
+				}
+			}
+			finally
+			{
+				Pantallas.Escalar("update sucursales set factura_ccp = false where numsucursal = '01'; update vendedores set es_aval = false where codigovendedor = '01-01'; " +
+					"update planilla.empleados set codigovendedor = null where codigoempleado = '0001'");
+			}
+		}
 	}
 }
