@@ -63,7 +63,7 @@ namespace Galnelin.Bodega.Tests
 		/// <summary>
 		/// Opens the screen from the main menu and identifies the customer by name in the header.
 		/// </summary>
-		private static frmFacturacion_Nuevo Abrir(Pantallas p, string psNombre)
+		private static frmFacturacion_Nuevo Abrir(Pantallas p, string psNombre, int piFormaPago = 0)
 		{
 			frmFacturacion_Nuevo f = null;
 			Dialogos(() => p.Responder(() => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", "Facturación Detalle (Nueva)")));
@@ -72,6 +72,10 @@ namespace Galnelin.Bodega.Tests
 			Dialogos(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente,
 				new System.ComponentModel.CancelEventArgs())), En<frmBuscarClientesCredito>(d => d.Seleccionar(0)));
 			Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1").txtCodigoVendedor.Text = "01-01";
+			if (piFormaPago > 0)
+			{
+				cEncabezado.cmbFormaPago.Value = piFormaPago;
+			}
 			return f;
 		}
 
@@ -93,7 +97,58 @@ namespace Galnelin.Bodega.Tests
 			Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
 				En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdEfectivo").PerformClick()),
 				En<frmConfirmacionFacturaMostrador>(d => Pantallas.Tecla(d, Keys.F5)));
-			return p.Mensajes.Last(m => m.StartsWith("Se ha creado la Factura No. ")).Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+			return p.Mensajes.LastOrDefault(m => m.StartsWith("Se ha creado la Factura No. "))?.Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+		}
+
+		/// <summary>
+		/// An extra-financing issuer with its plan of the branch.
+		/// </summary>
+		private static void Emisor(int piCodigo, string psNombre, int piMeses, decimal pdTasa)
+		{
+			Pantallas.Escalar("insert into emisores_extra_financiamiento values (:p0, :p1) on conflict do nothing; " +
+				"insert into extrafinanciamiento_planes values ('01', :p1, :p2, :p3) on conflict do nothing", piCodigo, psNombre, piMeses, pdTasa);
+		}
+
+		/// <summary>
+		/// Clicks the item of the screen's explorer bar.
+		/// </summary>
+		private static void Explorador(frmFacturacion_Nuevo f, string psClave)
+		{
+			Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer").Controls.OfType<Button>().Single(b => b.Name == psClave).PerformClick();
+		}
+
+		/// <summary>
+		/// An exclusive member of the loyalty club with his card.
+		/// </summary>
+		private static int Exclusivo(int piTarjeta, string psNombre)
+		{
+			int iCliente = Convert.ToInt32(Pantallas.Escalar("delete from lealtad.tarjetas where numerotarjeta = :p0; " +
+				"insert into lealtad.clientes (nombres, apellido1, tipo_cliente) values (:p1, 'MARTINEZ', 1) returning clienteid", piTarjeta, psNombre));
+			Pantallas.Escalar("insert into lealtad.tarjetas values (:p0, :p1)", piTarjeta, iCliente);
+			return iCliente;
+		}
+
+		/// <summary>
+		/// Types the exclusive card in the card dialog the explorer's Cliente Exclusivo opens and closes the expert one that
+		/// follows; the dialogs' titles.
+		/// </summary>
+		private static List<string> Tarjeta(Pantallas p, frmFacturacion_Nuevo f, int piTarjeta)
+		{
+			List<string> lTarjetas = new List<string>();
+			Dialogos(() => p.Responder(() => Explorador(f, "asignar_cliente_exclusivo")),
+				En<frmDeslizarTarjeta>(d =>
+				{
+					lTarjetas.Add(d.Text);
+					if (lTarjetas.Count > 1)
+					{
+						d.Close();
+						return;
+					}
+					UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
+					txtNumeroTarjeta.Text = piTarjeta.ToString();
+					Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+				}));
+			return lTarjetas;
 		}
 
 		private static void Cerrar(Pantallas p, frmFacturacion_Nuevo f)
@@ -107,8 +162,7 @@ namespace Galnelin.Bodega.Tests
 		{
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Juan Pérez");
-				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
+				frmFacturacion_Nuevo f = Abrir(p, "Juan Pérez", 1);
 				Linea(p, f, "FIL-001", 2);
 				Linea(p, f, "BUJ-002", 1);
 				string sFactura = FacturarContado(p, f);
@@ -123,18 +177,25 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("01-01 7.11", Pantallas.Escalar("select codigovendedor || ' ' || comision from comisionvendedores where numerofactura = :p0", sFactura));
 				Assert.Equal(0, f.cDetalleFactura1.grdDetalle.Rows.Count);
 				Cerrar(p, f);
+
+				string sCarpeta = System.Configuration.ConfigurationManager.AppSettings["carpeta_impresiones"];
+				System.IO.Directory.CreateDirectory(sCarpeta);
+				string[] sAntes = System.IO.Directory.GetFiles(sCarpeta);
+				frmRepeticionFacturasD fRepeticion = p.Abrir<frmRepeticionFacturasD>("Reportes", "Repetir Factura (Impresión Directa)");
+				Pantallas.Control<Infragistics.Win.UltraWinMaskedEdit.UltraMaskedEdit>(fRepeticion, "txtNumeroFactura").Text = sFactura;
+				Pantallas.Tecla(fRepeticion, Keys.F11);
+				string sImpresion = System.IO.File.ReadAllText(System.IO.Directory.GetFiles(sCarpeta).Except(sAntes).Single());
+				Assert.True(sImpresion.Contains("FACTURA DE CONTADO") && sImpresion.Contains("Juan Pérez") && sImpresion.Contains("BUJIA DE IRIDIO"), sImpresion);
 			}
 		}
 
 		[Fact]
 		public void FacturaConExtraFinanciamientoPorElLadoDeTarjetaDeLaConfirmacion()
 		{
-			Pantallas.Escalar("insert into emisores_extra_financiamiento values (71, 'BANCO DEL NORTE') on conflict do nothing; " +
-				"insert into extrafinanciamiento_planes values ('01', 'BANCO DEL NORTE', 12, 3.5) on conflict do nothing");
+			Emisor(71, "BANCO DEL NORTE", 12, 3.5m);
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Ana López");
-				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
+				frmFacturacion_Nuevo f = Abrir(p, "Ana López", 1);
 				Linea(p, f, "ACE-003", 1);
 				frmConfirmacionFacturaMostrador fConfirmacion = null;
 				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
@@ -174,6 +235,10 @@ namespace Galnelin.Bodega.Tests
 				frmFacturacion_Nuevo f = Abrir(p, "FERRETERIA EL PINO");
 				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtOrdenCompra.Text = "OC-81";
 				Linea(p, f, "FIL-001", 1);
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes),
+					En<frmConsultaSaldosClientesCreditoParaAutorizacion>(d => Pantallas.Control<UltraButton>(d, "cmdCancelar").PerformClick()));
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from movimientosclientes where cuentacredito = 'CR-2081' and tipodocumento = 'FAC' " +
+					"and numerodocumento <> 'T81'"));
 				string sSaldos = null;
 				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes),
 					En<frmConsultaSaldosClientesCreditoParaAutorizacion>(d =>
@@ -195,34 +260,17 @@ namespace Galnelin.Bodega.Tests
 		[Fact]
 		public void TarjetaDeClienteExclusivoTecleadaMuestraSuResumenYLaFacturaLoLleva()
 		{
-			int iCliente = Convert.ToInt32(Pantallas.Escalar("delete from lealtad.tarjetas where numerotarjeta = 8101; " +
-				"insert into lealtad.clientes (nombres, apellido1, tipo_cliente) values ('PEDRO', 'MARTINEZ', 1) returning clienteid"));
-			Pantallas.Escalar("insert into lealtad.tarjetas values (8101, :p0)", iCliente);
+			int iCliente = Exclusivo(8101, "PEDRO");
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Pedro Martínez");
-				Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
-				List<string> lTarjetas = new List<string>();
-				Dialogos(() => p.Responder(() => uExplorer.Controls.OfType<Button>().Single(b => b.Name == "asignar_cliente_exclusivo").PerformClick()),
-					En<frmDeslizarTarjeta>(d =>
-					{
-						lTarjetas.Add(d.Text);
-						if (lTarjetas.Count > 1)
-						{
-							d.Close();
-							return;
-						}
-						UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
-						txtNumeroTarjeta.Text = "8101";
-						Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
-					}));
+				frmFacturacion_Nuevo f = Abrir(p, "Pedro Martínez", 1);
+				List<string> lTarjetas = Tarjeta(p, f, 8101);
 
 				Assert.Equal(new[] { "Cliente Exclusivo.", "Cliente Experto." }, lTarjetas.Select(t => t.Substring(t.LastIndexOf('-') + 2)));
 				frmResumenDatosClienteLealtad fResumen = p.Principal.MdiChildren.OfType<frmResumenDatosClienteLealtad>().Single();
 				Assert.Equal("PEDRO MARTINEZ|Exclusivos Club", Pantallas.Control<Control>(fResumen, "lblNombreClienteTipoCliente").Text + "|" +
 					Pantallas.Control<Control>(fResumen, "lblTipoCliente").Text);
 				Assert.Equal(iCliente, Convert.ToInt32(Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtClienteExclusivo.Value));
-				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
 				Linea(p, f, "BUJ-002", 2);
 				string sFactura = FacturarContado(p, f);
 				Assert.Equal(iCliente, Pantallas.Escalar("select cliente_exclusivo_id from facturas where numerofactura = :p0", sFactura));
@@ -235,8 +283,7 @@ namespace Galnelin.Bodega.Tests
 		{
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Luis Reyes");
-				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
+				frmFacturacion_Nuevo f = Abrir(p, "Luis Reyes", 1);
 				Linea(p, f, "FIL-001", 1);
 				string sDatos = null;
 				Dialogos(() => p.Responder(() => Pantallas.Evento(f.cDetalleFactura1.grdDetalle, "KeyDown", new KeyEventArgs(Keys.F4))),
@@ -260,11 +307,9 @@ namespace Galnelin.Bodega.Tests
 		{
 			using (Pantallas p = new Pantallas())
 			{
-				frmFacturacion_Nuevo f = Abrir(p, "Rosa Díaz");
+				frmFacturacion_Nuevo f = Abrir(p, "Rosa Díaz", 1);
 				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
-				cEncabezado.cmbFormaPago.Value = 1;
-				Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
-				Dialogos(() => p.Responder(() => uExplorer.Controls.OfType<Button>().Single(b => b.Name == "cambiar_tipo_factura").PerformClick()),
+				Dialogos(() => p.Responder(() => Explorador(f, "cambiar_tipo_factura")),
 					En<frmCambiarTipoFactura>(d =>
 					{
 						Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
@@ -285,6 +330,283 @@ namespace Galnelin.Bodega.Tests
 					}));
 				Assert.Equal("Rosa María Díaz", cEncabezado.txtNombreCliente.Text);
 				Cerrar(p, f);
+			}
+		}
+
+		private static string[] Mensajes(Pantallas p)
+		{
+			string[] sMensajes = p.Mensajes.Select(m => m.Split('|')[0]).ToArray();
+			p.Mensajes.Clear();
+			return sMensajes;
+		}
+
+		[Fact]
+		public void FacturarDeContadoAvisaSinLineasSinVendedorConCCPYSobreElMontoSinIdentificacion()
+		{
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Marco Paz", 1);
+				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.Equal(new[] { "El subtotal debe ser mayor a Cero" }, Mensajes(p));
+
+				Linea(p, f, "ACE-003", 20);
+				cEncabezado.cmbFormaPago.Value = 5;
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.Equal(new[] { "Esta sucursal no tiene habilitada la facturación por Credito a Corto Plazo. Por favor cambie la forma de pago." }, Mensajes(p));
+
+				cEncabezado.cmbFormaPago.Value = 1;
+				Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1").txtCodigoVendedor.Text = "";
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.StartsWith("En este momento no puede Cotizar o Facturar hacen falta algunos datos importantes:", Mensajes(p).Single());
+
+				Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1").txtCodigoVendedor.Text = "01-01";
+				FacturarContado(p, f);
+				Assert.Equal("Una factura de más de 10,000.00 necesita el nombre y la identificación del cliente.", Mensajes(p).Last());
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where nombrecliente = 'Marco Paz'"));
+				Cerrar(p, f);
+			}
+		}
+
+		[Fact]
+		public void FacturaDeCreditoRechazaCuentaIncobrableSinOrdenSinDiasYLaQueAcumulaPuntosSobreSuLimite()
+		{
+			Pantallas.Escalar("insert into clientes (codigocliente, primernombre, primerapellido) values ('2082', 'Taller', 'La Ceiba'), ('2083', 'Repuestos', 'Sula') " +
+				"on conflict do nothing; insert into clientescredito (cuentacredito, codigocliente, nombre, codigociudad, incobrable, limitecredito, acumula_puntos) " +
+				"values ('CR-2082', '2082', 'TALLER LA CEIBA', '01', true, 0, false), ('CR-2083', '2083', 'REPUESTOS SULA', '01', false, 100, true) on conflict do nothing; " +
+				"delete from movimientosclientes where cuentacredito = 'CR-2083'; insert into movimientosclientes (sucursal, numerodocumento, numerodocumentoref, " +
+				"tipodocumento, cuentacredito, cargo, numeroorden, fecha, fechavencimiento) values ('01', 'T83', 'T83', 'FAC', 'CR-2083', 50, 'OC-1', now(), now() + interval '30 days')");
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "TALLER LA CEIBA");
+				Linea(p, f, "FIL-001", 1);
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.StartsWith("Esta es una cuenta incobrable y como tiene saldos vencidos no se le puede facturar.", Mensajes(p).Single());
+				Cerrar(p, f);
+
+				f = Abrir(p, "REPUESTOS SULA");
+				Linea(p, f, "FIL-001", 1);
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtOrdenCompra.Text = "OC-83";
+				cOpcionesFactura cOpciones = Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1");
+				cOpciones.txtDias.Value = 0;
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				cOpciones.txtDias.Value = 30;
+				p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+				Assert.Equal(new[] { "Esta compra es al credito, Favor ingrese el Numero de Orden de Compra!",
+					"Esta cuenta no tiene configurado los dias credito...Consulte departamento de credito.",
+					"Este cliente tiene Saldos Vencidos o Excede el limite de credito, no tiene autorizado facturar, debe primero saldar sus cuentas. Avocar con departamento cobros." },
+					Mensajes(p));
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where cuentacredito in ('CR-2082', 'CR-2083')"));
+				Cerrar(p, f);
+			}
+		}
+
+		[Fact]
+		public void ExtraFinanciamientoPideBancoYPlazoYCancelarLaConfirmacionNoFactura()
+		{
+			Emisor(72, "BANCO DEL SUR", 6, 2m);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Elena Cruz", 1);
+				Linea(p, f, "BUJ-002", 3);
+				string[] sAvisos = null;
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes),
+					En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdExtraFinanciamiento").PerformClick()),
+					En<frmCambiarFormaPago>(d =>
+					{
+						UltraButton cmdAceptar = Pantallas.Control<UltraButton>(d, "cmdAceptar");
+						p.Responder(() => cmdAceptar.PerformClick());
+						Pantallas.Control<UltraCombo>(d, "cbxEmisorExtraF").Value = 72;
+						p.Responder(() => cmdAceptar.PerformClick());
+						sAvisos = Mensajes(p).Skip(1).ToArray();
+						Pantallas.Control<UltraCombo>(d, "cbxPlazos").Value = 2m;
+						cmdAceptar.PerformClick();
+					}),
+					En<frmConfirmacionFacturaMostrador>(d => Pantallas.Tecla(d, Keys.Escape)));
+
+				Assert.Equal(new[] { "¡Debe seleccionar un Emisor!", "¡Debe seleccionar los plazos en Meses!" }, sAvisos);
+				Assert.Empty(p.Mensajes);
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where nombrecliente = 'Elena Cruz'"));
+				Assert.Equal(1, f.cDetalleFactura1.grdDetalle.Rows.Count);
+				Cerrar(p, f);
+			}
+		}
+
+		[Fact]
+		public void ComboElegidoConF3QuedaEnLasPromocionesAplicadasDeLaFactura()
+		{
+			Exclusivo(8102, "CARLA");
+			Pantallas.Escalar("delete from lealtad.promociones_productos; delete from lealtad.promociones");
+			int iCombo = Convert.ToInt32(Pantallas.Escalar("insert into lealtad.combos (combo_nombre, precio_combo) values ('COMBO AFINADO', 260) returning combo_id"));
+			Pantallas.Escalar("insert into lealtad.combo_items (combo_id, codigo_producto, cantidad_producto, precio) values (:p0, 'BUJ-002', 4, 40), " +
+				"(:p0, 'FIL-001', 1, 100)", iCombo);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Carla Martínez", 1);
+				Tarjeta(p, f, 8102);
+				UltraGrid grdDetalle = f.cDetalleFactura1.grdDetalle;
+				UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
+				p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Activate(); });
+				Dialogos(() => p.Responder(() => Pantallas.Evento(grdDetalle, "KeyDown", new KeyEventArgs(Keys.F3))),
+					En<frmAdicionarCombos>(d =>
+					{
+						UltraGrid grCombos = Pantallas.Control<UltraGrid>(d, "grCombosActivos");
+						int iFila = grCombos.Rows.Cast<UltraGridRow>().First(c => Convert.ToInt32(c.Cells["combo_id"].Value) == iCombo).Index;
+						typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+							.Invoke(grCombos, new object[] { new DataGridViewCellEventArgs(grCombos.Columns["combo_id"].Index, iFila) });
+						Pantallas.Control<Button>(d, "button2").PerformClick();
+					}));
+				Assert.Equal("BUJ-002 4 40, FIL-001 1 100", string.Join(", ", grdDetalle.Rows.Cast<UltraGridRow>().Select(l => l.Cells["codigoproducto"].Value + " " +
+					l.Cells["cantidad"].Value + " " + Convert.ToDecimal(l.Cells["precioventa"].Value).ToString("0")).OrderBy(l => l)));
+
+				string sFactura = FacturarContado(p, f);
+				Assert.Equal(iCombo + " 2|BUJ-002 4.00 40.00, FIL-001 1.00 100.00", Pantallas.Escalar("select (select promocion_id || ' ' || tipo_promocion " +
+					"from facturas_promos_aplicadas where numerofactura = :p0) || '|' || string_agg(codigoproducto || ' ' || cantidad || ' ' || precioventa, ', ' " +
+					"order by codigoproducto) from facturasdetalle where numerofactura = :p0", sFactura));
+				Cerrar(p, f);
+			}
+		}
+
+		[Fact]
+		public void TarjetaDesconocidaODeOtroTipoNoAsignaCliente()
+		{
+			int iExperto = Convert.ToInt32(Pantallas.Escalar("delete from lealtad.tarjetas where numerotarjeta = 8103; " +
+				"insert into lealtad.clientes (nombres, apellido1, tipo_cliente) values ('TOMAS', 'REYES', 2) returning clienteid"));
+			Pantallas.Escalar("insert into lealtad.tarjetas values (8103, :p0); delete from lealtad.tarjetas where numerotarjeta = 8199", iExperto);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Tomás Reyes", 1);
+				string sAvisos = null;
+				Dialogos(() => p.Responder(() => Explorador(f, "asignar_cliente_exclusivo")),
+					En<frmDeslizarTarjeta>(d =>
+					{
+						if (sAvisos != null)
+						{
+							d.Close();
+							return;
+						}
+						UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
+						Control lblError = Pantallas.Control<Control>(d, "lblError");
+						txtNumeroTarjeta.Text = "8199";
+						Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+						for (int i = 0; i < 40 && lblError.Text != "No pudo ser recuperado el cliente de la tarjeta."; i++)
+						{
+							System.Threading.Thread.Sleep(25);
+						}
+						sAvisos = lblError.Text;
+						txtNumeroTarjeta.Text = "8103";
+						Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+						sAvisos += "|" + Pantallas.Control<ErrorProvider>(d, "errorProvider1").GetError(txtNumeroTarjeta) + "|" + d.DialogResult;
+						Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Escape));
+					}));
+
+				Assert.Equal("No pudo ser recuperado el cliente de la tarjeta.|Debe pasar una tarjeta de cliente exclusivo.Cliente Encontrado: TOMAS REYES , " +
+					"Tipo: Cliente Experto|None", sAvisos);
+				Assert.Null(Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtClienteExclusivo.Value as int?);
+				Assert.Empty(p.Principal.MdiChildren.OfType<frmResumenDatosClienteLealtad>());
+				Cerrar(p, f);
+			}
+		}
+
+		[Fact]
+		public void FacturaConTarjetaLlevaLosDescuentosDelLadoDeTarjeta()
+		{
+			Exclusivo(8104, "SARA");
+			Pantallas.Escalar("delete from lealtad.promociones_productos; delete from lealtad.promociones");
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Sara Martínez", 1);
+				Tarjeta(p, f, 8104);
+				Linea(p, f, "FIL-001", 1);
+				UltraGridRow r = f.cDetalleFactura1.grdDetalle.Rows[0];
+				p.Responder(() => { r.Cells["descuento"].Activate(); r.Cells["descuento"].Value = 15m; });
+				string sLados = null;
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
+					En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdTarjetaCredito").PerformClick()),
+					En<frmConfirmacionFacturaMostrador>(d =>
+					{
+						sLados = d.dsCotizacion1.cotizacionesdetalle[0].descuento + " " + d.dsCotizacion2.cotizacionesdetalle[0].descuento;
+						Pantallas.Tecla(d, Keys.F8);
+					}));
+
+				Assert.Equal("15 0.000", sLados);
+				string sFactura = p.Mensajes.Last(m => m.StartsWith("Se ha creado la Factura No. ")).Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+				Assert.Equal("3|172.50|0.00", Pantallas.Escalar("select f.formapago || '|' || f.total || '|' || d.descuento from facturas f " +
+					"join facturasdetalle d using (numerofactura, sucursal) where f.numerofactura = :p0", sFactura));
+				Cerrar(p, f);
+			}
+		}
+
+		[Fact]
+		public void ExtraFinanciamientoElegidoConF11EnElEncabezadoNoSeVuelveAPedir()
+		{
+			Emisor(73, "BANCO DEL ESTE", 18, 4m);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = Abrir(p, "Iris Mejía", 1);
+				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+				Pantallas.Evento(cEncabezado, "Leave");
+				int iDialogos = 0;
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F11)),
+					En<frmCambiarFormaPago>(d =>
+					{
+						iDialogos++;
+						d.cmbFormaPagoNueva.Value = 4;
+						Pantallas.Control<UltraCombo>(d, "cbxEmisorExtraF").Value = 73;
+						Pantallas.Control<UltraCombo>(d, "cbxPlazos").Value = 4m;
+						Pantallas.Control<UltraButton>(d, "cmdAceptar").PerformClick();
+					}));
+				Assert.Equal("4|73|18", cEncabezado.FormaPago + "|" + cEncabezado.CodigoEmisorExtraF + "|" + cEncabezado.NumMeses);
+
+				Linea(p, f, "BUJ-002", 1);
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
+					En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdExtraFinanciamiento").PerformClick()),
+					En<frmCambiarFormaPago>(d =>
+					{
+						iDialogos++;
+						d.Close();
+					}),
+					En<frmConfirmacionFacturaMostrador>(d => Pantallas.Tecla(d, Keys.F8)));
+
+				Assert.Equal(1, iDialogos);
+				string sFactura = p.Mensajes.Last(m => m.StartsWith("Se ha creado la Factura No. ")).Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+				Assert.Equal("4|73|18", Pantallas.Escalar("select formapago || '|' || codigoemisor_extrafinanciamiento || '|' || meses_extrafinanciamiento " +
+					"from facturas where numerofactura = :p0", sFactura));
+				Cerrar(p, f);
+			}
+		}
+
+		[Fact]
+		public void CreditoACortoPlazoPideVendedorAvalYTarjetaDeExperto()
+		{
+			Pantallas.Escalar("update sucursales set factura_ccp = true where numsucursal = '01'");
+			try
+			{
+				using (Pantallas p = new Pantallas())
+				{
+					frmFacturacion_Nuevo f = Abrir(p, "Olga Ruiz", 5);
+					Linea(p, f, "FIL-001", 1);
+					p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+					Cerrar(p, f);
+
+					Pantallas.Escalar("update vendedores set es_aval = true where codigovendedor = '01-01'; " +
+						"update planilla.empleados set codigovendedor = '01-01' where codigoempleado = '0001'");
+					f = Abrir(p, "Olga Ruiz", 5);
+					Linea(p, f, "FIL-001", 1);
+					p.Responder(() => Pantallas.Tecla(f, Keys.F9));
+					cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+					Assert.Equal("1|5", cEncabezado.TipoPago + "|" + cEncabezado.FormaPago);
+					Assert.Equal(new[] { "Usted no está habilitado como aval para otorgar creditos a corto plazo. Por favor comuníquelo a su jefe inmediato. ",
+						"Es necesario que deslice la tarjeta de un cliente experto para poder facturar con Credito a Corto Plazo. " },
+						Mensajes(p).Where(m => m.StartsWith("Usted") || m.StartsWith("Es necesario")));
+					Cerrar(p, f);
+				}
+			}
+			finally
+			{
+				Pantallas.Escalar("update sucursales set factura_ccp = false where numsucursal = '01'; update vendedores set es_aval = false where codigovendedor = '01-01'; " +
+					"update planilla.empleados set codigovendedor = null where codigoempleado = '0001'");
 			}
 		}
 	}
