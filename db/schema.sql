@@ -212,7 +212,7 @@ begin
 end;
 $$ language plpgsql;
 
--- Mechanics and salespeople (issue 3).
+-- Mechanics and salespeople.
 create schema planilla;
 
 create table vendedores (
@@ -1459,7 +1459,7 @@ alter table lealtad.promociones
 	add column hora_inicio time not null default '00:00',
 	add column hora_fin time not null default '24:00';
 
--- Exchange/return (issue 7, session 2)
+-- Exchange/return
 
 -- The mandatory discount a branch has approved on a product, as a fraction of the price, on cash and on credit sales.
 create table autorizaciones_precio.descuentos_obligatorios (
@@ -1477,7 +1477,7 @@ create function autorizaciones_precio.determina_descuento_obligatorio(p_codigopr
 	where d.codigoproducto = p_codigoproducto and d.sucursal = p_sucursal;
 $$ language sql stable;
 
--- New billing: quotes (issue 8, session 2)
+-- New billing: quotes
 -- The description of a quote's line as the quote holds it, else the product's.
 create function funciones.descripcion_producto_sp(p_numerocotizacion varchar, p_sucursal char, p_numerotransaccion int, p_codigoproducto varchar)
 	returns varchar as $$
@@ -1490,7 +1490,7 @@ create function ft_recuperar_detalle_factura(p_numero_factura varchar) returns t
 	select d.codigoproducto, d.cantidad::int from facturasdetalle d where d.numerofactura = p_numero_factura order by d.numerotransaccion;
 $$ language sql stable;
 
--- New billing: invoice (issue 8, session 2)
+-- New billing: invoice
 -- The bank and the months of an invoice paid with extra financing (0 for none).
 alter table facturas add column codigoemisor_extrafinanciamiento int not null default 0,
 	add column meses_extrafinanciamiento int not null default 0;

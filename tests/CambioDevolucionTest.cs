@@ -196,42 +196,6 @@ namespace Galnelin.Bodega.Tests
 			}
 		}
 		[Fact]
-		public void CambioPorOtroProducto()
-		{
-			Factura("T7002");
-			using (Pantallas p = new Pantallas())
-			{
-				frmCambioDevolucion f = Abrir(p, "T7002");
-				Pantallas.Tecla(f, Keys.F8);
-				Assert.True(Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroDocumentoRef").Enabled);
-				UltraMaskedEdit txtNumeroDocumentoRef = Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroDocumentoRef");
-				txtNumeroDocumentoRef.Text = "T7002";
-				p.Responder(() => Pantallas.Evento(txtNumeroDocumentoRef, "KeyDown", new KeyEventArgs(Keys.Return)));
-				int iTransaccion = Convert.ToInt32(Pantallas.Escalar("select numerotransaccion from facturasdetalle where numerofactura = 'T7002'"));
-				UltraGrid grdDetalleDevolucion = Pantallas.Control<UltraGrid>(f, "grdDetalleDevolucion");
-				p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["numerotransaccion"].Value = iTransaccion);
-				p.Responder(() => grdDetalleDevolucion.Rows[0].Cells["cantidad"].Value = 1);
-				Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").SelectedTab = Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").Tabs[1];
-				UltraGrid grdDetalle = Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1").grdDetalle;
-				UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
-				p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = "BUJ-002"; });
-				r = grdDetalle.Rows[0];
-				p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = 2; });
-				Assert.Empty(p.Mensajes);
-				Assert.Equal("95.00 190.00 218.50", r.Cells["precioventa"].Value + " " + r.Cells["subtotal"].Value + " " + Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1").Total);
-				Registrar(p, f, "Cambia por bujias");
-				Assert.StartsWith("¡Se Generó el Cambio/Devolución No: CD01-", p.Mensajes.Last());
-				Assert.Equal("-172.50|D FIL-001 1.00", Pantallas.Escalar("select c.total || '|' || d.tipotransaccion || ' ' || d.codigoproducto || ' ' || d.cantidad " +
-					"from cambiosdevoluciones c join cambiosdevolucionesdetalle d using (numerodocumento, sucursal) where c.numerodocumentoref = 'T7002'"));
-				string sNota = Convert.ToString(Pantallas.Escalar("select numeronota || '|' || total from notascredito where numerodocumentoref = 'T7002'"));
-				Assert.EndsWith("|172.50", sNota);
-				Assert.Equal("218.50|BUJ-002 2.00 95.00", Pantallas.Escalar("select f.total || '|' || d.codigoproducto || ' ' || d.cantidad || ' ' || d.precioventa " +
-					"from facturas f join facturasdetalle d using (numerofactura, sucursal) where f.numeronotacreditoasociada = :p0", sNota.Split('|')[0]));
-				Assert.Equal("N/C 172.50", Pantallas.Escalar("select tipodocumento || ' ' || credito from movimientosclientes where numerodocumento = :p0", sNota.Split('|')[0]));
-			}
-		}
-
-		[Fact]
 		public void CambioDeIgualValorSinNotaNiFactura()
 		{
 			using (Pantallas p = new Pantallas())
@@ -325,11 +289,17 @@ namespace Galnelin.Bodega.Tests
 					"f.tipodocumentoexonerado || ' ' || f.diascredito || '|' || f.observaciones || '|' || v.codigovendedor || '|' || m.codigomecanico from facturas f " +
 					"join notascredito n on n.numeronota = f.numeronotacreditoasociada join comisionvendedores v on v.numerofactura = f.numerofactura join comisionmecanicos m on m.numerofactura = f.numerofactura " +
 					"where n.numerodocumentoref = 'T7007'"));
+				Assert.Equal("-172.50|D FIL-001 1.00", Pantallas.Escalar("select c.total || '|' || d.tipotransaccion || ' ' || d.codigoproducto || ' ' || d.cantidad " +
+					"from cambiosdevoluciones c join cambiosdevolucionesdetalle d using (numerodocumento, sucursal) where c.numerodocumentoref = 'T7007' and d.tipotransaccion = 'D'"));
+				string sNota = Convert.ToString(Pantallas.Escalar("select numeronota from notascredito where numerodocumentoref = 'T7007' and total = 172.50"));
+				Assert.Equal("BUJ-002 2.00 95.00", Pantallas.Escalar("select d.codigoproducto || ' ' || d.cantidad || ' ' || d.precioventa " +
+					"from facturas f join facturasdetalle d using (numerofactura, sucursal) where f.numeronotacreditoasociada = :p0", sNota));
+				Assert.Equal("N/C 172.50", Pantallas.Escalar("select tipodocumento || ' ' || credito from movimientosclientes where numerodocumento = :p0", sNota));
 			}
 		}
 
 		[Fact]
-		public void MensajesDeLasOpcionesDeLaFactura()
+		public void MensajesDeLasOpcionesDeLaFacturaYCancelarConF8()
 		{
 			Pantallas.Escalar("insert into sucursales values ('02', 'Sucursal Norte', '01') on conflict do nothing; " +
 				"insert into vendedores (codigovendedor, nombre, sucursal, fechaingreso) values ('T7-02', 'Vendedor de Otra', '02', now()) on conflict do nothing");
@@ -360,6 +330,8 @@ namespace Galnelin.Bodega.Tests
 				Assert.False(o.IsOk(ref sMensaje));
 				Assert.StartsWith("Error en las opciones de la factura.", sMensaje);
 				o.txtExento.Text = "OC-9";
+				p.Responder(() => Pantallas.Tecla(f, Keys.F8));
+				Assert.True(Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroDocumentoRef").Enabled);
 			}
 		}
 

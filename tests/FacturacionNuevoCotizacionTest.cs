@@ -193,6 +193,7 @@ namespace Galnelin.Bodega.Tests
 		public void FacturaPreAnuladaVuelveConSusLineasParaRefacturarse()
 		{
 			Factura("T8301", true);
+			Pantallas.Escalar("update facturas set rtn_cliente = '08011990000111' where numerofactura = 'T8301'");
 			EnPantalla("Ferretería Rojas", (p, f) =>
 			{
 				Refacturar(p, f, "T8301");
@@ -200,6 +201,11 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("ACE-003 1 520.00|FIL-001 2 150.00", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>()
 					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value)));
 				Assert.Equal("REFACTURACION - FACTURACION DETALLE", Pantallas.Control<Control>(f, "lblTitulo").Text);
+				Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1").txtCodigoVendedor.Text = "01-01";
+				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").cmbFormaPago.Value = 1;
+				string sFactura = FacturacionNuevoFacturaTest.FacturarContado(p, f);
+				Assert.Equal("Ferretería Rojas|08011990000111|T8301", Pantallas.Escalar("select nombrecliente || '|' || rtn_cliente || '|' || numero_factura_referencia " +
+					"from facturas where numerofactura = :p0", sFactura));
 			});
 		}
 

@@ -92,7 +92,7 @@ namespace Galnelin.Bodega.Tests
 		/// Cash invoice of two lines: F9, Yes, Efectivo in the payment choice, F5 (cash side) in the counter
 		/// confirmation and Yes.
 		/// </summary>
-		private static string FacturarContado(Pantallas p, frmFacturacion_Nuevo f)
+		internal static string FacturarContado(Pantallas p, frmFacturacion_Nuevo f)
 		{
 			Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
 				En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdEfectivo").PerformClick()),

@@ -62,6 +62,8 @@ namespace Galnelin.Core
 					this.Cliente_Exclusivo_ID = pdrReader.GetInt32(16);
 					this.bPagadaEnCaja = pdrReader.GetBoolean(17);
 					this.FacturaPreAnulada = pdrReader.GetBoolean(18);
+					this.CambiosFiscales_NombreyApellidoCliente = this.NombreCliente;
+					this.CambiosFiscales_NumeroIdentificacionCliente = pdrReader.GetString(19).Trim();
 				}
 			}
 			finally
@@ -182,7 +184,7 @@ namespace Galnelin.Core
 		private const string CONSULTA = "select numerofactura, sucursal, tipofactura, es_ccp, fechaemision, codigocliente, cuentacredito, " +
 			"nombrecliente, subtotal, descuento, total, nula, procesadocontablemente, ordentrabajoid, correlativo_generado, cliente_experto_id, " +
 			"cliente_exclusivo_id, pagadaencaja, exists (select 1 from facturas_preanuladas p where p.numerofactura = f.numerofactura " +
-			"and p.sucursal = f.sucursal) from facturas f ";
+			"and p.sucursal = f.sucursal), coalesce(rtn_cliente, '') from facturas f ";
 
 		private bool bPagadaEnCaja;
 		private FacturaDetalleCollection fdcDetalle;
