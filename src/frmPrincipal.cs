@@ -99,7 +99,7 @@ namespace Galnelin.Bodega
 				return null;
 			}
 			return new V2.Facturacion.Forms.frmFacturacion_Nuevo_Televendedores(this.pscConnection, this.sSucursal, this.ulUsuario.CodigoEmpleado,
-				Tools.TipoFacturacion.Taller, tTicket, this.ulUsuario);
+				Tools.TipoFacturacion.Detallista, tTicket, this.ulUsuario);
 		}
 
 		/// <summary>

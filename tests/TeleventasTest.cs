@@ -53,6 +53,27 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		/// <summary>
+		/// Opens the telesales screen without a ticket; the loyalty workshop and member searches it opens first are closed.
+		/// </summary>
+		private static frmFacturacion_Nuevo_Televendedores AbrirSinTicket(Pantallas p)
+		{
+			frmFacturacion_Nuevo_Televendedores f = null;
+			Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaTaller>(() => Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaMiembroTaller>(
+				() => f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas"), d => d.Close()), d => d.Close());
+			return f;
+		}
+
+		/// <summary>
+		/// The number of a new ticket of the seller for a customer without an account.
+		/// </summary>
+		private static object TicketSinCuenta(string psVendedor, string psNombre, string psCorreo, string psMovil)
+		{
+			return Pantallas.Escalar("with c as (insert into televentas.cliente_no_registrado (nombre, correo, telefono_movil) values (:p0, :p1, :p2) returning " +
+				"cliente_no_registrado_id) insert into televentas.ticket (sucursal, codigovendedor, cliente_no_registrado_id) select '01', :p3, " +
+				"cliente_no_registrado_id from c returning ticketid", psNombre, psCorreo, psMovil, psVendedor);
+		}
+
+		/// <summary>
 		/// Clicks the action of the explorer bar on the left.
 		/// </summary>
 		private static void Accion(Pantallas p, Form f, string psClave)
@@ -68,7 +89,7 @@ namespace Galnelin.Bodega.Tests
 		{
 			Pantallas.Escalar("insert into vendedores (codigovendedor, nombre, sucursal, fechaingreso, es_vendedor_virtual) values ('01-07', 'Tele Venta', '01', " +
 				"now(), true) on conflict do nothing");
-			frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+			frmFacturacion_Nuevo_Televendedores f = AbrirSinTicket(p);
 			cEncabezadoFactura_Televendedores cEncabezado = Encabezado(f);
 			cEncabezado.txtNombreCliente.Text = psNombre;
 			FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente, new CancelEventArgs())));
@@ -258,7 +279,7 @@ namespace Galnelin.Bodega.Tests
 				"(numerocotizacion, sucursal, codigoproducto, descripcion, cantidad, precioventa) values ('CT903', '01', 'FIL-001', 'FILTRO DE ACEITE', 1, 150)");
 			Probar(p =>
 			{
-				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				frmFacturacion_Nuevo_Televendedores f = AbrirSinTicket(p);
 				Pantallas.EnDialogo<frmEnviarCotizacion>(() => Accion(p, f, "imprimir"), d =>
 				{
 					d.txtNumeroCotizacion.Text = "CT903";
@@ -277,7 +298,7 @@ namespace Galnelin.Bodega.Tests
 		{
 			Probar(p =>
 			{
-				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				frmFacturacion_Nuevo_Televendedores f = AbrirSinTicket(p);
 				cEncabezadoFactura_Televendedores cEncabezado = Encabezado(f);
 				cEncabezado.txtNombreCliente.Text = "TRANSPORTES";
 				FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente, new CancelEventArgs())));
@@ -370,7 +391,7 @@ namespace Galnelin.Bodega.Tests
 				"'1980-01-01', min(codigociudad) from ciudades", oCliente.ToString());
 			Probar(p =>
 			{
-				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				frmFacturacion_Nuevo_Televendedores f = AbrirSinTicket(p);
 				Action<SistemaLealtad.Formas.frmConsultaTaller> aElegir = d =>
 				{
 					UltraGrid grdDetalle = d.grdDetalle;
@@ -392,7 +413,7 @@ namespace Galnelin.Bodega.Tests
 		{
 			Probar(p =>
 			{
-				frmFacturacion_Nuevo_Televendedores f = p.Abrir<frmFacturacion_Nuevo_Televendedores>("Facturación", "Televentas");
+				frmFacturacion_Nuevo_Televendedores f = AbrirSinTicket(p);
 				Encabezado(f).txtNombreCliente.Text = "Pedro Perez";
 				Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaTaller>(() => Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaMiembroTaller>(
 					() => p.Responder(() => Pantallas.Tecla(f, Keys.F8), DialogResult.Yes), d => d.Close()), d => d.Close());
@@ -405,26 +426,44 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
-		public void CotizadorRapidoSinProductosYLealtadSoloEnDetalle()
+		public void CotizadorRapidoSinProductosSeAvisa()
 		{
 			object oTicket = Pantallas.Escalar("insert into televentas.ticket (sucursal, codigovendedor) values ('01', '01-01') returning ticketid");
 			Probar(p =>
 			{
 				frmFacturacion_Nuevo_Televendedores f = AbrirTicket(p, oTicket);
 				Accion(p, f, "cotizador_rapido");
-				Accion(p, f, "asignar_cliente_experto");
-				Assert.Equal(new[] { "¡No hay productos que operar en el cotizador rapido. Agregue por lo menos 1 producto!",
-					"Esta función solo esta habilitada para clientes de detalle." }, p.Mensajes.Select(m => m.Split('|')[0]));
+				Assert.Equal("¡No hay productos que operar en el cotizador rapido. Agregue por lo menos 1 producto!", p.Mensajes.Single().Split('|')[0]);
+			});
+		}
+
+		[Fact]
+		public void LineaDelTicketTomaElPrecioDeDetalleYSeCotiza()
+		{
+			Pantallas.Escalar("insert into vendedores (codigovendedor, nombre, sucursal, fechaingreso, es_vendedor_virtual) values ('01-07', 'Tele Venta', '01', " +
+				"now(), true) on conflict do nothing");
+			object oTicket = TicketSinCuenta("01-07", "Juan Ticket", "", "99887766");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = AbrirTicket(p, oTicket);
+				Linea(p, f, "BUJ-002", 3);
+				Assert.Equal(95m, Convert.ToDecimal(f.cDetalleFactura1.grdDetalle.Rows[0].Cells["precioventa"].Value));
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F5), d =>
+				{
+					((frmIngresarTelefono)d).txtTelefono.Text = "99887766";
+					d.AcceptButton.PerformClick();
+				}, d => d.Close(), d => d.Close());
+				Assert.Equal("Juan Ticket|285.00|BUJ-002 3.00 95.00", Pantallas.Escalar("select c.nombrecliente || '|' || c.subtotal || '|' || string_agg(d.codigoproducto " +
+					"|| ' ' || d.cantidad || ' ' || d.precioventa, ',') from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) " +
+					"where c.nombrecliente = 'Juan Ticket' group by c.numerocotizacion, c.sucursal"));
 			});
 		}
 
 		[Fact]
 		public void TicketDeClienteSinCuentaConSuRtn()
 		{
-			object oTicket = Pantallas.Escalar("delete from rtn_clientes where rtn = '08011990123456'; insert into rtn_clientes values ('08011990123456', " +
-				"'ANA MARIA LOPEZ'); with c as (insert into televentas.cliente_no_registrado (nombre, correo, telefono_movil) values ('Ana Maria Lopez', " +
-				"'ana@correo.hn', '99001122') returning cliente_no_registrado_id) insert into televentas.ticket (sucursal, codigovendedor, " +
-				"cliente_no_registrado_id) select '01', '01-01', cliente_no_registrado_id from c returning ticketid");
+			Pantallas.Escalar("delete from rtn_clientes where rtn = '08011990123456'; insert into rtn_clientes values ('08011990123456', 'ANA MARIA LOPEZ')");
+			object oTicket = TicketSinCuenta("01-01", "Ana Maria Lopez", "ana@correo.hn", "99001122");
 			Probar(p =>
 			{
 				frmFacturacion_Nuevo_Televendedores f = AbrirTicket(p, oTicket);

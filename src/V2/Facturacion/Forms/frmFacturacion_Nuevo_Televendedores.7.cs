@@ -57,10 +57,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 cOpcionesFactura1.txtDias.Value = this.cEncabezadoFactura2.ClienteCredito.DiasPlazo;
 
                 // Loyalty card data is loaded only when the credit record was actually recovered
-                // and the detail is in Taller billing mode.
+                // and the detail bills at retail.
                 if (cEncabezadoFactura2.ClienteCredito != null && cEncabezadoFactura2.ClienteCredito.Recuperado)
                 {
-                    if (cDetalleFactura1.tTipoFacturacion == TipoFacturacion.Taller)
+                    if (cDetalleFactura1.tTipoFacturacion == TipoFacturacion.Detallista)
                     {
                         this.CargarDatos_TarjetaLealtadParaCuentaCredito(this.cEncabezadoFactura2.ClienteCredito);
                     }
@@ -296,7 +296,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         {
             if (conteo == 0)
             {
-                if (this.tFacturacion == TipoFacturacion.Taller)
+                if (this.tFacturacion == TipoFacturacion.Detallista)
                 {
                     this.cEncabezadoFactura2.AsignarTallerAFacturacion();
                 }
