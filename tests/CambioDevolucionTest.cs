@@ -97,12 +97,7 @@ namespace Galnelin.Bodega.Tests
 		private static UltraGridRow Linea(Pantallas p, frmCambioDevolucion f, string psProducto, int piCantidad)
 		{
 			Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").SelectedTab = Pantallas.Control<UltraTabControl>(f, "ultraTabControl1").Tabs[1];
-			UltraGrid grdDetalle = Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1").grdDetalle;
-			UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
-			p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = psProducto; });
-			r = grdDetalle.Rows.Cast<UltraGridRow>().Last(x => Convert.ToString(x.Cells["codigoproducto"].Value) == psProducto);
-			p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = piCantidad; });
-			return r;
+			return FacturacionNuevoTest.Linea(p, Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1").grdDetalle, psProducto, piCantidad);
 		}
 
 		/// <summary>

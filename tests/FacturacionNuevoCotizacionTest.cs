@@ -55,11 +55,7 @@ namespace Galnelin.Bodega.Tests
 		/// </summary>
 		private static void Linea(Pantallas p, frmFacturacion_Nuevo f, string psProducto, int piCantidad)
 		{
-			UltraGrid grdDetalle = f.cDetalleFactura1.grdDetalle;
-			UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
-			FacturacionNuevoTest.SinTarjeta(() => p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = psProducto; }));
-			r = grdDetalle.Rows[grdDetalle.Rows.Count - 1];
-			p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = piCantidad; });
+			FacturacionNuevoTest.Linea(p, f.cDetalleFactura1.grdDetalle, psProducto, piCantidad);
 		}
 
 		/// <summary>

@@ -81,11 +81,7 @@ namespace Galnelin.Bodega.Tests
 
 		private static void Linea(Pantallas p, frmFacturacion_Nuevo f, string psCodigo, int piCantidad)
 		{
-			UltraGrid grdDetalle = f.cDetalleFactura1.grdDetalle;
-			UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
-			p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = psCodigo; });
-			r = grdDetalle.Rows[grdDetalle.Rows.Count - 1];
-			p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = piCantidad; });
+			FacturacionNuevoTest.Linea(p, f.cDetalleFactura1.grdDetalle, psCodigo, piCantidad);
 		}
 
 		/// <summary>

@@ -42,6 +42,18 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		/// <summary>
+		/// Types a line into the invoice-line grid: the product (closing a loyalty-card dialog it opens), then its quantity.
+		/// </summary>
+		internal static UltraGridRow Linea(Pantallas p, UltraGrid grdDetalle, string psProducto, int piCantidad)
+		{
+			UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
+			SinTarjeta(() => p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = psProducto; }));
+			r = grdDetalle.Rows.Cast<UltraGridRow>().Last(x => Convert.ToString(x.Cells["codigoproducto"].Value) == psProducto);
+			p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = piCantidad; });
+			return r;
+		}
+
+		/// <summary>
 		/// Closes the billing screens with F12, as the user does.
 		/// </summary>
 		internal static void Cerrar(Pantallas p)
