@@ -116,7 +116,7 @@ namespace Galnelin.Bodega.Tests
 		/// <summary>
 		/// An exclusive member of the loyalty club with his card.
 		/// </summary>
-		private static int Exclusivo(int piTarjeta, string psNombre)
+		internal static int Exclusivo(int piTarjeta, string psNombre)
 		{
 			int iCliente = Convert.ToInt32(Pantallas.Escalar("delete from lealtad.tarjetas where numerotarjeta = :p0; " +
 				"insert into lealtad.clientes (nombres, apellido1, tipo_cliente) values (:p1, 'MARTINEZ', 1) returning clienteid", piTarjeta, psNombre));

@@ -405,6 +405,25 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void TarjetaExclusivaAsignadaDesdeElExplorador()
+		{
+			int iCliente = FacturacionNuevoFacturaTest.Exclusivo(8201, "ROSA");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Rosa Martinez");
+				Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
+				CambioDevolucionTest.Dialogos(p, () => uExplorer.Controls.OfType<Button>().Single(b => b.Name == "asignar_cliente_exclusivo").PerformClick(), d =>
+				{
+					UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
+					txtNumeroTarjeta.Text = "8201";
+					Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+				}, d => d.Close());
+				Assert.Equal(iCliente + "|" + iCliente, Encabezado(f).txtClienteExclusivo.Value + "|" + f.cDetalleFactura1.ClienteExclusivo);
+				Assert.Single(p.Principal.MdiChildren.OfType<frmBrowser_facturacion>());
+			});
+		}
+
+		[Fact]
 		public void SinTicketNuevoYCerrar()
 		{
 			Probar(p =>

@@ -32,7 +32,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
         private void LlamarFuncionAsignarCliente(ClienteLealtad.TipoCliente_Lealtad tipoCliente_Lealtad)
         {
-            if (this.iOrdenTrabajoId <= 0 && tFacturacion == TipoFacturacion.Venta_Directa)
+            if (this.iOrdenTrabajoId <= 0 && tFacturacion == TipoFacturacion.Detallista)
             {
                 switch (tipoCliente_Lealtad)
                 {
