@@ -29,6 +29,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private int filaAnterior = -1;
 		private bool enlazando;
 		private bool enTecla;
+		private bool desactivada;
 
 		public UltraGrid()
 		{
@@ -229,7 +230,7 @@ namespace Infragistics.Win.UltraWinGrid
 			this.filas.Clear();
 			this.filaAnterior = -1;
 			this.CancelEdit();
-			this.CurrentCell = null;
+			this.SinActivar(() => this.CurrentCell = null);
 			this.Columns.Clear();
 			UltraGridBand banda = this.layout.Bands[0];
 			foreach (UltraGridColumn columna in banda.Columns)
@@ -623,7 +624,32 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				return false;
 			}
-			this.CurrentCell = base.Rows[fila].Cells[columna];
+			return this.Activar(base.Rows[fila].Cells[columna]);
+		}
+
+		/// <summary>
+		/// Moves the active cell after the edit is committed; a BeforeCellDeactivate handler cancelling keeps it.
+		/// </summary>
+		private bool Activar(DataGridViewCell celda)
+		{
+			if (this.CurrentCell != null && this.BeforeCellDeactivate != null && this.eventManager.AllEventsEnabled && this.Celda(this.CurrentCell.RowIndex, this.CurrentCell.ColumnIndex) != null)
+			{
+				CancelEventArgs salida = new CancelEventArgs();
+				this.BeforeCellDeactivate(this, salida);
+				if (salida.Cancel)
+				{
+					return false;
+				}
+			}
+			this.desactivada = true;
+			try
+			{
+				this.CurrentCell = celda;
+			}
+			finally
+			{
+				this.desactivada = false;
+			}
 			return true;
 		}
 
@@ -639,8 +665,7 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				return false;
 			}
-			this.CurrentCell = base.Rows[fila].Cells[columna];
-			return true;
+			return this.Activar(base.Rows[fila].Cells[columna]);
 		}
 
 		/// <summary>
@@ -984,7 +1009,7 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnCellLeave(DataGridViewCellEventArgs e)
 		{
 			base.OnCellLeave(e);
-			if (this.BeforeCellDeactivate != null && !this.enlazando && this.eventManager.AllEventsEnabled && this.Celda(e.RowIndex, e.ColumnIndex) != null)
+			if (this.BeforeCellDeactivate != null && !this.enlazando && !this.desactivada && this.eventManager.AllEventsEnabled && this.Celda(e.RowIndex, e.ColumnIndex) != null)
 			{
 				this.BeforeCellDeactivate(this, new CancelEventArgs());
 			}
@@ -1147,6 +1172,18 @@ namespace Infragistics.Win.UltraWinGrid
 			if (fila != null && fila.ListObject != null)
 			{
 				this.Borrar(new UltraGridRow[] { fila }, true);
+			}
+		}
+
+		/// <summary>
+		/// A click activates the row under the current cell, which creating the grid put there without activating it.
+		/// </summary>
+		protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
+		{
+			base.OnCellMouseDown(e);
+			if (this.CurrentCell != null)
+			{
+				this.Activada(this.CurrentCell.RowIndex);
 			}
 		}
 
