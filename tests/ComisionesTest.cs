@@ -175,14 +175,13 @@ namespace Galnelin.Bodega.Tests
 				Pantallas.Evento(txtNumero, "Validated");
 				Assert.Equal("801|Pedro Mecánico", Pantallas.Control<UltraTextEditor>(f, "txtCodigoMecanico").Text + "|" + Pantallas.Control<UltraTextEditor>(f, "txtNombreMecanico").Text);
 				Pantallas.Control<UltraCheckEditor>(f, "chkPagado").Checked = true;
-				Pantallas.Control<UltraDateTimeEditor>(f, "cbxFechaPago").Value = new DateTime(2026, 12, 10);
 				UltraButton cmdGuardar = Pantallas.Control<UltraButton>(f, "cmdGuardar");
 				p.Responder(() => cmdGuardar.PerformClick());
 				Assert.Equal(false, Pantallas.Escalar("select pagado from comisionmecanicos where numerofactura = '4006'"));
 
 				Pantallas.Escalar("insert into movimientosclientes (sucursal, numerodocumentoref, cuentacredito, cargo, credito) values ('01', '4006', 'CR01', 0, 45)");
 				p.Responder(() => cmdGuardar.PerformClick());
-				Assert.Equal("true|2026-12-10", Pantallas.Escalar("select pagado || '|' || fechapagado::date from comisionmecanicos where numerofactura = '4006'"));
+				Assert.Equal(true, Pantallas.Escalar("select pagado and fechapagado::date = current_date from comisionmecanicos where numerofactura = '4006'"));
 				txtNumero.Text = "4006";
 				p.Responder(() => Pantallas.Evento(txtNumero, "Validated"));
 				Assert.Equal(new[] { "No se encuentra ninguna comision", "no se ha ternimado de pagar", "Se ha guardado la comision con exito.", "Ya fue cancelado." },

@@ -98,7 +98,7 @@ namespace Galnelin.Bodega.Tests
 
 		private static void Opcion(frmFacturacion_Nuevo f, string psItem)
 		{
-			((Button)Pantallas.Control<Control>(f, "uExplorer").Controls[psItem]).PerformClick();
+			Pantallas.Elemento(f, psItem);
 		}
 
 		[Fact]
@@ -243,6 +243,30 @@ namespace Galnelin.Bodega.Tests
 			}, true);
 		}
 
+		/// <summary>
+		/// With one line and the add row under it activated, as the clerk leaves it for the next line, the quick quoter
+		/// opens (the grid counts the add row it wrote into) and a price changed there goes to the line.
+		/// </summary>
+		[Fact]
+		public void CotizadorRapidoConUnaLineaCambiaSuPrecio()
+		{
+			EnPantalla("Rita Precio", (p, f) =>
+			{
+				Linea(p, f, "FIL-001", 2);
+				p.Responder(() => f.cDetalleFactura1.grdDetalle.Rows.TemplateAddRow.Activate());
+				Pantallas.EnDialogo<V2.Busqueda.CotizadorRapido.frmCotizadorRapidoProductos>(() => p.Responder(() => Opcion(f, "cotizador_rapido")), d =>
+				{
+					d.grdLineas.CurrentCell = d.grdLineas.Rows[0].Cells["precio"];
+					d.grdLineas.BeginEdit(true);
+					d.grdLineas.EditingControl.Text = "140";
+					d.Controls.OfType<Button>().Single(b => b.Text == "Aceptar").PerformClick();
+				});
+				Assert.Empty(p.Mensajes);
+				Assert.Equal("FIL-001 2 140 280", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Where(r => r.Cells["codigoproducto"].Value != DBNull.Value)
+					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value + " " + r.Cells["subtotal"].Value)));
+			});
+		}
+
 		[Fact]
 		public void TrabajoSugeridoDeUnaOrdenPasaALasLineas()
 		{
@@ -309,7 +333,13 @@ namespace Galnelin.Bodega.Tests
 		{
 			EnPantalla("Eva Errores", (p, f) =>
 			{
-				p.Responder(() => Pantallas.Tecla(f, Keys.F5));
+				// F5 typed in a header field: the form previews it and the field hands it on; it acts once.
+				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+				p.Responder(() =>
+				{
+					Pantallas.Tecla(f, Keys.F5);
+					Pantallas.Evento(cEncabezado.txtCelular, "KeyDown", new KeyEventArgs(Keys.F5));
+				});
 				Linea(p, f, "ACE-003", 1);
 				p.Responder(() => Opcion(f, "cotizador_rapido"));
 				cOpcionesFactura cOpciones = Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1");

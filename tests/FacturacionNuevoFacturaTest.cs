@@ -110,7 +110,7 @@ namespace Galnelin.Bodega.Tests
 		/// </summary>
 		private static void Explorador(frmFacturacion_Nuevo f, string psClave)
 		{
-			Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer").Controls.OfType<Button>().Single(b => b.Name == psClave).PerformClick();
+			Pantallas.Elemento(f, psClave);
 		}
 
 		/// <summary>

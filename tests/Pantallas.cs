@@ -73,6 +73,14 @@ namespace Galnelin.Bodega.Tests
 			miMetodo.Invoke(pControl, new object[] { e ?? EventArgs.Empty });
 		}
 
+		/// <summary>
+		/// Clicks the item of the screen's explorer bar on the left.
+		/// </summary>
+		public static void Elemento(Form pForm, string psClave)
+		{
+			Evento(Control<Control>(pForm, "uExplorer").Controls[psClave], "Click");
+		}
+
 		public static void Tecla(Form pForm, Keys pTecla)
 		{
 			Evento(pForm, "KeyDown", new KeyEventArgs(pTecla));

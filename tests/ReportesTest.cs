@@ -53,8 +53,6 @@ namespace Galnelin.Bodega.Tests
 			using (Pantallas p = new Pantallas())
 			{
 				frmRptVentasXTipo f = p.Abrir<frmRptVentasXTipo>("Reportes", "Ventas por Tipo");
-				Pantallas.Control<UltraDateTimeEditor>(f, "cbxFecha1").Value = DateTime.Today.AddDays(-1);
-				Pantallas.Control<UltraDateTimeEditor>(f, "cbxFecha2").Value = DateTime.Today;
 				Pantallas.Control<UltraCheckEditor>(f, "chkFamilia").Checked = true;
 				UltraButton cmdVistaPreliminar = Pantallas.Control<UltraButton>(f, "cmdVistaPreliminar");
 				cmdVistaPreliminar.PerformClick();

@@ -78,8 +78,7 @@ namespace Galnelin.Bodega.Tests
 		/// </summary>
 		private static void Accion(Pantallas p, Form f, string psClave)
 		{
-			Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
-			p.Responder(() => uExplorer.Controls.OfType<Button>().Single(b => b.Name == psClave).PerformClick());
+			p.Responder(() => Pantallas.Elemento(f, psClave));
 		}
 
 		/// <summary>
@@ -165,7 +164,7 @@ namespace Galnelin.Bodega.Tests
 					Pantallas.Tecla(d, Keys.F9);
 				}, d => d.Close(), d => d.Close());
 				Assert.Equal("Marta Recupera", Encabezado(f).txtNombreCliente.Text);
-				Assert.Equal("BUJ-002 2", string.Join(",", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Select(r => r.Cells["codigoproducto"].Value + " " +
+				Assert.Equal("BUJ-002 2", string.Join(",", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Where(r => !r.IsAddRow).Select(r => r.Cells["codigoproducto"].Value + " " +
 					r.Cells["cantidad"].Value)));
 				Assert.Empty(p.Mensajes);
 				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9), d => d.Close(), d => d.Close());
@@ -319,7 +318,7 @@ namespace Galnelin.Bodega.Tests
 					grdOrdenes.CurrentCell = grdOrdenes.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["ordentrabajoid"].Value.Equals(oOrden)).Cells[0];
 					d.AcceptButton.PerformClick();
 				});
-				Assert.Equal("FIL-001 3 450.00", string.Join(",", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Select(r => r.Cells["codigoproducto"].Value + " " +
+				Assert.Equal("FIL-001 3 450.00", string.Join(",", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Where(r => !r.IsAddRow).Select(r => r.Cells["codigoproducto"].Value + " " +
 					r.Cells["cantidad"].Value + " " + r.Cells["subtotal"].Value)));
 				Assert.Equal(450m, f.cDetalleFactura1.SubTotal);
 				Assert.Empty(p.Mensajes);
@@ -411,8 +410,7 @@ namespace Galnelin.Bodega.Tests
 			Probar(p =>
 			{
 				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Rosa Martinez");
-				Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar uExplorer = Pantallas.Control<Infragistics.Win.UltraWinExplorerBar.UltraExplorerBar>(f, "uExplorer");
-				CambioDevolucionTest.Dialogos(p, () => uExplorer.Controls.OfType<Button>().Single(b => b.Name == "asignar_cliente_exclusivo").PerformClick(), d =>
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Elemento(f, "asignar_cliente_exclusivo"), d =>
 				{
 					UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
 					txtNumeroTarjeta.Text = "8201";

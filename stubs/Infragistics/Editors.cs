@@ -199,7 +199,7 @@ namespace Infragistics.Win.UltraWinEditors
 	}
 
 	/// <summary>
-	/// A date typed as text: Value is the date read with FormatString or MaskInput, or null when the text holds none.
+	/// A date typed as text: it starts on today's date; Value is the date read with FormatString or MaskInput, or null when the text holds none.
 	/// </summary>
 	public class UltraDateTimeEditor : UltraTextEditor
 	{
@@ -207,6 +207,11 @@ namespace Infragistics.Win.UltraWinEditors
 		public IFormatProvider FormatProvider { get; set; }
 		public string FormatString { get; set; }
 		public string MaskInput { get; set; }
+
+		public UltraDateTimeEditor()
+		{
+			this.Value = DateTime.Today;
+		}
 
 		public new object Value
 		{

@@ -99,7 +99,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
 				foreach (UltraExplorerBarItem item in group.Items.lista)
 				{
 					UltraExplorerBarItem elegido = item;
-					Button boton = new Button { Text = item.Text, Name = item.Key, Width = 160 };
+					Button boton = new BotonElemento { Text = item.Text, Name = item.Key, Width = 160 };
 					boton.Click += (sender, e) =>
 					{
 						if (this.ItemClick != null)
@@ -109,6 +109,17 @@ namespace Infragistics.Win.UltraWinExplorerBar
 					};
 					this.Controls.Add(boton);
 				}
+			}
+		}
+
+		/// <summary>
+		/// An item takes no focus: the field being edited keeps it while the item's action runs.
+		/// </summary>
+		private class BotonElemento : Button
+		{
+			public BotonElemento()
+			{
+				this.SetStyle(ControlStyles.Selectable, false);
 			}
 		}
 	}

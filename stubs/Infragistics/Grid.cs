@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinGrid
@@ -442,7 +443,8 @@ namespace Infragistics.Win.UltraWinGrid
 			DataView vista = this.lista as DataView;
 			if (vista != null)
 			{
-				DataRow nueva = vista.Table.NewRow();
+				DataRow nueva = fila.Pendiente != null && fila.Pendiente.Table == vista.Table ? fila.Pendiente : vista.Table.NewRow();
+				fila.Pendiente = null;
 				foreach (KeyValuePair<string, object> suelto in fila.Cells.Sueltos)
 				{
 					if (vista.Table.Columns.Contains(suelto.Key))
@@ -888,6 +890,24 @@ namespace Infragistics.Win.UltraWinGrid
 				this.KeyDown(this, e);
 			}
 			return !e.Handled;
+		}
+
+		/// <summary>
+		/// Mono's DataGridView keeps from the form each key its cell editor wants: the form previews it first, as with
+		/// the grid.
+		/// </summary>
+		protected override bool ProcessKeyPreview(ref Message m)
+		{
+			if (m.Msg == 0x100 && this.IsCurrentCellInEditMode && this.Parent != null)
+			{
+				object[] mensaje = { m };
+				if ((bool)typeof(Control).GetMethod("ProcessKeyPreview", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this.Parent, mensaje))
+				{
+					return true;
+				}
+				m = (Message)mensaje[0];
+			}
+			return base.ProcessKeyPreview(ref m);
 		}
 
 		/// <summary>

@@ -27,6 +27,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private Size preferredDropDownSize;
 		private bool recargando;
 		private bool textoCambiado;
+		private string textoAvisado;
 		private object valorAnterior;
 
 		public UltraCombo()
@@ -250,15 +251,16 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// Mono's combo raises no TextChanged when an item is chosen by index; Value raises it where the text changed.
+		/// Mono's combo raises no TextChanged when an item is chosen: a pick raises it where the text changed, once.
 		/// </summary>
 		protected override void OnTextChanged(EventArgs e)
 		{
 			this.textoCambiado = true;
-			if (this.recargando)
+			if (this.recargando || this.Text == this.textoAvisado)
 			{
 				return;
 			}
+			this.textoAvisado = this.Text;
 			base.OnTextChanged(e);
 			this.AvisarValor();
 		}
@@ -270,6 +272,7 @@ namespace Infragistics.Win.UltraWinGrid
 				return;
 			}
 			base.OnSelectedIndexChanged(e);
+			this.OnTextChanged(EventArgs.Empty);
 			this.AvisarValor();
 		}
 

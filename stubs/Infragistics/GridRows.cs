@@ -29,13 +29,27 @@ namespace Infragistics.Win.UltraWinGrid
 			get
 			{
 				IList lista = this.grid.Lista;
-				return lista == null ? 0 : lista.Count;
+				return lista == null ? 0 : lista.Count + (this.Pendiente != null ? 1 : 0);
 			}
 		}
 
 		public UltraGridRow this[int index]
 		{
-			get { return this.grid.Fila(this.grid.Lista[index]); }
+			get { return this.Pendiente != null && index == this.grid.Lista.Count ? this.plantilla : this.grid.Fila(this.grid.Lista[index]); }
+		}
+
+		/// <summary>
+		/// The add row once the code has written into it: the grid lists it after the items until it is cancelled or
+		/// joins the list.
+		/// </summary>
+		private UltraGridRow Pendiente
+		{
+			get
+			{
+				DataView vista = this.grid.Lista as DataView;
+				return this.plantilla != null && this.plantilla.ListObject == null && this.plantilla.Pendiente != null
+					&& vista != null && this.plantilla.Pendiente.Table == vista.Table ? this.plantilla : null;
+			}
 		}
 
 		/// <summary>
@@ -118,6 +132,12 @@ namespace Infragistics.Win.UltraWinGrid
 
 		internal bool Agregada { get; set; }
 
+		/// <summary>
+		/// The new row of the table the add row stands for while it waits: out of the table, with its defaults and what the
+		/// code wrote.
+		/// </summary>
+		internal DataRow Pendiente { get; set; }
+
 		public Activation Activation { get; set; }
 
 		internal void Asignar(object nuevo)
@@ -129,7 +149,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			if (this.item == null)
 			{
-				return this.cells.Suelto(columna);
+				return this.Pendiente != null && this.Pendiente.Table.Columns.Contains(columna) ? this.Pendiente[columna] : this.cells.Suelto(columna);
 			}
 			PropertyDescriptor propiedad = this.grid.Propiedad(columna);
 			return propiedad == null ? this.cells.Suelto(columna) : propiedad.GetValue(this.item);
@@ -145,6 +165,12 @@ namespace Infragistics.Win.UltraWinGrid
 			if (propiedad == null || (this.item == null && this.grid.Activando))
 			{
 				this.cells.Guardar(columna, valor);
+				DataView dvLista = this.grid.Lista as DataView;
+				if (propiedad != null && dvLista != null && dvLista.Table.Columns.Contains(columna))
+				{
+					this.Pendiente = this.Pendiente != null && this.Pendiente.Table == dvLista.Table ? this.Pendiente : dvLista.Table.NewRow();
+					this.Pendiente[columna] = valor ?? DBNull.Value;
+				}
 				return;
 			}
 			if (this.item == null && !this.grid.Agregar(this, columna, valor))
@@ -184,6 +210,11 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				this.Quitar();
 			}
+			else if (this.item == null && this.Pendiente != null)
+			{
+				this.grid.OlvidarActivacion();
+			}
+			this.Pendiente = null;
 			this.Agregada = false;
 			this.Modificada = false;
 			this.grid.LanzarCancelacion(this, true);

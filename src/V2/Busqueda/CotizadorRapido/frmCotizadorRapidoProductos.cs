@@ -68,6 +68,7 @@ namespace Galnelin.Bodega.V2.Busqueda.CotizadorRapido
 		private void cmdAceptar_Click(object sender, EventArgs e)
 		{
 			this.grdLineas.EndEdit();
+			this.BindingContext[this.dsCotizadorRapido1.cotizacionoriginal].EndCurrentEdit();
 			this.dsCotizadorRapido1.cotizacionmodificacion.Clear();
 			foreach (DataRow drLinea in this.dsCotizadorRapido1.cotizacionoriginal.Rows)
 			{

@@ -417,7 +417,6 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             switch (TeclaPresionada.KeyCode)
             {
                 case Keys.F5:
-                    cmdCotizar_Click(this, TeclaPresionada);
                     cEncabezadoFactura2.bTeclaF5Presionada = false;
                     break;
 
@@ -430,12 +429,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     break;
 
                 case Keys.F12:
-                    cmdCerrar_Click(this, TeclaPresionada);
                     cEncabezadoFactura2.bTeclaF12Presionada = false;
                     break;
 
                 case Keys.F9:
-                    cmdFacturar_Click(this, TeclaPresionada);
                     cEncabezadoFactura2.bTeclaF9Presionada = false;
                     break;
             }

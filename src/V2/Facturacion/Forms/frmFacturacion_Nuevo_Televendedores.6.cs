@@ -667,15 +667,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     cEncabezadoFactura2.bTeclaF8Presionada = false;
                     break;
                 case Keys.F12:
-                    cmdCerrar_Click(this, TeclaPresionada);
                     cEncabezadoFactura2.bTeclaF12Presionada = false;
                     break;
                 case Keys.F9:
-                    cmdFacturar_Click(this, TeclaPresionada);
                     cEncabezadoFactura2.bTeclaF9Presionada = false;
                     break;
                 case Keys.F5:
-                    cmdCotizar_Click(this, TeclaPresionada);
                     cEncabezadoFactura2.bTeclaF5Presionada = false;
                     break;
             }
