@@ -523,6 +523,7 @@ create table clientescredito (
 	telefono1 varchar(20) not null default '',
 	telefono2 varchar(20) not null default '',
 	fax varchar(20) not null default '',
+	telefono3 varchar(20) not null default '',
 	activo boolean not null default true
 );
 

@@ -76,6 +76,14 @@ namespace Galnelin.Core
 			get { return this.CorreoElectronico; }
 		}
 
+		/// <summary>
+		/// The mobile phone.
+		/// </summary>
+		public string Telefono3
+		{
+			get { return this.Celular; }
+		}
+
 		public Cliente Clone()
 		{
 			return (Cliente)this.MemberwiseClone();

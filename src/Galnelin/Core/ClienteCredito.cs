@@ -30,13 +30,14 @@ namespace Galnelin.Core
 		public string Telefono1 { get; private set; }
 		public string Telefono2 { get; private set; }
 		public string Fax { get; private set; }
+		public string Telefono3 { get; private set; }
 
 		/// <summary>
 		/// Reads the account, table <c>clientescredito</c>.
 		/// </summary>
 		public bool RecuperarRegistro(string psCuentaCredito)
 		{
-			PgSqlCommand pscCommand = new PgSqlCommand("select cuentacredito, codigocliente, nombre, codigociudad, telefono1, telefono2, fax " +
+			PgSqlCommand pscCommand = new PgSqlCommand("select cuentacredito, codigocliente, nombre, codigociudad, telefono1, telefono2, fax, telefono3 " +
 				"from clientescredito where cuentacredito = :cuentacredito", this.pscConnection);
 			pscCommand.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = psCuentaCredito.Trim();
 			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
@@ -52,6 +53,7 @@ namespace Galnelin.Core
 					this.Telefono1 = pdrReader.GetString(4);
 					this.Telefono2 = pdrReader.GetString(5);
 					this.Fax = pdrReader.GetString(6);
+					this.Telefono3 = pdrReader.GetString(7);
 				}
 				return this.Recuperado;
 			}

@@ -63,7 +63,8 @@ namespace Galnelin.Core
 		{
 			Contado,
 			Credito,
-			Exempt
+			Exempt,
+			Cotizacion
 		}
 
 		/// <summary>

@@ -7,13 +7,15 @@ using Galnelin.Core;
 namespace Galnelin.Bodega.V2.Busqueda
 {
 	/// <summary>
-	/// Looks up a code by name: type 2 lists the active mechanics of the branch's city. Aceptar (or Enter on the
-	/// list) returns the chosen row's code in Codigo.
+	/// Looks up a code by name: type 2 lists the active mechanics of the branch's city, type 3 the active customers.
+	/// Aceptar (or Enter on the list) returns the chosen row's code in Codigo.
 	/// </summary>
 	public class frmBusquedaCodigo : Form
 	{
 		private readonly PgSqlConnection pscConnection;
 		private readonly Sucursal sSucursal;
+		private readonly int iTipo;
+		private DataTable dtCodigos = new DataTable();
 		private readonly TextBox txtNombre = new TextBox();
 		private readonly DataGridView grdCodigos = new DataGridView();
 		private readonly Button cmdAceptar = new Button();
@@ -23,7 +25,8 @@ namespace Galnelin.Bodega.V2.Busqueda
 		{
 			this.pscConnection = pConnection;
 			this.sSucursal = pSucursal;
-			this.Text = "Búsqueda de Mecánicos";
+			this.iTipo = piTipo;
+			this.Text = piTipo == 3 ? "Búsqueda de Clientes" : "Búsqueda de Mecánicos";
 			this.Size = new System.Drawing.Size(480, 360);
 			this.txtNombre.Dock = DockStyle.Top;
 			this.txtNombre.TextChanged += (sender, e) => this.Buscar();
@@ -53,6 +56,23 @@ namespace Galnelin.Bodega.V2.Busqueda
 			this.Buscar();
 		}
 
+		/// <summary>
+		/// Opens with the name to search typed in; the last argument is not used.
+		/// </summary>
+		public frmBusquedaCodigo(PgSqlConnection pConnection, Sucursal pSucursal, int piTipo, string psUsuario, string psNombre, object poNoUsado)
+			: this(pConnection, pSucursal, piTipo, psUsuario)
+		{
+			this.txtNombre.Text = psNombre;
+		}
+
+		/// <summary>
+		/// The number of rows the search found.
+		/// </summary>
+		public int Rows
+		{
+			get { return this.dtCodigos.Rows.Count; }
+		}
+
 		public string Codigo
 		{
 			get { return this.grdCodigos.CurrentRow == null ? "" : Convert.ToString(this.grdCodigos.CurrentRow.Cells[0].Value).Trim(); }
@@ -60,13 +80,22 @@ namespace Galnelin.Bodega.V2.Busqueda
 
 		private void Buscar()
 		{
-			PgSqlCommand pscCommand = new PgSqlCommand("select codigomecanico as \"Código\", nombre as \"Nombre\" from mecanicos where activo " +
-				"and codigociudad = :codigociudad and nombre ilike :nombre order by nombre", this.pscConnection);
-			pscCommand.Parameters.Add("codigociudad", PgSqlType.VarChar).Value = this.sSucursal.CCiudad.CodigoCiudad;
+			PgSqlCommand pscCommand;
+			if (this.iTipo == 3)
+			{
+				pscCommand = new PgSqlCommand("select codigocliente as \"Código\", primernombre || ' ' || primerapellido as \"Nombre\" from clientes " +
+					"where activo and primernombre || ' ' || primerapellido ilike :nombre order by 2", this.pscConnection);
+			}
+			else
+			{
+				pscCommand = new PgSqlCommand("select codigomecanico as \"Código\", nombre as \"Nombre\" from mecanicos where activo " +
+					"and codigociudad = :codigociudad and nombre ilike :nombre order by nombre", this.pscConnection);
+				pscCommand.Parameters.Add("codigociudad", PgSqlType.VarChar).Value = this.sSucursal.CCiudad.CodigoCiudad;
+			}
 			pscCommand.Parameters.Add("nombre", PgSqlType.VarChar).Value = "%" + this.txtNombre.Text.Trim() + "%";
-			DataTable dtCodigos = new DataTable();
-			new PgSqlDataAdapter(pscCommand).Fill(dtCodigos);
-			this.grdCodigos.DataSource = dtCodigos;
+			this.dtCodigos = new DataTable();
+			new PgSqlDataAdapter(pscCommand).Fill(this.dtCodigos);
+			this.grdCodigos.DataSource = this.dtCodigos;
 		}
 	}
 }

@@ -7,6 +7,7 @@ using Devart.Data.PostgreSql;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
+using Galnelin.Core;
 
 namespace Galnelin.Bodega.V2.Facturacion.Components
 {

@@ -41,6 +41,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 				this.Columns.Add("tipocotizacion", typeof(int)).DefaultValue = 1;
 				this.Columns.Add("formapago", typeof(int)).DefaultValue = 1;
 				this.Columns.Add("cuentacredito", typeof(string));
+				this.Columns.Add("codigocliente", typeof(string));
+				this.Columns.Add("telefono1", typeof(string));
+				this.Columns.Add("telefono2", typeof(string));
+				this.Columns.Add("fax", typeof(string));
 				this.Columns.Add("celular", typeof(string));
 				this.Columns.Add("correoelectronico", typeof(string));
 				this.Columns.Add("carnetexoneracion", typeof(string));
@@ -87,6 +91,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 			public int tipocotizacion { get { return (int)this["tipocotizacion"]; } set { this["tipocotizacion"] = value; } }
 			public int formapago { get { return (int)this["formapago"]; } set { this["formapago"] = value; } }
 			public string cuentacredito { get { return (string)this["cuentacredito"]; } }
+			public string codigocliente { get { return (string)this["codigocliente"]; } }
+			public string telefono1 { get { return (string)this["telefono1"]; } }
+			public string telefono2 { get { return (string)this["telefono2"]; } }
+			public string fax { get { return (string)this["fax"]; } }
 			public string celular { get { return (string)this["celular"]; } }
 			public string correoelectronico { get { return (string)this["correoelectronico"]; } }
 			public string carnetexoneracoinimpuesto { get { return (string)this["carnetexoneracion"]; } }
@@ -97,6 +105,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 			public bool IscarnetexoneracoinimpuestoNull()
 			{
 				return this.IsNull("carnetexoneracion");
+			}
+
+			public bool IscuentacreditoNull()
+			{
+				return this.IsNull("cuentacredito");
 			}
 		}
 
