@@ -429,9 +429,8 @@ namespace Galnelin.Bodega
 						this.procesado = pdrReader.GetBoolean(3);
 						this.chknc.Checked = pdrReader.GetBoolean(4);
 						this.nc = pdrReader.GetBoolean(4);
-						// GetInt32 is read directly from the column, so a row whose journal number
-						// is null cannot be shown here.
-						this.txtNumeroPartida.Value = pdrReader.GetInt32(5);
+						// A null journal number leaves the box empty.
+						this.txtNumeroPartida.Value = pdrReader.GetValue(5);
 						this.chknc.Visible = true;
 						this.cmdmodificar.Enabled = true;
 						// This has no effect: the handler body is empty. It stays only to mirror
@@ -462,7 +461,7 @@ namespace Galnelin.Bodega
 						// the row is read.
 						this.cmdmodificar.Enabled = false;
 						this.procesado = pdrReader.GetBoolean(3);
-						this.txtNumeroPartida.Value = pdrReader.GetInt32(4);
+						this.txtNumeroPartida.Value = pdrReader.GetValue(4);
 						esfactura = false;
 						chkprocesado_CheckedChanged(sender,e);
 						this.cmdmodificar.Enabled = true;
@@ -507,8 +506,8 @@ namespace Galnelin.Bodega
 					// placeholder must have a parameter before ExecuteNonQuery runs.
 					pcCommand.CommandText = "update facturas set procesadocontablemente = :procesado, nc = :nc, numeropartida = :numeropartida where numerofactura = :numerofactura";
 					// With the clear box ticked, the journal number is stored as NULL whatever the
-					// text box holds. Otherwise an empty box makes Convert.ToInt32 return 0.
-					if (this.chkSet2Null.Checked)
+					// text box holds, as it is when the box is empty.
+					if (this.chkSet2Null.Checked || Convert.IsDBNull(this.txtNumeroPartida.Value))
 						pcCommand.Parameters.Add("numeropartida", PgSqlType.Int).Value = DBNull.Value;
 					else pcCommand.Parameters.Add("numeropartida", PgSqlType.Int).Value = Convert.ToInt32(this.txtNumeroPartida.Value);
 					pcCommand.ExecuteNonQuery();
@@ -528,7 +527,7 @@ namespace Galnelin.Bodega
 					pcCommand.Parameters.Add("procesado", PgSqlType.Boolean).Value = this.chkprocesado.CheckState;
 					pcCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.txtnumerofactura.Text.Trim();
 					pcCommand.CommandText = "update cambiosdevoluciones set procesadocontablemente = :procesado, numeropartida = :numeropartida where numerodocumento = :numerofactura";
-					if (this.chkSet2Null.Checked)
+					if (this.chkSet2Null.Checked || Convert.IsDBNull(this.txtNumeroPartida.Value))
 						pcCommand.Parameters.Add("numeropartida", PgSqlType.Int).Value = DBNull.Value;
 					else pcCommand.Parameters.Add("numeropartida", PgSqlType.Int).Value = Convert.ToInt32(this.txtNumeroPartida.Value);
 					pcCommand.ExecuteNonQuery();

@@ -60,6 +60,33 @@ namespace Galnelin.Bodega.Tests
 				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdmodificar").PerformClick());
 				Assert.Equal(new[] { "Factura Actualizada Correctamente", "Cambio Devolucion Actualizado Correctamente" }, p.Mensajes.Select(m => m.Split('|')[0]));
 				Assert.Equal("false|", Pantallas.Escalar("select procesadocontablemente || '|' || coalesce(numeropartida::text, '') from cambiosdevoluciones where numerodocumento = 'T5001'"));
+				txtnumerofactura.Text = "T5001";
+				Pantallas.Evento(txtnumerofactura, "Leave");
+				Assert.Equal("", Pantallas.Control<UltraTextEditor>(f, "txtNumeroPartida").Text);
+			}
+		}
+
+		[Fact]
+		public void MantenimientoDeUnaFacturaSinPartidaLaMarcaProcesada()
+		{
+			Factura("T5002");
+			using (Pantallas p = new Pantallas())
+			{
+				frmMantenimientoFacturas f = p.Abrir<frmMantenimientoFacturas>("Documentos", "Mantenimiento de Facturas");
+				UltraTextEditor txtnumerofactura = Pantallas.Control<UltraTextEditor>(f, "txtnumerofactura");
+				UltraCheckEditor chkprocesado = Pantallas.Control<UltraCheckEditor>(f, "chkprocesado");
+				Pantallas.Control<UltraOptionSet>(f, "Opciones").CheckedIndex = 0;
+				txtnumerofactura.Text = "T5002";
+				Pantallas.Evento(txtnumerofactura, "Leave");
+				Assert.Equal("Ferretería Rojas", Pantallas.Control<UltraTextEditor>(f, "txtnombrecliente").Text);
+				chkprocesado.Checked = true;
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdmodificar").PerformClick());
+				Assert.Equal("Factura Actualizada Correctamente", p.Mensajes.Single().Split('|')[0]);
+				Assert.Equal("true|", Pantallas.Escalar("select procesadocontablemente || '|' || coalesce(numeropartida::text, '') from facturas where numerofactura = 'T5002'"));
+				txtnumerofactura.Text = "T5002";
+				Pantallas.Evento(txtnumerofactura, "Leave");
+				Assert.True(chkprocesado.Checked);
+				Assert.Equal("", Pantallas.Control<UltraTextEditor>(f, "txtNumeroPartida").Text);
 			}
 		}
 
