@@ -54,6 +54,8 @@ namespace Galnelin.Bodega
 			this.Agregar("Reportes", "Repetir Cambio/Devolución", () => new frmRptRepeticionDevolucion(this.sConnectionString, this.sSucursal));
 			this.Agregar("Reportes", "Repetir Factura", () => new frmRepeticionFacturas(this.sConnectionString, this.sSucursal));
 			this.Agregar("Reportes", "Repetir Factura (Impresión Directa)", () => new frmRepeticionFacturasD(this.pscConnection, this.sSucursal, this.ulUsuario));
+			this.Agregar("Reportes", "Repetir Nota de Crédito", () => new Core.CambiosFiscales.Reportes.Facturacion.Reportes.Repetir_Nota_Credito.frmRepetirNotaCredito(
+				this.pscConnection, this.ulUsuario));
 			this.Agregar("Documentos", "Mantenimiento de Facturas", () => new frmMantenimientoFacturas(this.sConnectionString));
 			this.Agregar("Documentos", "Número de Orden de Compra", () => new frmModificarNumeroOrdenCompra(this.pscConnection, this.sSucursal));
 			this.Agregar("Documentos", "Recuperación de Facturas", () => new frmRecuperacionDocumento(this.sConnectionString, this.sSucursal, true));

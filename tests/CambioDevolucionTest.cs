@@ -5,6 +5,7 @@ using Galnelin.Bodega.V2.Facturacion.Components;
 using Infragistics.Win.UltraWinTabControl;
 using Galnelin.Bodega.V2.Facturacion.Forms;
 using Galnelin.Core.CambiosFiscales;
+using Galnelin.Core.CambiosFiscales.Reportes.Facturacion.Reportes.Repetir_Nota_Credito;
 using Infragistics.Win.Misc;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinEditors;
@@ -188,6 +189,19 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("172.50|Juan Pérez|FIL-001 1 150.00", Pantallas.Escalar("select n.total || '|' || n.nombrecliente || '|' || d.codigoproducto || ' ' || " +
 					"d.cantidad || ' ' || d.precioventa from notascredito n join notascreditodetalle d using (numeronota) where n.numerodocumentoref = 'T7001'"));
 				Assert.Equal(dExistencia + 1, Convert.ToDecimal(Pantallas.Escalar("select existencia from inventarios where codigoproducto = 'FIL-001' and sucursal = '01'")));
+
+				frmRepetirNotaCredito r = p.Abrir<frmRepetirNotaCredito>("Reportes", "Repetir Nota de Crédito");
+				TextBox txtNumero = Pantallas.Control<TextBox>(r, "txtNumero");
+				Button cmdImprimir = Pantallas.Control<Button>(r, "cmdImprimir");
+				p.Mensajes.Clear();
+				p.Responder(() => cmdImprimir.PerformClick());
+				txtNumero.Text = "CD99-99999";
+				p.Responder(() => cmdImprimir.PerformClick());
+				Assert.Equal("Debe ingresar un número de cambio/devolución.|El número de cambio/devolución no existe.", string.Join("|", p.Mensajes.Select(m => m.Split('|')[0])));
+				txtNumero.Text = Convert.ToString(Pantallas.Escalar("select numerodocumento from cambiosdevoluciones where numerodocumentoref = 'T7001'"));
+				cmdImprimir.PerformClick();
+				string sNota = ComisionesTest.Paginas(p.Principal.MdiChildren.OfType<Galnelin.Reportes.frmReporteador>().Last());
+				Assert.True(sNota.Contains("NOTA DE DÉBITO / CRÉDITO") && sNota.Contains(txtNumero.Text) && sNota.Contains("FILTRO DE ACEITE") && sNota.Contains("-172.50"), sNota);
 			}
 		}
 		[Fact]
