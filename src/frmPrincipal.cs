@@ -73,6 +73,12 @@ namespace Galnelin.Bodega
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 			this.Agregar("Facturación", "Facturación Detalle (Nueva)", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo(this.pscConnection, this.sSucursal,
 				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Detallista, this.ulUsuario));
+			this.Agregar("Facturación", "Facturación Flota (Nueva)", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo(this.pscConnection, this.sSucursal,
+				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Flota, this.ulUsuario));
+			this.Agregar("Facturación", "Facturación Mayorista (Nueva)", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo(this.pscConnection, this.sSucursal,
+				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Mayorista, this.ulUsuario));
+			this.Agregar("Facturación", "Facturación con Cliente (Nueva)", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo(this.pscConnection, this.sSucursal,
+				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.ConCliente, this.ulUsuario));
 			this.Agregar("Devoluciones", "Cambio/Devolución", () => new frmCambioDevolucion(this.pscConnection, this.sSucursal, Tools.TipoFacturacion.Detallista,
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 			this.Agregar("Facturación", "Televentas", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo_Televendedores(this.pscConnection, this.sSucursal,

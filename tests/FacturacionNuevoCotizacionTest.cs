@@ -136,6 +136,26 @@ namespace Galnelin.Bodega.Tests
 			});
 		}
 
+		/// <summary>
+		/// Runs the action, typing the card in the exclusive card dialog it opens, closing the expert one and taking the
+		/// call-center quote listed, the only one and the one given.
+		/// </summary>
+		private static void TarjetaYCotizacion(Pantallas p, Action pAccion, string psTarjeta, string psCotizacion)
+		{
+			CambioDevolucionTest.Dialogos(p, pAccion, d =>
+			{
+				UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
+				txtNumeroTarjeta.Value = psTarjeta;
+				Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+			}, d => d.Close(), d =>
+			{
+				UltraGrid grDetalleCotizaciones = Pantallas.Control<UltraGrid>(d, "grDetalleCotizaciones");
+				Assert.Equal(psCotizacion, grDetalleCotizaciones.Rows.Cast<UltraGridRow>().Single().Cells["numero"].Value);
+				grDetalleCotizaciones.Rows[0].Activate();
+				Pantallas.Tecla(d, Keys.Return);
+			});
+		}
+
 		[Fact]
 		public void TarjetaExclusivaOfreceLasCotizacionesDelCallCenterYSuNota()
 		{
@@ -145,22 +165,27 @@ namespace Galnelin.Bodega.Tests
 			Pantallas.Escalar("update cotizaciones set cliente_exclusivo_id = :p0 where numerocotizacion = 'CT802'", oCliente);
 			EnPantalla("Maria Callcenter", (p, f) =>
 			{
-				CambioDevolucionTest.Dialogos(p, () => Opcion(f, "asignar_cliente_exclusivo"), d =>
-				{
-					UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
-					txtNumeroTarjeta.Value = "80201";
-					Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
-				}, d => d.Close(), d =>
-				{
-					UltraGrid grDetalleCotizaciones = Pantallas.Control<UltraGrid>(d, "grDetalleCotizaciones");
-					Assert.Equal("CT802", grDetalleCotizaciones.Rows.Cast<UltraGridRow>().Single().Cells["numero"].Value);
-					grDetalleCotizaciones.Rows[0].Activate();
-					Pantallas.Tecla(d, Keys.Return);
-				});
+				TarjetaYCotizacion(p, () => Opcion(f, "asignar_cliente_exclusivo"), "80201", "CT802");
 				Assert.Empty(p.Mensajes);
 				Assert.Equal("ACE-003 3", f.cDetalleFactura1.grdDetalle.Rows[0].Cells["codigoproducto"].Value + " " + f.cDetalleFactura1.grdDetalle.Rows[0].Cells["cantidad"].Value);
 				Assert.Equal("Entregar por la tarde", Pantallas.Control<Control>(p.Principal.MdiChildren.OfType<frmNotaAdicionalCallCenter>().Single(), "lblMensaje").Text);
 			});
+		}
+
+		[Fact]
+		public void FacturacionConClientePideLaTarjetaYOfreceLasCotizacionesDelCallCenterDelMiembro()
+		{
+			int iCliente = FacturacionNuevoFacturaTest.Exclusivo(80207, "SOFIA");
+			Cotizacion("CT807");
+			Pantallas.Escalar("update cotizaciones set cliente_exclusivo_id = :p0 where numerocotizacion = 'CT807'", iCliente);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = null;
+				TarjetaYCotizacion(p, () => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", "Facturación con Cliente (Nueva)"), "80207", "CT807");
+				Assert.Empty(p.Mensajes);
+				Assert.Equal("ACE-003 3", f.cDetalleFactura1.grdDetalle.Rows[0].Cells["codigoproducto"].Value + " " + f.cDetalleFactura1.grdDetalle.Rows[0].Cells["cantidad"].Value);
+				FacturacionNuevoTest.Cerrar(p);
+			}
 		}
 
 		/// <summary>

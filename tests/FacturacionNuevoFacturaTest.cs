@@ -61,12 +61,12 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		/// <summary>
-		/// Opens the screen from the main menu and identifies the customer by name in the header.
+		/// Opens the screen from the main menu's entry (retail unless named) and identifies the customer by name in the header.
 		/// </summary>
-		private static frmFacturacion_Nuevo Abrir(Pantallas p, string psNombre, int piFormaPago = 0)
+		private static frmFacturacion_Nuevo Abrir(Pantallas p, string psNombre, int piFormaPago = 0, string psEntrada = "Facturación Detalle (Nueva)")
 		{
 			frmFacturacion_Nuevo f = null;
-			Dialogos(() => p.Responder(() => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", "Facturación Detalle (Nueva)")));
+			Dialogos(() => p.Responder(() => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", psEntrada)));
 			cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
 			cEncabezado.txtNombreCliente.Text = psNombre;
 			Dialogos(() => p.Responder(() => cEncabezado.txtNombreCliente_Validating(cEncabezado.txtNombreCliente,
@@ -159,6 +159,7 @@ namespace Galnelin.Bodega.Tests
 			using (Pantallas p = new Pantallas())
 			{
 				frmFacturacion_Nuevo f = Abrir(p, "Juan Pérez", 1);
+				Assert.Equal("FACTURACION DETALLE", Pantallas.Control<Control>(f, "lblTitulo").Text);
 				Linea(p, f, "FIL-001", 2);
 				Linea(p, f, "BUJ-002", 1);
 				string sFactura = FacturarContado(p, f);
@@ -182,6 +183,25 @@ namespace Galnelin.Bodega.Tests
 				Pantallas.Tecla(fRepeticion, Keys.F11);
 				string sImpresion = System.IO.File.ReadAllText(System.IO.Directory.GetFiles(sCarpeta).Except(sAntes).Single());
 				Assert.True(sImpresion.Contains("FACTURA DE CONTADO") && sImpresion.Contains("Juan Pérez") && sImpresion.Contains("BUJIA DE IRIDIO"), sImpresion);
+			}
+		}
+
+		[Fact]
+		public void FacturasDeFlotaYMayoristaAlPrecioDeSuNivelDesdeSusEntradas()
+		{
+			using (Pantallas p = new Pantallas())
+			{
+				foreach (string sTipo in new[] { "Flota", "Mayorista" })
+				{
+					frmFacturacion_Nuevo f = Abrir(p, "Cliente " + sTipo, 1, "Facturación " + sTipo + " (Nueva)");
+					Linea(p, f, "FIL-001", 2);
+					string sFactura = FacturarContado(p, f);
+					Assert.Equal("FACTURACION " + sTipo.ToUpper() + "|" + sTipo + (sTipo == "Flota" ? " 140.00 322.00 3.78" : " 130.00 299.00 2.34"),
+						Pantallas.Control<Control>(f, "lblTitulo").Text + "|" + Pantallas.Escalar("select f.tipofacturacion || ' ' || d.precioventa || ' ' || f.total || ' ' || " +
+						"c.comision from facturas f join facturasdetalle d using (numerofactura, sucursal) join comisionvendedores c using (numerofactura) " +
+						"where f.numerofactura = :p0", sFactura));
+					Cerrar(p, f);
+				}
 			}
 		}
 

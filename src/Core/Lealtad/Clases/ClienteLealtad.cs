@@ -16,14 +16,14 @@ namespace Core.Lealtad.Clases
 			ClienteLealtad = 0,
 			ClienteExclusivo = 1,
 			ClienteExperto = 2,
-			TarjetaLealtad = 3,
 			Anonimos = 4,
 			CLIENTE_EXCLUSIVO = ClienteExclusivo,
 			CLIENTE_EXPERTO = ClienteExperto,
 			EXCLUSIVO = ClienteExclusivo,
 			EXPERTO = ClienteExperto,
 			Cliente_Normal = ClienteExclusivo,
-			Cliente_Experto = ClienteExperto
+			Cliente_Experto = ClienteExperto,
+			TarjetaLealtad = ClienteExclusivo
 		}
 
 		private readonly PgSqlConnection pscConnection;

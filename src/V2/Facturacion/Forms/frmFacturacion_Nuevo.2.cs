@@ -96,7 +96,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     lblTitulo.Text = "FACTURACION MAYORISTA";
                     lblTitulo.Appearance.BackColor2 = Color.Red;
                     break;
-                case Galnelin.Core.Tools.TipoFacturacion.Venta:
+                case Galnelin.Core.Tools.TipoFacturacion.Detallista:
                     lblTitulo.Text = "FACTURACION DETALLE";
                     lblTitulo.Appearance.BackColor2 = Color.Green;
                     break;

@@ -438,7 +438,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         {
             if (!soSucursal.habilitar_descuentos_sin_tarjeta_lealtad)
             {
-                if ((iOrdenTrabajoId <= 0) && (tFacturacion == TipoFacturacion.Detallista))
+                if ((iOrdenTrabajoId <= 0) && (tFacturacion == TipoFacturacion.Detallista || tFacturacion == TipoFacturacion.ConCliente))
                 {
                     // The expert customer is cleared before any swipe. It is set again only when
                     // an expert card is accepted under the conditions below.
