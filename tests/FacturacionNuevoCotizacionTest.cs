@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Galnelin.Bodega.V2.Facturacion.Components;
 using Galnelin.Bodega.V2.Facturacion.Forms;
@@ -327,6 +328,59 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal(5, p.Mensajes.Count);
 				Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.StartupPath, "CT804.pdf")));
 			});
+		}
+
+		[Fact]
+		public void CotizacionEnviadaDosVecesLlegaAlServidorDeCorreoLocalConSuAdjunto()
+		{
+			Cotizacion("CT808");
+			string sBuzon = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "buzon-" + Guid.NewGuid().ToString("N"));
+			System.Net.Sockets.TcpListener tlPuerto = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			tlPuerto.Start();
+			int iPuerto = ((System.Net.IPEndPoint)tlPuerto.LocalEndpoint).Port;
+			tlPuerto.Stop();
+			System.Diagnostics.Process pServidor = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("/usr/bin/python3",
+				"-m aiosmtpd -n -l 127.0.0.1:" + iPuerto + " -c aiosmtpd.handlers.Mailbox " + sBuzon) { UseShellExecute = false });
+			Pantallas.Escalar("insert into correos_salida values ('01', 'cotizaciones@galnelin.hn', '127.0.0.1', :p0)", iPuerto);
+			try
+			{
+				Func<bool> fEscucha = () =>
+				{
+					try
+					{
+						new System.Net.Sockets.TcpClient("127.0.0.1", iPuerto).Close();
+						return true;
+					}
+					catch (System.Net.Sockets.SocketException)
+					{
+						return false;
+					}
+				};
+				for (int i = 0; i < 100 && !fEscucha(); i++)
+				{
+					System.Threading.Thread.Sleep(100);
+				}
+				EnPantalla("Luis Call", (p, f) =>
+				{
+					Enviar(p, f, "enviarcorreo", "CT808", "luis@correo.hn", "Enviar");
+					Enviar(p, f, "enviarcorreo", "CT808", "ana@correo.hn", "Enviar");
+					Assert.Empty(p.Mensajes);
+				});
+				string[] sMensajes = System.IO.Directory.GetFiles(System.IO.Path.Combine(sBuzon, "new")).Select(System.IO.File.ReadAllText).ToArray();
+				Assert.Equal(2, sMensajes.Length);
+				Assert.Equal("ana@correo.hn luis@correo.hn", string.Join(" ", sMensajes.Select(m => Regex.Match(m, "^To: (.*)$", RegexOptions.Multiline).Groups[1].Value.Trim()).OrderBy(m => m)));
+				foreach (string sMensaje in sMensajes)
+				{
+					Assert.Equal("Cotización No.CT808", Uri.UnescapeDataString(Regex.Match(sMensaje, @"^Subject: =\?utf-8\?Q\?(.*)\?=", RegexOptions.Multiline).Groups[1].Value.Replace('=', '%')));
+					string sAdjunto = Regex.Match(sMensaje, @"filename=CT808\.pdf\s+([A-Za-z0-9+/=\s]+?)\s+--").Groups[1].Value;
+					Assert.Contains("ACEITE 20W50 GALON", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(sAdjunto)));
+				}
+			}
+			finally
+			{
+				Pantallas.Escalar("delete from correos_salida");
+				pServidor.Kill();
+			}
 		}
 
 		[Fact]

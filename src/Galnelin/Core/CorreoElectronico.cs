@@ -39,7 +39,7 @@ namespace Galnelin.Core
 
 		public void Adjuntararchivo(string psArchivo)
 		{
-			this.mmMensaje.Attachments.Add(new Attachment(psArchivo));
+			this.mmMensaje.Attachments.Add(new Attachment(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(psArchivo)), System.IO.Path.GetFileName(psArchivo)));
 		}
 
 		public void EnviarMensaje()
