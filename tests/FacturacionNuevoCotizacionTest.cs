@@ -1,5 +1,9 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Galnelin.Bodega.V2.Facturacion.Components;
@@ -334,24 +338,24 @@ namespace Galnelin.Bodega.Tests
 		public void CotizacionEnviadaDosVecesLlegaAlServidorDeCorreoLocalConSuAdjunto()
 		{
 			Cotizacion("CT808");
-			string sBuzon = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "buzon-" + Guid.NewGuid().ToString("N"));
-			System.Net.Sockets.TcpListener tlPuerto = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			string sBuzon = Path.Combine(Path.GetTempPath(), "buzon-" + Guid.NewGuid().ToString("N"));
+			TcpListener tlPuerto = new TcpListener(IPAddress.Loopback, 0);
 			tlPuerto.Start();
-			int iPuerto = ((System.Net.IPEndPoint)tlPuerto.LocalEndpoint).Port;
+			int iPuerto = ((IPEndPoint)tlPuerto.LocalEndpoint).Port;
 			tlPuerto.Stop();
-			System.Diagnostics.Process pServidor = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("/usr/bin/python3",
+			Process pServidor = Process.Start(new ProcessStartInfo("/usr/bin/python3",
 				"-m aiosmtpd -n -l 127.0.0.1:" + iPuerto + " -c aiosmtpd.handlers.Mailbox " + sBuzon) { UseShellExecute = false });
-			Pantallas.Escalar("insert into correos_salida values ('01', 'cotizaciones@galnelin.hn', '127.0.0.1', :p0)", iPuerto);
 			try
 			{
+				Pantallas.Escalar("insert into correos_salida values ('01', 'cotizaciones@galnelin.hn', '127.0.0.1', :p0)", iPuerto);
 				Func<bool> fEscucha = () =>
 				{
 					try
 					{
-						new System.Net.Sockets.TcpClient("127.0.0.1", iPuerto).Close();
+						new TcpClient("127.0.0.1", iPuerto).Close();
 						return true;
 					}
-					catch (System.Net.Sockets.SocketException)
+					catch (SocketException)
 					{
 						return false;
 					}
@@ -366,7 +370,7 @@ namespace Galnelin.Bodega.Tests
 					Enviar(p, f, "enviarcorreo", "CT808", "ana@correo.hn", "Enviar");
 					Assert.Empty(p.Mensajes);
 				});
-				string[] sMensajes = System.IO.Directory.GetFiles(System.IO.Path.Combine(sBuzon, "new")).Select(System.IO.File.ReadAllText).ToArray();
+				string[] sMensajes = Directory.GetFiles(Path.Combine(sBuzon, "new")).Select(File.ReadAllText).ToArray();
 				Assert.Equal(2, sMensajes.Length);
 				Assert.Equal("ana@correo.hn luis@correo.hn", string.Join(" ", sMensajes.Select(m => Regex.Match(m, "^To: (.*)$", RegexOptions.Multiline).Groups[1].Value.Trim()).OrderBy(m => m)));
 				foreach (string sMensaje in sMensajes)
