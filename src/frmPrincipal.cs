@@ -54,6 +54,8 @@ namespace Galnelin.Bodega
 			this.Agregar("Reportes", "Repetir Cambio/Devolución", () => new frmRptRepeticionDevolucion(this.sConnectionString, this.sSucursal));
 			this.Agregar("Reportes", "Repetir Factura", () => new frmRepeticionFacturas(this.sConnectionString, this.sSucursal));
 			this.Agregar("Reportes", "Repetir Factura (Impresión Directa)", () => new frmRepeticionFacturasD(this.pscConnection, this.sSucursal, this.ulUsuario));
+			this.Agregar("Reportes", "Repetir Nota de Crédito", () => new Core.CambiosFiscales.Reportes.Facturacion.Reportes.Repetir_Nota_Credito.frmRepetirNotaCredito(
+				this.pscConnection, this.ulUsuario));
 			this.Agregar("Documentos", "Mantenimiento de Facturas", () => new frmMantenimientoFacturas(this.sConnectionString));
 			this.Agregar("Documentos", "Número de Orden de Compra", () => new frmModificarNumeroOrdenCompra(this.pscConnection, this.sSucursal));
 			this.Agregar("Documentos", "Recuperación de Facturas", () => new frmRecuperacionDocumento(this.sConnectionString, this.sSucursal, true));
@@ -71,6 +73,12 @@ namespace Galnelin.Bodega
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 			this.Agregar("Facturación", "Facturación Detalle (Nueva)", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo(this.pscConnection, this.sSucursal,
 				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Detallista, this.ulUsuario));
+			this.Agregar("Facturación", "Facturación Flota (Nueva)", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo(this.pscConnection, this.sSucursal,
+				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Flota, this.ulUsuario));
+			this.Agregar("Facturación", "Facturación Mayorista (Nueva)", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo(this.pscConnection, this.sSucursal,
+				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.Mayorista, this.ulUsuario));
+			this.Agregar("Facturación", "Facturación con Cliente (Nueva)", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo(this.pscConnection, this.sSucursal,
+				this.ulUsuario.CodigoEmpleado, Tools.TipoFacturacion.ConCliente, this.ulUsuario));
 			this.Agregar("Devoluciones", "Cambio/Devolución", () => new frmCambioDevolucion(this.pscConnection, this.sSucursal, Tools.TipoFacturacion.Detallista,
 				this.ulUsuario.CodigoEmpleado, this.ulUsuario));
 			this.Agregar("Facturación", "Televentas", () => new V2.Facturacion.Forms.frmFacturacion_Nuevo_Televendedores(this.pscConnection, this.sSucursal,

@@ -1,5 +1,10 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Galnelin.Bodega.V2.Facturacion.Components;
 using Galnelin.Bodega.V2.Facturacion.Forms;
@@ -136,6 +141,26 @@ namespace Galnelin.Bodega.Tests
 			});
 		}
 
+		/// <summary>
+		/// Runs the action, typing the card in the exclusive card dialog it opens, closing the expert one and taking the
+		/// call-center quote listed, the only one and the one given.
+		/// </summary>
+		private static void TarjetaYCotizacion(Pantallas p, Action pAccion, string psTarjeta, string psCotizacion)
+		{
+			CambioDevolucionTest.Dialogos(p, pAccion, d =>
+			{
+				UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
+				txtNumeroTarjeta.Value = psTarjeta;
+				Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+			}, d => d.Close(), d =>
+			{
+				UltraGrid grDetalleCotizaciones = Pantallas.Control<UltraGrid>(d, "grDetalleCotizaciones");
+				Assert.Equal(psCotizacion, grDetalleCotizaciones.Rows.Cast<UltraGridRow>().Single().Cells["numero"].Value);
+				grDetalleCotizaciones.Rows[0].Activate();
+				Pantallas.Tecla(d, Keys.Return);
+			});
+		}
+
 		[Fact]
 		public void TarjetaExclusivaOfreceLasCotizacionesDelCallCenterYSuNota()
 		{
@@ -145,22 +170,27 @@ namespace Galnelin.Bodega.Tests
 			Pantallas.Escalar("update cotizaciones set cliente_exclusivo_id = :p0 where numerocotizacion = 'CT802'", oCliente);
 			EnPantalla("Maria Callcenter", (p, f) =>
 			{
-				CambioDevolucionTest.Dialogos(p, () => Opcion(f, "asignar_cliente_exclusivo"), d =>
-				{
-					UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
-					txtNumeroTarjeta.Value = "80201";
-					Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
-				}, d => d.Close(), d =>
-				{
-					UltraGrid grDetalleCotizaciones = Pantallas.Control<UltraGrid>(d, "grDetalleCotizaciones");
-					Assert.Equal("CT802", grDetalleCotizaciones.Rows.Cast<UltraGridRow>().Single().Cells["numero"].Value);
-					grDetalleCotizaciones.Rows[0].Activate();
-					Pantallas.Tecla(d, Keys.Return);
-				});
+				TarjetaYCotizacion(p, () => Opcion(f, "asignar_cliente_exclusivo"), "80201", "CT802");
 				Assert.Empty(p.Mensajes);
 				Assert.Equal("ACE-003 3", f.cDetalleFactura1.grdDetalle.Rows[0].Cells["codigoproducto"].Value + " " + f.cDetalleFactura1.grdDetalle.Rows[0].Cells["cantidad"].Value);
 				Assert.Equal("Entregar por la tarde", Pantallas.Control<Control>(p.Principal.MdiChildren.OfType<frmNotaAdicionalCallCenter>().Single(), "lblMensaje").Text);
 			});
+		}
+
+		[Fact]
+		public void FacturacionConClientePideLaTarjetaYOfreceLasCotizacionesDelCallCenterDelMiembro()
+		{
+			int iCliente = FacturacionNuevoFacturaTest.Exclusivo(80207, "SOFIA");
+			Cotizacion("CT807");
+			Pantallas.Escalar("update cotizaciones set cliente_exclusivo_id = :p0 where numerocotizacion = 'CT807'", iCliente);
+			using (Pantallas p = new Pantallas())
+			{
+				frmFacturacion_Nuevo f = null;
+				TarjetaYCotizacion(p, () => f = p.Abrir<frmFacturacion_Nuevo>("Facturación", "Facturación con Cliente (Nueva)"), "80207", "CT807");
+				Assert.Empty(p.Mensajes);
+				Assert.Equal("ACE-003 3", f.cDetalleFactura1.grdDetalle.Rows[0].Cells["codigoproducto"].Value + " " + f.cDetalleFactura1.grdDetalle.Rows[0].Cells["cantidad"].Value);
+				FacturacionNuevoTest.Cerrar(p);
+			}
 		}
 
 		/// <summary>
@@ -326,6 +356,59 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal(5, p.Mensajes.Count);
 				Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.StartupPath, "CT804.pdf")));
 			});
+		}
+
+		[Fact]
+		public void CotizacionEnviadaDosVecesLlegaAlServidorDeCorreoLocalConSuAdjunto()
+		{
+			Cotizacion("CT808");
+			string sBuzon = Path.Combine(Path.GetTempPath(), "buzon-" + Guid.NewGuid().ToString("N"));
+			TcpListener tlPuerto = new TcpListener(IPAddress.Loopback, 0);
+			tlPuerto.Start();
+			int iPuerto = ((IPEndPoint)tlPuerto.LocalEndpoint).Port;
+			tlPuerto.Stop();
+			Process pServidor = Process.Start(new ProcessStartInfo("/usr/bin/python3",
+				"-m aiosmtpd -n -l 127.0.0.1:" + iPuerto + " -c aiosmtpd.handlers.Mailbox " + sBuzon) { UseShellExecute = false });
+			try
+			{
+				Pantallas.Escalar("insert into correos_salida values ('01', 'cotizaciones@galnelin.hn', '127.0.0.1', :p0)", iPuerto);
+				Func<bool> fEscucha = () =>
+				{
+					try
+					{
+						new TcpClient("127.0.0.1", iPuerto).Close();
+						return true;
+					}
+					catch (SocketException)
+					{
+						return false;
+					}
+				};
+				for (int i = 0; i < 100 && !fEscucha(); i++)
+				{
+					System.Threading.Thread.Sleep(100);
+				}
+				EnPantalla("Luis Call", (p, f) =>
+				{
+					Enviar(p, f, "enviarcorreo", "CT808", "luis@correo.hn", "Enviar");
+					Enviar(p, f, "enviarcorreo", "CT808", "ana@correo.hn", "Enviar");
+					Assert.Empty(p.Mensajes);
+				});
+				string[] sMensajes = Directory.GetFiles(Path.Combine(sBuzon, "new")).Select(File.ReadAllText).ToArray();
+				Assert.Equal(2, sMensajes.Length);
+				Assert.Equal("ana@correo.hn luis@correo.hn", string.Join(" ", sMensajes.Select(m => Regex.Match(m, "^To: (.*)$", RegexOptions.Multiline).Groups[1].Value.Trim()).OrderBy(m => m)));
+				foreach (string sMensaje in sMensajes)
+				{
+					Assert.Equal("Cotización No.CT808", Uri.UnescapeDataString(Regex.Match(sMensaje, @"^Subject: =\?utf-8\?Q\?(.*)\?=", RegexOptions.Multiline).Groups[1].Value.Replace('=', '%')));
+					string sAdjunto = Regex.Match(sMensaje, @"filename=CT808\.pdf\s+([A-Za-z0-9+/=\s]+?)\s+--").Groups[1].Value;
+					Assert.Contains("ACEITE 20W50 GALON", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(sAdjunto)));
+				}
+			}
+			finally
+			{
+				Pantallas.Escalar("delete from correos_salida");
+				pServidor.Kill();
+			}
 		}
 
 		[Fact]
