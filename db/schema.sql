@@ -109,7 +109,8 @@ create table cotizacionesdetalle (
 	foreign key (numerocotizacion, sucursal) references cotizaciones
 );
 
--- Charges (cargo) and payments (credito) on customers' credit accounts; numerodocumentoref is the invoice.
+-- Charges (cargo) and payments (credito) on customers' credit accounts; numerodocumentoref is the invoice, whose charge is
+-- tipodocumento FACT.
 create table movimientosclientes (
 	numerotransaccion serial primary key,
 	sucursal varchar(3) not null,

@@ -107,6 +107,25 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void OrdenDeCompraDeUnaFacturaDeCreditoFacturadaSeCambia()
+		{
+			FacturacionNuevoFacturaTest.Cuenta("2152", "TALLER ORDEN", 0);
+			using (Pantallas p = new Pantallas())
+			{
+				string sFactura = FacturacionNuevoFacturaTest.FacturarCredito(p, "TALLER ORDEN", "OC-151", "FIL-001", 1);
+				frmModificarNumeroOrdenCompra f = p.Abrir<frmModificarNumeroOrdenCompra>("Documentos", "Número de Orden de Compra");
+				UltraTextEditor txtNumeroFactura = Pantallas.Control<UltraTextEditor>(f, "txtNumeroFactura");
+				UltraTextEditor txtNumeroOrdenCompra = Pantallas.Control<UltraTextEditor>(f, "txtNumeroOrdenCompra");
+				txtNumeroFactura.Text = sFactura;
+				Pantallas.Evento(txtNumeroFactura, "Leave");
+				Assert.Equal("OC-151", txtNumeroOrdenCompra.Text);
+				txtNumeroOrdenCompra.Text = "OC-152";
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdGuardar").PerformClick());
+				Assert.Equal("OC-152", Pantallas.Escalar("select numeroorden from movimientosclientes where numerodocumento = :p0", sFactura));
+			}
+		}
+
+		[Fact]
 		public void RecuperacionEligeUnaFacturaOUnaCotizacionPorPalabras()
 		{
 			Factura("T5201", ", fechaemision", new DateTime(2026, 3, 5));

@@ -289,7 +289,7 @@ namespace Galnelin.Bodega.Tests
 				"insert into clientescredito (cuentacredito, codigocliente, nombre, codigociudad) values ('CR-T602', '2000', 'RAPIDOS CAPITAL', 'T6'), " +
 				"('CR-T603', '2000', 'RAPIDOS MOROSO', '01') on conflict do nothing; delete from movimientosclientes where cuentacredito = 'CR-T603'; " +
 				"insert into movimientosclientes (sucursal, numerodocumento, tipodocumento, cuentacredito, cargo, fechavencimiento) " +
-				"values ('01', 'T603', 'FAC', 'CR-T603', 500, current_date - 10)");
+				"values ('01', 'T603', 'FACT', 'CR-T603', 500, current_date - 10)");
 			using (Pantallas p = new Pantallas())
 			{
 				frmFacturacion f = Abrir(p);

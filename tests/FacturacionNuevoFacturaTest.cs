@@ -153,6 +153,35 @@ namespace Galnelin.Bodega.Tests
 			Assert.True(f.IsDisposed);
 		}
 
+		/// <summary>
+		/// A credit account CR-code of a new customer, with its limit and no movements.
+		/// </summary>
+		internal static void Cuenta(string psCodigo, string psNombre, decimal pdLimite)
+		{
+			Pantallas.Escalar("insert into clientes (codigocliente, primernombre, primerapellido) values (:p0, :p1, '') on conflict do nothing; insert into " +
+				"clientescredito (cuentacredito, codigocliente, nombre, codigociudad, limitecredito) values ('CR-' || :p0, :p0, :p1, '01', :p2) on conflict do nothing; " +
+				"delete from movimientosclientes where cuentacredito = 'CR-' || :p0", psCodigo, psNombre, pdLimite);
+		}
+
+		/// <summary>
+		/// A credit invoice of the account named under the purchase order, of the lines given (code, quantity); its
+		/// number, or null where it was not billed (the manager's authorization, if asked, is cancelled).
+		/// </summary>
+		internal static string FacturarCredito(Pantallas p, string psNombre, string psOrden, params object[] pLineas)
+		{
+			p.Mensajes.Clear();
+			frmFacturacion_Nuevo f = Abrir(p, psNombre);
+			Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtOrdenCompra.Text = psOrden;
+			for (int i = 0; i < pLineas.Length; i += 2)
+			{
+				Linea(p, f, (string)pLineas[i], (int)pLineas[i + 1]);
+			}
+			Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes),
+				En<frmConsultaSaldosClientesCreditoParaAutorizacion>(d => Pantallas.Control<UltraButton>(d, "cmdCancelar").PerformClick()));
+			Cerrar(p, f);
+			return p.Mensajes.LastOrDefault(m => m.StartsWith("Se ha creado la Factura No. "))?.Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+		}
+
 		[Fact]
 		public void FacturaDeContadoDeDosLineasPorLaConfirmacionDelMostrador()
 		{
@@ -224,7 +253,7 @@ namespace Galnelin.Bodega.Tests
 				"insert into clientescredito (cuentacredito, codigocliente, nombre, codigociudad, limitecredito, diasplazo) " +
 				"values ('CR-2081', '2081', 'FERRETERIA EL PINO', '01', 100, 30) on conflict do nothing; " +
 				"delete from movimientosclientes where cuentacredito = 'CR-2081'; insert into movimientosclientes (sucursal, numerodocumento, " +
-				"numerodocumentoref, tipodocumento, cuentacredito, cargo, numeroorden, fecha, fechavencimiento) values ('01', 'T81', 'T81', 'FAC', 'CR-2081', 50, " +
+				"numerodocumentoref, tipodocumento, cuentacredito, cargo, numeroorden, fecha, fechavencimiento) values ('01', 'T81', 'T81', 'FACT', 'CR-2081', 50, " +
 				"'OC-80', now(), now() + interval '30 days')");
 			using (Pantallas p = new Pantallas())
 			{
@@ -233,7 +262,7 @@ namespace Galnelin.Bodega.Tests
 				Linea(p, f, "FIL-001", 1);
 				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes),
 					En<frmConsultaSaldosClientesCreditoParaAutorizacion>(d => Pantallas.Control<UltraButton>(d, "cmdCancelar").PerformClick()));
-				Assert.Equal(0L, Pantallas.Escalar("select count(*) from movimientosclientes where cuentacredito = 'CR-2081' and tipodocumento = 'FAC' " +
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from movimientosclientes where cuentacredito = 'CR-2081' and tipodocumento = 'FACT' " +
 					"and numerodocumento <> 'T81'"));
 				string sSaldos = null;
 				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes),
@@ -246,7 +275,7 @@ namespace Galnelin.Bodega.Tests
 
 				Assert.Equal("CR-2081 100.00", sSaldos);
 				string sFactura = p.Mensajes.Last().Split('|')[0].Replace("Se ha creado la Factura No. ", "");
-				Assert.Equal("2|2081|CR-2081|OC-81|172.50|FAC 172.50 OC-81", Pantallas.Escalar("select f.tipofactura || '|' || f.codigocliente || '|' || " +
+				Assert.Equal("2|2081|CR-2081|OC-81|172.50|FACT 172.50 OC-81", Pantallas.Escalar("select f.tipofactura || '|' || f.codigocliente || '|' || " +
 					"f.cuentacredito || '|' || f.ordencompra || '|' || f.total || '|' || m.tipodocumento || ' ' || m.cargo || ' ' || m.numeroorden " +
 					"from facturas f join movimientosclientes m on m.numerodocumento = f.numerofactura where f.numerofactura = :p0", sFactura));
 				Cerrar(p, f);
@@ -371,7 +400,7 @@ namespace Galnelin.Bodega.Tests
 				"on conflict do nothing; insert into clientescredito (cuentacredito, codigocliente, nombre, codigociudad, incobrable, limitecredito, acumula_puntos) " +
 				"values ('CR-2082', '2082', 'TALLER LA CEIBA', '01', true, 0, false), ('CR-2083', '2083', 'REPUESTOS SULA', '01', false, 100, true) on conflict do nothing; " +
 				"delete from movimientosclientes where cuentacredito = 'CR-2083'; insert into movimientosclientes (sucursal, numerodocumento, numerodocumentoref, " +
-				"tipodocumento, cuentacredito, cargo, numeroorden, fecha, fechavencimiento) values ('01', 'T83', 'T83', 'FAC', 'CR-2083', 50, 'OC-1', now(), now() + interval '30 days')");
+				"tipodocumento, cuentacredito, cargo, numeroorden, fecha, fechavencimiento) values ('01', 'T83', 'T83', 'FACT', 'CR-2083', 50, 'OC-1', now(), now() + interval '30 days')");
 			using (Pantallas p = new Pantallas())
 			{
 				frmFacturacion_Nuevo f = Abrir(p, "TALLER LA CEIBA");

@@ -158,7 +158,7 @@ namespace Galnelin.Core
 			if (this.TipoFactura == 2)
 			{
 				pscCommand = this.Comando("insert into movimientosclientes (sucursal, numerodocumento, numerodocumentoref, tipodocumento, cuentacredito, " +
-					"cargo, numeroorden, fecha, fechavencimiento) values (:sucursal, :numerofactura, :numerofactura, 'FAC', :cuentacredito, :total, " +
+					"cargo, numeroorden, fecha, fechavencimiento) values (:sucursal, :numerofactura, :numerofactura, 'FACT', :cuentacredito, :total, " +
 					":ordencompra, :fechaemision, :fechavencimiento)", ptTransaccion);
 				pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 				pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
