@@ -110,7 +110,7 @@ create table cotizacionesdetalle (
 );
 
 -- Charges (cargo) and payments (credito) on customers' credit accounts; numerodocumentoref is the invoice, whose charge is
--- tipodocumento FACT.
+-- tipodocumento FACT (cancelled by its void's ANU, of the opposite cargo).
 create table movimientosclientes (
 	numerotransaccion serial primary key,
 	sucursal varchar(3) not null,
@@ -474,7 +474,8 @@ create table inventarios (
 	primary key (codigoproducto, sucursal)
 );
 
--- What each document took out of (negative) or put into the stock of a branch.
+-- What each document took out of (negative) or put into the stock of a branch: FAC an invoice, ANU its void, C/D an
+-- exchange/return.
 create table movimientosinventario (
 	numerotransaccion serial primary key,
 	sucursal varchar(3) not null,

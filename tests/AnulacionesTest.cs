@@ -59,6 +59,22 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void AnulacionDeFacturaDeCreditoDevuelveSuExistenciaYCancelaSuCargo()
+		{
+			FacturacionNuevoFacturaTest.Cuenta("2151", "TALLER ANULADO", 600);
+			string sExistencias = "select string_agg(existencia::text, ' ' order by codigoproducto) from inventarios where codigoproducto in ('BUJ-002', 'FIL-001') and sucursal = '01'";
+			object oExistencias = Pantallas.Escalar(sExistencias);
+			using (Pantallas p = new Pantallas())
+			{
+				string sFactura = FacturacionNuevoFacturaTest.FacturarCredito(p, "TALLER ANULADO", "OC-153", "FIL-001", 2, "BUJ-002", 1);
+				p.Responder(() => Pantallas.Tecla(AbrirFactura(p, sFactura), Keys.F9), DialogResult.Yes);
+				Assert.Equal(oExistencias, Pantallas.Escalar(sExistencias));
+				Assert.NotNull(FacturacionNuevoFacturaTest.FacturarCredito(p, "TALLER ANULADO", "OC-154", "FIL-001", 2, "BUJ-002", 1));
+				Assert.Equal(454.25m, Pantallas.Escalar("select sum(cargo - credito) from movimientosclientes where cuentacredito = 'CR-2151'"));
+			}
+		}
+
+		[Fact]
 		public void AnulacionDeFacturaDeExpertoConComisionAnuladaDescuentaLaComisionDeLosPuntos()
 		{
 			DocumentosTest.Factura("T5502", ", correlativo_generado, cliente_experto_id, pagadaencaja", true, 901, true);

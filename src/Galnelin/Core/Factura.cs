@@ -171,6 +171,10 @@ namespace Galnelin.Core
 			}
 		}
 
+		/// <summary>
+		/// Writes the void mark; a void also puts back in stock what the invoice took out and cancels its charge on the
+		/// account with the opposite movement (ANU).
+		/// </summary>
 		protected override void Actualizar(PgSqlTransaction ptTransaccion)
 		{
 			PgSqlCommand pscCommand = this.Comando("update facturas set nula = :nula where numerofactura = :numerofactura and sucursal = :sucursal",
@@ -179,6 +183,18 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 			pscCommand.ExecuteNonQuery();
+			if (this.Nula)
+			{
+				pscCommand.CommandText = "update inventarios i set existencia = i.existencia - m.cantidad from (select codigoproducto, sum(cantidad) as cantidad " +
+					"from movimientosinventario where tipodocumento = 'FAC' and numerodocumento = :numerofactura and sucursal = :sucursal group by codigoproducto) m " +
+					"where i.codigoproducto = m.codigoproducto and i.sucursal = :sucursal; insert into movimientosinventario (sucursal, codigoproducto, " +
+					"tipodocumento, numerodocumento, cantidad) select sucursal, codigoproducto, 'ANU', numerodocumento, - cantidad from movimientosinventario " +
+					"where tipodocumento = 'FAC' and numerodocumento = :numerofactura and sucursal = :sucursal; insert into movimientosclientes (sucursal, " +
+					"numerodocumento, numerodocumentoref, tipodocumento, cuentacredito, cargo, numeroorden, fechavencimiento) select sucursal, numerodocumento, " +
+					"numerodocumentoref, 'ANU', cuentacredito, - cargo, numeroorden, fechavencimiento from movimientosclientes where tipodocumento = 'FACT' " +
+					"and numerodocumento = :numerofactura and sucursal = :sucursal and cargo > 0";
+				pscCommand.ExecuteNonQuery();
+			}
 		}
 
 		private const string CONSULTA = "select numerofactura, sucursal, tipofactura, es_ccp, fechaemision, codigocliente, cuentacredito, " +
@@ -224,7 +240,7 @@ namespace Galnelin.Core
 		}
 
 		/// <summary>
-		/// Marks the invoice void; SalvarBaseDatos writes it.
+		/// Marks the invoice void; SalvarBaseDatos writes it with what the void writes back.
 		/// </summary>
 		public void AnularFactura()
 		{
