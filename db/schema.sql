@@ -933,12 +933,12 @@ alter table clientescredito
 	add column diasplazo int not null default 30,
 	add column incobrable boolean not null default false;
 
--- Invoices: the fiscal authorization code, the customer's RTN, the seller and mechanic, the credit note given with it.
+-- Invoices: the fiscal authorization code, the customer's RTN, the seller, the credit note given with it (the mechanic is
+-- kept with his commission, comisionmecanicos).
 alter table facturas
 	add column cai varchar(50),
 	add column rtn_cliente varchar(20),
 	add column codigovendedor varchar(10),
-	add column codigomecanico varchar(10),
 	add column numeronotacreditoasociada varchar(20);
 
 -- What a card payment withholds at a branch, in percent: a normal card and an extra-financing one.

@@ -27,7 +27,7 @@ namespace Galnelin.Bodega.Tests
 			return f;
 		}
 
-		private static void Comision(string psNumero, decimal pnComision, DateTime pdFecha)
+		internal static void Comision(string psNumero, decimal pnComision, DateTime pdFecha)
 		{
 			Pantallas.Escalar("delete from comisionmecanicos where numerofactura = :p0", psNumero);
 			Pantallas.Escalar("insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, codigociudad) values ('755', 'Mecánico', now(), '1990-01-01', '01') " +

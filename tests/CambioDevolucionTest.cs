@@ -191,6 +191,19 @@ namespace Galnelin.Bodega.Tests
 			}
 		}
 		[Fact]
+		public void CambioDeUnaFacturaConMecanicoLoLlevaALasOpciones()
+		{
+			Factura("T7012");
+			AnulacionesTest.Comision("T7012", 20, DateTime.Now);
+			using (Pantallas p = new Pantallas())
+			{
+				frmCambioDevolucion f = Abrir(p, "T7012");
+				Assert.Equal("755|755", Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1").txtCodigoMecanico.Text + "|" +
+					Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1").CodigoMecanico);
+			}
+		}
+
+		[Fact]
 		public void CambioDeIgualValorSinNotaNiFactura()
 		{
 			using (Pantallas p = new Pantallas())

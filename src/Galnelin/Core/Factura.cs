@@ -416,8 +416,9 @@ namespace Galnelin.Core
 		private void RecuperarDatosCambioDevolucion()
 		{
 			PgSqlCommand pscCommand = new PgSqlCommand("select coalesce(cai, ''), coalesce(rtn_cliente, ''), coalesce(codigovendedor, ''), " +
-				"coalesce(codigomecanico, ''), coalesce(tipofacturacion, ''), carnetexoneracion, ordencompra, formapago, diascredito, impuesto, " +
-				"atencion, telefono1, telefono2, fax, celular, correoelectronico, observaciones from facturas " +
+				"coalesce((select codigomecanico from comisionmecanicos where numerofactura = :numerofactura), ''), coalesce(tipofacturacion, ''), " +
+				"carnetexoneracion, ordencompra, formapago, diascredito, impuesto, atencion, telefono1, telefono2, fax, celular, correoelectronico, " +
+				"observaciones from facturas " +
 				"where numerofactura = :numerofactura and sucursal = :sucursal", this.pscConnection);
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
