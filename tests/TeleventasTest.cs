@@ -107,6 +107,32 @@ namespace Galnelin.Bodega.Tests
 			FacturacionNuevoTest.Linea(p, f.cDetalleFactura1.grdDetalle, psProducto, piCantidad);
 		}
 
+		/// <summary>
+		/// Quote F5 with the customer's mobile number; the dialogs that follow are closed.
+		/// </summary>
+		private static void Cotizar(Pantallas p, Form f, string psTelefono)
+		{
+			CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F5), d =>
+			{
+				((frmIngresarTelefono)d).txtTelefono.Text = psTelefono;
+				d.AcceptButton.PerformClick();
+			}, d => d.Close(), d => d.Close());
+		}
+
+		/// <summary>
+		/// Recovers the quote of the number with the explorer's Recuperar Cotización; the dialogs that follow are closed.
+		/// </summary>
+		private static void Recuperar(Pantallas p, Form f, object pNumero)
+		{
+			CambioDevolucionTest.Dialogos(p, () => Accion(p, f, "recuperarcotizacion"), d =>
+			{
+				Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
+				Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = pNumero.ToString();
+				Pantallas.Tecla(d, Keys.F4);
+				Pantallas.Tecla(d, Keys.F9);
+			}, d => d.Close(), d => d.Close());
+		}
+
 		[Fact]
 		public void CotizacionSinTicketSeGuardaConF5()
 		{
@@ -115,11 +141,7 @@ namespace Galnelin.Bodega.Tests
 				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Rosa Televenta");
 				Linea(p, f, "BUJ-002", 3);
 				Assert.Empty(p.Mensajes);
-				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F5), d =>
-				{
-					((frmIngresarTelefono)d).txtTelefono.Text = "9911-2233";
-					d.AcceptButton.PerformClick();
-				}, d => d.Close(), d => d.Close());
+				Cotizar(p, f, "9911-2233");
 				object oNumero = Pantallas.Escalar("select numerocotizacion from cotizaciones where nombrecliente = 'Rosa Televenta'");
 				Assert.Equal("Desea crear la cotizacion?|Se ha creado la Cotización No. " + oNumero + "\n¿Desea Imprimirla?", string.Join("|", p.Mensajes.Select(m => m.Split('|')[0])));
 				Assert.Equal("Rosa Televenta|99112233|285.00|BUJ-002 3.00", Pantallas.Escalar("select c.nombrecliente || '|' || c.celular || '|' || c.subtotal || '|' || " +
@@ -157,13 +179,7 @@ namespace Galnelin.Bodega.Tests
 			Probar(p =>
 			{
 				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Otro Cliente");
-				CambioDevolucionTest.Dialogos(p, () => Accion(p, f, "recuperarcotizacion"), d =>
-				{
-					Pantallas.Control<UltraCheckEditor>(d, "chkNumeroDoc").Checked = true;
-					Pantallas.Control<UltraTextEditor>(d, "txtNumeroDoc").Text = "CT901";
-					Pantallas.Tecla(d, Keys.F4);
-					Pantallas.Tecla(d, Keys.F9);
-				}, d => d.Close(), d => d.Close());
+				Recuperar(p, f, "CT901");
 				Assert.Equal("Marta Recupera", Encabezado(f).txtNombreCliente.Text);
 				Assert.Equal("BUJ-002 2", string.Join(",", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Select(r => r.Cells["codigoproducto"].Value + " " +
 					r.Cells["cantidad"].Value)));
@@ -380,27 +396,60 @@ namespace Galnelin.Bodega.Tests
 		[Fact]
 		public void NuevoAsignaElTallerYSuClienteExperto()
 		{
-			object oTaller = Pantallas.Escalar("with t as (insert into lealtad.talleres (nombre_taller) values ('TALLER SUR') returning tallerid) insert into " +
-				"lealtad.clientes (nombres, apellido1, tipo_cliente, tallerid) select 'PEDRO', 'EXPERTO', 2, tallerid from t returning tallerid");
-			object oCliente = Pantallas.Escalar("select clienteid from lealtad.clientes where tallerid = :p0", oTaller);
-			Pantallas.Escalar("insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, codigociudad) select :p0, 'PEDRO EXPERTO', now(), " +
-				"'1980-01-01', min(codigociudad) from ciudades", oCliente.ToString());
+			object oCliente = Miembro("TALLER SUR");
 			Probar(p =>
 			{
 				frmFacturacion_Nuevo_Televendedores f = AbrirSinTicket(p);
-				Action<SistemaLealtad.Formas.frmConsultaTaller> aElegir = d =>
-				{
-					UltraGrid grdDetalle = d.grdDetalle;
-					grdDetalle.ActiveRow = grdDetalle.Rows.Cast<UltraGridRow>().First(r => d is SistemaLealtad.Formas.frmConsultaMiembroTaller || r.Cells["tallerid"].Value.Equals(oTaller));
-					d.Controls.OfType<Button>().Single(b => b.Text == "Aceptar").PerformClick();
-				};
-				Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaTaller>(() => Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaMiembroTaller>(
-					() => p.Responder(() => Pantallas.Tecla(f, Keys.F8), DialogResult.Yes), aElegir), aElegir);
-				Form fResumen = Application.OpenForms.OfType<frmResumenDatosClienteLealtad>().Single();
-				fResumen.Close();
+				ElegirMiembro(p, f, oCliente);
 				Assert.Equal("TALLER SUR|" + oCliente + "|PEDRO EXPERTO|" + oCliente, Encabezado(f).txtNombreCliente.Text + "|" + Opciones(f).txtClienteExpertoID.Value + "|" +
 					Opciones(f).txtNombreClienteExperto.Text + "|" + f.cDetalleFactura1.ClienteExperto);
 				Assert.Single(p.Mensajes);
+			});
+		}
+
+		/// <summary>
+		/// A new loyalty workshop with an expert member, who is also a mechanic; the member's id.
+		/// </summary>
+		private static object Miembro(string psTaller)
+		{
+			object oCliente = Pantallas.Escalar("with t as (insert into lealtad.talleres (nombre_taller) values (:p0) returning tallerid) insert into " +
+				"lealtad.clientes (nombres, apellido1, tipo_cliente, tallerid) select 'PEDRO', 'EXPERTO', 2, tallerid from t returning clienteid", psTaller);
+			Pantallas.Escalar("insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, codigociudad) select :p0, 'PEDRO EXPERTO', now(), " +
+				"'1980-01-01', min(codigociudad) from ciudades", oCliente.ToString());
+			return oCliente;
+		}
+
+		/// <summary>
+		/// New (F8, Yes), picking the member's workshop and then the member in the searches it opens; his summary is closed.
+		/// </summary>
+		private static void ElegirMiembro(Pantallas p, Form f, object pCliente)
+		{
+			object oTaller = Pantallas.Escalar("select tallerid from lealtad.clientes where clienteid = :p0", pCliente);
+			Action<SistemaLealtad.Formas.frmConsultaTaller> aElegir = d =>
+			{
+				UltraGrid grdDetalle = d.grdDetalle;
+				grdDetalle.ActiveRow = grdDetalle.Rows.Cast<UltraGridRow>().First(r => d is SistemaLealtad.Formas.frmConsultaMiembroTaller || r.Cells["tallerid"].Value.Equals(oTaller));
+				d.Controls.OfType<Button>().Single(b => b.Text == "Aceptar").PerformClick();
+			};
+			Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaTaller>(() => Pantallas.EnDialogo<SistemaLealtad.Formas.frmConsultaMiembroTaller>(
+				() => p.Responder(() => Pantallas.Tecla(f, Keys.F8), DialogResult.Yes), aElegir), aElegir);
+			Application.OpenForms.OfType<frmResumenDatosClienteLealtad>().Single().Close();
+		}
+
+		[Fact]
+		public void CotizacionDelMiembroDeUnTallerRecuperadaLoConserva()
+		{
+			object oCliente = Miembro("TALLER NORTE");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = Abrir(p, "Otro Cliente");
+				ElegirMiembro(p, f, oCliente);
+				Opciones(f).txtCodigoVendedor.Text = "01-07";
+				p.Responder(() => Opciones(f).txtCodigoVendedor_Validated(Opciones(f).txtCodigoVendedor, EventArgs.Empty));
+				Linea(p, f, "FIL-001", 1);
+				Cotizar(p, f, "99112233");
+				Recuperar(p, f, Pantallas.Escalar("select numerocotizacion from cotizaciones where cliente_experto_id = :p0", oCliente));
+				Assert.Equal(oCliente + "|PEDRO EXPERTO", Opciones(f).txtClienteExpertoID.Value + "|" + Opciones(f).txtNombreClienteExperto.Text);
 			});
 		}
 
@@ -463,14 +512,47 @@ namespace Galnelin.Bodega.Tests
 				frmFacturacion_Nuevo_Televendedores f = AbrirTicket(p, oTicket);
 				Linea(p, f, "BUJ-002", 3);
 				Assert.Equal(95m, Convert.ToDecimal(f.cDetalleFactura1.grdDetalle.Rows[0].Cells["precioventa"].Value));
-				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F5), d =>
-				{
-					((frmIngresarTelefono)d).txtTelefono.Text = "99887766";
-					d.AcceptButton.PerformClick();
-				}, d => d.Close(), d => d.Close());
+				Cotizar(p, f, "99887766");
 				Assert.Equal("Juan Ticket|285.00|BUJ-002 3.00 95.00", Pantallas.Escalar("select c.nombrecliente || '|' || c.subtotal || '|' || string_agg(d.codigoproducto " +
 					"|| ' ' || d.cantidad || ' ' || d.precioventa, ',') from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) " +
 					"where c.nombrecliente = 'Juan Ticket' group by c.numerocotizacion, c.sucursal"));
+			});
+		}
+
+		/// <summary>
+		/// The documents of the ticket listed by the document search the action opens.
+		/// </summary>
+		private static string Buscar(Action pAccion, object pTicket)
+		{
+			string sDocumentos = null;
+			Pantallas.EnDialogo<frmBuscarDocumento>(pAccion, d =>
+			{
+				Pantallas.Control<UltraCheckEditor>(d, "chkTicketiD").Checked = true;
+				Pantallas.Control<UltraNumericEditor>(d, "txtTicketID").Value = pTicket;
+				Pantallas.Tecla(d, Keys.F4);
+				sDocumentos = string.Join(",", Pantallas.Control<UltraGrid>(d, "grdDetalle").Rows.Cast<UltraGridRow>().Select(r => r.Cells["doc"].Value));
+				d.Close();
+			});
+			return sDocumentos;
+		}
+
+		[Fact]
+		public void CotizacionYFacturaDelTicketSeHallanPorSuNumero()
+		{
+			FacturacionNuevoFacturaTest.Cuenta("2153", "TALLER TICKET", 0);
+			object oTicket = Pantallas.Escalar("insert into vendedores (codigovendedor, nombre, sucursal, fechaingreso, es_vendedor_virtual) values ('01-07', 'Tele Venta', " +
+				"'01', now(), true) on conflict do nothing; insert into televentas.ticket (sucursal, codigovendedor, cliente_credito_codigo) values ('01', '01-07', 'CR-2153') " +
+				"returning ticketid");
+			Probar(p =>
+			{
+				frmFacturacion_Nuevo_Televendedores f = AbrirTicket(p, oTicket);
+				Linea(p, f, "BUJ-002", 1);
+				Cotizar(p, f, "99112233");
+				Encabezado(f).txtOrdenCompra.Text = "OC-155";
+				CambioDevolucionTest.Dialogos(p, () => Pantallas.Tecla(f, Keys.F9), d => d.Close(), d => d.Close());
+				Assert.Equal(Pantallas.Escalar("select numerocotizacion from cotizaciones where cuentacredito = 'CR-2153'"), Buscar(() => Accion(p, f, "recuperarcotizacion"), oTicket));
+				frmRepeticionFacturas r = p.Abrir<frmRepeticionFacturas>("Reportes", "Repetir Factura");
+				Assert.Equal(Pantallas.Escalar("select numerofactura from facturas where cuentacredito = 'CR-2153'"), Buscar(() => Pantallas.Tecla(r, Keys.F2), oTicket));
 			});
 		}
 

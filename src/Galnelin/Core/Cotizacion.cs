@@ -45,10 +45,11 @@ namespace Galnelin.Core
 			}
 			PgSqlCommand pscCommand = this.Comando("insert into cotizaciones (numerocotizacion, sucursal, fechaemision, codigocliente, cuentacredito, " +
 				"nombrecliente, tipofactura, carnetexoneracion, fechavencimiento, subtotal, descuento, impuesto, total, observaciones, atencion, " +
-				"codigovendedor, formapago, telefono1, telefono2, fax, celular, correoelectronico, facturada, tipofacturacion) values (:numerocotizacion, " +
-				":sucursal, :fechaemision, :codigocliente, :cuentacredito, :nombrecliente, :tipofactura, :carnetexoneracion, :fechavencimiento, :subtotal, " +
-				":descuento, :impuesto, :total, :observaciones, :atencion, :codigovendedor, :formapago, :telefono1, :telefono2, :fax, :celular, " +
-				":correoelectronico, :facturada, :tipofacturacion)", ptTransaccion);
+				"codigovendedor, formapago, telefono1, telefono2, fax, celular, correoelectronico, facturada, tipofacturacion, cliente_experto_id, " +
+				"cliente_exclusivo_id, ticketid) values (:numerocotizacion, :sucursal, :fechaemision, :codigocliente, :cuentacredito, :nombrecliente, " +
+				":tipofactura, :carnetexoneracion, :fechavencimiento, :subtotal, :descuento, :impuesto, :total, :observaciones, :atencion, :codigovendedor, " +
+				":formapago, :telefono1, :telefono2, :fax, :celular, :correoelectronico, :facturada, :tipofacturacion, :cliente_experto_id, " +
+				":cliente_exclusivo_id, :ticketid)", ptTransaccion);
 			pscCommand.Parameters.Add("numerocotizacion", PgSqlType.VarChar).Value = this.NumeroCotizacion;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 			pscCommand.Parameters.Add("fechaemision", PgSqlType.TimeStamp).Value = this.FechaEmision;
@@ -73,6 +74,10 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("correoelectronico", PgSqlType.VarChar).Value = this.CorreoElectronico;
 			pscCommand.Parameters.Add("facturada", PgSqlType.Boolean).Value = this.Facturada;
 			pscCommand.Parameters.Add("tipofacturacion", PgSqlType.VarChar).Value = this.TipoFacturacion;
+			pscCommand.Parameters.Add("cliente_experto_id", PgSqlType.Int).Value = this.Cliente_Experto_ID > 0 ? (object)this.Cliente_Experto_ID : DBNull.Value;
+			pscCommand.Parameters.Add("cliente_exclusivo_id", PgSqlType.Int).Value = this.Cliente_Exclusivo_ID;
+			pscCommand.Parameters.Add("ticketid", PgSqlType.Int).Value = this.TicketTeleventasAsociado?.TicketID > 0
+				? (object)this.TicketTeleventasAsociado.TicketID : DBNull.Value;
 			pscCommand.ExecuteNonQuery();
 			if (!this.Detalle.SalvarBaseDatos(this.NumeroCotizacion, ptTransaccion))
 			{

@@ -112,11 +112,11 @@ namespace Galnelin.Core
 				"nombrecliente, subtotal, descuento, impuesto, total, nula, tipofacturacion, ordencompra, ordentrabajo, carnetexoneracion, " +
 				"tipodocumentoexonerado, diascredito, fechavencimiento, numerocotizacion, observaciones, atencion, formapago, telefono1, telefono2, fax, " +
 				"celular, correoelectronico, codigovendedor, rtn_cliente, es_ccp, cliente_experto_id, cliente_exclusivo_id, numero_factura_referencia, " +
-				"codigoemisor_extrafinanciamiento, meses_extrafinanciamiento) values (:numerofactura, :sucursal, :tipofactura, :fechaemision, " +
+				"codigoemisor_extrafinanciamiento, meses_extrafinanciamiento, ticketid) values (:numerofactura, :sucursal, :tipofactura, :fechaemision, " +
 				":codigocliente, :cuentacredito, :nombrecliente, :subtotal, :descuento, :impuesto, :total, :nula, :tipofacturacion, :ordencompra, " +
 				":ordentrabajo, :carnetexoneracion, :tipodocumentoexonerado, :diascredito, :fechavencimiento, :numerocotizacion, :observaciones, " +
 				":atencion, :formapago, :telefono1, :telefono2, :fax, :celular, :correoelectronico, :codigovendedor, :rtn_cliente, :es_ccp, " +
-				":cliente_experto_id, :cliente_exclusivo_id, :numero_factura_referencia, :codigoemisor, :meses)", ptTransaccion);
+				":cliente_experto_id, :cliente_exclusivo_id, :numero_factura_referencia, :codigoemisor, :meses, :ticketid)", ptTransaccion);
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 			pscCommand.Parameters.Add("tipofactura", PgSqlType.Int).Value = this.TipoFactura;
@@ -153,6 +153,8 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("numero_factura_referencia", PgSqlType.VarChar).Value = this.Numero_Factura_Referencia;
 			pscCommand.Parameters.Add("codigoemisor", PgSqlType.Int).Value = this.CodigoEmisorExtraFinanciamiento;
 			pscCommand.Parameters.Add("meses", PgSqlType.Int).Value = this.NumMesesExtraF;
+			pscCommand.Parameters.Add("ticketid", PgSqlType.Int).Value = this.TicketTeleventasAsociado?.TicketID > 0
+				? (object)this.TicketTeleventasAsociado.TicketID : DBNull.Value;
 			pscCommand.ExecuteNonQuery();
 			this.Detalle.Insertar(this.NumeroFactura, this.Sucursal, ptTransaccion);
 			if (this.TipoFactura == 2)
