@@ -109,7 +109,8 @@ create table cotizacionesdetalle (
 	foreign key (numerocotizacion, sucursal) references cotizaciones
 );
 
--- Charges (cargo) and payments (credito) on customers' credit accounts; numerodocumentoref is the invoice.
+-- Charges (cargo) and payments (credito) on customers' credit accounts; numerodocumentoref is the invoice, whose charge is
+-- tipodocumento FACT (cancelled by its void's ANU, of the opposite cargo).
 create table movimientosclientes (
 	numerotransaccion serial primary key,
 	sucursal varchar(3) not null,
@@ -473,7 +474,8 @@ create table inventarios (
 	primary key (codigoproducto, sucursal)
 );
 
--- What each document took out of (negative) or put into the stock of a branch.
+-- What each document took out of (negative) or put into the stock of a branch: FAC an invoice, ANU its void, C/D an
+-- exchange/return.
 create table movimientosinventario (
 	numerotransaccion serial primary key,
 	sucursal varchar(3) not null,
@@ -932,12 +934,12 @@ alter table clientescredito
 	add column diasplazo int not null default 30,
 	add column incobrable boolean not null default false;
 
--- Invoices: the fiscal authorization code, the customer's RTN, the seller and mechanic, the credit note given with it.
+-- Invoices: the fiscal authorization code, the customer's RTN, the seller, the credit note given with it (the mechanic is
+-- kept with his commission, comisionmecanicos).
 alter table facturas
 	add column cai varchar(50),
 	add column rtn_cliente varchar(20),
 	add column codigovendedor varchar(10),
-	add column codigomecanico varchar(10),
 	add column numeronotacreditoasociada varchar(20);
 
 -- What a card payment withholds at a branch, in percent: a normal card and an extra-financing one.

@@ -27,7 +27,7 @@ namespace Galnelin.Bodega.Tests
 			return f;
 		}
 
-		private static void Comision(string psNumero, decimal pnComision, DateTime pdFecha)
+		internal static void Comision(string psNumero, decimal pnComision, DateTime pdFecha)
 		{
 			Pantallas.Escalar("delete from comisionmecanicos where numerofactura = :p0", psNumero);
 			Pantallas.Escalar("insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, codigociudad) values ('755', 'Mecánico', now(), '1990-01-01', '01') " +
@@ -55,6 +55,22 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("true|true|-100 900 ANULACION_DOCUMENTO", Pantallas.Escalar("select f.nula || '|' || b.anulado || '|' || m.puntos || ' ' || m.clienteid || ' ' || m.concepto " +
 					"from facturas f, lealtad.boletos b, lealtad.movimientos_puntos m where f.numerofactura = 'T5501' and b.numerofactura = f.numerofactura and m.numerodocumento = f.numerofactura"));
 				Assert.Equal("", Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroFactura").Text);
+			}
+		}
+
+		[Fact]
+		public void AnulacionDeFacturaDeCreditoDevuelveSuExistenciaYCancelaSuCargo()
+		{
+			FacturacionNuevoFacturaTest.Cuenta("2151", "TALLER ANULADO", 600);
+			string sExistencias = "select string_agg(existencia::text, ' ' order by codigoproducto) from inventarios where codigoproducto in ('BUJ-002', 'FIL-001') and sucursal = '01'";
+			object oExistencias = Pantallas.Escalar(sExistencias);
+			using (Pantallas p = new Pantallas())
+			{
+				string sFactura = FacturacionNuevoFacturaTest.FacturarCredito(p, "TALLER ANULADO", "OC-153", "FIL-001", 2, "BUJ-002", 1);
+				p.Responder(() => Pantallas.Tecla(AbrirFactura(p, sFactura), Keys.F9), DialogResult.Yes);
+				Assert.Equal(oExistencias, Pantallas.Escalar(sExistencias));
+				Assert.NotNull(FacturacionNuevoFacturaTest.FacturarCredito(p, "TALLER ANULADO", "OC-154", "FIL-001", 2, "BUJ-002", 1));
+				Assert.Equal(454.25m, Pantallas.Escalar("select sum(cargo - credito) from movimientosclientes where cuentacredito = 'CR-2151'"));
 			}
 		}
 

@@ -112,11 +112,11 @@ namespace Galnelin.Core
 				"nombrecliente, subtotal, descuento, impuesto, total, nula, tipofacturacion, ordencompra, ordentrabajo, carnetexoneracion, " +
 				"tipodocumentoexonerado, diascredito, fechavencimiento, numerocotizacion, observaciones, atencion, formapago, telefono1, telefono2, fax, " +
 				"celular, correoelectronico, codigovendedor, rtn_cliente, es_ccp, cliente_experto_id, cliente_exclusivo_id, numero_factura_referencia, " +
-				"codigoemisor_extrafinanciamiento, meses_extrafinanciamiento) values (:numerofactura, :sucursal, :tipofactura, :fechaemision, " +
+				"codigoemisor_extrafinanciamiento, meses_extrafinanciamiento, ticketid) values (:numerofactura, :sucursal, :tipofactura, :fechaemision, " +
 				":codigocliente, :cuentacredito, :nombrecliente, :subtotal, :descuento, :impuesto, :total, :nula, :tipofacturacion, :ordencompra, " +
 				":ordentrabajo, :carnetexoneracion, :tipodocumentoexonerado, :diascredito, :fechavencimiento, :numerocotizacion, :observaciones, " +
 				":atencion, :formapago, :telefono1, :telefono2, :fax, :celular, :correoelectronico, :codigovendedor, :rtn_cliente, :es_ccp, " +
-				":cliente_experto_id, :cliente_exclusivo_id, :numero_factura_referencia, :codigoemisor, :meses)", ptTransaccion);
+				":cliente_experto_id, :cliente_exclusivo_id, :numero_factura_referencia, :codigoemisor, :meses, :ticketid)", ptTransaccion);
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 			pscCommand.Parameters.Add("tipofactura", PgSqlType.Int).Value = this.TipoFactura;
@@ -153,12 +153,14 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("numero_factura_referencia", PgSqlType.VarChar).Value = this.Numero_Factura_Referencia;
 			pscCommand.Parameters.Add("codigoemisor", PgSqlType.Int).Value = this.CodigoEmisorExtraFinanciamiento;
 			pscCommand.Parameters.Add("meses", PgSqlType.Int).Value = this.NumMesesExtraF;
+			pscCommand.Parameters.Add("ticketid", PgSqlType.Int).Value = this.TicketTeleventasAsociado?.TicketID > 0
+				? (object)this.TicketTeleventasAsociado.TicketID : DBNull.Value;
 			pscCommand.ExecuteNonQuery();
 			this.Detalle.Insertar(this.NumeroFactura, this.Sucursal, ptTransaccion);
 			if (this.TipoFactura == 2)
 			{
 				pscCommand = this.Comando("insert into movimientosclientes (sucursal, numerodocumento, numerodocumentoref, tipodocumento, cuentacredito, " +
-					"cargo, numeroorden, fecha, fechavencimiento) values (:sucursal, :numerofactura, :numerofactura, 'FAC', :cuentacredito, :total, " +
+					"cargo, numeroorden, fecha, fechavencimiento) values (:sucursal, :numerofactura, :numerofactura, 'FACT', :cuentacredito, :total, " +
 					":ordencompra, :fechaemision, :fechavencimiento)", ptTransaccion);
 				pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 				pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
@@ -171,6 +173,10 @@ namespace Galnelin.Core
 			}
 		}
 
+		/// <summary>
+		/// Writes the void mark; a void also puts back in stock what the invoice took out and cancels its charge on the
+		/// account with the opposite movement (ANU).
+		/// </summary>
 		protected override void Actualizar(PgSqlTransaction ptTransaccion)
 		{
 			PgSqlCommand pscCommand = this.Comando("update facturas set nula = :nula where numerofactura = :numerofactura and sucursal = :sucursal",
@@ -179,6 +185,18 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 			pscCommand.ExecuteNonQuery();
+			if (this.Nula)
+			{
+				pscCommand.CommandText = "update inventarios i set existencia = i.existencia - m.cantidad from (select codigoproducto, sum(cantidad) as cantidad " +
+					"from movimientosinventario where tipodocumento = 'FAC' and numerodocumento = :numerofactura and sucursal = :sucursal group by codigoproducto) m " +
+					"where i.codigoproducto = m.codigoproducto and i.sucursal = :sucursal; insert into movimientosinventario (sucursal, codigoproducto, " +
+					"tipodocumento, numerodocumento, cantidad) select sucursal, codigoproducto, 'ANU', numerodocumento, - cantidad from movimientosinventario " +
+					"where tipodocumento = 'FAC' and numerodocumento = :numerofactura and sucursal = :sucursal; insert into movimientosclientes (sucursal, " +
+					"numerodocumento, numerodocumentoref, tipodocumento, cuentacredito, cargo, numeroorden, fechavencimiento) select sucursal, numerodocumento, " +
+					"numerodocumentoref, 'ANU', cuentacredito, - cargo, numeroorden, fechavencimiento from movimientosclientes where tipodocumento = 'FACT' " +
+					"and numerodocumento = :numerofactura and sucursal = :sucursal and cargo > 0";
+				pscCommand.ExecuteNonQuery();
+			}
 		}
 
 		private const string CONSULTA = "select numerofactura, sucursal, tipofactura, es_ccp, fechaemision, codigocliente, cuentacredito, " +
@@ -224,7 +242,7 @@ namespace Galnelin.Core
 		}
 
 		/// <summary>
-		/// Marks the invoice void; SalvarBaseDatos writes it.
+		/// Marks the invoice void; SalvarBaseDatos writes it with what the void writes back.
 		/// </summary>
 		public void AnularFactura()
 		{
@@ -400,8 +418,9 @@ namespace Galnelin.Core
 		private void RecuperarDatosCambioDevolucion()
 		{
 			PgSqlCommand pscCommand = new PgSqlCommand("select coalesce(cai, ''), coalesce(rtn_cliente, ''), coalesce(codigovendedor, ''), " +
-				"coalesce(codigomecanico, ''), coalesce(tipofacturacion, ''), carnetexoneracion, ordencompra, formapago, diascredito, impuesto, " +
-				"atencion, telefono1, telefono2, fax, celular, correoelectronico, observaciones from facturas " +
+				"coalesce((select codigomecanico from comisionmecanicos where numerofactura = :numerofactura), ''), coalesce(tipofacturacion, ''), " +
+				"carnetexoneracion, ordencompra, formapago, diascredito, impuesto, atencion, telefono1, telefono2, fax, celular, correoelectronico, " +
+				"observaciones from facturas " +
 				"where numerofactura = :numerofactura and sucursal = :sucursal", this.pscConnection);
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
