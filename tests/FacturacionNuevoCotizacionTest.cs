@@ -126,6 +126,8 @@ namespace Galnelin.Bodega.Tests
 		public void CotizacionRecuperadaMuestraSusLineasYLaNotaYSeGuardaDeNuevo()
 		{
 			Cotizacion("CT801");
+			object oTicket = Pantallas.Escalar("insert into televentas.ticket (sucursal, codigovendedor) values ('01', '01-01') returning ticketid");
+			Pantallas.Escalar("update cotizaciones set ticketid = :p0 where numerocotizacion = 'CT801'", oTicket);
 			EnPantalla("Luis Call", (p, f) =>
 			{
 				Recuperar(p, f, "CT801");
@@ -138,6 +140,7 @@ namespace Galnelin.Bodega.Tests
 				Cotizar(p, f);
 				Assert.Equal("ACE-003 4.00 2080.00", Pantallas.Escalar("select string_agg(d.codigoproducto || ' ' || d.cantidad || ' ' || c.subtotal, '|') " +
 					"from cotizaciones c join cotizacionesdetalle d using (numerocotizacion, sucursal) where c.nombrecliente = 'Cliente CT801' and c.numerocotizacion <> 'CT801'"));
+				Assert.Equal(oTicket, Pantallas.Escalar("select ticketid from cotizaciones where nombrecliente = 'Cliente CT801' and numerocotizacion <> 'CT801'"));
 			});
 		}
 

@@ -170,10 +170,11 @@ namespace Galnelin.Core
 			PgSqlCommand pscCommand = new PgSqlCommand("select numerocotizacion, sucursal, coalesce(codigocliente, ''), coalesce(cuentacredito, ''), " +
 				"coalesce(nombrecliente, ''), tipofactura, carnetexoneracion, fechaemision, coalesce(fechavencimiento, fechaemision), subtotal, descuento, " +
 				"impuesto, total, observaciones, atencion, codigovendedor, formapago, telefono1, telefono2, fax, celular, correoelectronico, facturada, " +
-				"coalesce(tipofacturacion, '') from cotizaciones where numerocotizacion = :numerocotizacion and sucursal = :sucursal", this.pscConnection);
+				"coalesce(tipofacturacion, ''), coalesce(ticketid, 0) from cotizaciones where numerocotizacion = :numerocotizacion and sucursal = :sucursal", this.pscConnection);
 			pscCommand.Parameters.Add("numerocotizacion", PgSqlType.VarChar).Value = psNumeroCotizacion.Trim();
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal.Trim();
 			string sCuentaCredito = "";
+			int iTicket = 0;
 			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
 			try
 			{
@@ -206,11 +207,13 @@ namespace Galnelin.Core
 				this.CorreoElectronico = pdrReader.GetString(21);
 				this.Facturada = pdrReader.GetBoolean(22);
 				this.TipoFacturacion = pdrReader.GetString(23);
+				iTicket = pdrReader.GetInt32(24);
 			}
 			finally
 			{
 				pdrReader.Close();
 			}
+			this.TicketTeleventasAsociado = Televentas.Ticket.DeDocumento(this.pscConnection, iTicket);
 			this.CuentaCredito = new ClienteCredito(this.pscConnection);
 			if (sCuentaCredito != "")
 			{

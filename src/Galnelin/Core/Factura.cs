@@ -37,6 +37,7 @@ namespace Galnelin.Core
 			{
 				pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = psSucursal.Trim();
 			}
+			int iTicket = 0;
 			PgSqlDataReader pdrReader = pscCommand.ExecuteReader();
 			try
 			{
@@ -64,12 +65,14 @@ namespace Galnelin.Core
 					this.FacturaPreAnulada = pdrReader.GetBoolean(18);
 					this.CambiosFiscales_NombreyApellidoCliente = this.NombreCliente;
 					this.CambiosFiscales_NumeroIdentificacionCliente = pdrReader.GetString(19).Trim();
+					iTicket = pdrReader.GetInt32(20);
 				}
 			}
 			finally
 			{
 				pdrReader.Close();
 			}
+			this.TicketTeleventasAsociado = Televentas.Ticket.DeDocumento(this.pscConnection, iTicket);
 			if (this.Recuperado)
 			{
 				this.Detalle.RecuperarDetalle(this.NumeroFactura, this.Sucursal);
@@ -202,7 +205,7 @@ namespace Galnelin.Core
 		private const string CONSULTA = "select numerofactura, sucursal, tipofactura, es_ccp, fechaemision, codigocliente, cuentacredito, " +
 			"nombrecliente, subtotal, descuento, total, nula, procesadocontablemente, ordentrabajoid, correlativo_generado, cliente_experto_id, " +
 			"cliente_exclusivo_id, pagadaencaja, exists (select 1 from facturas_preanuladas p where p.numerofactura = f.numerofactura " +
-			"and p.sucursal = f.sucursal), coalesce(rtn_cliente, '') from facturas f ";
+			"and p.sucursal = f.sucursal), coalesce(rtn_cliente, ''), coalesce(ticketid, 0) from facturas f ";
 
 		private bool bPagadaEnCaja;
 		private FacturaDetalleCollection fdcDetalle;

@@ -38,6 +38,15 @@ namespace Galnelin.Core.Televentas
 		}
 
 		/// <summary>
+		/// The ticket a quote or an invoice was made for, read; null where it names none.
+		/// </summary>
+		public static Ticket DeDocumento(PgSqlConnection pConnection, int piTicketID)
+		{
+			Ticket tTicket = new Ticket(pConnection);
+			return piTicketID > 0 && tTicket.RecuperarRegistro(piTicketID) ? tTicket : null;
+		}
+
+		/// <summary>
 		/// Reads the ticket with its branch, its loyalty customers and workshop.
 		/// </summary>
 		public bool RecuperarRegistro(int piTicketID)
