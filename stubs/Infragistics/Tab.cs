@@ -112,6 +112,18 @@ namespace Infragistics.Win.UltraWinTabControl
 			this.MostrarPagina();
 		}
 
+		/// <summary>
+		/// The shared page went onto the first page before that page's own controls: it goes under them once they are there.
+		/// </summary>
+		protected override void OnCreateControl()
+		{
+			base.OnCreateControl();
+			if (this.SharedControlsPage != null)
+			{
+				this.SharedControlsPage.SendToBack();
+			}
+		}
+
 		protected override void OnSelectedIndexChanged(EventArgs e)
 		{
 			base.OnSelectedIndexChanged(e);
