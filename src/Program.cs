@@ -48,7 +48,7 @@ namespace Galnelin.Bodega
 					return false;
 				}
 				Control control = Control.FromHandle(m.HWnd);
-				bool bSinFoco = control == null && m.HWnd == IntPtr.Zero;
+				bool bSinFoco = m.HWnd == IntPtr.Zero;
 				if (bSinFoco)
 				{
 					control = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal) ?? Application.OpenForms.Cast<Form>().Select(f => f.ActiveMdiChild).FirstOrDefault(f => f != null);

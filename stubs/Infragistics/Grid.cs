@@ -18,6 +18,7 @@ namespace Infragistics.Win.UltraWinGrid
 		private readonly RowsCollection rows;
 		private readonly GridEventManager eventManager = new GridEventManager();
 		private readonly Dictionary<object, UltraGridRow> filas = new Dictionary<object, UltraGridRow>();
+		private static readonly MethodInfo miProcessKeyPreview = typeof(Control).GetMethod("ProcessKeyPreview", BindingFlags.Instance | BindingFlags.NonPublic);
 		private readonly HashSet<Control> editores = new HashSet<Control>();
 		private object dataSource;
 		private string dataMember = "";
@@ -443,7 +444,7 @@ namespace Infragistics.Win.UltraWinGrid
 			DataView vista = this.lista as DataView;
 			if (vista != null)
 			{
-				DataRow nueva = fila.Pendiente != null && fila.Pendiente.Table == vista.Table ? fila.Pendiente : vista.Table.NewRow();
+				DataRow nueva = fila.PendienteDe(vista.Table) ?? vista.Table.NewRow();
 				fila.Pendiente = null;
 				foreach (KeyValuePair<string, object> suelto in fila.Cells.Sueltos)
 				{
@@ -901,7 +902,7 @@ namespace Infragistics.Win.UltraWinGrid
 			if (m.Msg == 0x100 && this.IsCurrentCellInEditMode && this.Parent != null)
 			{
 				object[] mensaje = { m };
-				if ((bool)typeof(Control).GetMethod("ProcessKeyPreview", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this.Parent, mensaje))
+				if ((bool)miProcessKeyPreview.Invoke(this.Parent, mensaje))
 				{
 					return true;
 				}

@@ -26,7 +26,6 @@ namespace Infragistics.Win.UltraWinGrid
 		private UltraComboStyle dropDownStyle;
 		private Size preferredDropDownSize;
 		private bool recargando;
-		private bool textoCambiado;
 		private string textoAvisado;
 		private object valorAnterior;
 
@@ -149,13 +148,7 @@ namespace Infragistics.Win.UltraWinGrid
 					object valor = this.Leer(((FilaCombo)this.Items[i]).Fila, this.ValueMember);
 					if (Equals(valor, value) || string.Equals(Convert.ToString(valor), Convert.ToString(value), StringComparison.OrdinalIgnoreCase))
 					{
-						string texto = this.Text;
-						this.textoCambiado = false;
 						this.SelectedIndex = i;
-						if (!this.textoCambiado && this.Text != texto)
-						{
-							this.OnTextChanged(EventArgs.Empty);
-						}
 						this.AvisarValor();
 						return;
 					}
@@ -255,7 +248,6 @@ namespace Infragistics.Win.UltraWinGrid
 		/// </summary>
 		protected override void OnTextChanged(EventArgs e)
 		{
-			this.textoCambiado = true;
 			if (this.recargando || this.Text == this.textoAvisado)
 			{
 				return;

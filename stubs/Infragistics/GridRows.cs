@@ -47,8 +47,8 @@ namespace Infragistics.Win.UltraWinGrid
 			get
 			{
 				DataView vista = this.grid.Lista as DataView;
-				return this.plantilla != null && this.plantilla.ListObject == null && this.plantilla.Pendiente != null
-					&& vista != null && this.plantilla.Pendiente.Table == vista.Table ? this.plantilla : null;
+				return this.plantilla != null && this.plantilla.ListObject == null && vista != null && this.plantilla.PendienteDe(vista.Table) != null
+					? this.plantilla : null;
 			}
 		}
 
@@ -138,6 +138,14 @@ namespace Infragistics.Win.UltraWinGrid
 		/// </summary>
 		internal DataRow Pendiente { get; set; }
 
+		/// <summary>
+		/// The waiting row where it is one of the table given, as the grid may have been bound to another since.
+		/// </summary>
+		internal DataRow PendienteDe(DataTable pdtTabla)
+		{
+			return this.Pendiente != null && this.Pendiente.Table == pdtTabla ? this.Pendiente : null;
+		}
+
 		public Activation Activation { get; set; }
 
 		internal void Asignar(object nuevo)
@@ -168,7 +176,7 @@ namespace Infragistics.Win.UltraWinGrid
 				DataView dvLista = this.grid.Lista as DataView;
 				if (propiedad != null && dvLista != null && dvLista.Table.Columns.Contains(columna))
 				{
-					this.Pendiente = this.Pendiente != null && this.Pendiente.Table == dvLista.Table ? this.Pendiente : dvLista.Table.NewRow();
+					this.Pendiente = this.PendienteDe(dvLista.Table) ?? dvLista.Table.NewRow();
 					this.Pendiente[columna] = valor ?? DBNull.Value;
 				}
 				return;
