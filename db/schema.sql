@@ -1323,8 +1323,7 @@ create table autorizaciones_precio.precios_acordados (
 create function autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto varchar, p_cuentacredito varchar, p_tipo_precio int)
 	returns table (tipoprecioacordado int, descuento numeric) as $$
 	select coalesce((select a.tipoprecioacordado from autorizaciones_precio.precios_acordados a
-		where a.codigoproducto = p_codigoproducto and a.cuentacredito = p_cuentacredito), (select t.codigotipoprecio from tipo_precio t join clientescredito c on c.codigocliente = t.cliente
-		where c.cuentacredito = p_cuentacredito limit 1), p_tipo_precio), 0::numeric;
+		where a.codigoproducto = p_codigoproducto and a.cuentacredito = p_cuentacredito), p_tipo_precio), 0::numeric;
 $$ language sql stable;
 
 create function autorizaciones_precio.sp_consulta_tipo_precio_acordado(p_codigoproducto varchar, p_cuentacredito varchar, p_tipo_precio varchar)

@@ -303,6 +303,20 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
+		public void FacturaDeCreditoDeClienteConListaDePreciosEspecialSePreciaAlTipoDeLaPantalla()
+		{
+			Cuenta("2084", "TALLER LISTA ESPECIAL", 1000);
+			Pantallas.Escalar("insert into tipo_precio (codigotipoprecio, descripcion, cliente) values (2, 'LISTA TALLER', '2084') on conflict do nothing");
+			using (Pantallas p = new Pantallas())
+			{
+				string sFactura = FacturarCredito(p, "TALLER LISTA ESPECIAL", "OC-84", "FIL-001", 1, "BUJ-002", 1);
+
+				Assert.Equal("150.00|95.00|281.75", Pantallas.Escalar("select string_agg(d.precioventa::text, '|' order by d.precioventa desc) || '|' || " +
+					"max(f.total) from facturas f join facturasdetalle d on d.numerofactura = f.numerofactura where f.numerofactura = :p0", sFactura));
+			}
+		}
+
+		[Fact]
 		public void TarjetaDeClienteExclusivoTecleadaMuestraSuResumenYLaFacturaLoLleva()
 		{
 			int iCliente = Exclusivo(8101, "PEDRO");
