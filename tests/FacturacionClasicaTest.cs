@@ -122,7 +122,7 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
-		public void FacturaDeDosLineasConMecanicoGuardaComisionesYExistenciasEImprime()
+		public void FacturaDeDosLineasYUnaBorradaConMecanicoGuardaComisionesYExistenciasEImprime()
 		{
 			Pantallas.Escalar("insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, codigociudad, comision) values " +
 				"('T601', 'Mario Taller', now(), '1980-01-01', '01', 5) on conflict (codigomecanico) do update set comision = 5");
@@ -131,8 +131,11 @@ namespace Galnelin.Bodega.Tests
 			{
 				frmFacturacion f = Abrir(p);
 				Combo(p, f, "cbxCodigoCliente", "2000");
+				Linea(p, f, "ACE-003", 1);
 				Linea(p, f, "FIL-001", 2, "10%");
 				Linea(p, f, "BUJ-002", 4);
+				FacturacionNuevoTest.Borrar(p, Control<UltraGrid>(f, "grdDetalle"), 0, DialogResult.Yes);
+				Assert.Equal("680.00|30.00", Control<UltraCurrencyEditor>(f, "txtSubTotal").Value.ToString("0.00") + "|" + Control<UltraCurrencyEditor>(f, "txtDescuento").Value.ToString("0.00"));
 				Combo(p, f, "cbxCodigoVendedor", "01-01");
 				Combo(p, f, "cbxCodigoMecanico", "T601");
 				p.Respuesta = DialogResult.Yes;

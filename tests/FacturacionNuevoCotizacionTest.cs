@@ -309,10 +309,12 @@ namespace Galnelin.Bodega.Tests
 				"(:p0, 'ACE-003', 'ACEITE 20W50 GALON', 2, 520, false), (:p0, 'FIL-001', 'FILTRO DE ACEITE', 1, 150, true)", oOrden);
 			EnPantalla("Pedro Taller", (p, f) =>
 			{
+				Linea(p, f, "BUJ-002", 3);
+				p.Responder(() => f.cDetalleFactura1.grdDetalle.Rows[0].Cells["precioventa"].Activate());
 				Pantallas.EnDialogo<frmBuscarVehiculoTrabajoSugerido>(() => p.Responder(() => Opcion(f, "trabajosugerido")), d => d.AcceptButton.PerformClick());
 				Assert.Empty(p.Mensajes);
-				Assert.Equal("ACE-003 2 520.00", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Where(r => !r.IsAddRow)
-					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value)));
+				Assert.Equal("ACE-003 2 520.00|BUJ-002 3 95.00", string.Join("|", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Where(r => !r.IsAddRow)
+					.Select(r => r.Cells["codigoproducto"].Value + " " + r.Cells["cantidad"].Value + " " + r.Cells["precioventa"].Value).OrderBy(r => r)));
 			});
 		}
 

@@ -183,13 +183,17 @@ namespace Galnelin.Bodega.Tests
 		}
 
 		[Fact]
-		public void FacturaDeContadoDeDosLineasPorLaConfirmacionDelMostrador()
+		public void FacturaDeContadoDeDosLineasPorLaConfirmacionDelMostradorSinLaLineaBorrada()
 		{
 			using (Pantallas p = new Pantallas())
 			{
 				frmFacturacion_Nuevo f = Abrir(p, "Juan Pérez", 1);
 				Assert.Equal("FACTURACION DETALLE", Pantallas.Control<Control>(f, "lblTitulo").Text);
 				Linea(p, f, "FIL-001", 2);
+				Linea(p, f, "ACE-003", 1);
+				FacturacionNuevoTest.Borrar(p, f.cDetalleFactura1.grdDetalle, 1);
+				Assert.Equal("FIL-001 300.00 345.00", string.Join(";", f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().Where(r => !r.IsAddRow)
+					.Select(r => r.Cells["codigoproducto"].Value)) + " " + f.cDetalleFactura1.SubTotal + " " + f.cDetalleFactura1.Total);
 				Linea(p, f, "BUJ-002", 1);
 				string sFactura = FacturarContado(p, f);
 

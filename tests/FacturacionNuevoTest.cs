@@ -46,11 +46,39 @@ namespace Galnelin.Bodega.Tests
 		/// </summary>
 		internal static UltraGridRow Linea(Pantallas p, UltraGrid grdDetalle, string psProducto, int piCantidad)
 		{
-			UltraGridRow r = grdDetalle.Rows.TemplateAddRow;
-			SinTarjeta(() => p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Value = psProducto; }));
-			r = grdDetalle.Rows.Cast<UltraGridRow>().Last(x => Convert.ToString(x.Cells["codigoproducto"].Value) == psProducto);
-			p.Responder(() => { r.Cells["cantidad"].Activate(); r.Cells["cantidad"].Value = piCantidad; });
+			Teclear(p, grdDetalle.Rows.TemplateAddRow.Cells["codigoproducto"], psProducto);
+			UltraGridRow r = grdDetalle.Rows.Cast<UltraGridRow>().Last(x => Convert.ToString(x.Cells["codigoproducto"].Value) == psProducto);
+			Teclear(p, r.Cells["cantidad"], piCantidad.ToString());
 			return r;
+		}
+
+		/// <summary>
+		/// Selects the line by its row selector and presses Delete, answering the boxes it shows.
+		/// </summary>
+		internal static void Borrar(Pantallas p, UltraGrid grdDetalle, int piFila, params DialogResult[] pRespuestas)
+		{
+			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, 2, grdDetalle.GetRowDisplayRectangle(piFila, false).Top + 2, 0);
+			p.Responder(() =>
+			{
+				Pantallas.Evento(grdDetalle, "MouseDown", e);
+				Pantallas.Evento(grdDetalle, "MouseUp", e);
+				Pantallas.Evento(grdDetalle, "KeyDown", new KeyEventArgs(Keys.Delete));
+			}, pRespuestas);
+		}
+
+		/// <summary>
+		/// Types the text into the cell and leaves its edit, closing a loyalty-card dialog it opens.
+		/// </summary>
+		internal static void Teclear(Pantallas p, UltraGridCell c, string psTexto)
+		{
+			UltraGrid g = c.Row.Grid;
+			SinTarjeta(() => p.Responder(() =>
+			{
+				c.Activate();
+				g.PerformAction(UltraGridAction.EnterEditMode);
+				g.EditingControl.Text = psTexto;
+				g.PerformAction(UltraGridAction.ExitEditMode);
+			}));
 		}
 
 		/// <summary>

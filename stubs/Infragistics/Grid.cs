@@ -28,10 +28,11 @@ namespace Infragistics.Win.UltraWinGrid
 		private PropertyDescriptorCollection propiedades;
 		private UltraGridRow activa;
 		private UltraGridCell celdaActiva;
-		private int filaAnterior = -1;
+		private UltraGridRow filaActivada;
 		private bool enlazando;
 		private bool enTecla;
 		private bool desactivada;
+		private bool empujando;
 
 		public UltraGrid()
 		{
@@ -230,7 +231,7 @@ namespace Infragistics.Win.UltraWinGrid
 			this.lista = nueva;
 			this.propiedades = null;
 			this.filas.Clear();
-			this.filaAnterior = -1;
+			this.filaActivada = null;
 			this.CancelEdit();
 			this.SinActivar(() => this.CurrentCell = null);
 			this.Columns.Clear();
@@ -475,6 +476,7 @@ namespace Infragistics.Win.UltraWinGrid
 				fila.Asignar(item);
 			}
 			fila.Agregada = true;
+			this.rows.Unida(fila);
 			if (this.AfterRowInsert != null && this.Habilitado(GridEventIds.AfterRowInsert))
 			{
 				this.AfterRowInsert(this, new RowEventArgs(fila));
@@ -536,6 +538,21 @@ namespace Infragistics.Win.UltraWinGrid
 			if (this.AfterCellUpdate != null && this.Habilitado(GridEventIds.AfterCellUpdate))
 			{
 				this.AfterCellUpdate(this, new CellEventArgs(celda));
+			}
+		}
+
+		/// <summary>
+		/// Where UpdateMode says so, the grid losing focus commits its rows: none is a new row that CancelUpdate drops.
+		/// </summary>
+		protected override void OnLeave(EventArgs e)
+		{
+			base.OnLeave(e);
+			if (this.UpdateMode != UpdateMode.OnRowChange)
+			{
+				foreach (UltraGridRow fila in this.filas.Values)
+				{
+					fila.Agregada = false;
+				}
 			}
 		}
 
@@ -689,19 +706,20 @@ namespace Infragistics.Win.UltraWinGrid
 			List<UltraGridRow> filas = new List<UltraGridRow>();
 			foreach (DataGridViewRow fila in this.SelectedRows)
 			{
-				if (fila.Index < this.rows.Count)
+				if (fila.Index < this.lista.Count)
 				{
 					filas.Add(this.rows[fila.Index]);
 				}
 			}
-			if (filas.Count > 0)
+			if (filas.Count > 0 && this.Borrar(filas.ToArray(), displayPrompt))
 			{
-				this.Borrar(filas.ToArray(), displayPrompt);
+				this.ClearSelection();
 			}
 		}
 
 		/// <summary>
-		/// Deletes rows from the bound list, raising BeforeRowsDeleted (which may cancel) and AfterRowsDeleted.
+		/// Deletes rows from the bound list, raising BeforeRowsDeleted (which may cancel) and AfterRowsDeleted; an active row
+		/// left stays the active one, and none is active where it was deleted.
 		/// </summary>
 		internal bool Borrar(UltraGridRow[] filas, bool displayPrompt)
 		{
@@ -712,10 +730,12 @@ namespace Infragistics.Win.UltraWinGrid
 				return false;
 			}
 			this.EndEdit();
+			UltraGridRow activa = this.ActiveRow;
 			foreach (UltraGridRow fila in filas)
 			{
 				fila.Quitar();
 			}
+			this.SinActivar(() => this.ActiveRow = activa != null && this.IndiceVista(activa) >= 0 ? activa : null);
 			this.LanzarAfterRowsDeleted();
 			return true;
 		}
@@ -769,16 +789,31 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// A value typed in a cell goes to the bound item (the add row becomes an item first), then AfterCellUpdate.
+		/// A value typed in a cell goes to the bound item (the add row becomes an item first), then AfterCellUpdate; where
+		/// UpdateMode says so, the cell change commits the row, which is then no new row that CancelUpdate drops. A handler
+		/// that moves the current cell meanwhile makes Mono's DataGridView push the same edit again, which is ignored.
 		/// </summary>
 		protected override void OnCellValuePushed(DataGridViewCellValueEventArgs e)
 		{
 			base.OnCellValuePushed(e);
 			UltraGridCell celda = this.Celda(e.RowIndex, e.ColumnIndex);
-			if (celda != null && Convert.ToString(e.Value) != celda.TextoGuardado)
+			if (celda == null || this.empujando || Convert.ToString(e.Value) == celda.TextoGuardado)
+			{
+				return;
+			}
+			this.empujando = true;
+			try
 			{
 				celda.Row.Escribir(celda.Column.Key, Convertir(e.Value, this.Columns[e.ColumnIndex].ValueType));
 				this.LanzarAfterCellUpdate(celda);
+			}
+			finally
+			{
+				this.empujando = false;
+			}
+			if (this.UpdateMode == UpdateMode.OnCellChangeOrLostFocus)
+			{
+				celda.Row.Agregada = false;
 			}
 		}
 
@@ -895,14 +930,14 @@ namespace Infragistics.Win.UltraWinGrid
 
 		/// <summary>
 		/// Mono's DataGridView keeps from the form each key its cell editor wants: the form previews it first, as with
-		/// the grid.
+		/// the grid; a key that closed the form goes no further.
 		/// </summary>
 		protected override bool ProcessKeyPreview(ref Message m)
 		{
 			if (m.Msg == 0x100 && this.IsCurrentCellInEditMode && this.Parent != null)
 			{
 				object[] mensaje = { m };
-				if ((bool)miProcessKeyPreview.Invoke(this.Parent, mensaje))
+				if ((bool)miProcessKeyPreview.Invoke(this.Parent, mensaje) || this.IsDisposed)
 				{
 					return true;
 				}
@@ -945,7 +980,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			if (this.enTecla)
 			{
-				return e.KeyCode == Keys.Enter || base.ProcessDataGridViewKey(e);
+				return e.KeyCode == Keys.Enter || this.ProcesarTecla(e);
 			}
 			this.enTecla = true;
 			try
@@ -959,12 +994,29 @@ namespace Infragistics.Win.UltraWinGrid
 					this.EndEdit();
 					return true;
 				}
-				return base.ProcessDataGridViewKey(e);
+				return this.ProcesarTecla(e);
 			}
 			finally
 			{
 				this.enTecla = false;
 			}
+		}
+
+		/// <summary>
+		/// Delete outside edit mode deletes the rows selected by their row selectors, as DeleteSelectedRows does (Mono's
+		/// DataGridView would only drop rows from the view); other keys go to the DataGridView.
+		/// </summary>
+		private bool ProcesarTecla(KeyEventArgs e)
+		{
+			if (e.KeyCode != Keys.Delete || this.IsCurrentCellInEditMode)
+			{
+				return base.ProcessDataGridViewKey(e);
+			}
+			if (this.AllowUserToDeleteRows)
+			{
+				this.DeleteSelectedRows(true);
+			}
+			return true;
 		}
 
 		protected override void OnKeyDown(KeyEventArgs e)
@@ -1108,17 +1160,19 @@ namespace Infragistics.Win.UltraWinGrid
 		/// </summary>
 		internal void OlvidarActivacion()
 		{
-			this.filaAnterior = -1;
+			this.filaActivada = null;
 		}
 
 		/// <summary>
-		/// AfterRowActivate for a row the user or the code moved to, once per row.
+		/// AfterRowActivate for a row the user or the code moved to, once per row, also where another row now stands at
+		/// the place of the one activated last (the add row after a line deleted above it).
 		/// </summary>
 		private void Activada(int fila)
 		{
-			if (fila != this.filaAnterior && fila >= 0)
+			UltraGridRow ultra = this.FilaDe(fila);
+			if (ultra != null && ultra != this.filaActivada)
 			{
-				this.filaAnterior = fila;
+				this.filaActivada = ultra;
 				if (this.AfterRowActivate != null && this.eventManager.AllEventsEnabled)
 				{
 					this.Activando = true;
@@ -1179,20 +1233,6 @@ namespace Infragistics.Win.UltraWinGrid
 			if (this.AfterRowUpdate != null && this.eventManager.AllEventsEnabled)
 			{
 				this.AfterRowUpdate(this, new RowEventArgs(fila));
-			}
-		}
-
-		/// <summary>
-		/// The Delete key takes the row's item out of the list, after BeforeRowsDeleted.
-		/// </summary>
-		protected override void OnUserDeletingRow(DataGridViewRowCancelEventArgs e)
-		{
-			base.OnUserDeletingRow(e);
-			UltraGridRow fila = this.FilaDe(e.Row.Index);
-			e.Cancel = true;
-			if (fila != null && fila.ListObject != null)
-			{
-				this.Borrar(new UltraGridRow[] { fila }, true);
 			}
 		}
 

@@ -67,6 +67,17 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
+		/// <summary>
+		/// The add row that joined the list is a row of it from then on, even once deleted; the next add row is a new one.
+		/// </summary>
+		internal void Unida(UltraGridRow fila)
+		{
+			if (fila == this.plantilla)
+			{
+				this.plantilla = null;
+			}
+		}
+
 		public void Refresh(RefreshRow action)
 		{
 			this.grid.Invalidate();
@@ -405,8 +416,8 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// The value of the bound item; setting another value writes through (also to the editor, when the cell is being
-		/// edited) and raises BeforeCellUpdate and AfterCellUpdate.
+		/// The value of the bound item; setting another value (a whole 0 is none where 0.00 is held) writes through (also to
+		/// the editor, when the cell is being edited) and raises BeforeCellUpdate and AfterCellUpdate.
 		/// </summary>
 		public object Value
 		{
@@ -418,7 +429,8 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				object actual = this.Value;
 				if (actual != null && actual != DBNull.Value && value != null
-					&& Convert.ToString(actual, CultureInfo.InvariantCulture) == Convert.ToString(value, CultureInfo.InvariantCulture))
+					&& (Convert.ToString(actual, CultureInfo.InvariantCulture) == Convert.ToString(value, CultureInfo.InvariantCulture)
+					|| (actual is decimal && (value is int || value is double) && (decimal)actual == Convert.ToDecimal(value))))
 				{
 					return;
 				}
