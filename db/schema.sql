@@ -1245,12 +1245,15 @@ end
 $$ language plpgsql;
 
 -- Short-term credit (CCP): branches that bill it, the sellers who guarantee it (aval) with the credit they may give,
--- the expert customers it applies to.
+-- the expert customers it applies to, the guarantor of a CCP invoice and the commercial head who signed it.
 alter table sucursales add column factura_ccp boolean not null default false;
 alter table vendedores
 	add column es_aval boolean not null default false,
 	add column monto_credito_ccp numeric(14,2) not null default 0;
 alter table lealtad.clientes add column aplica_ccp boolean not null default false;
+alter table facturas
+	add column codigovendedor_aval varchar(20),
+	add column ccp_codigojefecomercial varchar(20);
 
 create function ft_proc_validar_facturacion_ccp_activa(p_sucursal varchar) returns boolean as $$
 	select coalesce((select factura_ccp from sucursales where numsucursal = p_sucursal), false);
@@ -1260,11 +1263,11 @@ create function ft_validacion_vendedor_es_aval(p_codigo_vendedor varchar) return
 	select coalesce((select es_aval from vendedores where codigovendedor = p_codigo_vendedor), false);
 $$ language sql stable;
 
--- What the seller may still give: his credit less the balance of the CCP accounts he guarantees.
+-- What the seller may still give: his credit less the unpaid balance of the CCP sales he guaranteed.
 create function ft_proc_obtener_monto_credito_ccp_vendedor(p_codigovendedor varchar) returns numeric as $$
 	select coalesce((select monto_credito_ccp from vendedores where codigovendedor = p_codigovendedor), 0)
-		- coalesce((select sum(m.cargo - m.credito) from movimientosclientes m join clientescredito c on c.cuentacredito = m.cuentacredito
-			where c.es_ccp and c.codigovendedor = p_codigovendedor), 0);
+		- coalesce((select sum(m.cargo - m.credito) from movimientosclientes m join facturas f on f.numerofactura = m.numerodocumentoref
+			and f.cuentacredito = m.cuentacredito where f.es_ccp and f.codigovendedor_aval = p_codigovendedor), 0);
 $$ language sql stable;
 
 create function ft_proc_validar_experto_aplica_ccp(p_id_cliente_experto varchar) returns boolean as $$

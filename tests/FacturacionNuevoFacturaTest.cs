@@ -672,5 +672,61 @@ namespace Galnelin.Bodega.Tests
 					"update planilla.empleados set codigovendedor = null where codigoempleado = '0001'");
 			}
 		}
+
+		[Fact]
+		public void VentaCCPBajaElCreditoDeSuAvalYUnaMayorQueLoQueLeQuedaSeRechaza()
+		{
+			int iExperto = Convert.ToInt32(Pantallas.Escalar("update sucursales set factura_ccp = true where numsucursal = '01'; " +
+				"update vendedores set es_aval = true, monto_credito_ccp = 500 where codigovendedor = '01-01'; " +
+				"update planilla.empleados set codigovendedor = '01-01' where codigoempleado = '0001'; " +
+				"insert into usuarios_sistema (username, password, permisos) values ('J903', 'c3VwZXI=', '11100000') on conflict do nothing; " +
+				"insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('J903', '01', 31) on conflict do nothing; " +
+				"delete from lealtad.tarjetas where numerotarjeta = 8103; " +
+				"insert into lealtad.clientes (nombres, apellido1, tipo_cliente, aplica_ccp) values ('TOMAS', 'REYES', 2, true) returning clienteid"));
+			Pantallas.Escalar("insert into lealtad.tarjetas values (8103, :p0); insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, " +
+				"codigociudad, comision) values (:p0::text, 'TOMAS REYES', now(), '1980-01-01', '01', 5)", iExperto);
+			try
+			{
+				using (Pantallas p = new Pantallas())
+				{
+					Func<int, string> Vender = piCantidad =>
+					{
+						p.Mensajes.Clear();
+						frmFacturacion_Nuevo f = Abrir(p, "Tomas Reyes", 6);
+						Dialogos(() => p.Responder(() => Explorador(f, "asignar_cliente_experto")), En<frmDeslizarTarjeta>(d =>
+						{
+							UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
+							txtNumeroTarjeta.Text = "8103";
+							Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
+						}));
+						Linea(p, f, "FIL-001", piCantidad);
+						Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
+							En<frmValidarNivelAutorizacion>(d =>
+							{
+								TextBox[] txt = d.Controls.OfType<TextBox>().ToArray();
+								txt[0].Text = "J903";
+								txt[1].Text = "super";
+								d.txtVendedorAval.Text = "01-01";
+								((Button)d.AcceptButton).PerformClick();
+							}),
+							En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdEfectivo").PerformClick()),
+							En<frmConfirmacionFacturaMostrador>(d => Pantallas.Tecla(d, Keys.F5)));
+						Cerrar(p, f);
+						return p.Mensajes.LastOrDefault(m => m.StartsWith("Se ha creado la Factura No. "))?.Split('|')[0].Replace("Se ha creado la Factura No. ", "");
+					};
+					string sFactura = Vender(1);
+					Assert.Equal("true|01-01|J903|172.50|327.50", Pantallas.Escalar("select es_ccp || '|' || codigovendedor_aval || '|' || ccp_codigojefecomercial || '|' || " +
+						"total || '|' || ft_proc_obtener_monto_credito_ccp_vendedor('01-01') from facturas where numerofactura = :p0", sFactura));
+					Assert.Null(Vender(2));
+					Assert.Contains(p.Mensajes, m => m.Contains("El aval no tiene el suficiente crédito"));
+				}
+			}
+			finally
+			{
+				Pantallas.Escalar("update sucursales set factura_ccp = false where numsucursal = '01'; " +
+					"update vendedores set es_aval = false, monto_credito_ccp = 0 where codigovendedor = '01-01'; " +
+					"update planilla.empleados set codigovendedor = null where codigoempleado = '0001'");
+			}
+		}
 	}
 }

@@ -115,11 +115,13 @@ namespace Galnelin.Core
 				"nombrecliente, subtotal, descuento, impuesto, total, nula, tipofacturacion, ordencompra, ordentrabajo, carnetexoneracion, " +
 				"tipodocumentoexonerado, diascredito, fechavencimiento, numerocotizacion, observaciones, atencion, formapago, telefono1, telefono2, fax, " +
 				"celular, correoelectronico, codigovendedor, rtn_cliente, es_ccp, cliente_experto_id, cliente_exclusivo_id, numero_factura_referencia, " +
-				"codigoemisor_extrafinanciamiento, meses_extrafinanciamiento, ticketid) values (:numerofactura, :sucursal, :tipofactura, :fechaemision, " +
+				"codigoemisor_extrafinanciamiento, meses_extrafinanciamiento, ticketid, codigovendedor_aval, ccp_codigojefecomercial) values (:numerofactura, " +
+				":sucursal, :tipofactura, :fechaemision, " +
 				":codigocliente, :cuentacredito, :nombrecliente, :subtotal, :descuento, :impuesto, :total, :nula, :tipofacturacion, :ordencompra, " +
 				":ordentrabajo, :carnetexoneracion, :tipodocumentoexonerado, :diascredito, :fechavencimiento, :numerocotizacion, :observaciones, " +
 				":atencion, :formapago, :telefono1, :telefono2, :fax, :celular, :correoelectronico, :codigovendedor, :rtn_cliente, :es_ccp, " +
-				":cliente_experto_id, :cliente_exclusivo_id, :numero_factura_referencia, :codigoemisor, :meses, :ticketid)", ptTransaccion);
+				":cliente_experto_id, :cliente_exclusivo_id, :numero_factura_referencia, :codigoemisor, :meses, :ticketid, :codigovendedor_aval, " +
+				":ccp_codigojefecomercial)", ptTransaccion);
 			pscCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.NumeroFactura;
 			pscCommand.Parameters.Add("sucursal", PgSqlType.VarChar).Value = this.Sucursal;
 			pscCommand.Parameters.Add("tipofactura", PgSqlType.Int).Value = this.TipoFactura;
@@ -158,6 +160,8 @@ namespace Galnelin.Core
 			pscCommand.Parameters.Add("meses", PgSqlType.Int).Value = this.NumMesesExtraF;
 			pscCommand.Parameters.Add("ticketid", PgSqlType.Int).Value = this.TicketTeleventasAsociado?.TicketID > 0
 				? (object)this.TicketTeleventasAsociado.TicketID : DBNull.Value;
+			pscCommand.Parameters.Add("codigovendedor_aval", PgSqlType.VarChar).Value = this.CodigoVendedor_Aval;
+			pscCommand.Parameters.Add("ccp_codigojefecomercial", PgSqlType.VarChar).Value = this.CCP_CodigoJefeComercial;
 			pscCommand.ExecuteNonQuery();
 			this.Detalle.Insertar(this.NumeroFactura, this.Sucursal, ptTransaccion);
 			if (this.TipoFactura == 2)
@@ -534,6 +538,10 @@ namespace Galnelin.Core
 		/// </summary>
 		public bool Es_Refactura { get; set; }
 		public string Numero_Factura_Referencia { get; set; }
+
+		/// <summary>
+		/// A short-term credit (CCP) invoice's guarantor seller and the commercial head who signed it.
+		/// </summary>
 		public string CodigoVendedor_Aval { get; set; }
 		public string CCP_CodigoJefeComercial { get; set; }
 
