@@ -1008,14 +1008,11 @@ namespace Infragistics.Win.UltraWinGrid
 		/// </summary>
 		private bool ProcesarTecla(KeyEventArgs e)
 		{
-			if (e.KeyCode != Keys.Delete || this.IsCurrentCellInEditMode)
+			if (e.KeyCode != Keys.Delete || this.IsCurrentCellInEditMode || !this.AllowUserToDeleteRows)
 			{
 				return base.ProcessDataGridViewKey(e);
 			}
-			if (this.AllowUserToDeleteRows)
-			{
-				this.DeleteSelectedRows(true);
-			}
+			this.DeleteSelectedRows(true);
 			return true;
 		}
 
@@ -1156,7 +1153,7 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 
 		/// <summary>
-		/// A row AddNew puts where the active one stood is activated anew.
+		/// The add row, whose waiting values CancelUpdate dropped, is activated anew.
 		/// </summary>
 		internal void OlvidarActivacion()
 		{

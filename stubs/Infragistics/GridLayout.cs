@@ -252,7 +252,6 @@ namespace Infragistics.Win.UltraWinGrid
 			UltraGrid grid = this.Layout.Grid;
 			UltraGridRow fila = new UltraGridRow(grid, null);
 			grid.Agregar(fila, null, null, grid.ConPlantilla);
-			grid.OlvidarActivacion();
 			grid.ActiveRow = fila;
 			return fila;
 		}
