@@ -713,8 +713,9 @@ namespace Galnelin.Core.Facturacion.Formas
                         }
                         else
                         {
-                            // Cancelling returns with dsCotizacion2 already cleared and the combo
-                            // still on 4. No rows are rebuilt and CalcularTotales is not called.
+                            // Cancelling moves the combo back to cash, whose branch hides the
+                            // right side, resets the bank and term and recomputes the totals.
+                            cbxFormaPago.Value = 0;
                             return;
                         }
                     }
