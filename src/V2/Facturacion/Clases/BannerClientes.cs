@@ -27,6 +27,7 @@ public class BannerClientes
     {
         BannerID = bannerid;
         ListaCargada = false;
+        query_user = null;
         PgSqlCommand ComandoSql = new PgSqlCommand(@"SELECT query
                            FROM public.facturas_banners
                            where id_banner = :banner_id;", psConnection);
@@ -36,16 +37,21 @@ public class BannerClientes
         {
             query_user = psReader.GetString(0);
         }
+        psReader.Close();
+        ComandoSql.Dispose();
         if (query_user != null)
         {
             ListaClientes.Clear();
             // The stored query runs as written; its first column must be an integer customer id,
             // one id per row.
-            PgSqlDataReader psReader_2 = new PgSqlCommand(query_user, psConnection).ExecuteReader();
+            PgSqlCommand ComandoSql_2 = new PgSqlCommand(query_user, psConnection);
+            PgSqlDataReader psReader_2 = ComandoSql_2.ExecuteReader();
             while (psReader_2.Read())
             {
                 ListaClientes.Add(psReader_2.GetInt32(0));
             }
+            psReader_2.Close();
+            ComandoSql_2.Dispose();
             ListaCargada = true;
         }
         return ListaCargada;
