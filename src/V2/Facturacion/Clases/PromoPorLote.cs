@@ -55,6 +55,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Clases
 
                 bResultado = Recuperado = true;
             }
+            psReader.Close();
             return bResultado;
         }
         /// <summary>
@@ -77,6 +78,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Clases
             {
                 miarray.Add(psReader_1.GetInt32(0));
             }
+            psReader_1.Close();
             foreach (int id in miarray)
             {
                 if (RecuperarRegistro(id) == true)
