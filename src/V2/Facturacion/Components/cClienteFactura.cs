@@ -904,6 +904,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 			this.txtFax.Text = cCliente.Fax;
 			// The mobile field is filled from Telefono3.
 			this.txtCelular.Text = cCliente.Telefono3;
+
+			txtNombre.Enabled = false;
+			txtApellido.Enabled = false;
 		}
 
 		public void AsignarClienteCredito(string sCuentaCredito)
