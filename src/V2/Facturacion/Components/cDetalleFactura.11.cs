@@ -42,8 +42,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
         {
             
             // One CotizacionDetalle is reused for every row. Each iteration overwrites Cantidad,
-            // PrecioVenta, Descuento, Sucursal, Producto and TipoPrecioAcordado. Other properties,
-            // such as PrecioVentaOriginal and Oferta, are only reassigned on some paths, so on
+            // PrecioVenta, Descuento, Sucursal, Oferta, Producto and TipoPrecioAcordado. Other
+            // properties, such as PrecioVentaOriginal, are only reassigned on some paths, so on
             // other paths they keep the value from an earlier row.
             CotizacionDetalle cdDetalle = new CotizacionDetalle(pscConnection);
             ValidarFacturacion vValidacion;
@@ -106,6 +106,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
                 //agregado el 9-4-2014
                 cdDetalle.Sucursal = soSucursal.NumSucursal;
+                cdDetalle.Oferta = false;
 
                 try
                 {
@@ -962,8 +963,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
                 // An offer reverses the usual lock. The price is fixed and the cashier may edit
                 // the discount, which overrides any flags set by promotions or credit discounts.
-                // Because cdDetalle is shared, Oferta stays true for later rows once any row sets
-                // it.
+                // Oferta is reset at the start of each row, so this only applies to rows whose own
+                // product is on offer.
                 if (cdDetalle.Oferta)
                 {
                     // Si es en oferta, el precio queda bloqueado
