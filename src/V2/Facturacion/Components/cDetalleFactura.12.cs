@@ -502,6 +502,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 					grdDetalle.ActiveRow.Cells["cantidad"].Value = pgSqlDataReader.GetInt32(1);
 					grdDetalle.PerformAction(UltraGridAction.ExitEditMode, false, false);
 				}
+				pgSqlDataReader.Close();
 				grdDetalle.PerformAction(UltraGridAction.UpdateData, false, false);
 				try
 				{
@@ -551,12 +552,13 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 					grdDetalle.ActiveRow.Cells["codigoproducto"].Value = pgSqlDataReader.GetString(0);
 					grdDetalle.PerformAction(UltraGridAction.ExitEditMode, false, false);
 					grdDetalle.ActiveRow.Cells["cantidad"].Value = pgSqlDataReader.GetInt32(1);
-					// This variant also restores each line's stored discount, read as an integer,
+					// This variant also restores each line's stored discount, read as a decimal,
 					// and unlike RecuperarFactura it leaves RecuperandoFactura set and removes no
 					// empty rows.
-					grdDetalle.ActiveRow.Cells["descuento"].Value = pgSqlDataReader.GetInt32(3);
+					grdDetalle.ActiveRow.Cells["descuento"].Value = pgSqlDataReader.GetDecimal(3);
 					grdDetalle.PerformAction(UltraGridAction.ExitEditMode, false, false);
 				}
+				pgSqlDataReader.Close();
 				grdDetalle.PerformAction(UltraGridAction.UpdateData, false, false);
 				try
 				{
