@@ -158,9 +158,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             bool producto_ya_agregado = false;
                             foreach (UltraGridRow row in grdDetalle.Rows)
                             {
-                                // Any row with a non-null spromoid and the same code counts as a
-                                // match, whichever offer it belongs to.
-                                if (row.Cells["codigoproducto"].Text.Trim() == auxRep.Codigo.Trim() && row.Cells["spromoid"].Value != null)
+                                // A row with the same code and the same spromoid counts as a
+                                // match.
+                                if (row.Cells["codigoproducto"].Text.Trim() == auxRep.Codigo.Trim() && row.Cells["spromoid"].Value != null && row.Cells["spromoid"].Value.ToString().Trim() == auxRep.sPromoID.ToString().Trim())
                                 {
                                     producto_ya_agregado = true;
                                     decimal subtotal;
@@ -530,10 +530,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                         if (promo.EsExcluyente)
                                         {
                                             int cantidadEnDetalle;
-                                            cantidadEnDetalle = Convert.ToInt32(grdDetalle.ActiveRow.Cells["cantidad"].Text);
+                                            int.TryParse(grdDetalle.ActiveRow.Cells["cantidad"].Text, out cantidadEnDetalle);
                                             // A quantity below MultiploX leaves the row as it is.
-                                            // Convert.ToInt32 throws if the cell text is not a
-                                            // whole number.
+                                            // Text that is not a whole number counts as 0.
                                             if (cantidadEnDetalle >= promo.MultiploX)
                                             {
                                                 int cantidadMultiplo;
@@ -595,18 +594,13 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
 
 
-                                                            // This keeps the first row for this product code and
-                                                            // deletes only the next one, so a lot row added by
-                                                            // an earlier Return does not pile up duplicates.
+                                                            // This deletes only a lot row (its cells locked) an earlier
+                                                            // Return added for this product and promo, never the active
+                                                            // row nor a line the user typed, so lot rows do not pile up.
                                                             // Only one extra row is removed on each pass.
-                                                            bool primerFila = true;
                                                             foreach (UltraGridRow row in grdDetalle.Rows)
                                                             {
-                                                                if (row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim() && primerFila)
-                                                                {
-                                                                    primerFila = false;
-                                                                }
-                                                                else if ((!primerFila) && row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim())
+                                                                if (row != grdDetalle.ActiveRow && row.Cells["codigoproducto"].Activation == Activation.NoEdit && Convert.ToInt32(row.Cells["promo_lote_id"].Value) == promoPorLoteId && row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim())
                                                                 {
                                                                     row.Delete(false);
                                                                     break;
@@ -694,14 +688,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
 
 
-                                                            bool primerFila = true;
                                                             foreach (UltraGridRow row in grdDetalle.Rows)
                                                             {
-                                                                if (row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim() && primerFila)
-                                                                {
-                                                                    primerFila = false;
-                                                                }
-                                                                else if ((!primerFila) && row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim())
+                                                                if (row != grdDetalle.ActiveRow && row.Cells["codigoproducto"].Activation == Activation.NoEdit && Convert.ToInt32(row.Cells["promo_lote_id"].Value) == promoPorLoteId && row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim())
                                                                 {
                                                                     row.Delete(false);
                                                                     break;
@@ -721,7 +710,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                         else
                                         {
                                             int cantidadEnDetalle;
-                                            cantidadEnDetalle = Convert.ToInt32(grdDetalle.ActiveRow.Cells["cantidad"].Text);
+                                            int.TryParse(grdDetalle.ActiveRow.Cells["cantidad"].Text, out cantidadEnDetalle);
                                             if (cantidadEnDetalle >= promo.MultiploX)
                                             {
                                                 int cantidadMultiplo;
@@ -766,16 +755,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                                             grdDetalle.ActiveRow.Cells["contiene_promo_excluyente"].Value = promo.EsExcluyente;
                                                             Galnelin.Bodega.V2.Facturacion.Clases.ObjetoPromo objPromo = new Galnelin.Bodega.V2.Facturacion.Clases.ObjetoPromo(pscConnection);
                                                             object objpromo = new object();
-                                                            objpromo = objPromo.GenerarObjetoPromocionParaInsertar(objpromo, promo.PromoID.ToString(), promo.DescripcionPromo, producto.CodigoProducto.Trim(), Galnelin.Bodega.V2.Facturacion.Clases.ObjetoPromo.CategoriaTipoPromoAplicada.PromoLote, this.soSucursal.NumSucursal, precioDetalleDescuento, cantidadParaPromo, 0);
+                                                            objpromo = objPromo.GenerarObjetoPromocionParaInsertar(objpromo, promo.PromoID.ToString(), promo.DescripcionPromo, producto.CodigoProducto.Trim(), Galnelin.Bodega.V2.Facturacion.Clases.ObjetoPromo.CategoriaTipoPromoAplicada.PromoLote, this.soSucursal.NumSucursal, precioDetalleOriginal, cantidadMinorista, precioDetalleOriginal);
                                                             grdDetalle.ActiveRow.Cells["objeto_detalle_promo"].Value = objpromo;
-                                                            bool primerFila = true;
                                                             foreach (UltraGridRow row in grdDetalle.Rows)
                                                             {
-                                                                if (row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim() && primerFila)
-                                                                {
-                                                                    primerFila = false;
-                                                                }
-                                                                else if ((!primerFila) && row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim())
+                                                                if (row != grdDetalle.ActiveRow && row.Cells["codigoproducto"].Activation == Activation.NoEdit && Convert.ToInt32(row.Cells["promo_lote_id"].Value) == promoPorLoteId && row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim())
                                                                 {
                                                                     row.Delete(false);
                                                                     break;
@@ -856,14 +840,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                                             this.CombosPromosAplicadosAFactura.Add(tipoProTemp);
 
 
-                                                            bool primerFila = true;
                                                             foreach (UltraGridRow row in grdDetalle.Rows)
                                                             {
-                                                                if (row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim() && primerFila)
-                                                                {
-                                                                    primerFila = false;
-                                                                }
-                                                                else if ((!primerFila) && row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim())
+                                                                if (row != grdDetalle.ActiveRow && row.Cells["codigoproducto"].Activation == Activation.NoEdit && Convert.ToInt32(row.Cells["promo_lote_id"].Value) == promoPorLoteId && row.Cells["codigoproducto"].Value.ToString().Trim() == producto.CodigoProducto.Trim())
                                                                 {
                                                                     row.Delete(false);
                                                                     break;
