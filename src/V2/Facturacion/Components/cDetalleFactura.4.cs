@@ -56,6 +56,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     // same connection.
                     if (pCache == null)
                         pCache = new ProductosCache(pscConnection);
+                    var pProductoAnterior = cdDetalle.Producto;
 
                     try
                     {
@@ -80,6 +81,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                         codigoproductoviejo = cdDetalle.Producto.CodigoProducto;
                         AlertasSistema.Error("No pudo recuperarse el producto. Esto puede deberse a:\n1. El código no ha sido ingresado correctamente.\n2. El codigo no existe en el sistema.\n3. Ha sucedido un error inesperado, si este es el caso cierre la ventana e intente la operación de nuevo." + error.Message);
                         _ErrorCell = e.Cell;
+                        cdDetalle.Producto = pProductoAnterior;
+                        e.Cancel = true;
                         return;
                     }
                     catch
@@ -87,6 +90,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                         codigoproductoviejo = cdDetalle.Producto.CodigoProducto;
                         AlertasSistema.Error("Este producto es Especial y solo puede ser ingresado una vez, Intente lo siguiente:\n1. Si el codigo ya esta ingresado, agregarlo en la cantidad de el que ya está ingresado.\n2. Verifique que el código ingresado este correcto");
                         _ErrorCell = e.Cell;
+                        cdDetalle.Producto = pProductoAnterior;
+                        e.Cancel = true;
                         return;
                     }
 
@@ -102,6 +107,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             // no message.
                             if (RecuperandoFactura) // Cuando este recuperando una factura no validar repetidos.
                             {
+                                cdDetalle.Producto = pProductoAnterior;
                                 e.Cancel = true;
                                 return;
                             }
@@ -116,6 +122,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                 }
 
                                 MessageBox.Show("Este producto ya fue ingresado y no puede volver a registrarlo...", "GALNELIN", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                cdDetalle.Producto = pProductoAnterior;
                                 _ErrorCell = e.Cell;
                                 e.Cancel = true;
                                 return;
@@ -134,6 +141,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     if (ProductoFacturable(cdDetalle.Producto.CodigoProducto) == false)
                     {
                         MessageBox.Show("Esto Producto esta marcado como no Facturable\nPara mayor información contacte a su jefe inmediato y notifique el problema.", "GALNELIN", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        cdDetalle.Producto = pProductoAnterior;
                         _ErrorCell = e.Cell;
                         e.Cancel = true;
                         return;
@@ -323,11 +331,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                 {
                                     // The old discount from the cell is passed in, so the
                                     // validator can compare it with the new one. On rejection the
-                                    // detail discount ends at 0, not at the previous value.
+                                    // detail discount returns to the previous value.
                                     if (vFac.ValidarDescuento(this.cdDetalle, iCache.Get(cdDetalle.Producto.CodigoProducto, false), this.codigotipoprecio, (decimal)e.Cell.Value, UserActual, soSucursal.NumSucursal, ClienteExperto, ClienteExclusivo) == false)
                                     {
                                         cdDetalle.Descuento = mDescuento;
-                                        cdDetalle.Descuento = 0;
                                         e.Cancel = true;
                                         return;
                                     }
@@ -368,6 +375,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                         }
                                         this.cdDetalle.Descuento = pNuevoDesc;
                                     }
+                                    this.cdDetalle.Descuento = pNuevoDesc;
                                 }
                             }
                         }
