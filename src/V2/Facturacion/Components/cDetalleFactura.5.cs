@@ -46,7 +46,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
         /// <summary>
         /// Sets the discount amount to price × mandatory percentage / 100, rounded to 2 places.
         /// Example: 80.00 at 5% gives 4.00. Grid events are paused during the write. Any exception
-        /// is swallowed, and in that case the events stay disabled.
+        /// is swallowed, and the events are enabled again either way.
         /// </summary>
         private void RecalcularDescuento(UltraGridRow row)
         {
@@ -55,12 +55,15 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                 grdDetalle.EventManager.SetEnabled(GridEventIds.AfterCellUpdate, false);
                 grdDetalle.EventManager.SetEnabled(GridEventIds.CellDataError, false);
                 row.Cells["descuento"].Value = Math.Round((decimal)row.Cells["precioventa"].Value * ((decimal)row.Cells["porcentaje_descuento_obligatorio"].Value / 100), 2);
-                grdDetalle.EventManager.SetEnabled(GridEventIds.AfterCellUpdate, true);
-                grdDetalle.EventManager.SetEnabled(GridEventIds.CellDataError, true);
             }
             catch (Exception)
             {
 
+            }
+            finally
+            {
+                grdDetalle.EventManager.SetEnabled(GridEventIds.AfterCellUpdate, true);
+                grdDetalle.EventManager.SetEnabled(GridEventIds.CellDataError, true);
             }
         }
 
@@ -624,7 +627,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                 {
                     // Enter only commits the edit on the exchange and return form, and only when
                     // the product exists or the quantity or price is greater than zero.
-                    // Convert.ToInt32 and Convert.ToDecimal throw on non-numeric text here.
+                    // Non-numeric text is treated as zero here, so the edit is not committed.
                     if ((this.ParentForm.GetType() == typeof (frmCambioDevolucion)) && (e.KeyChar == '\r'))
                     {
                         if (grdDetalle.ActiveCell.Column.Key == "codigoproducto")
@@ -642,7 +645,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             if (grdDetalle.ActiveCell.Column.Key == "cantidad")
                             {
                                 //Debe ser mayor que 0
-                                var cantidad = Convert.ToInt32(grdDetalle.ActiveCell.Text.Trim());
+                                int cantidad;
+                                int.TryParse(grdDetalle.ActiveCell.Text.Trim(), out cantidad);
                                 if (cantidad > 0)
                                 {
                                     grdDetalle.PerformAction(UltraGridAction.ExitEditMode, false, false);
@@ -651,9 +655,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             else
                             {
                                 //Debe ser mayor que 0
-                                if (grdDetalle.ActiveCell.Column.Key == "precio")
+                                if (grdDetalle.ActiveCell.Column.Key == "precioventa")
                                 {
-                                    var precio = Convert.ToDecimal(grdDetalle.ActiveCell.Text.Trim());
+                                    decimal precio;
+                                    decimal.TryParse(grdDetalle.ActiveCell.Text.Trim(), out precio);
                                     if (precio > 0)
                                     {
                                         grdDetalle.PerformAction(UltraGridAction.ExitEditMode, false, false);
