@@ -385,8 +385,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                 }
 
             }                        
-            uRow.Cells["subtotal"].Value = (Convert.ToDecimal(uRow.Cells["precioventa"].Value) - Convert.ToDecimal(uRow.Cells["descuento"].Value)) * iCantidad;
-            uRow.Update();
+            if (uRow != null)
+            {
+                uRow.Cells["subtotal"].Value = (Convert.ToDecimal(uRow.Cells["precioventa"].Value) - Convert.ToDecimal(uRow.Cells["descuento"].Value)) * (int)uRow.Cells["cantidad"].Value;
+                uRow.Update();
+            }
         }
 
         private bool ReverseAsociation(string sCodigoProducto_B, string sCodigoProducto_R, string sTipo)
@@ -466,7 +469,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                 }                
             }
 
-            if((int)uRow.Cells["cantidad"].Value <= 0)
+            if(uRow != null && (int)uRow.Cells["cantidad"].Value <= 0)
             {
                 // Delete(false) removes the row without asking the user to confirm.
                 uRow.Delete(false);
