@@ -244,6 +244,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
             CheckBlanks();
             CalcularTotal();
 
+            if (_ErrorCell != null)
+            {
+                sMessage = sMessage + "La cantidad de un producto en el detalle de la factura no puede estar en cero.\n";
+                return false;
+            }
+
             if (grdDetalle.Rows.Count == 0)
             {
                 sMessage = sMessage + "No se ha ingresado ningun producto en el detalle de la factura.\n";
