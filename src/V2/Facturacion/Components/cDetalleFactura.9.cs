@@ -585,7 +585,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                             // rounded. 250.00 at 10% gives 25.00, and 33.33 at 7%
                                             // gives 2.3331. The percentage is also stored, so
                                             // later edits can refer to the mandatory minimum.
-                                            oRowActivo.Cells["descuento"].Value = (cdDetalle.PrecioVenta) * ((decimal)PorceDescuento[0] / 100);
+                                            oRowActivo.Cells["descuento"].Value = cdDetalle.Descuento = (cdDetalle.PrecioVenta) * ((decimal)PorceDescuento[0] / 100);
                                             oRowActivo.Cells["porcentaje_descuento_obligatorio"].Value =
                                                 (decimal)PorceDescuento[0];
                                         }
@@ -618,7 +618,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                         {
                                             oRowActivo.Cells["permitir_cambio_precio"].Value = true;
                                             oRowActivo.Cells["permitir_cambio_descuento"].Value = true;
-                                            oRowActivo.Cells["descuento"].Value = (cdDetalle.PrecioVenta) * ((decimal)PorceDescuento[0] / 100);
+                                            oRowActivo.Cells["descuento"].Value = cdDetalle.Descuento = (cdDetalle.PrecioVenta) * ((decimal)PorceDescuento[0] / 100);
                                             oRowActivo.Cells["porcentaje_descuento_obligatorio"].Value =
                                                 (decimal)PorceDescuento[0];
                                         }
