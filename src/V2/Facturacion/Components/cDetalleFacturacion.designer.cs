@@ -454,7 +454,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                                         }
                                                         else
                                                         {
-                                                            IncrementarCantidadFactura(e.Cell.Row.Cells["codigoproducto"].Value.ToString().Trim(), Convert.ToInt32(e.Cell.Row.Cells["cantidad"].Value), codigo_producto_normal, nCantidadPromo, "C", 0.00M, 0.00M);
+                                                            IncrementarCantidadFactura(e.Cell.Row.Cells["codigoproducto"].Value.ToString().Trim(), Convert.ToInt32(e.Cell.Row.Cells["cantidad"].Value), codigo_producto_normal, nResultado, "C", 0.00M, 0.00M);
                                                         }
 
 
@@ -734,7 +734,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                                                 }
                                                                 else
                                                                 {
-                                                                    IncrementarCantidadFactura(e.Cell.Row.Cells["codigoproducto"].Value.ToString().Trim(), Convert.ToInt32(e.Cell.Row.Cells["cantidad"].Value), codigo_producto_normal, nCantidadPromo, "C", 0.00M, 0.00M);
+                                                                    IncrementarCantidadFactura(e.Cell.Row.Cells["codigoproducto"].Value.ToString().Trim(), Convert.ToInt32(e.Cell.Row.Cells["cantidad"].Value), codigo_producto_normal, nResultado, "C", 0.00M, 0.00M);
                                                                 }
 
 
@@ -1095,7 +1095,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                                             }
                                                             else
                                                             {
-                                                                IncrementarCantidadFactura(e.Cell.Row.Cells["codigoproducto"].Value.ToString().Trim(), Convert.ToInt32(e.Cell.Row.Cells["cantidad"].Value), codigo_producto_normal, nCantidadPromo, "C", 0.00M, 0.00M);
+                                                                IncrementarCantidadFactura(e.Cell.Row.Cells["codigoproducto"].Value.ToString().Trim(), Convert.ToInt32(e.Cell.Row.Cells["cantidad"].Value), codigo_producto_normal, nResultado, "C", 0.00M, 0.00M);
                                                             }
 
                                                             if (vbYES != 0)
