@@ -572,6 +572,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                 this.cmbFormaPago.Value = 1;
                 this.cmbTipoPago.Value = 1;
                 this.chkFacturarANombreDelDueño.Checked = false;
+                this.CodigoEmisorExtraF = 0;
+                this.TasaInteresExtraF = 0;
+                this.NumMeses = 0;
                 // These new objects take psConnection, so PGConexion must be set before the first
                 // reset.
                 this.cliente = new Galnelin.Core.Cliente(this.psConnection);
