@@ -1084,8 +1084,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 		}
 
 		/// <summary>
-		/// Any user who passes the login dialog may edit days here; no permission set is checked,
-		/// unlike txtDias_Validated.
+		/// Any user who passes the login dialog may edit days here; the approved-limit check of
+		/// txtDias_Validated then runs on the new value.
 		/// </summary>
 		private void cmdEditDiasCredito_Click(object sender, EventArgs e)
 		{
@@ -1101,6 +1101,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 				if (frmCambiarDiasCreditoMayoreo.ShowDialog() == DialogResult.OK)
 				{
 					this.txtDias.Value = frmCambiarDiasCreditoMayoreo.DiasCreditoIngresado;
+					this.txtDias_Validated(this.txtDias, e);
 				}			
 			}
 		}
