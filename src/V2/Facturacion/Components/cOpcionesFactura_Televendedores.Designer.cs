@@ -560,16 +560,29 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                 frmValidarUsuario frm = new frmValidarUsuario(pscConnection);
 
                                 if (frm.ShowDialog(this) == DialogResult.OK)
-                                    ValidacionFormulario.ValidarPermisos(pscConnection, frm.User, ValidacionFormulario.Permisos(true, true, true, false, false, false, false, false));
+                                {
+                                    try
+                                    {
+                                        ValidacionFormulario.ValidarPermisos(pscConnection, frm.User, ValidacionFormulario.Permisos(true, true, true, false, false, false, false, false));
+                                    }
+                                    catch (GalnelinException)
+                                    {
+                                        AlertasSistema.Error("La operación no pudo ser completada con exito, Corrija el error y prosiga.");
+                                        txtDias.Value = ccClienteCredito.DiasPlazo;
+                                        txtDias.Focus();
+                                    }
+                                }
                                 else
                                 {
                                     AlertasSistema.Error("La operación no pudo ser completada con exito, Corrija el error y prosiga.");
+                                    txtDias.Value = ccClienteCredito.DiasPlazo;
                                     txtDias.Focus();
                                 }
                             }
                             else
                             {
                                 AlertasSistema.Error("La operación no pudo ser completada con exito, Corrija el error y prosiga.");
+                                txtDias.Value = ccClienteCredito.DiasPlazo;
                                 txtDias.Focus();
                             }
                         }
