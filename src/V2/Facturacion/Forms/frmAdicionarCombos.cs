@@ -238,6 +238,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 //Limpiamos Las Tablas en Memoria
                 dsCombos1.lista_de_productoA.Clear();
                 dsCombos1.lista_de_productoB.Clear();
+                dsCombos1.lista_a_facturar.Clear();
+                PrecioLimiteListaB = 0;
             }
             
         }
