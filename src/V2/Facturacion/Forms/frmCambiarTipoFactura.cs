@@ -500,7 +500,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             appearance10.ImageHAlign = HAlign.Center;
             appearance10.ImageVAlign = VAlign.Top;
             this.cmdAceptar.Appearance = appearance10;
-            this.cmdAceptar.DialogResult = DialogResult.OK;
+            this.cmdAceptar.DialogResult = DialogResult.None;
             this.cmdAceptar.Dock = DockStyle.Left;
             this.cmdAceptar.FlatMode = true;
             this.cmdAceptar.ImageList = this.ilImages;
