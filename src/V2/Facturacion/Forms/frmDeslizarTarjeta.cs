@@ -69,13 +69,14 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             if (str_LectorTarjetasModoTeclado != "" && str_LectorTarjetasModoTeclado != null)
             {
                 // The field becomes editable when the setting is true or when InitializeComponent
-                // threw. The flag itself always takes the setting's value.
+                // threw. The flag takes the setting's value here.
                 if (Boolean.Parse(str_LectorTarjetasModoTeclado) || !InitializeComponentCargada)
                 {
                     Lector_En_Modo_Teclado = Boolean.Parse(str_LectorTarjetasModoTeclado);
                     txtNumeroTarjeta.ReadOnly = false;
                 }
             }
+            Lector_En_Modo_Teclado = Lector_En_Modo_Teclado || !InitializeComponentCargada;
             txtNumeroTarjeta.PasswordChar = '*';
 
             psConnection = pConnection;
