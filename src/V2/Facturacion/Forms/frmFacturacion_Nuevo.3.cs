@@ -609,14 +609,17 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                     }
                                     // The quote number is stored and the dialog result is set
                                     // before Close, so the caller can read which quote was
-                                    // created. Clear still runs afterwards on the closing form.
+                                    // created. Clear runs only when the form stays open.
                                     if (tFacturacion == Tools.TipoFacturacion.Preparar || this.tFacturacion == Tools.TipoFacturacion.Orden_de_Trabajo || esOrdenTrabajo)
                                     {
                                         this.sNumeroCotizacion = COTIZACION.NumeroCotizacion;
                                         DialogResult = System.Windows.Forms.DialogResult.OK;
                                         Close();
                                     }
-                                    this.Clear();
+                                    else
+                                    {
+                                        this.Clear();
+                                    }
                                 }
                                 else
                                 {
