@@ -307,6 +307,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             catch (NullReferenceException ex)
                             {
                                 AlertasSistema.Error("No se puede facturar en este momento ya que faltan algunos campos indispensables, favor revise la factura y vuelva a intentar.\n" + ex.Message);
+                                pgSqlConnection.Dispose();
                                 return;
                             }
                             // An invoice with a total of zero or less is refused, even after the
@@ -387,7 +388,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                             tiposPago = pagoFacturacion.FormaPagoSeleccionado;
                                         frmConfirmacionFacturaMostrador confirmacionFacturaMostrador = new frmConfirmacionFacturaMostrador(ref pgSqlConnection, tiposPago, factura2, this.dsCotizacion1.cotizacionesdetalle, this.soSucursal.NumSucursal, this.cEncabezadoFactura2.CodigoEmisorExtraF, this.cEncabezadoFactura2.NumMeses, this.cDetalleFactura1);
                                         if (confirmacionFacturaMostrador.ShowDialog() != DialogResult.OK)
+                                        {
+                                            pgSqlConnection.Dispose();
                                             return;
+                                        }
                                         this.cDetalleFactura1.TipoPago = confirmacionFacturaMostrador.FormaPagoDefinitiva;
                                         // The final payment method is copied to the invoice and to
                                         // the header combo. For ACREDITO, the bank and term chosen
@@ -440,12 +444,18 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                         // The DEI check uses the subtotal after discount. A
                                         // failure aborts before anything is saved.
                                         if (factura3.RecuperarRegistro(this.NumeroFacturaReferenciaRefactura) && !factura1.ValidarRequisitosDEI(this.cDetalleFactura1.SubTotal - this.cDetalleFactura1.Descuento, factura3.CambiosFiscales_NumeroIdentificacionCliente, (object)factura3.CambiosFiscales_TipoDocumentoCliente, factura3.CambiosFiscales_NombreyApellidoCliente))
+                                        {
+                                            pgSqlConnection.Dispose();
                                             return;
+                                        }
                                         factura2.Es_Refactura = this.EsRefacturacion;
                                         factura2.Numero_Factura_Referencia = this.NumeroFacturaReferenciaRefactura;
                                     }
                                     else if (!factura1.ValidarRequisitosDEI(this.cDetalleFactura1.SubTotal - this.cDetalleFactura1.Descuento, this.cOpcionesFactura1.rtnCliente.Text.Trim(), (object)this.cOpcionesFactura1.cmbIdentificacion.Value, this.cEncabezadoFactura2.txtNombreCliente.Text.Trim()))
+                                    {
+                                        pgSqlConnection.Dispose();
                                         return;
+                                    }
                                     try
                                     {
                                         // The invoice is rebuilt from the form because the
@@ -480,6 +490,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                     catch (NullReferenceException ex)
                                     {
                                         AlertasSistema.Error("No se puede facturar en este momento ya que faltan algunos campos indispensables, favor revise la factura y vuelva a intentar.\n" + ex.Message);
+                                        pgSqlConnection.Dispose();
                                         return;
                                     }
                                     // Branch "80" is tagged as a web origin. At other branches,
@@ -661,8 +672,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                         // Follow-up work (commit handling, credit refresh,
                                         // customer update, requisitions, home service) runs only
                                         // after a real commit. A failure here lands in the catch
-                                        // below and calls Rollback on a transaction that was
-                                        // already committed.
+                                        // below, which skips the rollback because the transaction
+                                        // was already committed.
                                         if (commit)
                                         {
                                             this.FacturaCommit(factura2, comisionVendedor, comisionMecanico, cotizacion, flag2, ref pgSqlConnection);
@@ -713,8 +724,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                                 servicioAdomicilioFactura.ConstruirControl(pgSqlConnection, factura2.Sucursal, this.UserActual.CodigoEmpleado, factura2.NumeroFactura);
                                                 servicioAdomicilioFactura.ShowDialog();
                                             }
-                                            // The invoice connection is closed only on the commit
-                                            // path.
+                                            // On the commit path, the invoice connection is closed
+                                            // here.
                                             pgSqlConnection.Close();
                                             pgSqlConnection.Dispose();
                                             // Reception and internal invoicing close the form
@@ -727,10 +738,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                     }
                                     catch (Exception ex)
                                     {
-                                        // Any exception after BeginTransaction rolls back the
+                                        // Any exception before the commit rolls back the
                                         // invoice, commissions, promotion headers and quote
                                         // together, so none of them is left half-saved.
-                                        transaction.Rollback();
+                                        if (!commit)
+                                            transaction.Rollback();
                                         CajaDialogo.Error(ex.Message);
                                     }
                                 }
@@ -745,6 +757,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             }
                             else
                                 AlertasSistema.Fatal("No se puede facturar si el total de la factura es igual a 0, ingrese algun producto para poder crear la factura.");
+                            pgSqlConnection.Dispose();
                         }
                         // After a CCP attempt, the combos go back to TipoPago 1 and the original
                         // payment method, whether or not the invoice was saved.
