@@ -186,9 +186,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 }
                 else
                 {
-                    // An account with no movements makes sum() return NULL. Convert.ToDecimal then
-                    // throws on DBNull, and the catch below reports "not exceeded".
-                    if (Convert.ToDecimal(pgcomando.ExecuteScalar()) + totalfactura > cuentacredito.LimiteCredito)
+                    // An account with no movements makes sum() return NULL, which is taken as a
+                    // zero balance.
+                    object saldo = pgcomando.ExecuteScalar();
+                    if ((saldo == null || saldo == DBNull.Value ? 0m : Convert.ToDecimal(saldo)) + totalfactura > cuentacredito.LimiteCredito)
                     {
                         return true;
                     }
