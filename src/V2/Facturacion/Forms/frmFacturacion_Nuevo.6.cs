@@ -136,7 +136,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             // For a credit account that is not CCP, the account's RTN replaces any ID filled
             // earlier. The value 2 is the same identification type that other branches set through
             // TipoIdentificacionCliente.RTN.
-            if (Recuperar_cotizacion.CuentaCredito.CuentaCredito != null
+            if (Recuperar_cotizacion.CuentaCredito != null
+                && Recuperar_cotizacion.CuentaCredito.CuentaCredito != null
                 && !Recuperar_cotizacion.CuentaCredito.Es_CCP)
             {
                 cOpcionesFactura1.rtnCliente.Text = Recuperar_cotizacion.CuentaCredito.Rtn;
@@ -455,8 +456,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                     // With no exclusive customer on the header, the card's
                                     // customer replaces any credit account and general customer,
                                     // and prices are recalculated for that customer. In this path
-                                    // ClienteLealtadIDEncontradoEnTarjeta and
-                                    // Pro_HayClienteExclusivo are not set until after this block.
+                                    // ClienteLealtadIDEncontradoEnTarjeta is not set until after
+                                    // this block.
                                     if (cEncabezadoFactura2.txtClienteExclusivo.Value == DBNull.Value || cEncabezadoFactura2.txtClienteExclusivo.Value == null)
                                     {
                                         cEncabezadoFactura2.ClienteCredito = new ClienteCredito(pscConnection);
@@ -465,6 +466,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                         cEncabezadoFactura2.txtClienteExclusivo.Value = deslizarTarjeta.ClienteID_Encontrado;
                                         cDetalleFactura1.ClienteExclusivo = deslizarTarjeta.ClienteID_Encontrado;
                                         cDetalleFactura1.ClienteExclusivoRecalcularPrecios();
+                                        Pro_HayClienteExclusivo = true;
 
                                         //Infocliente
                                         ClienteLealtad cl = new ClienteLealtad(pscConnection);
@@ -569,6 +571,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                 else if (Convert.ToInt32(cOpcionesFactura1.txtClienteExpertoID.Value) != deslizarTarjeta1.ClienteID_Encontrado)
                                 {
                                     cOpcionesFactura1.txtClienteExpertoID.Value = deslizarTarjeta1.ClienteID_Encontrado;
+                                    cDetalleFactura1.ClienteExperto = deslizarTarjeta1.ClienteID_Encontrado;
+                                    cDetalleFactura1.ClienteExclusivoRecalcularPrecios();
                                     //Infocliente
                                     ClienteLealtad cl = new ClienteLealtad(pscConnection);
                                     if (cl.RecuperarRegistro(cDetalleFactura1.ClienteExperto) && cDetalleFactura1.ClienteExclusivo <= 0)
