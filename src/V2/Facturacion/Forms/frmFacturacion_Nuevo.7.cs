@@ -29,12 +29,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 int i = 0;
                 foreach (UltraGridRow dr in cDetalleFactura1.grdDetalle.Rows)
                 {
+                    i++;
                     if (dr.Cells["codigoproducto"].Value != System.DBNull.Value)
                     {
-                        // The counter rises only for rows that have a product code, so ids run 1,
-                        // 2, 3… with no gaps. They are written back later as id - 1 row positions
+                        // The counter rises for every row, so ids follow the grid row order even
+                        // when rows without a product code are skipped. They are written back later as id - 1 row positions
                         // in cotizacionesdetalle, so each id must match that row's position.
-                        i++;
                         // The quantity goes through Convert.ToInt32, which rounds to the nearest
                         // even integer, so 2.5 becomes 2. The subtotal is quantity times price,
                         // for example 3 × 12.50 = 37.50.
@@ -201,9 +201,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 cmd.Parameters.Add("iordentrabajoid", PgSqlType.Int).Value = iOrdenTrabajoId;
                 cmd.Parameters.Add("cnumerocotizacion", PgSqlType.VarChar).Value = NumeroCotizacion;
                 cmd.Parameters.Add("csucursal", PgSqlType.Char).Value = soSucursal.NumSucursal;
+                PgSqlTransaction Transaccion = null;
                 try
                 {
-                    PgSqlTransaction Transaccion = pscConnection.BeginTransaction();
+                    Transaccion = pscConnection.BeginTransaction();
                     // A negative scalar from the delete function means it failed. The transaction
                     // is then rolled back and nothing is rebuilt.
                     if (Convert.ToInt32(cmd.ExecuteScalar()) < 0)
@@ -225,7 +226,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                         }
                         catch (NullReferenceException e2)
                         {
+                            Transaccion.Rollback();
                             AlertasSistema.Error("Existe uno o mas errores en los datos ingresados, en este momento no se puede cotizar.\n" + e2.Message);
+                            bModificar = false;
                             return;
                         }
                         Cotizacion1.TipoFacturacion = tFacturacion.ToString();
@@ -240,6 +243,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                 Transaccion.Commit();
                                 Cotizacion1.Commit();
                                 Cotizacion1.Detalle.Commit();
+                                MessageBox.Show("Se Han Realizado Las Modificaciones con Exito");
                                 Clear();
 
                                 if (!esOrdenTrabajo)
@@ -277,12 +281,13 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             Transaccion.Rollback();
                             AlertasSistema.Error("Error en la operación.\n" + E.Message);
                         }
-                        MessageBox.Show("Se Han Realizado Las Modificaciones con Exito");
                     }
                 }
-                catch (System.Data.ConstraintException)
+                catch (System.Data.ConstraintException EC)
                 {
-
+                    if (Transaccion != null && Transaccion.Connection != null)
+                        Transaccion.Rollback();
+                    AlertasSistema.Error("Error en la operación.\n" + EC.Message);
                 }
 
 
