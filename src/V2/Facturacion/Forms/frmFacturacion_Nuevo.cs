@@ -241,6 +241,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     ListaDeBannerActivosConClientes.Add(banner);
                 }
             }
+            result.Close();
+            cmd.Dispose();
         }
 
         private string sNombreCliente;
@@ -303,6 +305,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             // The form keeps it in pscConnection for every data object it creates below.
             cpPool = ConnectionPool.InstanceOf(pConnectionString);
             pscConnection = cpPool.Open();
+            cEncabezadoFactura2.PGConexion = this.pscConnection;
             UserActual = pUserActual;
 
             soSucursal = new Sucursal(pscConnection);
@@ -423,15 +426,18 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
         }
 
         /// <summary>
-        /// The finalizer closes and disposes whatever connection pscConnection holds. This includes
-        /// one handed in by a caller through the PgSqlConnection overloads, so that connection is
-        /// closed when the form is collected.
+        /// The finalizer closes and disposes the connection only when this form opened it from the
+        /// pool. A connection handed in by a caller through the PgSqlConnection overloads is left
+        /// open for that caller.
         /// </summary>
         ~frmFacturacion_Nuevo()
         {
-            pscConnection.Close();
-            pscConnection.Dispose();
-            pscConnection = null;
+            if (cpPool != null && pscConnection != null)
+            {
+                pscConnection.Close();
+                pscConnection.Dispose();
+                pscConnection = null;
+            }
         }
 
         /// <summary>
@@ -530,6 +536,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             CodB = false;
             orden = true;
             pscConnection = pConnection;
+            this.cEncabezadoFactura2.PGConexion = this.pscConnection;
             soSucursal = new Sucursal(pscConnection);
             if (!soSucursal.RecuperarRegistro(sSucursal))
             {
@@ -590,6 +597,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             orden = true;
             cpPool = ConnectionPool.InstanceOf(pConnectionString);
             pscConnection = cpPool.Open();
+            this.cEncabezadoFactura2.PGConexion = this.pscConnection;
             soSucursal = new Sucursal(pscConnection);
             if (!soSucursal.RecuperarRegistro(sSucursal))
             {
@@ -741,6 +749,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             CodB = codigobarra;
             cpPool = ConnectionPool.InstanceOf(pConnectionString);
             pscConnection = cpPool.Open();
+            cEncabezadoFactura2.PGConexion = this.pscConnection;
             soSucursal = new Sucursal(pscConnection);
             if (!soSucursal.RecuperarRegistro(sSucursal))
             {
