@@ -256,7 +256,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 					{
 						// Only for Especial and Normal invoicing to a client without a credit
 						// account is the user asked to validate.
-						if (cEncabezadoFactura2.ClienteCredito.CuentaCredito == null ||
+						if (cEncabezadoFactura2.ClienteCredito == null ||
+						    cEncabezadoFactura2.ClienteCredito.CuentaCredito == null ||
 						    cEncabezadoFactura2.ClienteCredito.CuentaCredito == "")
 						{
 							frmValidacionUsuario frmUsuario = new frmValidacionUsuario(pscConnection);
@@ -872,9 +873,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 			cmdcreditos.Parameters.Add("cuentacredito", PgSqlType.VarChar).Value = cuentacredito.CuentaCredito;
 			try
 			{
-				// A limit of 0 means no limit. Any query or conversion error also counts as not
-				// exceeded, and a NULL sum from an account with no movements fails the conversion,
-				// so it lands there too.
+				// A limit of 0 means no limit. Any query or conversion error counts as not exceeded,
+				// and a NULL sum from an account with no movements counts as a balance of 0.
 				if (cuentacredito.LimiteCredito == 0)
 				{
 					return false;
@@ -882,7 +882,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
 				// Example: balance 8,000 plus a 2,500 invoice gives 10,500, which exceeds a 10,000
 				// limit; reaching exactly the limit is allowed.
-				decimal saldomasventa = Convert.ToDecimal(cmdcreditos.ExecuteScalar()) + totalfactura;
+				object saldo = cmdcreditos.ExecuteScalar();
+				decimal saldomasventa = (saldo == null || saldo == DBNull.Value ? 0 : Convert.ToDecimal(saldo)) + totalfactura;
 				if (saldomasventa > cuentacredito.LimiteCredito)
 				{
 					return true;
