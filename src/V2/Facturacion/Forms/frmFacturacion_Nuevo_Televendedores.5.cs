@@ -195,16 +195,18 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 cOpcionesFactura1.ccClienteCredito = cEncabezadoFactura2.ClienteCredito;
 
                 // The header code is looked up as a credit account to find the customer code.
-                // ExecuteScalar returns null when no row matches, and ToString on that throws.
+                // ExecuteScalar returns null when no row matches, which becomes an empty code.
                 PgSqlCommand pcNuevo = new PgSqlCommand("select codigocliente from public.clientescredito where cuentacredito = :codigo", pscConnection);
                 pcNuevo.Parameters.Add("codigo", PgSqlType.Char).Value = cEncabezadoFactura2.CodigoCliente;
-                string novo = pcNuevo.ExecuteScalar().ToString();
+                string novo = Convert.ToString(pcNuevo.ExecuteScalar());
 
                 PgSqlCommand pcCliente = new PgSqlCommand("select cliente from public.tipo_precio where cliente = :codigo", pscConnection);
                 pcCliente.Parameters.Add("codigo", PgSqlType.Char).Value = novo;
                 // A row in tipo_precio marks a special price list. A list is applied only after
                 // both the key dialog and the list picker return OK. Every other path resets
                 // codigotipoprecio to 0.
+                this.codigotipoprecio = 0;
+                cDetalleFactura1.CodigoTipoPrecio = 0;
                 if (pcCliente.ExecuteScalar() != null)
                 {
                    if(AlertasSistema.Question("Este Cliente tiene una lista de precios especiales !!!!\nUsted no tiene permisos para dar precios especiales!!!\n Desea ingresar clave?") == System.Windows.Forms.DialogResult.Yes)
@@ -216,8 +218,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             {
                                 codigotipoprecio = Convert.ToInt32(f.cmblista.Value);
                                 // Only the OK branch sets the detail's CodigoTipoPrecio. The
-                                // cancel paths reset the form field but leave the detail's value
-                                // as it was.
+                                // cancel paths leave it at the 0 set before the check.
                                 cDetalleFactura1.CodigoTipoPrecio = Convert.ToInt32(f.cmblista.Value);//id de producto precio asociado al tipo de precio
                             } else {
                                 this.codigotipoprecio = 0;
