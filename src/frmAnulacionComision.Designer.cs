@@ -22,6 +22,7 @@ namespace Galnelin.Bodega
         private System.Windows.Forms.RadioButton rbxCambioDevolucion;
         private Infragistics.Win.Misc.UltraLabel lblTipo;
 		private UsersLogin UserActual;
+		private string sNumeroComision = "";
 
 		/// <summary>
 		/// Required designer variable.
@@ -269,6 +270,7 @@ namespace Galnelin.Bodega
                             rptComisionMecanico rpt = new rptComisionMecanico(pscConnection, txtNumeroFactura.Text, sSucursal.NumSucursal);
                             rpt.Run();
                             vPreview.Document = rpt.Document;
+                            sNumeroComision = f.NumeroFactura;
                             cmdAnular.Enabled = true;
                             vPreview.Visible = true;
                         }
@@ -284,6 +286,8 @@ namespace Galnelin.Bodega
                     else
                     {
                         AlertasSistema.Error("Error: El número de factura no existe");
+                        cmdAnular.Enabled = false;
+                        vPreview.Visible = false;
                         return;
                     }
                 }
@@ -308,6 +312,7 @@ namespace Galnelin.Bodega
                             rptComisionMecanico rpt = new rptComisionMecanico(pscConnection, txtNumeroFactura.Text, "CD" + txtNumeroFactura.Text, sSucursal.NumSucursal);
                             rpt.Run();
                             vPreview.Document = rpt.Document;
+                            sNumeroComision = cm.NumeroFactura;
                             cmdAnular.Enabled = true;
                             vPreview.Visible = true;
                         }
@@ -322,6 +327,8 @@ namespace Galnelin.Bodega
                     else
                     {
                         AlertasSistema.Error("ERROR: el numero de Cambio Devolucion no Existe");
+                        cmdAnular.Enabled = false;
+                        vPreview.Visible = false;
                     }
                 }
             }
@@ -344,11 +351,11 @@ namespace Galnelin.Bodega
             cmd = new Devart.Data.PostgreSql.PgSqlCommand("update comisionmecanicos set pagado = false, nula = TRUE, fecha = '01/01/1800' where numerofactura = :numerofactura", pscConnection);
             if (rbxFactura.Checked == true && rbxCambioDevolucion.Checked == false)
             {
-                cmd.Parameters.Add("numerofactura", Devart.Data.PostgreSql.PgSqlType.VarChar).Value = txtNumeroFactura.Text;
+                cmd.Parameters.Add("numerofactura", Devart.Data.PostgreSql.PgSqlType.VarChar).Value = sNumeroComision;
             }
             else
             {
-                cmd.Parameters.Add("numerofactura", Devart.Data.PostgreSql.PgSqlType.VarChar).Value = "CD" + txtNumeroFactura.Text;
+                cmd.Parameters.Add("numerofactura", Devart.Data.PostgreSql.PgSqlType.VarChar).Value = sNumeroComision;
             }
 
             try
@@ -364,6 +371,7 @@ namespace Galnelin.Bodega
             catch (Devart.Data.PostgreSql.PgSqlException ex)
             {
                 System.Console.WriteLine(ex.Message);
+                AlertasSistema.Error(ex.Message);
             }
         }
 
