@@ -900,8 +900,7 @@ namespace Galnelin.Bodega
 				if (drdReader.Read())
 				{
 					// Fields are read by position, so this relies on the column order of
-					// comisionmecanicos. The reader is closed only on the path where a row is
-					// found.
+					// comisionmecanicos. The reader is closed whether or not a row is found.
 					numerodoc = drdReader.GetString(0);
 					numerofac= drdReader.GetString(1);
 					codmecanico = drdReader.GetString(2);
@@ -916,6 +915,7 @@ namespace Galnelin.Bodega
 
 				else
 				{
+					drdReader.Close();
 					return false;
 				}
 			}
