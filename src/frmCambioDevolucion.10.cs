@@ -147,8 +147,8 @@ namespace Galnelin.Bodega
 					e.Cancel = true;
 				}
 				this.txtDescuento.Text = cddcDetalle.CalcularDescuento().ToString();
-				// Row total here subtracts discount × quantity from CalcularTotal's result.
-				this.grdDetalleCambio.ActiveRow.Cells["total"].Value = cddTemporal.CalcularTotal() - (cddTemporal.Descuento * cddTemporal.Cantidad);
+				// Row total here is CalcularTotal's result, as in the price branch.
+				this.grdDetalleCambio.ActiveRow.Cells["total"].Value = cddTemporal.CalcularTotal();
 				ugcCell.Value = cddTemporal.Descuento;
 
 				//ACTUALIZAR SUBTOTAL
