@@ -112,7 +112,11 @@ namespace Galnelin.Bodega
                     
                     int fila1 = grDevuelve2.ActiveCell.Row.Index;
                     int transaccion = Convert.ToInt32(grDevuelve2.Rows[fila1].Cells["numerotransaccion"].Value);
-                    int cantidad = Convert.ToInt32(grDevuelve2.Rows[fila1].Cells["cantidad"].Text.Trim());
+                    int cantidad;
+                    if (!int.TryParse(grDevuelve2.Rows[fila1].Cells["cantidad"].Text.Trim(), out cantidad))
+                    {
+                        return;
+                    }
                     // The quantity check against the sale runs only when the line is found in the
                     // referenced document.
                     if(adet.RecuperarRegistro(transaccion, txtNumeroDocumentoRef.Text, sSucursal.NumSucursal))
@@ -124,7 +128,8 @@ namespace Galnelin.Bodega
                         }
                     }
                     //Validando que la cantidad de devolución sea multiplo de la Unidad de venta
-                    if (cantidad % Convert.ToInt32( grDevuelve2.Rows[fila1].Cells["unidad_venta"].Value ) > 0)
+                    int unidadVenta = Convert.ToInt32( grDevuelve2.Rows[fila1].Cells["unidad_venta"].Value );
+                    if (unidadVenta > 0 && cantidad % unidadVenta > 0)
                     {
                         AlertasSistema.Error("La cantidad no es un multiplo de la unidad de venta....");
                         return;
@@ -177,10 +182,14 @@ namespace Galnelin.Bodega
                         }
                         else //si es mayor eso dejará la cantidad de devolución 
                         {
-                            // An out-of-range quantity sets the record to the original sale
-                            // quantity, and no totals are recalculated in this branch.
+                            // An out-of-range quantity sets the record and the grid to the original
+                            // sale quantity, and the totals are recalculated.
                             CambioDevolucionDetalle cddd = (CambioDevolucionDetalle)cddcDevoluciones[fila1];
                             cddd.Cantidad = adet2.Cantidad;
+                            cddd.PrecioVenta = Convert.ToDecimal( grDevuelve2.Rows[fila1].Cells["precioventa"].Value );
+                            grDevuelve2.Rows[fila1].Cells["cantidad"].Value = cddd.Cantidad;
+                            grDevuelve2.Rows[fila1].Cells["total"].Value = cddd.CalcularTotal();
+                            CalcularTotales();
                         }
                     }
                     else
