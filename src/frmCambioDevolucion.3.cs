@@ -138,7 +138,7 @@ namespace Galnelin.Bodega
             }
             else if(e.Cell.Column.Key=="cantidad")
             {
-                if(Convert.ToInt32(e.Cell.Value)>0)
+                if(Convert.ToInt32(e.Cell.Value)>0 && Convert.ToDecimal(e.Cell.Row.Cells["unidad_venta"].Value)>0)
                 {
                     // Rounds a positive quantity up to the next whole multiple of the sale unit.
                     // With unidad_venta 6 and 8 typed, Ceiling(8/6) is 2, so the cell becomes 12;
@@ -315,9 +315,9 @@ namespace Galnelin.Bodega
 
                     vcDevol.EspecificacionVenta();
 
-                    // Assumes the grid has at least one row, and continues only if its first row
+                    // Continues only if the grid has at least one row and its first row
                     // has a transaction number.
-                    if(grdDetalleDevolucion.Rows[0].Cells["numerotransaccion"].Value.ToString().Trim()!="")
+                    if(grdDetalleDevolucion.Rows.Count > 0 && grdDetalleDevolucion.Rows[0].Cells["numerotransaccion"].Value.ToString().Trim()!="")
                     {
                         grdDetalleCambio.Focus();
                         
