@@ -102,14 +102,10 @@ namespace Galnelin.Bodega
         private void grdDetalleDevolucion_BeforeRowsDeleted(object sender, Infragistics.Win.UltraWinGrid.BeforeRowsDeletedEventArgs e)
         {
 
-            IEnumerator iEnum = e.Rows.GetEnumerator();
-            iEnum.MoveNext();
-
-            UltraGridRow uRow = (UltraGridRow)iEnum.Current;
-
-            // The index is read before the grid removes the row, so the same position is removed
-            // from cddcDevoluciones.
-            cddcDevoluciones.RemoveDetalle(uRow.Index);
+            // The indexes are read before the grid removes the rows, so the same positions are
+            // removed from cddcDevoluciones, highest index first so the lower ones stay valid.
+            foreach (UltraGridRow uRow in e.Rows.Cast<UltraGridRow>().OrderByDescending(r => r.Index))
+                cddcDevoluciones.RemoveDetalle(uRow.Index);
 
             CalcularTotales();
 
