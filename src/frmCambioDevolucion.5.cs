@@ -112,6 +112,7 @@ namespace Galnelin.Bodega {
                                                     decimal precioNuevoProducto = Math.Round(Convert.ToDecimal(pscSqlCommand.ExecuteScalar()) * (Decimal.One + (Convert.ToDecimal(objPromocionDetalleEncontrada.Porcentaje_Utilidad_Adicional_Producto_En_Liquidacion)) / Convert.ToDecimal(100)), 2);
                                                     grdDetalleCambio.AfterCellUpdate -= new CellEventHandler(this.grdDetalleCambio_AfterCellUpdate);
                                                     grdDetalleCambio.Rows[e.Cell.Row.Index].Cells["precioventa"].Value = precioNuevoProducto;
+                                                    cddDetalle.PrecioVenta = precioNuevoProducto;
                                                     // A line sold at liquidation price cannot take a
                                                     // manual discount, and promo_liquidacion marks it as
                                                     // such.
@@ -154,7 +155,7 @@ namespace Galnelin.Bodega {
             } else if (e.Cell.Column.Key.Equals("cantidad")) {
                 // Only positive quantities are checked. The 0 written when a line is reset never
                 // reaches the division by unidad_venta, which is also 0 for an unknown code.
-                if (Convert.ToInt32(e.Cell.Value) > 0) {
+                if (Convert.ToInt32(e.Cell.Value) > 0 && Convert.ToDecimal(e.Cell.Row.Cells["unidad_venta"].Value) != Decimal.Zero) {
                     // Quantity is rounded up to the next whole multiple of the sales unit.
                     // Example: unit 12, entered 15, ceil(15/12) = 2, so the cell becomes 24.
                     int temp = Convert.ToInt32(Math.Ceiling(Convert.ToDecimal(e.Cell.Value) / Convert.ToDecimal(e.Cell.Row.Cells["unidad_venta"].Value)));
@@ -203,6 +204,7 @@ namespace Galnelin.Bodega {
                             objBolsonProductoEnPromocion = new Core.Facturacion.Base.BolsonProductoEnPromocionV2(this.pscConnection, sSucursal.NumSucursal);
                             objBolsonProductoEnPromocion.CargarDetalleProductoPromocion();
                             Core.Facturacion.Base.BolsonProductoEnPromocionV2.ProductoConfiguracionPromocion ocProductoEnPromocion = objBolsonProductoEnPromocion.ProductoTienePromocion(codigoProducto.Trim());
+                            bool blnLiquidacionAplicada = false;
                             if ((ocProductoEnPromocion != null)) {
                                 foreach (Core.Facturacion.Base.PromocionV2 objPromocionDetalleEncontrada in ocProductoEnPromocion.PromocionesAsociadas) {
                                     switch (objPromocionDetalleEncontrada.Tipo_Promocion){
@@ -213,6 +215,8 @@ namespace Galnelin.Bodega {
                                             decimal precioNuevoProducto = Math.Round(Convert.ToDecimal(pscSqlCommand.ExecuteScalar()) * (Decimal.One + (Convert.ToDecimal(objPromocionDetalleEncontrada.Porcentaje_Utilidad_Adicional_Producto_En_Liquidacion)) / Convert.ToDecimal(100)), 2);
                                             grdDetalleCambio.AfterCellUpdate -= new CellEventHandler(this.grdDetalleCambio_AfterCellUpdate);
                                             grdDetalleCambio.Rows[e.Cell.Row.Index].Cells["precioventa"].Value = precioNuevoProducto;
+                                            cdd.PrecioVenta = precioNuevoProducto;
+                                            blnLiquidacionAplicada = true;
                                             grdDetalleCambio.Rows[e.Cell.Row.Index].Cells["precioventa"].Appearance.BackColor = Color.Red;
                                             grdDetalleCambio.Rows[e.Cell.Row.Index].Cells["precioventa"].Appearance.ForeColor = Color.White;
                                             grdDetalleCambio.Rows[e.Cell.Row.Index].Cells["precioventa"].Appearance.FontData.Bold = DefaultableBoolean.True;
@@ -227,6 +231,10 @@ namespace Galnelin.Bodega {
                                             break;
                                     }
                                 }
+                            }
+                            if (!blnLiquidacionAplicada) {
+                                cdd.PrecioVenta = Convert.ToDecimal(e.Cell.Value);
+                                e.Cell.Row.Cells["descuento"].Value = 0;
                             }
                         } else {
                             // A typed price is stored on the detail and any discount is reset to
