@@ -212,12 +212,21 @@ namespace Galnelin.Bodega
 
         private void grdDetalleCambio_BeforeRowsDeleted(object sender, BeforeRowsDeletedEventArgs e)
         {
-            // Only the first row in e.Rows is read, and its index keys the detail removal in
-            // cddcCambios.
+            // Every row in e.Rows is read, and their indexes key the detail removals in
+            // cddcCambios, highest index first.
             IEnumerator eMemberEnum = e.Rows.GetEnumerator();
-            eMemberEnum.MoveNext();
-            UltraGridRow urg = (UltraGridRow)eMemberEnum.Current;
-            this.cddcCambios.RemoveDetalle(urg.Index);
+            List<int> indices = new List<int>();
+            while (eMemberEnum.MoveNext())
+            {
+                UltraGridRow urg = (UltraGridRow)eMemberEnum.Current;
+                indices.Add(urg.Index);
+            }
+            indices.Sort();
+            indices.Reverse();
+            foreach (int indice in indices)
+            {
+                this.cddcCambios.RemoveDetalle(indice);
+            }
             // Net subtotal is exchanges minus returns, rounded to 2 places, e.g. 150.00 - 40.00 =
             // 110.00.
             decimal sub = Math.Round((this.cddcCambios.CalcularSubTotal() - this.cddcDevoluciones.CalcularSubTotal()), 2);
@@ -249,7 +258,7 @@ namespace Galnelin.Bodega
                 return;
             }
             
-            this.cddcDevoluciones.RemoveDetalle(e.Row.Index);
+            this.cddcCambios.RemoveDetalle(e.Row.Index);
             decimal sub = Math.Round((this.cddcCambios.CalcularSubTotal() - this.cddcDevoluciones.CalcularSubTotal()), 2);
             this.txtSubTotal.Text = sub.ToString();
             if (this.txtCuentaCredito.Text.Trim() == "")
