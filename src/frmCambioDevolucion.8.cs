@@ -94,10 +94,18 @@ namespace Galnelin.Bodega
                 fFactura_Nuevo.RTN_Cliente = cOpcionesFactura1.rtnCliente.Value.ToString();
             }
             Galnelin.Core.Factura f = new Factura(ref pscConnection);
-            // The reference number is always looked up as an invoice, whatever cbxTipoDocumentoRef
-            // shows. When no invoice has that number, fFactura.Origen_Facturacion keeps whatever
-            // value it already held, and line 110 copies that value.
-            bool existFactura = f.RecuperarRegistro(this.txtNumeroDocumentoRef.Text.ToString());
+            // The reference number is looked up as an invoice, or through the earlier exchange's
+            // NumeroFacturaOrigen when cbxTipoDocumentoRef does not show "Factura". When no invoice
+            // is found, fFactura.Origen_Facturacion keeps whatever
+            // value it already held, and the assignment to fFactura_Nuevo below copies that value.
+            string sNumeroFacturaRef = this.txtNumeroDocumentoRef.Text.ToString();
+            if (this.cbxTipoDocumentoRef.Text != "Factura")
+            {
+                CambioDevolucion pCambio = new CambioDevolucion(ref this.pscConnection);
+                pCambio.RecuperarRegistro(this.txtNumeroDocumentoRef.Text.Trim(), this.sSucursal.NumSucursal);
+                sNumeroFacturaRef = pCambio.NumeroFacturaOrigen;
+            }
+            bool existFactura = f.RecuperarRegistro(sNumeroFacturaRef);
             if (existFactura)
             {
                 // A linked work order decides the origin before the branch does. So an invoice
