@@ -525,7 +525,8 @@ namespace Galnelin.Bodega
 
                     // A zero quantity also keeps the cell active for both reference document
                     // types. For an invoice, the handler returns at once.
-                    if (Convert.ToInt32(this.grdDetalleDevolucion.ActiveCell.Text) == 0)
+                    int cantidad;
+                    if (!int.TryParse(this.grdDetalleDevolucion.ActiveCell.Text, out cantidad) || cantidad == 0)
                     {
                         if (this.cbxTipoDocumentoRef.Text == "Factura")
                         {
