@@ -237,6 +237,10 @@ namespace Galnelin.Bodega
 
 		private frmConsultaProducto frmConsultaProductos;
 
+		private frmConsultaProducto frmConsultaInicial;
+
+		private PgSqlConnection pscConexionConsultaInicial;
+
 		private string sUsuario;
 
 		private TipoAlerta TipoMensajeAMostrar;
@@ -262,6 +266,7 @@ namespace Galnelin.Bodega
 		    this.cmdRegistrar.Enabled = false;
 		    this.cmdCancelar.Enabled = false;
 		    this.pProducto = new Producto(this.pscConnection);
+		    this.LiberarConsultaInicial();
 		    // A second connection is opened for the lookup form, and frmConsultaProductos set in
 		    // LoadLegacyData is replaced here, this time with the price type.
 		    PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
@@ -293,6 +298,7 @@ namespace Galnelin.Bodega
 		        this.cmdRegistrar.Enabled = false;
 		        this.cmdCancelar.Enabled = false;
 		        this.pProducto = new Producto(this.pscConnection);
+		        this.LiberarConsultaInicial();
 		        PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
 		        pgSqlConnection.Password = this.pscConnection.Password;
 		        pgSqlConnection.Open();
@@ -350,6 +356,7 @@ namespace Galnelin.Bodega
 		    // Set after AgregarDevolucion, so a prefilled dialog ends with Cancel disabled
 		    // whatever that call did.
 		    this.cmdCancelar.Enabled = false;
+		    this.LiberarConsultaInicial();
 		    PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
 		    pgSqlConnection.Password = this.pscConnection.Password;
 		    pgSqlConnection.Open();
@@ -394,6 +401,7 @@ namespace Galnelin.Bodega
 		    }
 		    this.AgregarDevolucion(numerotransaccion, iCantidad, pCodigoProductoC, iCantidadC);
 		    this.cmdCancelar.Enabled = false;
+		    this.LiberarConsultaInicial();
 		    PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
 		    pgSqlConnection.Password = this.pscConnection.Password;
 		    pgSqlConnection.Open();
@@ -447,6 +455,7 @@ namespace Galnelin.Bodega
 		    // method match. Subscribing without removing would run both handlers.
 		    this.grdDetalleDevolucion.KeyDown -= new KeyEventHandler(this.grdDetalleDevolucion_KeyDown);
 		    this.grdDetalleDevolucion.KeyDown += new KeyEventHandler(this.grdDetalleDevolucion_KeyDownSpecial);
+		    this.LiberarConsultaInicial();
 		}
 
 		public frmCambioDevolucion(PgSqlConnection pConnection, string psSucursal, TipoFacturacion ptfTipo, string psUsuario, int iTipoDoc, string sNumeroDocumento, string pCodigoProducto, int iCantidad, UsersLogin pUserLoginActual)
@@ -493,6 +502,7 @@ namespace Galnelin.Bodega
 		    this.frmConsultaProductos = new frmConsultaProducto(pgSqlConnection, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
 		    this.grdDetalleDevolucion.KeyDown -= new KeyEventHandler(this.grdDetalleDevolucion_KeyDown);
 		    this.grdDetalleDevolucion.KeyDown += new KeyEventHandler(this.grdDetalleDevolucion_KeyDownSpecial);
+		    this.LiberarConsultaInicial();
 		}
 
 		private void AgregarDevolucion(int iNumeroTransaccion, int iCantidad)
@@ -576,6 +586,16 @@ namespace Galnelin.Bodega
 			pgSqlConnection.Password = this.pscConnection.Password;
 			pgSqlConnection.Open();
 			frmConsultaProductos = new frmConsultaProducto(pgSqlConnection, sSucursal.NumSucursal, tfTipo, this.UserActual);
+			this.frmConsultaInicial = frmConsultaProductos;
+			this.pscConexionConsultaInicial = pgSqlConnection;
+		}
+
+		private void LiberarConsultaInicial()
+		{
+			this.frmConsultaInicial.Dispose();
+			this.pscConexionConsultaInicial.Close();
+			this.frmConsultaInicial = null;
+			this.pscConexionConsultaInicial = null;
 		}
 
 		/// <summary>
