@@ -513,9 +513,9 @@ namespace Galnelin.Bodega
 				{
 					case DialogResult.Yes: 				
 				
-						// Both updates run as separate statements with no transaction; if the
-						// second one fails, invoices stay marked as not posted while
-						// exchange/return documents keep their flag.
+						// Both updates run in one transaction; if the second one fails, the
+						// first is rolled back so invoices and exchange/return documents keep
+						// their flags together.
 						PgSqlCommand cmd1 = new PgSqlCommand("update facturas set procesadocontablemente = :falso where numeropartida = :numero; ", psConnection);
 						cmd1.Parameters.Add("falso",PgSqlType.Boolean).Value=false;
 						// Reads the partida number from the text box at click time, not from the
@@ -528,8 +528,20 @@ namespace Galnelin.Bodega
 						cmd2.Parameters.Add("falso",PgSqlType.Boolean).Value=false;
 						cmd2.Parameters.Add("numero",PgSqlType.Int).Value=Convert.ToInt32(txtnumeropartida.Text);
 				
-						cmd1.ExecuteNonQuery();
-						cmd2.ExecuteNonQuery();
+						PgSqlTransaction trans = psConnection.BeginTransaction();
+						try
+						{
+							cmd1.Transaction = trans;
+							cmd2.Transaction = trans;
+							cmd1.ExecuteNonQuery();
+							cmd2.ExecuteNonQuery();
+							trans.Commit();
+						}
+						catch
+						{
+							trans.Rollback();
+							throw;
+						}
 
 						MessageBox.Show("Partida Actualizada Satisfactoriamente!!");
 						cmdDesconta.Enabled=false;
