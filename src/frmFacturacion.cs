@@ -1471,7 +1471,7 @@ namespace Galnelin.Bodega
             dtTemporal.Clear();
             try
             {
-                PgSqlDataReader pdrDataReader = cmdCommand.ExecuteReader();
+                using (PgSqlDataReader pdrDataReader = cmdCommand.ExecuteReader())
                 while (pdrDataReader.Read())
                 {
                     DataRow drRow;
