@@ -49,7 +49,7 @@ namespace Galnelin.Bodega
             InitializeComponent();
 
             sSucursal = pSucursal;
-            fecha = pFecha;
+            fecha = pFecha.AddDays(1);
             usingPool = true;
             cpPool = Galnelin.Core.ConnectionPool.InstanceOf(sConnectionString);
             pscConnection = cpPool.Open();
