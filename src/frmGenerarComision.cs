@@ -408,8 +408,9 @@ namespace Galnelin.Bodega
         // The voucher prints only when the invoice's balance on the credit account nets to zero
         // (sum of cargo minus credito). Example: cargo 500 and credito 500 give 0 and printing
         // proceeds; cargo 500 and credito 300 give 200 and the "not paid" alert is shown. A NULL
-        // sum from no matching movements converts to 0, so it also counts as paid.
-        if (Convert.ToInt32(psmCommand.ExecuteScalar()) == 0)
+        // sum from no matching movements counts as paid; the sum is compared exactly.
+        object saldo = psmCommand.ExecuteScalar();
+        if (saldo == null || saldo == DBNull.Value || Convert.ToDecimal(saldo) == 0)
         {
           if (this.txtNumeroFactura.Text.Trim() != "" || this.txtNumeroFactura2.Text.Trim() != "")
           {
@@ -521,16 +522,21 @@ namespace Galnelin.Bodega
       else
       { //SELECCIONO MODIFICAR
 
-        // The paid check runs on the number and mechanic as they currently stand in the boxes. If
-        // that pair has no row, ExecuteScalar yields null, which converts to false, so the update
-        // is still allowed.
+        // The paid check runs on the invoice number only, so a mechanic code changed in the box
+        // cannot hide a paid commission.
         if (!this.ComisionPagada(this.txtNumeroFactura2.Value.ToString().Trim(), this.txtCodMecanico.Text.Trim()))
         {
+          double dComision;
+          if (!Double.TryParse(this.txtComision.Text, out dComision))
+          {
+            System.Windows.Forms.MessageBox.Show("No ha Ingresado Datos");
+            return;
+          }
           // The update matches by invoice number only, so it rewrites every commission row of that
           // invoice. It also reassigns the mechanic to the code typed here.
           PgSqlCommand pcmQuery= new PgSqlCommand("update comisionmecanicos set comision = :dcomis, codigomecanico = :scodigomecanico where numerofactura = :numerofactura", pscConnection);
           pcmQuery.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = this.txtNumeroFactura2.Text;
-          pcmQuery.Parameters.Add("dcomis", PgSqlType.Numeric).Value = Convert.ToDouble(this.txtComision.Text);
+          pcmQuery.Parameters.Add("dcomis", PgSqlType.Numeric).Value = dComision;
           pcmQuery.Parameters.Add("scodigomecanico", PgSqlType.Char).Value=this.txtCodMecanico.Text;
 
           try
@@ -558,11 +564,9 @@ namespace Galnelin.Bodega
     private bool ComisionPagada(string NumeroFactura, string CodigoMecanico)
     {
       // Create Query.
-      PgSqlCommand psmCommand = new PgSqlCommand("select pagado from public.comisionmecanicos where numerofactura = :numerofactura and codigomecanico = :codigomecanico", this.pscConnection);
+      PgSqlCommand psmCommand = new PgSqlCommand("select pagado from public.comisionmecanicos where numerofactura = :numerofactura", this.pscConnection);
       // Add Parameter.
       psmCommand.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = NumeroFactura;
-      // Add Parameter.
-      psmCommand.Parameters.Add("codigomecanico", PgSqlType.VarChar).Value = CodigoMecanico;
       // A NULL "pagado" value or a missing row both read as not paid.
       return Convert.ToBoolean(psmCommand.ExecuteScalar());
     }
