@@ -508,7 +508,8 @@ namespace Galnelin.Bodega
 
 		private void frmIngresoMecanicos_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			this.pscConnection.Close();
+			// The connection is not closed here: a pooled one goes back to the pool in Dispose,
+			// and a caller-supplied one stays open for its owner.
 		}
 
 		private void frmIngresoMecanicos_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
@@ -641,8 +642,9 @@ namespace Galnelin.Bodega
  
 		private void txtCodigo_TextChanged(object sender, System.EventArgs e)
 		{
-			// Only an empty code disables the buttons here. A changed, non-empty code is checked
-			// again when the field loses focus.
+			// Any change disables Save until the code is checked again when the field loses
+			// focus. Only an empty code also disables Cancel.
+			this.cmdAdicionar.Enabled = false;
 			if (this.txtCodigo.Text.Trim() == "")
 			{
 				this.cmdAdicionar.Enabled = false;
