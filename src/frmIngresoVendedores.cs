@@ -760,9 +760,9 @@ namespace Galnelin.Bodega
         /// </summary>
         private void txtCodigoEmpleado_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // The salesperson name is cleared first, so an unresolved employee code leaves it
+            // The employee name is cleared first, so an unresolved employee code leaves it
             // empty.
-            txtNombre.Value = "";
+            txtNombreEmpleado.Value = "";
             if (txtCodigoEmpleado.Value != null && txtCodigoEmpleado.Value != DBNull.Value)
             {
                 Empleado empl = new Empleado(pscConnection);
