@@ -955,6 +955,7 @@ namespace Galnelin.Bodega
                     {
                         mTransaccion.Commit();
                         mMecanicoNuevo.Commit();
+                        LlenarComboBox();
                         cmdCancelar_Click(sender, e);
                     }
                     else
