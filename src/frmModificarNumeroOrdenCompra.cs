@@ -285,7 +285,7 @@ namespace Galnelin.Bodega
 			// The query runs a second time here, and only the first matching row is read.
 			mdrnumeroorden.Read();
 			txtNumeroTransaccionm.Value = mdrnumeroorden.GetInt32(0);
-			txtNumeroOrdenCompra.Value = mdrnumeroorden.GetString(1);
+			txtNumeroOrdenCompra.Value = mdrnumeroorden.IsDBNull(1) ? "" : mdrnumeroorden.GetString(1);
 			mdrnumeroorden.Close();
 			txtNumeroOrdenCompra.SelectAll();
 			txtNumeroOrdenCompra.Focus();
