@@ -172,7 +172,7 @@ namespace Galnelin.Bodega {
         /// then the PuedeAnular gate. Any failure returns before the supervisor is asked.
         /// </summary>
         private void cmdAnular_Click(object sender, System.EventArgs e) {
-            if (string.IsNullOrEmpty(cbxMotivo.Text)) {
+            if (string.IsNullOrEmpty(cbxMotivo.Text) || !(cbxMotivo.Value is int)) {
                     CajaDialogo.Error("Debe seleccionar un Motivo Valido!");
                 return;
             }
