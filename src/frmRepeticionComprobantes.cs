@@ -264,10 +264,12 @@ namespace Galnelin.Bodega
 		private void cmdVistaPreliminar_Click(object sender, System.EventArgs e)
 		{
 			
-			// In exchange/return mode the type is not read again, so iTipoFactura keeps the value
-			// from the last invoice lookup on this form.
+			// In exchange/return mode the invoice type is not read and the credit balance check
+			// does not apply.
 			if( ! rbxCambioDevolucion.Checked )
 				RecuperarTipoFactura();
+			else
+				iTipoFactura = 0;
 
 			// The balance lookups run before the empty-number check below, so an empty number
 			// still queries the database.
@@ -282,9 +284,9 @@ namespace Galnelin.Bodega
 				pscComando.Parameters.Add("numerodocumentoref", PgSqlType.Char).Value = txtNumeroFactura.Text;
 				pscComando.Parameters.Add("cuentacredito", PgSqlType.Char).Value = CuentaCredito;
 
-				// The sum is rounded to an int, so a balance that rounds to 0, such as 0.40,
-				// counts as paid.
-				if( Convert.ToInt32(pscComando.ExecuteScalar()) == 0 )
+				// The sum is compared exactly; no matching movements counts as a zero balance.
+				object saldo = pscComando.ExecuteScalar();
+				if( saldo == null || saldo == DBNull.Value || Convert.ToDecimal(saldo) == 0 )
 				{
 					if( txtNumeroFactura.Text.Trim() != "" )
 					{
