@@ -617,10 +617,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                     {
                                         uRow.Cells["permitir_cambio_precio"].Value = true;
                                         uRow.Cells["permitir_cambio_descuento"].Value = true;
-                                        // This writes only the grid cell; cdDetalle.Descuento
-                                        // keeps its earlier value, and ValidarDescuento below
-                                        // checks that value.
-                                        uRow.Cells["descuento"].Value = (cdDetalle.PrecioVenta * ((decimal)(objInfoDescuentoProducto[0]) / 100));
+                                        // The discount goes to the cell and to cdDetalle, so
+                                        // ValidarDescuento below checks the discount the row carries.
+                                        uRow.Cells["descuento"].Value = cdDetalle.Descuento = (cdDetalle.PrecioVenta * ((decimal)(objInfoDescuentoProducto[0]) / 100));
                                         uRow.Cells["porcentaje_descuento_obligatorio"].Value = (decimal)(objInfoDescuentoProducto[0]);
                                     }
                                 }
@@ -652,7 +651,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                     {
                                         uRow.Cells["permitir_cambio_precio"].Value = true;
                                         uRow.Cells["permitir_cambio_descuento"].Value = true;
-                                        uRow.Cells["descuento"].Value = (cdDetalle.PrecioVenta * ((decimal)(objInfoDescuentoProducto[0]) / 100));
+                                        uRow.Cells["descuento"].Value = cdDetalle.Descuento = (cdDetalle.PrecioVenta * ((decimal)(objInfoDescuentoProducto[0]) / 100));
                                         uRow.Cells["porcentaje_descuento_obligatorio"].Value = (decimal)(objInfoDescuentoProducto[0]);
                                     }
                                 }
