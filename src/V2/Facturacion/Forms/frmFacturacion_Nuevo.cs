@@ -465,6 +465,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             orden = true;
             cpPool = ConnectionPool.InstanceOf(pConnectionString);
             pscConnection = cpPool.Open();
+            this.cEncabezadoFactura2.PGConexion = this.pscConnection;
             soSucursal = new Sucursal(pscConnection);
             if (!soSucursal.RecuperarRegistro(sSucursal))
             {

@@ -50,6 +50,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             // this must run before Sucursal and Utilitarios are built.
             this.cpPool = ConnectionPool.InstanceOf(pConnectionString);
             pscConnection = cpPool.Open();
+            this.cEncabezadoFactura2.PGConexion = this.pscConnection;
 
             this.soSucursal = new Sucursal(pscConnection);
             // A branch that cannot be read only raises an alert. Construction carries on with
@@ -212,6 +213,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
             this.cpPool = ConnectionPool.InstanceOf(pConnectionString);
             pscConnection = cpPool.Open();
+            this.cEncabezadoFactura2.PGConexion = this.pscConnection;
 
             this.soSucursal = new Sucursal(pscConnection);
             if (!this.soSucursal.RecuperarRegistro(sSucursal))
@@ -371,6 +373,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
             this.cpPool = ConnectionPool.InstanceOf(pConnectionString);
             pscConnection = cpPool.Open();
+            this.cEncabezadoFactura2.PGConexion = this.pscConnection;
 
             this.soSucursal = new Sucursal(pscConnection);
             if (!this.soSucursal.RecuperarRegistro(sSucursal))

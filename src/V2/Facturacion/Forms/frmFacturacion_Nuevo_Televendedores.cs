@@ -459,6 +459,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
             //Creo una nueva conexion.
             this.pscConnection = this.cpPool.Open();
+            this.cEncabezadoFactura2.PGConexion = this.pscConnection;
 
             this.soSucursal = new Sucursal(this.pscConnection);
             if (!this.soSucursal.RecuperarRegistro(sSucursal))
