@@ -178,6 +178,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             else if (Convert.ToInt32(cOpcionesFactura1.txtClienteExpertoID.Value) != form_Cliente_Experto.ClienteID_Encontrado)
                             {
                                 cOpcionesFactura1.txtClienteExpertoID.Value = form_Cliente_Experto.ClienteID_Encontrado;
+                                this.cDetalleFactura1.ClienteExperto = form_Cliente_Experto.ClienteID_Encontrado;
                                 frmBrowser_facturacion browser = new frmBrowser_facturacion
                                 {
                                     Sucursal = soSucursal.NumSucursal,
@@ -259,9 +260,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 int iElemento = 0;
                 foreach (UltraGridRow row in cDetalleFactura1.grdDetalle.Rows)
                 {
+                    iElemento += 1;
                     if (row.Cells["codigoproducto"].Value != DBNull.Value)
                     {
-                        iElemento += 1;
                         dsCotizadorRapido1.cotizacionoriginal.AddcotizacionoriginalRow(
                             iElemento,
                             row.Cells["codigoproducto"].Value.ToString().Trim(),
@@ -477,10 +478,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     pscComando.Parameters.Add("iordentrabajoid", PgSqlType.Int).Value = this.iOrdenTrabajoId;
                     pscComando.Parameters.Add("cnumerocotizacion", PgSqlType.VarChar).Value = this.NumeroCotizacion;
                     pscComando.Parameters.Add("csucursal", PgSqlType.Char).Value = this.soSucursal.NumSucursal;
+                    PgSqlTransaction pgTransaccion = null;
                     try
                     {
 
-                        PgSqlTransaction pgTransaccion = pscConnection.BeginTransaction();
+                        pgTransaccion = pscConnection.BeginTransaction();
                         if (Convert.ToInt32(pscComando.ExecuteScalar()) < 0)
                         {
                             pgTransaccion.Rollback();
@@ -499,6 +501,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             {
                                 pgTransaccion.Rollback();
                                 AlertasSistema.Error("Existe uno o mas errores en los datos ingresados, en este momento no se puede cotizar.\n" + ex.Message);
+                                bModificar = false;
                                 return;
                             }
 
@@ -511,6 +514,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                     pgTransaccion.Commit();
                                     oCotizacion.Commit();
                                     oCotizacion.Detalle.Commit();
+                                    MessageBox.Show("Se Han Realizado Las Modificaciones con Exito");
                                     Clear();
                                     if (!esOrdenTrabajo)
                                         if (AlertasSistema.Question("Se ha creado la cotizacion No. " + oCotizacion.NumeroCotizacion + ", Desea imprimirla ahora?") == DialogResult.Yes)
@@ -540,11 +544,13 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                 pgTransaccion.Rollback();
                                 AlertasSistema.Error("Error en la operación.\n" + ex.Message);
                             }
-                            MessageBox.Show("Se Han Realizado Las Modificaciones con Exito");
                         }
                     }
-                    catch (ConstraintException)
+                    catch (ConstraintException EC)
                     {
+                        if (pgTransaccion != null && pgTransaccion.Connection != null)
+                            pgTransaccion.Rollback();
+                        AlertasSistema.Error("Error en la operación.\n" + EC.Message);
                     }
                 }
                 bModificar = false;
