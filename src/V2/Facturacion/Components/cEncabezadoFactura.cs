@@ -680,6 +680,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                 cmbFormaPago.Text = "";
                 cmbTipoPago.Text = "";
                 chkFacturarANombreDelDueño.Checked = false;
+                CodigoEmisorExtraF = 0;
+                TasaInteresExtraF = 0;
+                NumMeses = 0;
                 // Fresh objects keep nothing from the previous customer in the next invoice.
                 cliente = new Galnelin.Core.Cliente(psConnection);
                 clientecredito = new Galnelin.Core.ClienteCredito(psConnection);
