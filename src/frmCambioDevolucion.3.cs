@@ -203,8 +203,8 @@ namespace Galnelin.Bodega
                     if(_fd2!=null)
                     {
                         // Only a quantity from 0 up to the sold quantity is copied into the
-                        // detail. Anything else resets the detail to the full sold quantity, and
-                        // the grid cell is not touched.
+                        // detail. Anything else is rewritten in the cell as the full sold
+                        // quantity, whose pass through this handler stores it on the detail.
                         if((int)e.Cell.Value<=_fd2.Cantidad && (int)e.Cell.Value>=0)
                         {
                             //Editar valores del detalle
@@ -221,7 +221,7 @@ namespace Galnelin.Bodega
                         }
                         else
                         {
-                            ((CambioDevolucionDetalle)cddcDevoluciones[e.Cell.Row.Index]).Cantidad=_fd2.Cantidad;
+                            e.Cell.Value=_fd2.Cantidad;
                         }
                     }
                 }
@@ -258,7 +258,7 @@ namespace Galnelin.Bodega
                         }
                         else
                         {
-                            ((CambioDevolucionDetalle)cddcDevoluciones[e.Cell.Row.Index]).Cantidad=_cdd2.Cantidad;
+                            e.Cell.Value=_cdd2.Cantidad;
                         }
                     }
                     else
@@ -354,7 +354,7 @@ namespace Galnelin.Bodega
                     if(cbxTipoDocumentoRef.Text=="Factura")
                     {
                         //Verificar campos llenos
-                        if(grdDetalleDevolucion.Rows[grdDetalleDevolucion.ActiveCell.Row.Index].Cells["codigoproducto"].Value.ToString().Trim()!="" && grdDetalleDevolucion.Rows[grdDetalleDevolucion.ActiveCell.Row.Index].Cells["descripcion"].Value.ToString().Trim()!="" && Convert.ToInt32(grdDetalleDevolucion.ActiveCell.Text)!=0 && VerificarCantidad() == true)
+                        if(grdDetalleDevolucion.Rows[grdDetalleDevolucion.ActiveCell.Row.Index].Cells["codigoproducto"].Value.ToString().Trim()!="" && grdDetalleDevolucion.Rows[grdDetalleDevolucion.ActiveCell.Row.Index].Cells["descripcion"].Value.ToString().Trim()!="" && int.TryParse(grdDetalleDevolucion.ActiveCell.Text, out int iCantidadTecleada) && iCantidadTecleada!=0 && VerificarCantidad() == true)
                         {
                             grdDetalleDevolucion.DisplayLayout.Bands[0].AddNew();
                         }
@@ -378,7 +378,7 @@ namespace Galnelin.Bodega
                     else
                     {
                         //Verificar campos llenos
-                        if(grdDetalleDevolucion.Rows[grdDetalleDevolucion.ActiveCell.Row.Index].Cells["codigoproducto"].Value.ToString().Trim()!="" && grdDetalleDevolucion.Rows[grdDetalleDevolucion.ActiveCell.Row.Index].Cells["descripcion"].Value.ToString().Trim()!="" && Convert.ToInt32(grdDetalleDevolucion.ActiveCell.Text)!=0 && VerificarCantidad() == true)
+                        if(grdDetalleDevolucion.Rows[grdDetalleDevolucion.ActiveCell.Row.Index].Cells["codigoproducto"].Value.ToString().Trim()!="" && grdDetalleDevolucion.Rows[grdDetalleDevolucion.ActiveCell.Row.Index].Cells["descripcion"].Value.ToString().Trim()!="" && int.TryParse(grdDetalleDevolucion.ActiveCell.Text, out int iCantidadTecleada) && iCantidadTecleada!=0 && VerificarCantidad() == true)
                         {
                             grdDetalleDevolucion.DisplayLayout.Bands[0].AddNew();
                         }
@@ -410,7 +410,7 @@ namespace Galnelin.Bodega
             // handling still runs afterwards.
             if((ModifierKeys&Keys.Control)==Keys.Control)
             {
-                if (e.KeyCode == Keys.Return && grdDetalleDevolucion.Rows[0].Cells["numerotransaccion"].Value.ToString().Trim() != "")
+                if (e.KeyCode == Keys.Return && grdDetalleDevolucion.Rows.Count > 0 && grdDetalleDevolucion.Rows[0].Cells["numerotransaccion"].Value.ToString().Trim() != "")
                 {
                     grdDetalleCambio.Focus();
                     

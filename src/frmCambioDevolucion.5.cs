@@ -71,6 +71,7 @@ namespace Galnelin.Bodega {
                             // descuento to 0 and run the liquidation lookup a second time.
                             grdDetalleCambio.AfterCellUpdate -= new CellEventHandler(this.grdDetalleCambio_AfterCellUpdate);
                             grdDetalleCambio.Rows[e.Cell.Row.Index].Cells["precioventa"].Value = precioSistema;
+                            cddDetalle.PrecioVenta = precioSistema;
                             grdDetalleCambio.AfterCellUpdate += new CellEventHandler(this.grdDetalleCambio_AfterCellUpdate);
                             //----------------- Verificar si el producto está en promoción de liquidación --------------------
                             string codigoProducto = grdDetalleCambio.Rows[e.Cell.Row.Index].Cells["codigoproducto"].Value.ToString();
