@@ -493,9 +493,8 @@ namespace Galnelin.Bodega
 			// A null CuentaCredito means the invoice has no customer movements (not a credit
 			// sale), so the balance counts as zero and saving proceeds. The sum of cargo minus
 			// credito is the outstanding balance; any nonzero result, e.g. 500 charged and 300
-			// credited giving 200, blocks the save. Convert.ToInt32 rounds to the nearest integer,
-			// so a balance under half a unit reads as zero.
-			int Pagado= CuentaCredito == null ? 0 : Convert.ToInt32(pscBuscarMovimientos.ExecuteScalar());
+			// credited giving 200, blocks the save; the balance is compared exactly.
+			decimal Pagado= CuentaCredito == null ? 0 : Convert.ToDecimal(pscBuscarMovimientos.ExecuteScalar());
 			if (Pagado == 0)
 			{
 				// The database transaction and the cmMecanico commit or rollback are paired in
