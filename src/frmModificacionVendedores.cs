@@ -1437,6 +1437,7 @@ namespace Galnelin.Bodega
                         vTransaccion.Commit();
                         vVendedor.Commit();
                         CajaDialogo.Information("Vendedor Registrado Satisfactoriamente");
+                        CargarComboVendedores("", chkMostrarInactivos.Checked);
                         // Resetting the form returns it to the empty state, with every action
                         // button disabled until a code is entered again.
                         cmdCancelar_Click(sender, e);
