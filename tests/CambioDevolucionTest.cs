@@ -161,6 +161,8 @@ namespace Galnelin.Bodega.Tests
 				Assert.Equal("20.00", Convert.ToString(r.Cells["descuento"].Value));
 				Porcentaje(p, r, "15");
 				Assert.Equal("30.00 170.00 195.50", Convert.ToDecimal(r.Cells["descuento"].Value).ToString("0.00") + " " + r.Cells["subtotal"].Value + " " + Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1").Total);
+				Porcentaje(p, r, "10");
+				Assert.Equal("20.00 180.00 207.00", Convert.ToDecimal(r.Cells["descuento"].Value).ToString("0.00") + " " + r.Cells["subtotal"].Value + " " + Pantallas.Control<cDetalleFactura>(f, "cDetalleFactura1").Total);
 			}
 		}
 
@@ -434,14 +436,27 @@ namespace Galnelin.Bodega.Tests
 					Pantallas.Evento(g.EditingControl, "KeyDown", new KeyEventArgs(Keys.Return));
 					g.PerformAction(UltraGridAction.ExitEditMode);
 				});
+				Func<string> Lineas = () => string.Join(";", g.Rows.Cast<UltraGridRow>().Where(x => Convert.ToString(x.Cells["codigoproducto"].Value) != "").Select(x =>
+					x.Cells["codigoproducto"].Value + " " + x.Cells["tipo"].Value + " " + x.Cells["cantidad"].Value + " " + Convert.ToDecimal(x.Cells["precioventa"].Value).ToString("0.00") + " " +
+					x.Cells["promo_lote_id"].Value).OrderBy(x => x)) + "|" + cDetalle.Total;
 				Teclear(g.Rows.TemplateAddRow.Cells["codigoproducto"], "T7-LOT");
 				Teclear(g.Rows[0].Cells["cantidad"], "7");
-				Assert.Equal("T7-LOT C 6 45.00 " + iLote + ";T7-LOT N 1 50.00 " + iLote + "|368.00", string.Join(";", g.Rows.Cast<UltraGridRow>().Where(x => Convert.ToString(x.Cells["codigoproducto"].Value) != "").Select(x =>
-					x.Cells["codigoproducto"].Value + " " + x.Cells["tipo"].Value + " " + x.Cells["cantidad"].Value + " " + Convert.ToDecimal(x.Cells["precioventa"].Value).ToString("0.00") + " " +
-					x.Cells["promo_lote_id"].Value).OrderBy(x => x)) + "|" + cDetalle.Total);
+				Assert.Equal("T7-LOT C 6 45.00 " + iLote + ";T7-LOT N 1 50.00 " + iLote + "|368.00", Lineas());
 				g.Rows[0].Activate();
 				p.Responder(() => Pantallas.Evento(g, "KeyDown", new KeyEventArgs(Keys.Delete)));
 				Assert.Equal("0 0.00", g.Rows.Cast<UltraGridRow>().Count(x => Convert.ToString(x.Cells["codigoproducto"].Value) != "") + " " + cDetalle.Total);
+				Teclear(g.Rows.TemplateAddRow.Cells["codigoproducto"], "T7-LOT");
+				Teclear(g.Rows[0].Cells["cantidad"], "1");
+				Teclear(g.Rows.TemplateAddRow.Cells["codigoproducto"], "T7-LOT");
+				Teclear(g.Rows[1].Cells["cantidad"], "3");
+				Assert.Equal("T7-LOT N 1 50.00 " + iLote + ";T7-LOT N 3 45.00 " + iLote + "|212.75", Lineas());
+				g.Rows[0].Activate();
+				p.Responder(() => Pantallas.Evento(g, "KeyDown", new KeyEventArgs(Keys.Delete)));
+				Pantallas.Escalar("update lealtad.promocion_compre_multiplo_x_a_y_descuento set excluyente = false where promo_por_lote_id = :p0", iLote);
+				Teclear(g.Rows.TemplateAddRow.Cells["codigoproducto"], "T7-LOT");
+				Teclear(g.Rows[0].Cells["cantidad"], "7");
+				Teclear(g.Rows.Cast<UltraGridRow>().Single(x => Convert.ToString(x.Cells["tipo"].Value) == "N").Cells["cantidad"], "8");
+				Assert.Equal("T7-LOT C 6 45.00 " + iLote + ";T7-LOT N 2 50.00 " + iLote + "|425.50", Lineas());
 			}
 		}
 
