@@ -72,6 +72,8 @@ namespace Galnelin.Bodega.Tests
 		{
 			Factura("4002", 1, "15");
 			Factura("4003");
+			Pantallas.Escalar("insert into mecanicos (codigomecanico, nombre, fechaingreso, fechanacimiento, codigociudad, nombretaller) " +
+				"values ('802', 'Juan Mecánico', now(), '1985-01-01', '01', 'Taller Juan') on conflict do nothing");
 			using (Pantallas p = new Pantallas())
 			{
 				frmGenerarComision f = p.Abrir<frmGenerarComision>("Comisiones", "Generar o Modificar Comisión");
@@ -93,9 +95,10 @@ namespace Galnelin.Bodega.Tests
 				Pantallas.Escalar("update comisionmecanicos set pagado = true where numerofactura = '4002'");
 				txtNumeroFactura2.Text = "4002";
 				Pantallas.Evento(txtNumeroFactura2, "KeyDown", new KeyEventArgs(Keys.Return));
+				Pantallas.Control<TextBox>(f, "txtCodMecanico").Text = "802";
 				txtComision.Text = "30";
 				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdGenerar").PerformClick());
-				Assert.Equal("18.00", Pantallas.Escalar("select comision::text from comisionmecanicos where numerofactura = '4002'"));
+				Assert.Equal("801|18.00", Pantallas.Escalar("select codigomecanico || '|' || comision from comisionmecanicos where numerofactura = '4002'"));
 				Assert.Equal(new[] { "No ha Ingresado Datos", "Esta Factura No tiene Comisión", "Se ha Realizado la Modificación con Exito!", "ya fue pagada" },
 					p.Mensajes.Select(m => m.Contains("ya fue pagada") ? "ya fue pagada" : m.Split('|').First(t => t.Length > 3)));
 			}
@@ -126,6 +129,7 @@ namespace Galnelin.Bodega.Tests
 			Pantallas.Escalar("delete from comisionmecanicos where numerofactura = 'CD4005'; delete from cambiosdevoluciones where numerodocumento = '4005'; " +
 				"insert into cambiosdevoluciones (numerodocumento, sucursal, numerodocumentoref) values ('4005', '01', '4005'); " +
 				"insert into comisionmecanicos (numerofactura, codigomecanico, comision, sucursal) values ('CD4005', '801', -5, '01')");
+			Factura("4009", 1, "20");
 			using (Pantallas p = new Pantallas())
 			{
 				frmAnulacionComision f = p.Abrir<frmAnulacionComision>("Comisiones", "Anular Comisión");
@@ -133,8 +137,10 @@ namespace Galnelin.Bodega.Tests
 				txtNumero.Text = "4005";
 				Pantallas.Evento(txtNumero, "KeyDown", new KeyEventArgs(Keys.Return));
 				Assert.Contains("Pedro Mecánico", Paginas(f, "vPreview"));
+				txtNumero.Text = "4009";
 				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdAnular").PerformClick());
 				Assert.Equal("true|false|1800", Pantallas.Escalar("select nula || '|' || pagado || '|' || extract(year from fecha) from comisionmecanicos where numerofactura = '4005'"));
+				Assert.Equal(false, Pantallas.Escalar("select nula from comisionmecanicos where numerofactura = '4009'"));
 				txtNumero.Text = "4005";
 				p.Responder(() => Pantallas.Evento(txtNumero, "KeyDown", new KeyEventArgs(Keys.Return)));
 				Assert.Contains("Esta comision ya fue anulada!", p.Mensajes.Last());
@@ -195,9 +201,15 @@ namespace Galnelin.Bodega.Tests
 		public void RepetirComprobanteMuestraElDeLaFacturaYLoImprimeEnUnArchivo()
 		{
 			Factura("4007", 1, "20");
+			Factura("4010", 2, "20");
+			Pantallas.Escalar("insert into movimientosclientes (sucursal, numerodocumentoref, cuentacredito, cargo, credito) values ('01', '4010', 'CR01', 345, 344.60)");
 			using (Pantallas p = new Pantallas())
 			{
 				frmRepeticionComprobantes f = p.Abrir<frmRepeticionComprobantes>("Comisiones", "Repetir Comprobante de Comisión");
+				Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroFactura").Text = "4010";
+				p.Responder(() => Pantallas.Tecla(f, Keys.F11));
+				Assert.Contains("La Factura Ingresada es al crédito y no ha sido cancelada", p.Mensajes.Single());
+				Assert.Empty(p.Principal.MdiChildren.OfType<frmReporteador>());
 				Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroFactura").Text = "4007";
 				Pantallas.Tecla(f, Keys.F11);
 				frmReporteador fr = p.Principal.MdiChildren.OfType<frmReporteador>().Single();
