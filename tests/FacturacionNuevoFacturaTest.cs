@@ -246,6 +246,8 @@ namespace Galnelin.Bodega.Tests
 			{
 				frmFacturacion_Nuevo f = Abrir(p, "Ana López", 1);
 				Linea(p, f, "ACE-003", 1);
+				UltraGridRow r = f.cDetalleFactura1.grdDetalle.Rows.TemplateAddRow;
+				p.Responder(() => { r.Activate(); r.Cells["codigoproducto"].Activate(); });
 				frmConfirmacionFacturaMostrador fConfirmacion = null;
 				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
 					En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdExtraFinanciamiento").PerformClick()),
@@ -266,6 +268,14 @@ namespace Galnelin.Bodega.Tests
 				string sFactura = p.Mensajes.Last().Split('|')[0].Replace("Se ha creado la Factura No. ", "");
 				Assert.Equal("1|4|71|12|Ana López|598.00", Pantallas.Escalar("select tipofactura || '|' || formapago || '|' || codigoemisor_extrafinanciamiento || " +
 					"'|' || meses_extrafinanciamiento || '|' || nombrecliente || '|' || total from facturas where numerofactura = :p0", sFactura));
+
+				cEncabezadoFactura cEncabezado = Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2");
+				FacturacionNuevoTest.Nombre(p, cEncabezado, "Ana López");
+				cEncabezado.cmbFormaPago.Value = 1;
+				Linea(p, f, "ACE-003", 1);
+				sFactura = FacturarContado(p, f);
+				Assert.Equal("1|0|0", Pantallas.Escalar("select formapago || '|' || codigoemisor_extrafinanciamiento || '|' || meses_extrafinanciamiento " +
+					"from facturas where numerofactura = :p0", sFactura));
 				Cerrar(p, f);
 			}
 		}
@@ -279,8 +289,12 @@ namespace Galnelin.Bodega.Tests
 				"delete from movimientosclientes where cuentacredito = 'CR-2081'; insert into movimientosclientes (sucursal, numerodocumento, " +
 				"numerodocumentoref, tipodocumento, cuentacredito, cargo, numeroorden, fecha, fechavencimiento) values ('01', 'T81', 'T81', 'FACT', 'CR-2081', 50, " +
 				"'OC-80', now(), now() + interval '30 days')");
+			Cuenta("2091", "TALLER SIN MOVIMIENTOS", 100);
 			using (Pantallas p = new Pantallas())
 			{
+				Assert.Null(FacturarCredito(p, "TALLER SIN MOVIMIENTOS", "OC-91", "FIL-001", 1));
+				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where cuentacredito = 'CR-2091'"));
+
 				frmFacturacion_Nuevo f = Abrir(p, "FERRETERIA EL PINO");
 				Pantallas.Control<cEncabezadoFactura>(f, "cEncabezadoFactura2").txtOrdenCompra.Text = "OC-81";
 				Linea(p, f, "FIL-001", 1);
@@ -426,6 +440,12 @@ namespace Galnelin.Bodega.Tests
 				Pantallas.Control<cOpcionesFactura>(f, "cOpcionesFactura1").txtCodigoVendedor.Text = "01-01";
 				FacturarContado(p, f);
 				Assert.Equal("Una factura de más de 10,000.00 necesita el nombre y la identificación del cliente.", Mensajes(p).Last());
+
+				FacturacionNuevoTest.Teclear(p, f.cDetalleFactura1.grdDetalle.Rows.TemplateAddRow.Cells["codigoproducto"], "FIL-001");
+				Linea(p, f, "BUJ-002", 1);
+				FacturarContado(p, f);
+				Assert.Equal("En este momento no puede Cotizar o Facturar hacen falta algunos datos importantes:\nLa cantidad de un producto en el detalle de la factura " +
+					"no puede estar en cero.\n", Mensajes(p).Last());
 				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where nombrecliente = 'Marco Paz'"));
 				Cerrar(p, f);
 			}
@@ -492,6 +512,13 @@ namespace Galnelin.Bodega.Tests
 				Assert.Empty(p.Mensajes);
 				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where nombrecliente = 'Elena Cruz'"));
 				Assert.Equal(1, f.cDetalleFactura1.grdDetalle.Rows.Count);
+
+				Dialogos(() => p.Responder(() => Pantallas.Tecla(f, Keys.F9), DialogResult.Yes, DialogResult.Yes),
+					En<frmOpcionesPreviasFormaPagoFacturacion>(d => Pantallas.Control<Button>(d, "cmdExtraFinanciamiento").PerformClick()),
+					En<frmCambiarFormaPago>(d => d.Close()),
+					En<frmConfirmacionFacturaMostrador>(d => Pantallas.Tecla(d, Keys.F8)));
+				Assert.Equal("1|BUJ-002 3.00", Pantallas.Escalar("select f.formapago || '|' || d.codigoproducto || ' ' || d.cantidad from facturas f " +
+					"join facturasdetalle d using (numerofactura, sucursal) where f.nombrecliente = 'Elena Cruz'"));
 				Cerrar(p, f);
 			}
 		}
