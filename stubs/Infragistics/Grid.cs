@@ -652,10 +652,10 @@ namespace Infragistics.Win.UltraWinGrid
 		/// </summary>
 		private bool Activar(DataGridViewCell celda)
 		{
-			if (this.CurrentCell != null && this.BeforeCellDeactivate != null && this.eventManager.AllEventsEnabled && this.Celda(this.CurrentCell.RowIndex, this.CurrentCell.ColumnIndex) != null)
+			if (this.CurrentCell != null && this.BeforeCellDeactivate != null && !this.desactivada && this.eventManager.AllEventsEnabled && this.Celda(this.CurrentCell.RowIndex, this.CurrentCell.ColumnIndex) != null)
 			{
 				CancelEventArgs salida = new CancelEventArgs();
-				this.BeforeCellDeactivate(this, salida);
+				this.Desactivar(salida);
 				if (salida.Cancel)
 				{
 					return false;
@@ -1081,7 +1081,23 @@ namespace Infragistics.Win.UltraWinGrid
 			base.OnCellLeave(e);
 			if (this.BeforeCellDeactivate != null && !this.enlazando && !this.desactivada && this.eventManager.AllEventsEnabled && this.Celda(e.RowIndex, e.ColumnIndex) != null)
 			{
-				this.BeforeCellDeactivate(this, new CancelEventArgs());
+				this.Desactivar(new CancelEventArgs());
+			}
+		}
+
+		/// <summary>
+		/// Raises BeforeCellDeactivate; a handler that moves the active cell raises it no second time.
+		/// </summary>
+		private void Desactivar(CancelEventArgs e)
+		{
+			this.desactivada = true;
+			try
+			{
+				this.BeforeCellDeactivate(this, e);
+			}
+			finally
+			{
+				this.desactivada = false;
 			}
 		}
 
