@@ -446,6 +446,10 @@ namespace Galnelin.Bodega.Tests
 				FacturarContado(p, f);
 				Assert.Equal("En este momento no puede Cotizar o Facturar hacen falta algunos datos importantes:\nLa cantidad de un producto en el detalle de la factura " +
 					"no puede estar en cero.\n", Mensajes(p).Last());
+				UltraGridRow rCero = f.cDetalleFactura1.grdDetalle.Rows.Cast<UltraGridRow>().First(x => Convert.ToString(x.Cells["codigoproducto"].Value) == "FIL-001");
+				FacturacionNuevoTest.Teclear(p, rCero.Cells["cantidad"], "1");
+				FacturarContado(p, f);
+				Assert.Equal("Una factura de más de 10,000.00 necesita el nombre y la identificación del cliente.", Mensajes(p).Last());
 				Assert.Equal(0L, Pantallas.Escalar("select count(*) from facturas where nombrecliente = 'Marco Paz'"));
 				Cerrar(p, f);
 			}
