@@ -6,7 +6,7 @@ insert into sucursales (numsucursal, descripcion, codigociudad) values ('01', 'S
 -- The start user's authorization levels in the branch: 15 annuls mechanic commissions.
 insert into autorizaciones_sistema (username, sucursal, nivelautorizacion) values ('0001', '01', 15);
 
--- The start user's employee row and the salesperson categories (issue 3).
+-- The start user's employee row and the salesperson categories.
 insert into planilla.empleados (codigoempleado, primernombre, primerapellido, sucursal) values ('0001', 'Administrador', 'Sistema', '01');
 insert into planilla.categorias_vendedores (descripcion) values ('Asesor Junior'), ('Asesor'), ('Asesor Senior');
 
