@@ -77,7 +77,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
     {
         private void cmdFacturar_Click(object sender, EventArgs e)
         {
-            int num = (int)cEncabezadoFactura2.cmbFormaPago.Value;
+            int iFormaPago = (int)cEncabezadoFactura2.cmbFormaPago.Value;
             if (pscConnection.State != ConnectionState.Open)
                 pscConnection.Open();
             Pro_Es_Factura_CCP = false;
@@ -90,7 +90,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             // Payment methods 5 and 6 are short-term credit (CCP). This requires the branch to
             // allow CCP, the current seller to be enabled as guarantor, and an expert customer
             // card to have been swiped.
-            if (num == 5 || num == 6)
+            if (iFormaPago == 5 || iFormaPago == 6)
             {
                 if (Pro_SucursalFacturaCCP)
                 {
@@ -104,14 +104,14 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             if (total > Pro_Monto_Disponible_Vendedor)
                             {
                                 CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "No se puede facturar por Credito Corto Plazo. El aval no tiene el suficiente crédito para realizar la transacción, intente con otra forma de pago. ", CajaDialogo.BotonesDialogo.Aceptar);
-                                cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
-                                cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                                cEncabezadoFactura2.cmbTipoPago.Value = 1;
+                                cEncabezadoFactura2.cmbFormaPago.Value = iFormaPago;
                                 return;
                             }
                             // Set before the remaining checks so later steps know this is a CCP
                             // invoice. It is reset at the start of every click.
                             Pro_Es_Factura_CCP = true;
-                            ValidacionCreacionCuentaCreditoExperto(num);
+                            ValidacionCreacionCuentaCreditoExperto(iFormaPago);
                             cOpcionesFactura1.txtCodigoVendedor.Text = Pro_CodigoVendedor;
                             // Past-due balances are checked on the trimmed CCP account. Any amount
                             // past due blocks the sale and is shown in the message in currency
@@ -120,8 +120,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             if (Pro_TieneSaldoVencido)
                             {
                                 CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "No se puede facturar por Crédito Corto Plazo. El cliente tiene saldo de " + (Pro_Monto_Vencido.ToString("C")) + " intente con otra forma de pago. ", CajaDialogo.BotonesDialogo.Aceptar);
-                                cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
-                                cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                                cEncabezadoFactura2.cmbTipoPago.Value = 1;
+                                cEncabezadoFactura2.cmbFormaPago.Value = iFormaPago;
                                 return;
                             }
                             // A supervisor must authorise the CCP amount for this account and
@@ -131,8 +131,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             frmValidarNivelAutorizacion.ShowDialog();
                             if (frmValidarNivelAutorizacion.DialogResult != DialogResult.OK)
                             {
-                                cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
-                                cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                                cEncabezadoFactura2.cmbTipoPago.Value = 1;
+                                cEncabezadoFactura2.cmbFormaPago.Value = iFormaPago;
                                 return;
                             }
                             Pro_JefeComercial_Autorizo = frmValidarNivelAutorizacion.Pro_CodigoJefeComercialSeleccionado;
@@ -161,26 +161,26 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             if (!string.IsNullOrEmpty(cEncabezadoFactura2.txtClienteExclusivo.Text) || cEncabezadoFactura2.txtClienteExclusivo.Text.Length == 1)
                             {
                                 CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "No se puede facturar porque se deslizó la  tarjeta de un cliente exclusivo", CajaDialogo.BotonesDialogo.Aceptar);
-                                cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
-                                cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                                cEncabezadoFactura2.cmbTipoPago.Value = 1;
+                                cEncabezadoFactura2.cmbFormaPago.Value = iFormaPago;
                                 return;
                             }
 
                             CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "Es necesario que deslice la tarjeta de un cliente experto para poder facturar con Credito a Corto Plazo. ", CajaDialogo.BotonesDialogo.Aceptar);
-                            cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
-                            cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                            cEncabezadoFactura2.cmbTipoPago.Value = 1;
+                            cEncabezadoFactura2.cmbFormaPago.Value = iFormaPago;
                             return;
                         }
                     }
                     else
                     {
                         CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "Usted no está habilitado como aval para otorgar creditos a corto plazo. Por favor comuníquelo a su jefe inmediato. ", CajaDialogo.BotonesDialogo.Aceptar);
-                        cEncabezadoFactura2.cmbTipoPago.Value = (object)1;
-                        cEncabezadoFactura2.cmbFormaPago.Value = (object)num;
+                        cEncabezadoFactura2.cmbTipoPago.Value = 1;
+                        cEncabezadoFactura2.cmbFormaPago.Value = iFormaPago;
                         return;
                     }
                 }
-                else if (num == 5 || num == 6)
+                else if (iFormaPago == 5 || iFormaPago == 6)
                 {
                     CajaDialogo.Show(this.FindForm(), "Facturación Credito Corto Plazo", "Esta sucursal no tiene habilitada la facturación por Credito a Corto Plazo. Por favor cambie la forma de pago.", CajaDialogo.BotonesDialogo.Aceptar);
                     return;
@@ -193,7 +193,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 // Credit accounts that are not CCP must not be uncollectible, must carry a
                 // purchase order number, and must have a positive number of credit days
                 // configured.
-                if ((num != 5 || num != 6) && !this.cEncabezadoFactura2.Es_CCP && this.cEncabezadoFactura2.ClienteCredito != null && this.cEncabezadoFactura2.ClienteCredito.CuentaCredito != null && this.cEncabezadoFactura2.ClienteCredito.CuentaCredito != "")
+                if ((iFormaPago != 5 || iFormaPago != 6) && !this.cEncabezadoFactura2.Es_CCP && this.cEncabezadoFactura2.ClienteCredito != null && this.cEncabezadoFactura2.ClienteCredito.CuentaCredito != null && this.cEncabezadoFactura2.ClienteCredito.CuentaCredito != "")
                 {
                     if (this.cEncabezadoFactura2.ClienteCredito.Es_Incobrable)
                     {
@@ -263,19 +263,19 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                     else
                         this.pasar = false;
                 }
-                bool flag = false;
+                bool bFilaRechazada = false;
                 if (this.pasar && this.IsOk())
                 {
                     // Stops at the first row that VerificarGrid rejects; any rejected row blocks
                     // invoicing. An empty grid leaves the flag false.
                     foreach (UltraGridRow row in this.cDetalleFactura1.grdDetalle.Rows)
                     {
-                        flag = this.cDetalleFactura1.VerificarGrid(Convert.ToString(row.Cells["codigoproducto"].Value), Convert.ToInt32(row.Cells["cantidad"].Value));
-                        if (flag)
+                        bFilaRechazada = this.cDetalleFactura1.VerificarGrid(Convert.ToString(row.Cells["codigoproducto"].Value), Convert.ToInt32(row.Cells["cantidad"].Value));
+                        if (bFilaRechazada)
                             break;
-                        flag = false;
+                        bFilaRechazada = false;
                     }
-                    if (!flag)
+                    if (!bFilaRechazada)
                     {
                         if (AlertasSistema.Question("¿Esta seguro que desea facturar los productos actuales?") == DialogResult.Yes)
                         {
@@ -283,73 +283,73 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                             // password is copied over because ConnectionString alone is not relied
                             // on to carry it. The transaction and every object saved in it use
                             // this connection, not pscConnection.
-                            PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
-                            pgSqlConnection.Password = this.pscConnection.Password;
-                            pgSqlConnection.Open();
-                            // factura1 serves only as a source of the customer's fiscal fields and
+                            PgSqlConnection pscConexionFactura = new PgSqlConnection(this.pscConnection.ConnectionString);
+                            pscConexionFactura.Password = this.pscConnection.Password;
+                            pscConexionFactura.Open();
+                            // fFacturaFiscal serves only as a source of the customer's fiscal fields and
                             // for the DEI requirement check. It is never saved.
-                            Galnelin.Core.Factura factura1 = new Galnelin.Core.Factura(ref pgSqlConnection);
-                            factura1.CuentaCredito = this.cEncabezadoFactura2.ClienteCredito;
-                            Galnelin.Core.Factura factura2 = null;
+                            Galnelin.Core.Factura fFacturaFiscal = new Galnelin.Core.Factura(ref pscConexionFactura);
+                            fFacturaFiscal.CuentaCredito = this.cEncabezadoFactura2.ClienteCredito;
+                            Galnelin.Core.Factura fFactura = null;
                             try
                             {
                                 // BuildFactura can throw NullReferenceException when required form
                                 // fields are empty. That case is reported as missing data instead
                                 // of reaching the generic handler.
-                                factura2 = this.BuildFactura(ref pgSqlConnection);
-                                factura2.NombreCliente = factura1.NombreCliente;
-                                factura2.RTN_Cliente = factura1.RTN_Cliente;
-                                factura2.CambiosFiscales_NombreyApellidoCliente = factura1.CambiosFiscales_NombreyApellidoCliente;
-                                factura2.CambiosFiscales_NumeroIdentificacionCliente = factura1.CambiosFiscales_NumeroIdentificacionCliente;
-                                factura2.CambiosFiscales_TipoDocumentoCliente = factura1.CambiosFiscales_TipoDocumentoCliente;
-                                factura2.DestinoFiscal = factura1.DestinoFiscal;
+                                fFactura = this.BuildFactura(ref pscConexionFactura);
+                                fFactura.NombreCliente = fFacturaFiscal.NombreCliente;
+                                fFactura.RTN_Cliente = fFacturaFiscal.RTN_Cliente;
+                                fFactura.CambiosFiscales_NombreyApellidoCliente = fFacturaFiscal.CambiosFiscales_NombreyApellidoCliente;
+                                fFactura.CambiosFiscales_NumeroIdentificacionCliente = fFacturaFiscal.CambiosFiscales_NumeroIdentificacionCliente;
+                                fFactura.CambiosFiscales_TipoDocumentoCliente = fFacturaFiscal.CambiosFiscales_TipoDocumentoCliente;
+                                fFactura.DestinoFiscal = fFacturaFiscal.DestinoFiscal;
                             }
                             catch (NullReferenceException ex)
                             {
                                 AlertasSistema.Error("No se puede facturar en este momento ya que faltan algunos campos indispensables, favor revise la factura y vuelva a intentar.\n" + ex.Message);
-                                pgSqlConnection.Dispose();
+                                pscConexionFactura.Dispose();
                                 return;
                             }
                             // An invoice with a total of zero or less is refused, even after the
                             // subtotal check at the top of this method.
-                            if (factura2.Total > Decimal.Zero)
+                            if (fFactura.Total > Decimal.Zero)
                             {
-                                bool flag1 = false;
+                                bool bCredito = false;
                                 // When TipoPago is 2, the commission is marked as pending and its
                                 // date is pushed 1000 years ahead. For example, a base date in
                                 // 2024 becomes 3024, so the entry never falls inside a normal
                                 // pay-period range.
-                                DateTime fc = Galnelin.Core.Tools.FacturacionDate(ref pgSqlConnection, this.soSucursal.NumSucursal);
+                                DateTime fc = Galnelin.Core.Tools.FacturacionDate(ref pscConexionFactura, this.soSucursal.NumSucursal);
                                 if ((int)this.cEncabezadoFactura2.TipoPago == 2)
                                 {
-                                    flag1 = true;
+                                    bCredito = true;
                                     fc = fc.AddYears(1000);
                                 }
-                                decimal num1;
+                                decimal dRecargo;
                                 // Only FormaPago 3 passes dCTC into the commission calculations;
                                 // every other payment method passes zero.
                                 if ((int)this.cEncabezadoFactura2.FormaPago == 3)
-                                    num1 = this.dCTC;
+                                    dRecargo = this.dCTC;
                                 else
-                                    num1 = Decimal.Zero;
-                                ComisionMecanico comisionMecanico = new ComisionMecanico(ref pgSqlConnection);
-                                bool flag2 = false;
+                                    dRecargo = Decimal.Zero;
+                                ComisionMecanico comisionMecanico = new ComisionMecanico(ref pscConexionFactura);
+                                bool bComisionMecanico = false;
                                 if (this.cOpcionesFactura1.CodigoMecanico.Trim() != "")
                                 {
-                                    Mecanico mecanico = new Mecanico(ref pgSqlConnection);
+                                    Mecanico mecanico = new Mecanico(ref pscConexionFactura);
                                     if (mecanico.RecuperarRegistro(this.cOpcionesFactura1.CodigoMecanico.Trim()))
                                     {
-                                        decimal Comision = factura2.Detalle.CalcularComisionMecanico(mecanico.Comision, this.dISC, num1);
-                                        comisionMecanico.AgregarRegistro("", this.cOpcionesFactura1.CodigoMecanico.Trim(), fc, Comision, flag1, factura2.Sucursal);
+                                        decimal Comision = fFactura.Detalle.CalcularComisionMecanico(mecanico.Comision, this.dISC, dRecargo);
+                                        comisionMecanico.AgregarRegistro("", this.cOpcionesFactura1.CodigoMecanico.Trim(), fc, Comision, bCredito, fFactura.Sucursal);
                                         // The mechanic commission counts as payable now only when
                                         // it was not deferred by TipoPago 2.
-                                        flag2 = !flag1;
+                                        bComisionMecanico = !bCredito;
                                     }
                                 }
-                                ComisionVendedor comisionVendedor = new ComisionVendedor(ref pgSqlConnection);
-                                decimal num2 = factura2.Detalle.CalcularComisionVendedor(this.soSucursal.NumSucursal, this.tFacturacion, this.dISC, num1, factura2.TipoFactura);
-                                comisionVendedor.AgregarRegistro("", this.cOpcionesFactura1.CodigoVendedor.Trim(), num2, fc, flag1);
-                                Cotizacion cotizacion = new Cotizacion(ref pgSqlConnection);
+                                ComisionVendedor comisionVendedor = new ComisionVendedor(ref pscConexionFactura);
+                                decimal dComisionVendedor = fFactura.Detalle.CalcularComisionVendedor(this.soSucursal.NumSucursal, this.tFacturacion, this.dISC, dRecargo, fFactura.TipoFactura);
+                                comisionVendedor.AgregarRegistro("", this.cOpcionesFactura1.CodigoVendedor.Trim(), dComisionVendedor, fc, bCredito);
+                                Cotizacion cotizacion = new Cotizacion(ref pscConexionFactura);
                                 // Done only when there is a quote number and the quote exists for
                                 // this branch. The quote is then flagged as invoiced; it is saved
                                 // only inside the transaction below.
@@ -362,34 +362,34 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                 {
                                     string CodigoComis = "";
                                     CodigoComis = this.cOpcionesFactura1.CodigoMecanico;
-                                    factura2.CodigoEmisorExtraFinanciamiento = this.cDetalleFactura1.CodigoEmisorExtraF;
-                                    factura2.TasaInteresExtraFinanciamientoComision = this.cDetalleFactura1.TasaInteresExtraF;
-                                    factura2.NumMesesExtraF = this.cDetalleFactura1.NumMesesExtraF;
-                                    factura2.CodigoVendedor = this.cOpcionesFactura1.CodigoVendedor.Trim();
+                                    fFactura.CodigoEmisorExtraFinanciamiento = this.cDetalleFactura1.CodigoEmisorExtraF;
+                                    fFactura.TasaInteresExtraFinanciamientoComision = this.cDetalleFactura1.TasaInteresExtraF;
+                                    fFactura.NumMesesExtraF = this.cDetalleFactura1.NumMesesExtraF;
+                                    fFactura.CodigoVendedor = this.cOpcionesFactura1.CodigoVendedor.Trim();
                                     // Consumer-final invoices of facturación type N go through the
                                     // counter confirmation. It can change the payment method and
                                     // replace the detail rows, and cancelling it aborts without
                                     // saving anything.
-                                    if (factura2.Tipo_Factura == Galnelin.Core.Factura.Tipo_Factura_.Consumidor_Final && factura2.Tipo_Facturacion == Galnelin.Core.Factura.Tipo_Facturacion_.N)
+                                    if (fFactura.Tipo_Factura == Galnelin.Core.Factura.Tipo_Factura_.Consumidor_Final && fFactura.Tipo_Facturacion == Galnelin.Core.Factura.Tipo_Facturacion_.N)
                                     {
-                                        factura2.CambiosFiscales_NumeroIdentificacionCliente = this.cOpcionesFactura1.rtnCliente.Text;
+                                        fFactura.CambiosFiscales_NumeroIdentificacionCliente = this.cOpcionesFactura1.rtnCliente.Text;
                                         // Zero is used as the identification type when the combo
                                         // has no value.
                                         int SerieR = 0;
                                         if (this.cOpcionesFactura1.cmbIdentificacion.Value != null)
                                             SerieR = (int)this.cOpcionesFactura1.cmbIdentificacion.Value;
-                                        factura2.CambiosFiscales_TipoDocumentoCliente = SerieR;
-                                        factura2.NombreCliente = this.cEncabezadoFactura2.txtNombreCliente.Text;
+                                        fFactura.CambiosFiscales_TipoDocumentoCliente = SerieR;
+                                        fFactura.NombreCliente = this.cEncabezadoFactura2.txtNombreCliente.Text;
                                         frmOpcionesPreviasFormaPagoFacturacion pagoFacturacion = new frmOpcionesPreviasFormaPagoFacturacion();
                                         TiposPago tiposPago = TiposPago.NoDefinido;
                                         // Closing the pre-selection dialog without OK passes
                                         // TiposPago.NoDefinido to the confirmation.
                                         if (pagoFacturacion.ShowDialog() == DialogResult.OK)
                                             tiposPago = pagoFacturacion.FormaPagoSeleccionado;
-                                        frmConfirmacionFacturaMostrador confirmacionFacturaMostrador = new frmConfirmacionFacturaMostrador(ref pgSqlConnection, tiposPago, factura2, this.dsCotizacion1.cotizacionesdetalle, this.soSucursal.NumSucursal, this.cEncabezadoFactura2.CodigoEmisorExtraF, this.cEncabezadoFactura2.NumMeses, this.cDetalleFactura1);
+                                        frmConfirmacionFacturaMostrador confirmacionFacturaMostrador = new frmConfirmacionFacturaMostrador(ref pscConexionFactura, tiposPago, fFactura, this.dsCotizacion1.cotizacionesdetalle, this.soSucursal.NumSucursal, this.cEncabezadoFactura2.CodigoEmisorExtraF, this.cEncabezadoFactura2.NumMeses, this.cDetalleFactura1);
                                         if (confirmacionFacturaMostrador.ShowDialog() != DialogResult.OK)
                                         {
-                                            pgSqlConnection.Dispose();
+                                            pscConexionFactura.Dispose();
                                             return;
                                         }
                                         this.cDetalleFactura1.TipoPago = confirmacionFacturaMostrador.FormaPagoDefinitiva;
@@ -400,22 +400,22 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                         switch (confirmacionFacturaMostrador.FormaPagoDefinitiva)
                                         {
                                             case TiposPago.Efectivo:
-                                                factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.Efectivo;
-                                                this.cEncabezadoFactura2.cmbFormaPago.Value = (object)1;
+                                                fFactura.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.Efectivo;
+                                                this.cEncabezadoFactura2.cmbFormaPago.Value = 1;
                                                 break;
                                             case TiposPago.Cheque:
-                                                factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.Cheque;
-                                                this.cEncabezadoFactura2.cmbFormaPago.Value = (object)2;
+                                                fFactura.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.Cheque;
+                                                this.cEncabezadoFactura2.cmbFormaPago.Value = 2;
                                                 break;
                                             case TiposPago.TarjetaCredito:
-                                                factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.Tarjeta;
-                                                this.cEncabezadoFactura2.cmbFormaPago.Value = (object)3;
+                                                fFactura.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.Tarjeta;
+                                                this.cEncabezadoFactura2.cmbFormaPago.Value = 3;
                                                 break;
                                             case TiposPago.TarjetaExtraFinanciamiento:
-                                                factura2.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.ACREDITO;
-                                                this.cEncabezadoFactura2.CodigoEmisorExtraF = factura2.CodigoEmisorExtraFinanciamiento = confirmacionFacturaMostrador.ExtraFinanciamiento_CodigoBancoSeleccionado;
-                                                this.cEncabezadoFactura2.NumMeses = factura2.NumMesesExtraF = confirmacionFacturaMostrador.ExtraFinanciamiento_PlazoMeses;
-                                                this.cEncabezadoFactura2.cmbFormaPago.Value = (object)4;
+                                                fFactura.Forma_Pago = Galnelin.Core.Factura.Forma_Pago_.ACREDITO;
+                                                this.cEncabezadoFactura2.CodigoEmisorExtraF = fFactura.CodigoEmisorExtraFinanciamiento = confirmacionFacturaMostrador.ExtraFinanciamiento_CodigoBancoSeleccionado;
+                                                this.cEncabezadoFactura2.NumMeses = fFactura.NumMesesExtraF = confirmacionFacturaMostrador.ExtraFinanciamiento_PlazoMeses;
+                                                this.cEncabezadoFactura2.cmbFormaPago.Value = 4;
                                                 break;
                                         }
                                         // The detail rows are replaced with the rows from the
@@ -440,20 +440,20 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                     // on the form.
                                     if (this.EsRefacturacion)
                                     {
-                                        Galnelin.Core.Factura factura3 = new Galnelin.Core.Factura(ref pgSqlConnection);
+                                        Galnelin.Core.Factura fFacturaReferencia = new Galnelin.Core.Factura(ref pscConexionFactura);
                                         // The DEI check uses the subtotal after discount. A
                                         // failure aborts before anything is saved.
-                                        if (factura3.RecuperarRegistro(this.NumeroFacturaReferenciaRefactura) && !factura1.ValidarRequisitosDEI(this.cDetalleFactura1.SubTotal - this.cDetalleFactura1.Descuento, factura3.CambiosFiscales_NumeroIdentificacionCliente, (object)factura3.CambiosFiscales_TipoDocumentoCliente, factura3.CambiosFiscales_NombreyApellidoCliente))
+                                        if (fFacturaReferencia.RecuperarRegistro(this.NumeroFacturaReferenciaRefactura) && !fFacturaFiscal.ValidarRequisitosDEI(this.cDetalleFactura1.SubTotal - this.cDetalleFactura1.Descuento, fFacturaReferencia.CambiosFiscales_NumeroIdentificacionCliente, fFacturaReferencia.CambiosFiscales_TipoDocumentoCliente, fFacturaReferencia.CambiosFiscales_NombreyApellidoCliente))
                                         {
-                                            pgSqlConnection.Dispose();
+                                            pscConexionFactura.Dispose();
                                             return;
                                         }
-                                        factura2.Es_Refactura = this.EsRefacturacion;
-                                        factura2.Numero_Factura_Referencia = this.NumeroFacturaReferenciaRefactura;
+                                        fFactura.Es_Refactura = this.EsRefacturacion;
+                                        fFactura.Numero_Factura_Referencia = this.NumeroFacturaReferenciaRefactura;
                                     }
-                                    else if (!factura1.ValidarRequisitosDEI(this.cDetalleFactura1.SubTotal - this.cDetalleFactura1.Descuento, this.cOpcionesFactura1.rtnCliente.Text.Trim(), (object)this.cOpcionesFactura1.cmbIdentificacion.Value, this.cEncabezadoFactura2.txtNombreCliente.Text.Trim()))
+                                    else if (!fFacturaFiscal.ValidarRequisitosDEI(this.cDetalleFactura1.SubTotal - this.cDetalleFactura1.Descuento, this.cOpcionesFactura1.rtnCliente.Text.Trim(), this.cOpcionesFactura1.cmbIdentificacion.Value, this.cEncabezadoFactura2.txtNombreCliente.Text.Trim()))
                                     {
-                                        pgSqlConnection.Dispose();
+                                        pscConexionFactura.Dispose();
                                         return;
                                     }
                                     try
@@ -462,35 +462,35 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                         // counter-sale confirmation may have replaced the detail
                                         // rows and payment method. The copy built earlier is used
                                         // only for the checks and dialogs above.
-                                        factura2 = this.BuildFactura(ref pgSqlConnection);
-                                        factura2.CodigoVendedor = this.cOpcionesFactura1.CodigoVendedor.Trim();
-                                        factura2.NombreCliente = factura1.NombreCliente;
-                                        factura2.RTN_Cliente = factura1.RTN_Cliente;
-                                        factura2.CambiosFiscales_NombreyApellidoCliente = factura1.CambiosFiscales_NombreyApellidoCliente;
-                                        factura2.CambiosFiscales_NumeroIdentificacionCliente = factura1.CambiosFiscales_NumeroIdentificacionCliente;
-                                        factura2.CambiosFiscales_TipoDocumentoCliente = factura1.CambiosFiscales_TipoDocumentoCliente;
-                                        factura2.DestinoFiscal = factura1.DestinoFiscal;
-                                        factura2.TicketTeleventasAsociado = this.ticket_televentas;
-                                        factura2.NumMesesExtraF = this.cEncabezadoFactura2.NumMeses;
-                                        factura2.CodigoEmisorExtraFinanciamiento = this.cEncabezadoFactura2.CodigoEmisorExtraF;
+                                        fFactura = this.BuildFactura(ref pscConexionFactura);
+                                        fFactura.CodigoVendedor = this.cOpcionesFactura1.CodigoVendedor.Trim();
+                                        fFactura.NombreCliente = fFacturaFiscal.NombreCliente;
+                                        fFactura.RTN_Cliente = fFacturaFiscal.RTN_Cliente;
+                                        fFactura.CambiosFiscales_NombreyApellidoCliente = fFacturaFiscal.CambiosFiscales_NombreyApellidoCliente;
+                                        fFactura.CambiosFiscales_NumeroIdentificacionCliente = fFacturaFiscal.CambiosFiscales_NumeroIdentificacionCliente;
+                                        fFactura.CambiosFiscales_TipoDocumentoCliente = fFacturaFiscal.CambiosFiscales_TipoDocumentoCliente;
+                                        fFactura.DestinoFiscal = fFacturaFiscal.DestinoFiscal;
+                                        fFactura.TicketTeleventasAsociado = this.ticket_televentas;
+                                        fFactura.NumMesesExtraF = this.cEncabezadoFactura2.NumMeses;
+                                        fFactura.CodigoEmisorExtraFinanciamiento = this.cEncabezadoFactura2.CodigoEmisorExtraF;
                                         // CCP data is written only when the branch allows CCP and
                                         // this click passed every CCP check.
                                         if (this.Pro_SucursalFacturaCCP && this.Pro_Es_Factura_CCP)
                                         {
-                                            factura2.Es_CCP = this.Pro_Es_Factura_CCP;
-                                            factura2.CodigoVendedor_Aval = this.Pro_VendedorAval;
-                                            factura2.CCP_CodigoJefeComercial = this.Pro_JefeComercial_Autorizo;
+                                            fFactura.Es_CCP = this.Pro_Es_Factura_CCP;
+                                            fFactura.CodigoVendedor_Aval = this.Pro_VendedorAval;
+                                            fFactura.CCP_CodigoJefeComercial = this.Pro_JefeComercial_Autorizo;
                                         }
                                         if (this.EsRefacturacion)
                                         {
-                                            factura2.Es_Refactura = this.EsRefacturacion;
-                                            factura2.Numero_Factura_Referencia = this.NumeroFacturaReferenciaRefactura;
+                                            fFactura.Es_Refactura = this.EsRefacturacion;
+                                            fFactura.Numero_Factura_Referencia = this.NumeroFacturaReferenciaRefactura;
                                         }
                                     }
                                     catch (NullReferenceException ex)
                                     {
                                         AlertasSistema.Error("No se puede facturar en este momento ya que faltan algunos campos indispensables, favor revise la factura y vuelva a intentar.\n" + ex.Message);
-                                        pgSqlConnection.Dispose();
+                                        pscConexionFactura.Dispose();
                                         return;
                                     }
                                     // Branch "80" is tagged as a web origin. At other branches,
@@ -498,40 +498,40 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                     // email.
                                     if (this.soSucursal.NumSucursal.Trim() != "80")
                                     {
-                                        if (factura2.Tipo_Factura == Galnelin.Core.Factura.Tipo_Factura_.Credito)
-                                            factura2.Origen_Facturacion = Galnelin.Core.Factura.ORIGEN_FACTURACION.Mostrador;
+                                        if (fFactura.Tipo_Factura == Galnelin.Core.Factura.Tipo_Factura_.Credito)
+                                            fFactura.Origen_Facturacion = Galnelin.Core.Factura.ORIGEN_FACTURACION.Mostrador;
                                         else
-                                            factura2.Origen_Facturacion = Galnelin.Core.Factura.ORIGEN_FACTURACION.EMAIL;
+                                            fFactura.Origen_Facturacion = Galnelin.Core.Factura.ORIGEN_FACTURACION.EMAIL;
                                     }
                                     else
-                                        factura2.Origen_Facturacion = Galnelin.Core.Factura.ORIGEN_FACTURACION.WEB;
+                                        fFactura.Origen_Facturacion = Galnelin.Core.Factura.ORIGEN_FACTURACION.WEB;
                                     // Date, pay flag and commissions are worked out again against
                                     // the rebuilt invoice. The commission objects created earlier
                                     // are replaced, so their totals reflect the final detail.
-                                    flag1 = false;
-                                    fc = Galnelin.Core.Tools.FacturacionDate(ref pgSqlConnection, this.soSucursal.NumSucursal);
+                                    bCredito = false;
+                                    fc = Galnelin.Core.Tools.FacturacionDate(ref pscConexionFactura, this.soSucursal.NumSucursal);
                                     if ((int)this.cEncabezadoFactura2.TipoPago == 2)
                                     {
-                                        flag1 = true;
+                                        bCredito = true;
                                         fc = fc.AddYears(1000);
                                     }
-                                    num1 = (int)this.cEncabezadoFactura2.FormaPago == 3 ? this.dCTC : Decimal.Zero;
-                                    comisionMecanico = new ComisionMecanico(ref pgSqlConnection);
-                                    flag2 = false;
+                                    dRecargo = (int)this.cEncabezadoFactura2.FormaPago == 3 ? this.dCTC : Decimal.Zero;
+                                    comisionMecanico = new ComisionMecanico(ref pscConexionFactura);
+                                    bComisionMecanico = false;
                                     if (this.cOpcionesFactura1.CodigoMecanico.Trim() != "")
                                     {
-                                        Mecanico mecanico = new Mecanico(ref pgSqlConnection);
+                                        Mecanico mecanico = new Mecanico(ref pscConexionFactura);
                                         if (mecanico.RecuperarRegistro(this.cOpcionesFactura1.CodigoMecanico.Trim()))
                                         {
-                                            decimal Comision = factura2.Detalle.CalcularComisionMecanico(mecanico.Comision, this.dISC, num1);
-                                            comisionMecanico.AgregarRegistro("", this.cOpcionesFactura1.CodigoMecanico.Trim(), fc, Comision, flag1, factura2.Sucursal);
-                                            flag2 = !flag1;
+                                            decimal Comision = fFactura.Detalle.CalcularComisionMecanico(mecanico.Comision, this.dISC, dRecargo);
+                                            comisionMecanico.AgregarRegistro("", this.cOpcionesFactura1.CodigoMecanico.Trim(), fc, Comision, bCredito, fFactura.Sucursal);
+                                            bComisionMecanico = !bCredito;
                                         }
                                     }
-                                    comisionVendedor = new ComisionVendedor(ref pgSqlConnection);
-                                    num2 = factura2.Detalle.CalcularComisionVendedor(this.soSucursal.NumSucursal, this.tFacturacion, this.dISC, num1, factura2.TipoFactura);
-                                    comisionVendedor.AgregarRegistro("", this.cOpcionesFactura1.CodigoVendedor.Trim(), num2, fc, flag1);
-                                    cotizacion = new Cotizacion(ref pgSqlConnection);
+                                    comisionVendedor = new ComisionVendedor(ref pscConexionFactura);
+                                    dComisionVendedor = fFactura.Detalle.CalcularComisionVendedor(this.soSucursal.NumSucursal, this.tFacturacion, this.dISC, dRecargo, fFactura.TipoFactura);
+                                    comisionVendedor.AgregarRegistro("", this.cOpcionesFactura1.CodigoVendedor.Trim(), dComisionVendedor, fc, bCredito);
+                                    cotizacion = new Cotizacion(ref pscConexionFactura);
                                     if (this.sNumeroCotizacion != "" && cotizacion.RecuperarRegistro(this.sNumeroCotizacion, this.soSucursal.NumSucursal))
                                     {
                                         cotizacion.Facturada = true;
@@ -539,20 +539,20 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                     }
                                     // Every object saved in the transaction is pointed at the same
                                     // connection on which the transaction is opened.
-                                    factura2.Connection = pgSqlConnection;
-                                    comisionVendedor.Connection = pgSqlConnection;
-                                    comisionMecanico.Connection = pgSqlConnection;
-                                    cotizacion.Connection = pgSqlConnection;
+                                    fFactura.Connection = pscConexionFactura;
+                                    comisionVendedor.Connection = pscConexionFactura;
+                                    comisionMecanico.Connection = pscConexionFactura;
+                                    cotizacion.Connection = pscConexionFactura;
                                     // The invoice, its detail, the promotion headers, the seller
                                     // commission, the quote and the commission function calls all
                                     // run on this one transaction; nothing is kept unless every
                                     // step succeeds and the saved invoice passes
                                     // ValidadFacturaGrabacion.
-                                    var transaction = pgSqlConnection.BeginTransaction();
+                                    var transaction = pscConexionFactura.BeginTransaction();
                                     bool commit = false;
                                     try
                                     {
-                                        if (factura2.SalvarBaseDatos(this.mcCambio))
+                                        if (fFactura.SalvarBaseDatos(this.mcCambio))
                                         {
                                             // The authorisation token is finalised right after the
                                             // invoice row is saved and before the commit. It goes
@@ -563,7 +563,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                             // The seller commission needs the invoice number,
                                             // which exists only after the invoice row has been
                                             // saved.
-                                            comisionVendedor.NumeroFactura = factura2.NumeroFactura;
+                                            comisionVendedor.NumeroFactura = fFactura.NumeroFactura;
                                             this.cDetalleFactura1.CambiosFiscales_TipoDocumentoIdentificacionCliente = 0;
                                             this.cDetalleFactura1.CambiosFiscales_Numero_documento = "";
                                             this.cDetalleFactura1.CambiosFiscales_Nombre_y_Apellido = "";
@@ -573,12 +573,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                             // connection.
                                             foreach (FacturaPromocionTipo promosAplicada in this.cDetalleFactura1.CombosPromosAplicadosAFactura)
                                             {
-                                                promosAplicada.NumeroFactura = factura2.NumeroFactura.Trim();
-                                                promosAplicada.GrabarEncabezadoTablaIntermedia(ref pgSqlConnection);
+                                                promosAplicada.NumeroFactura = fFactura.NumeroFactura.Trim();
+                                                promosAplicada.GrabarEncabezadoTablaIntermedia(ref pscConexionFactura);
                                             }
                                             if (comisionVendedor.SalvarBaseDatos())
                                             {
-                                                comisionMecanico.NumeroFactura = factura2.NumeroFactura;
+                                                comisionMecanico.NumeroFactura = fFactura.NumeroFactura;
                                                 if (cotizacion.SalvarBaseDatos())
                                                 {
                                                     // Starts true and becomes false only if a commission
@@ -595,21 +595,21 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                                     // both called.
                                                     if (CodigoComis != "")
                                                     {
-                                                        decimal num3 = 0;
-                                                        PgSqlCommand command = new PgSqlCommand("SELECT * FROM funciones.generar_comision_mecanico(:numerofactura, :sucursal, :codigomecanico);", pgSqlConnection);
-                                                        command.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = (object)factura2.NumeroFactura;
-                                                        command.Parameters.Add("sucursal", PgSqlType.Char).Value = (object)factura2.Sucursal;
-                                                        command.Parameters.Add("codigomecanico", PgSqlType.VarChar).Value = (object)CodigoComis;
+                                                        decimal dComision = 0;
+                                                        PgSqlCommand command = new PgSqlCommand("SELECT * FROM funciones.generar_comision_mecanico(:numerofactura, :sucursal, :codigomecanico);", pscConexionFactura);
+                                                        command.Parameters.Add("numerofactura", PgSqlType.VarChar).Value = fFactura.NumeroFactura;
+                                                        command.Parameters.Add("sucursal", PgSqlType.Char).Value = fFactura.Sucursal;
+                                                        command.Parameters.Add("codigomecanico", PgSqlType.VarChar).Value = CodigoComis;
                                                         // Reset here so that, when the option is checked,
                                                         // the commission handed to FacturaCommit depends
                                                         // only on the database function's result, not on the
                                                         // earlier local calculation.
-                                                        flag2 = false;
+                                                        bComisionMecanico = false;
                                                         if ((bool)this.cOpcionesFactura1.opcionGenerarComision.Value)
                                                         {
                                                             try
                                                             {
-                                                                num3 = Convert.ToDecimal(command.ExecuteScalar());
+                                                                dComision = Convert.ToDecimal(command.ExecuteScalar());
                                                             }
                                                             catch (PgSqlException ex)
                                                             {
@@ -618,39 +618,39 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                                             }
                                                             // A zero result from the function means no mechanic
                                                             // commission, so the flag stays false.
-                                                            if (num3 != Decimal.Zero)
-                                                                flag2 = true;
-                                                            comisionMecanico.Comision = num3;
+                                                            if (dComision != Decimal.Zero)
+                                                                bComisionMecanico = true;
+                                                            comisionMecanico.Comision = dComision;
                                                         }
                                                     }
                                                     else
                                                     {
-                                                        decimal num3 = 0;
+                                                        decimal dComision = 0;
                                                         // The same named parameter appears twice, so one
                                                         // invoice number fills both positions of the
                                                         // function call. This gives a range of a single
                                                         // invoice.
-                                                        PgSqlCommand command = new PgSqlCommand("SELECT * FROM funciones.generar_comisiones(:numerofactura, :numerofactura, :sucursal);", pgSqlConnection);
-                                                        command.Parameters.Add("numerofactura", PgSqlType.Char).Value = (object)factura2.NumeroFactura;
-                                                        command.Parameters.Add("sucursal", PgSqlType.Char).Value = (object)factura2.Sucursal;
+                                                        PgSqlCommand command = new PgSqlCommand("SELECT * FROM funciones.generar_comisiones(:numerofactura, :numerofactura, :sucursal);", pscConexionFactura);
+                                                        command.Parameters.Add("numerofactura", PgSqlType.Char).Value = fFactura.NumeroFactura;
+                                                        command.Parameters.Add("sucursal", PgSqlType.Char).Value = fFactura.Sucursal;
                                                         try
                                                         {
-                                                            num3 = Convert.ToDecimal(command.ExecuteScalar());
+                                                            dComision = Convert.ToDecimal(command.ExecuteScalar());
                                                         }
                                                         catch (PgSqlException ex)
                                                         {
                                                             error = false;
                                                             Console.WriteLine(ex.Message);
                                                         }
-                                                        comisionVendedor.Comision = num3;
+                                                        comisionVendedor.Comision = dComision;
                                                     }
                                                     // Loyalty points are reviewed inside the
                                                     // transaction, so they are undone if a later step
                                                     // fails.
-                                                    factura2.Revisar_Actualiza_Puntos_Lealtad_Factura_Credito_Cuenta_Acumula_Puntos(0, ref pgSqlConnection);
+                                                    fFactura.Revisar_Actualiza_Puntos_Lealtad_Factura_Credito_Cuenta_Acumula_Puntos(0, ref pscConexionFactura);
                                                     if (error)
                                                     {
-                                                        if (factura2.ValidadFacturaGrabacion(ref pgSqlConnection))
+                                                        if (fFactura.ValidadFacturaGrabacion(ref pscConexionFactura))
                                                         {
                                                             transaction.Commit();
                                                             commit = true;
@@ -676,7 +676,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                         // was already committed.
                                         if (commit)
                                         {
-                                            this.FacturaCommit(factura2, comisionVendedor, comisionMecanico, cotizacion, flag2, ref pgSqlConnection);
+                                            this.FacturaCommit(fFactura, comisionVendedor, comisionMecanico, cotizacion, bComisionMecanico, ref pscConexionFactura);
                                             if (this.Pro_SucursalFacturaCCP)
                                             {
                                                 this.ObtenerMontoCreditoCCPVendedor(this.Pro_CodigoVendedor, false);
@@ -687,21 +687,21 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                             // The update offered is for the exclusive customer
                                             // when one is present, otherwise for the expert
                                             // customer.
-                                            if(factura2.Cliente_Exclusivo_ID > 0 || factura2.Cliente_Experto_ID > 0)
+                                            if(fFactura.Cliente_Exclusivo_ID > 0 || fFactura.Cliente_Experto_ID > 0)
                                             {
                                                 var r = MessageBox.Show("¿Desea Actualizar los datos del Cliente?", "Confirmación",
                                                            MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 
                                                 if (r== DialogResult.Yes)
                                                 {
-                                                    if (factura2.Cliente_Exclusivo_ID > 0)
+                                                    if (fFactura.Cliente_Exclusivo_ID > 0)
                                                     {
-                                                        frmActualizarDatosClienteLealtadBoletos frmActualizarDatosClienteLealtad = new frmActualizarDatosClienteLealtadBoletos(factura2.Cliente_Exclusivo_ID, ref pgSqlConnection);
+                                                        frmActualizarDatosClienteLealtadBoletos frmActualizarDatosClienteLealtad = new frmActualizarDatosClienteLealtadBoletos(fFactura.Cliente_Exclusivo_ID, ref pscConexionFactura);
                                                         frmActualizarDatosClienteLealtad.ShowDialog();
                                                     }
                                                     else
                                                     {
-                                                        frmActualizarDatosClienteLealtadBoletos frmActualizarDatosClienteLealtad = new frmActualizarDatosClienteLealtadBoletos(factura2.Cliente_Experto_ID, ref pgSqlConnection);
+                                                        frmActualizarDatosClienteLealtadBoletos frmActualizarDatosClienteLealtad = new frmActualizarDatosClienteLealtadBoletos(fFactura.Cliente_Experto_ID, ref pscConexionFactura);
                                                         frmActualizarDatosClienteLealtad.ShowDialog();
                                                     }
                                                 }
@@ -711,23 +711,23 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                             // stock requisition for this invoice.
                                             if (this.tFacturacion == TipoFacturacion.Mostrador)
                                             {
-                                                if (this.verificarProductosSinInventarios(factura2.NumeroFactura) || this.chkEntregaSucursal.Checked)
+                                                if (this.verificarProductosSinInventarios(fFactura.NumeroFactura) || this.chkEntregaSucursal.Checked)
                                                 {
                                                     FrmRequisicionAutomaticaPorVenta requisicionAutomaticaPorVenta = new FrmRequisicionAutomaticaPorVenta();
-                                                    requisicionAutomaticaPorVenta.ConstruirControl(pgSqlConnection, this.soSucursal.NumSucursal, this.UserActual, this.cDetalleFactura1.grdDetalle, factura2.NumeroFactura, false);
+                                                    requisicionAutomaticaPorVenta.ConstruirControl(pscConexionFactura, this.soSucursal.NumSucursal, this.UserActual, this.cDetalleFactura1.grdDetalle, fFactura.NumeroFactura, false);
                                                     requisicionAutomaticaPorVenta.ShowDialog();
                                                 }
                                             }
-                                            if (factura2.Cliente_Experto_ID > 0 && this.tFacturacion == TipoFacturacion.Mostrador)
+                                            if (fFactura.Cliente_Experto_ID > 0 && this.tFacturacion == TipoFacturacion.Mostrador)
                                             {
                                                 FrmServicioADomicilioFactura servicioAdomicilioFactura = new FrmServicioADomicilioFactura();
-                                                servicioAdomicilioFactura.ConstruirControl(pgSqlConnection, factura2.Sucursal, this.UserActual.CodigoEmpleado, factura2.NumeroFactura);
+                                                servicioAdomicilioFactura.ConstruirControl(pscConexionFactura, fFactura.Sucursal, this.UserActual.CodigoEmpleado, fFactura.NumeroFactura);
                                                 servicioAdomicilioFactura.ShowDialog();
                                             }
                                             // On the commit path, the invoice connection is closed
                                             // here.
-                                            pgSqlConnection.Close();
-                                            pgSqlConnection.Dispose();
+                                            pscConexionFactura.Close();
+                                            pscConexionFactura.Dispose();
                                             // Reception and internal invoicing close the form
                                             // after the sale; counter sales clear it for the next
                                             // invoice.
@@ -749,22 +749,22 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                 catch (Exception ex)
                                 {
                                     // Errors raised before or outside the transaction are passed
-                                    // to FacturaRollback with all four objects. Note that factura2
+                                    // to FacturaRollback with all four objects. Note that fFactura
                                     // may hold either the first or the rebuilt invoice at this
                                     // point.
-                                    this.FacturaRollback(factura2, comisionVendedor, comisionMecanico, cotizacion, "Error en la operación.\n" + ex.Message);
+                                    this.FacturaRollback(fFactura, comisionVendedor, comisionMecanico, cotizacion, "Error en la operación.\n" + ex.Message);
                                 }
                             }
                             else
                                 AlertasSistema.Fatal("No se puede facturar si el total de la factura es igual a 0, ingrese algun producto para poder crear la factura.");
-                            pgSqlConnection.Dispose();
+                            pscConexionFactura.Dispose();
                         }
                         // After a CCP attempt, the combos go back to TipoPago 1 and the original
                         // payment method, whether or not the invoice was saved.
                         if (this.Pro_SucursalFacturaCCP && this.Pro_Es_Factura_CCP)
                         {
-                            this.cEncabezadoFactura2.TipoPago = (object)1;
-                            this.cEncabezadoFactura2.FormaPago = (object)num;
+                            this.cEncabezadoFactura2.TipoPago = 1;
+                            this.cEncabezadoFactura2.FormaPago = iFormaPago;
                         }
                     }
                     else
