@@ -132,11 +132,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 			// leaving edit mode is cancelled so the replaced value is looked up again.
 			if (grdDetalle.ActiveCell.Column.Key == "codigoproducto" && grdDetalle.ActiveCell.Text != "")
 			{
-				string text = Producto.BusquedaProductoConCodigoAlternativo(pscConnection, grdDetalle.ActiveCell.Text.Trim());
-				if (text != "")
+				string codigoPrincipal = Producto.BusquedaProductoConCodigoAlternativo(pscConnection, grdDetalle.ActiveCell.Text.Trim());
+				if (codigoPrincipal != "")
 				{
 					e.Cancel = true;
-					grdDetalle.ActiveCell.Value = text;
+					grdDetalle.ActiveCell.Value = codigoPrincipal;
 				}
 			}
 		}
@@ -192,87 +192,87 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 			producto.RecuperarRegistro(sCodigo);
 			Inventario inventario = new Inventario(pscConnection);
 			inventario.RecuperarRegistro(sCodigo, soSucursal.NumSucursal);
-			UltraGridRow ultraGridRow = grdDetalle.DisplayLayout.Bands[0].AddNew();
-			CellEventArgs ev = new CellEventArgs(ultraGridRow.Cells["codigoproducto"]);
+			UltraGridRow uRow = grdDetalle.DisplayLayout.Bands[0].AddNew();
+			CellEventArgs ev = new CellEventArgs(uRow.Cells["codigoproducto"]);
 			// Grid events are switched off while the row is filled so per-cell handlers do not
 			// recalculate a half-built row; they are switched back on before discounts are
 			// applied.
 			grdDetalle.EventManager.AllEventsEnabled = false;
-			ultraGridRow.Cells["sucursal"].Value = soSucursal.NumSucursal;
-			ultraGridRow.Cells["numerocotizacion"].Value = 0;
-			ultraGridRow.Cells["tipo"].Value = "C";
-			ultraGridRow.Cells["codigoproducto"].Value = sCodigo;
-			ultraGridRow.Cells["descripcion"].Value = producto.Descripcion;
-			ultraGridRow.Cells["cantidad"].Value = iCantidad;
-			ultraGridRow.Cells["inventario"].Value = inventario.Cantidad;
-			ultraGridRow.Cells["tipo"].Value = sTipo;
-			ultraGridRow.Activation = Activation.NoEdit;
+			uRow.Cells["sucursal"].Value = soSucursal.NumSucursal;
+			uRow.Cells["numerocotizacion"].Value = 0;
+			uRow.Cells["tipo"].Value = "C";
+			uRow.Cells["codigoproducto"].Value = sCodigo;
+			uRow.Cells["descripcion"].Value = producto.Descripcion;
+			uRow.Cells["cantidad"].Value = iCantidad;
+			uRow.Cells["inventario"].Value = inventario.Cantidad;
+			uRow.Cells["tipo"].Value = sTipo;
+			uRow.Activation = Activation.NoEdit;
 			CalcularPrecioProducto(ev, codigotipoprecio);
-			ultraGridRow.Cells["descuento"].Value = 0;
+			uRow.Cells["descuento"].Value = 0;
 			if (ClienteExclusivo > 0 || ClienteExperto > 0)
 			{
-				int num = 0;
+				int iClienteLealtad = 0;
 				if (ClienteExclusivo > 0)
 				{
-					num = ClienteExclusivo;
+					iClienteLealtad = ClienteExclusivo;
 				}
 				else if (ClienteExperto > 0)
 				{
-					num = ClienteExperto;
+					iClienteLealtad = ClienteExperto;
 				}
 				// The exclusive-customer value takes precedence over the expert-customer value
 				// when both are positive.
-				BolsonProductoEnPromocion.ProductoConfiguracionPromocion productoConfiguracionPromocion = ListaProductoEnPromocion.ProductoTienePromocion(ultraGridRow.Cells["codigoproducto"].Value.ToString().Trim(), num, soSucursal.NumSucursal);
+				BolsonProductoEnPromocion.ProductoConfiguracionPromocion productoConfiguracionPromocion = ListaProductoEnPromocion.ProductoTienePromocion(uRow.Cells["codigoproducto"].Value.ToString().Trim(), iClienteLealtad, soSucursal.NumSucursal);
 				if (productoConfiguracionPromocion != null)
 				{
-					ultraGridRow.Cells["objeto_promocion"].Value = productoConfiguracionPromocion;
+					uRow.Cells["objeto_promocion"].Value = productoConfiguracionPromocion;
 				}
 				else
 				{
-					ultraGridRow.Cells["objeto_promocion"].Value = DBNull.Value;
+					uRow.Cells["objeto_promocion"].Value = DBNull.Value;
 				}
 			}
 			else
 			{
-				ultraGridRow.Cells["objeto_promocion"].Value = DBNull.Value;
+				uRow.Cells["objeto_promocion"].Value = DBNull.Value;
 			}
 			// An orange sale-unit cell marks a product with general promotions; clicking that cell
 			// lists them.
 			if (ListaProductoEnPromocionGeneralSinTarjeta != null)
 			{
-				BolsonProductoEnPromocion.ProductoConfiguracionPromocion productoConfiguracionPromocion2 = ListaProductoEnPromocionGeneralSinTarjeta.ProductoTienePromocion(ultraGridRow.Cells["codigoproducto"].Value.ToString().Trim());
+				BolsonProductoEnPromocion.ProductoConfiguracionPromocion productoConfiguracionPromocion2 = ListaProductoEnPromocionGeneralSinTarjeta.ProductoTienePromocion(uRow.Cells["codigoproducto"].Value.ToString().Trim());
 				if (productoConfiguracionPromocion2 != null && productoConfiguracionPromocion2.PromocionesAsociadas.Count > 0)
 				{
 					ev.Cell.Row.Cells["unidadventa"].Appearance.BackColor = Color.Orange;
 				}
 			}
-			ultraGridRow.Cells["permitir_cambio_precio"].Value = false;
-			ultraGridRow.Cells["permitir_cambio_descuento"].Value = false;
-			int num2 = (int)tTipoFacturacion;
+			uRow.Cells["permitir_cambio_precio"].Value = false;
+			uRow.Cells["permitir_cambio_descuento"].Value = false;
+			int iTipoPrecioAcordado = (int)tTipoFacturacion;
 			// An empty credit account keeps the invoice's own price type; otherwise the agreed
 			// type for this product and account replaces it.
 			if (sCuentaCredito != "")
 			{
-				num2 = ObtenerTipoPrecioAcordado(inventario.CodigoProducto.Trim(), sCuentaCredito, num2);
+				iTipoPrecioAcordado = ObtenerTipoPrecioAcordado(inventario.CodigoProducto.Trim(), sCuentaCredito, iTipoPrecioAcordado);
 			}
-			ultraGridRow.Cells["tipoprecioacordado"].Value = num2;
+			uRow.Cells["tipoprecioacordado"].Value = iTipoPrecioAcordado;
 			grdDetalle.EventManager.AllEventsEnabled = true;
 			// Loyalty customers on credit take only the promotion discount; the mandatory and
 			// credit-customer discounts below are skipped for them.
 			if ((ClienteExclusivo > 0 || ClienteExperto > 0) && TipoFacturacion == Tools.TipoFacturacion.Credito)
 			{
-				if (ultraGridRow.Cells["objeto_promocion"].Value != null && !(ultraGridRow.Cells["objeto_promocion"].Value == DBNull.Value))
+				if (uRow.Cells["objeto_promocion"].Value != null && !(uRow.Cells["objeto_promocion"].Value == DBNull.Value))
 				{
-					foreach (SistemaLealtad.Clases.Promocion item in ((BolsonProductoEnPromocion.ProductoConfiguracionPromocion)ultraGridRow.Cells["objeto_promocion"].Value).PromocionesAsociadas)
+					foreach (SistemaLealtad.Clases.Promocion item in ((BolsonProductoEnPromocion.ProductoConfiguracionPromocion)uRow.Cells["objeto_promocion"].Value).PromocionesAsociadas)
 					{
 						if (item.Tipo_Promocion == SistemaLealtad.Clases.Promocion.Tipo_Promocion_Enum.UnidadesXResultado2)
 						{
 							// The loyalty discount is a per-unit amount: for example a price of
 							// 250.00 with 10 percent gives a discount of 25.00. Events are paused
 							// so setting it triggers no recalculation.
-							decimal num3 = Math.Round(Convert.ToDecimal(ultraGridRow.Cells["precioventa"].Value) * (Convert.ToDecimal(item.Porcentaje_Descuento_Unidades_Lleva) / Convert.ToDecimal(100)), 2);
+							decimal dDescuentoUnidadesLleva = Math.Round(Convert.ToDecimal(uRow.Cells["precioventa"].Value) * (Convert.ToDecimal(item.Porcentaje_Descuento_Unidades_Lleva) / Convert.ToDecimal(100)), 2);
 							grdDetalle.EventManager.AllEventsEnabled = false;
-							ultraGridRow.Cells["descuento"].Value = num3;
+							uRow.Cells["descuento"].Value = dDescuentoUnidadesLleva;
 							grdDetalle.EventManager.AllEventsEnabled = true;
 						}
 					}
@@ -280,60 +280,60 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 			}
 			else if (!EsEspecial(sCodigo))
 			{
-				object[] array = new object[2];
-				array = DevuelveDescuentoEspeciales(sCodigo.Trim(), sCuentaCredito, (Tools.TipoFacturacion)num2, cdDetalle);
+				object[] datos = new object[2];
+				datos = DevuelveDescuentoEspeciales(sCodigo.Trim(), sCuentaCredito, (Tools.TipoFacturacion)iTipoPrecioAcordado, cdDetalle);
 				if (sCuentaCredito != "")
 				{
 					// A credit-customer discount locks both price and discount and clears the
 					// mandatory percentage, whereas a mandatory discount leaves both editable and
 					// records its percentage.
-					if ((TiposDescuentos)array[1] == TiposDescuentos.DescuentoClienteCredito)
+					if ((TiposDescuentos)datos[1] == TiposDescuentos.DescuentoClienteCredito)
 					{
-						if ((decimal)array[0] > 0m)
+						if ((decimal)datos[0] > 0m)
 						{
-							ultraGridRow.Cells["porcentaje_descuento_obligatorio"].Value = 0;
-							ultraGridRow.Cells["permitir_cambio_precio"].Value = false;
-							ultraGridRow.Cells["permitir_cambio_descuento"].Value = false;
-							ultraGridRow.Cells["descuento"].Value = Math.Round((decimal)ultraGridRow.Cells["precioventa"].Value * ((decimal)array[0] / 100m), 2);
+							uRow.Cells["porcentaje_descuento_obligatorio"].Value = 0;
+							uRow.Cells["permitir_cambio_precio"].Value = false;
+							uRow.Cells["permitir_cambio_descuento"].Value = false;
+							uRow.Cells["descuento"].Value = Math.Round((decimal)uRow.Cells["precioventa"].Value * ((decimal)datos[0] / 100m), 2);
 						}
 					}
-					else if ((TiposDescuentos)array[1] == TiposDescuentos.DescuentoObligatorio && (decimal)array[0] > 0m)
+					else if ((TiposDescuentos)datos[1] == TiposDescuentos.DescuentoObligatorio && (decimal)datos[0] > 0m)
 					{
-						ultraGridRow.Cells["porcentaje_descuento_obligatorio"].Value = array[0];
-						ultraGridRow.Cells["permitir_cambio_precio"].Value = true;
-						ultraGridRow.Cells["permitir_cambio_descuento"].Value = true;
-						ultraGridRow.Cells["descuento"].Value = Math.Round((decimal)ultraGridRow.Cells["precioventa"].Value * ((decimal)array[0] / 100m), 2);
+						uRow.Cells["porcentaje_descuento_obligatorio"].Value = datos[0];
+						uRow.Cells["permitir_cambio_precio"].Value = true;
+						uRow.Cells["permitir_cambio_descuento"].Value = true;
+						uRow.Cells["descuento"].Value = Math.Round((decimal)uRow.Cells["precioventa"].Value * ((decimal)datos[0] / 100m), 2);
 					}
 				}
-				else if ((TiposDescuentos)array[1] == TiposDescuentos.DescuentoObligatorio)
+				else if ((TiposDescuentos)datos[1] == TiposDescuentos.DescuentoObligatorio)
 				{
-					if ((decimal)array[0] > 0m)
+					if ((decimal)datos[0] > 0m)
 					{
-						ultraGridRow.Cells["porcentaje_descuento_obligatorio"].Value = array[0];
-						ultraGridRow.Cells["permitir_cambio_precio"].Value = true;
-						ultraGridRow.Cells["permitir_cambio_descuento"].Value = true;
-						ultraGridRow.Cells["descuento"].Value = Math.Round((decimal)ultraGridRow.Cells["precioventa"].Value * ((decimal)array[0] / 100m), 2);
+						uRow.Cells["porcentaje_descuento_obligatorio"].Value = datos[0];
+						uRow.Cells["permitir_cambio_precio"].Value = true;
+						uRow.Cells["permitir_cambio_descuento"].Value = true;
+						uRow.Cells["descuento"].Value = Math.Round((decimal)uRow.Cells["precioventa"].Value * ((decimal)datos[0] / 100m), 2);
 					}
 				}
 				else
 				{
-					ultraGridRow.Cells["permitir_cambio_precio"].Value = true;
-					ultraGridRow.Cells["permitir_cambio_descuento"].Value = true;
-					ultraGridRow.Cells["porcentaje_descuento_obligatorio"].Value = 0;
-					ultraGridRow.Cells["descuento"].Value = 0;
+					uRow.Cells["permitir_cambio_precio"].Value = true;
+					uRow.Cells["permitir_cambio_descuento"].Value = true;
+					uRow.Cells["porcentaje_descuento_obligatorio"].Value = 0;
+					uRow.Cells["descuento"].Value = 0;
 				}
 			}
 			else
 			{
-				ultraGridRow.Cells["permitir_cambio_precio"].Value = true;
-				ultraGridRow.Cells["permitir_cambio_descuento"].Value = false;
-				ultraGridRow.Cells["porcentaje_descuento_obligatorio"].Value = 0;
-				ultraGridRow.Cells["descuento"].Value = 0;
+				uRow.Cells["permitir_cambio_precio"].Value = true;
+				uRow.Cells["permitir_cambio_descuento"].Value = false;
+				uRow.Cells["porcentaje_descuento_obligatorio"].Value = 0;
+				uRow.Cells["descuento"].Value = 0;
 			}
 			// Subtotal is (price - unit discount) x quantity, for example (250.00 - 25.00) x 3 =
 			// 675.00.
-			ultraGridRow.Cells["subtotal"].Value = (Convert.ToDecimal(ultraGridRow.Cells["precioventa"].Value) - Convert.ToDecimal(ultraGridRow.Cells["descuento"].Value)) * (decimal)iCantidad;
-			ultraGridRow.Update();
+			uRow.Cells["subtotal"].Value = (Convert.ToDecimal(uRow.Cells["precioventa"].Value) - Convert.ToDecimal(uRow.Cells["descuento"].Value)) * (decimal)iCantidad;
+			uRow.Update();
 		}
 
 		private void grdDetalle_ClickCell(object sender, ClickCellEventArgs e)
@@ -387,8 +387,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 				cdDetalle.NumeroCotizacion = (string)row.Cells["numerocotizacion"].Value;
 				cdDetalle.Sucursal = (string)row.Cells["sucursal"].Value;
 			}
-			int num = (int)tTipoFacturacion;
-			cdDetalle.TipoPrecioAcordado = num;
+			int iTipoPrecioAcordado = (int)tTipoFacturacion;
+			cdDetalle.TipoPrecioAcordado = iTipoPrecioAcordado;
 			switch (e.Cell.Column.Key)
 			{
 			case "codigoproducto":
@@ -403,22 +403,22 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 		private void AbrirCalculadora(CotizacionDetalle pcdDetalle, UltraGridRow Row)
 		{
 			decimal descuentoClienteCredito = 0m;
-			object[] array = new object[2];
-			array = DevuelveDescuentoEspeciales(pcdDetalle.Producto.CodigoProducto.Trim(), sCuentaCredito, (Tools.TipoFacturacion)pcdDetalle.TipoPrecioAcordado, cdDetalle);
+			object[] datos = new object[2];
+			datos = DevuelveDescuentoEspeciales(pcdDetalle.Producto.CodigoProducto.Trim(), sCuentaCredito, (Tools.TipoFacturacion)pcdDetalle.TipoPrecioAcordado, cdDetalle);
 			// Only a credit account passes a discount percentage to the calculator, whether it is
 			// a credit-customer or a mandatory discount.
 			if (sCuentaCredito != "" && sCuentaCredito != null)
 			{
-				if ((TiposDescuentos)array[1] == TiposDescuentos.DescuentoClienteCredito)
+				if ((TiposDescuentos)datos[1] == TiposDescuentos.DescuentoClienteCredito)
 				{
-					if ((decimal)array[0] > 0m)
+					if ((decimal)datos[0] > 0m)
 					{
-						descuentoClienteCredito = (decimal)array[0];
+						descuentoClienteCredito = (decimal)datos[0];
 					}
 				}
-				else if ((TiposDescuentos)array[1] == TiposDescuentos.DescuentoObligatorio && (decimal)array[0] > 0m)
+				else if ((TiposDescuentos)datos[1] == TiposDescuentos.DescuentoObligatorio && (decimal)datos[0] > 0m)
 				{
-					descuentoClienteCredito = (decimal)array[0];
+					descuentoClienteCredito = (decimal)datos[0];
 				}
 			}
 			frmCalculadoraProductosEspeciales frmCalculadoraProductosEspeciales = new frmCalculadoraProductosEspeciales(pscConnection, soSucursal.NumSucursal, frmCalculadoraProductosEspeciales.Origen.Cuadricula, Row, Row.Cells["codigoproducto"].Value.ToString().Trim(), sCuentaCredito, ClienteExclusivo, ClienteExperto, descuentoClienteCredito, tTipoFacturacion, tPago);
