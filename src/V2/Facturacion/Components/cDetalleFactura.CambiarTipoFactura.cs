@@ -426,10 +426,10 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                         // products get no discount and a locked discount field.
                         if (!cdDetalle.Producto.EsEspecial)
                         {
-                            object[] array = new object[] { 0.0, TiposDescuentos.Ninguno };
+                            object[] datos = new object[] { 0.0, TiposDescuentos.Ninguno };
                             // The result array holds the percentage at index 0 and the discount
                             // type at index 1. The initial value is overwritten immediately.
-                            array = DevuelveDescuentoEspeciales(cdDetalle.Producto.CodigoProducto.Trim(), sCuentaCredito, tTipoFacturacion, cdDetalle);
+                            datos = DevuelveDescuentoEspeciales(cdDetalle.Producto.CodigoProducto.Trim(), sCuentaCredito, tTipoFacturacion, cdDetalle);
 
                             // La validación del precio y descuento de producto que no es especial se hace
                             // siempre y cuando no sea una transacción de cuenta de crédito, ya que los
@@ -439,26 +439,26 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                 // A mandatory discount on a credit account keeps the price
                                 // editable, locks the discount, and records the percentage for the
                                 // row. A percentage of 0 leaves the discount and flags unchanged.
-                                if (((TiposDescuentos)array[1]) == TiposDescuentos.DescuentoObligatorio)
+                                if (((TiposDescuentos)datos[1]) == TiposDescuentos.DescuentoObligatorio)
                                 {
-                                    if (((decimal)array[0]) > 0)
+                                    if (((decimal)datos[0]) > 0)
                                     {
                                         // The percentage discount here is not rounded. For
                                         // example, a price of 33.33 at 7.5% gives 2.49975.
-                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)array[0] / 100);
+                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)datos[0] / 100);
 
-                                        tPorcentajeDescuentoObligatorio = (decimal)array[0];
+                                        tPorcentajeDescuentoObligatorio = (decimal)datos[0];
 
                                         bHabilitarPrecio = true;
                                         bHabilitarDescuento = false;
                                     }
                                 }
-                                else if (((TiposDescuentos)array[1]) == TiposDescuentos.DescuentoClienteCredito)
+                                else if (((TiposDescuentos)datos[1]) == TiposDescuentos.DescuentoClienteCredito)
                                 {
                                     // A customer-credit discount locks both price and discount.
-                                    if (((decimal)array[0]) > 0)
+                                    if (((decimal)datos[0]) > 0)
                                     {
-                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)array[0] / 100);
+                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)datos[0] / 100);
 
                                         tPorcentajeDescuentoObligatorio = 0;
 
@@ -474,12 +474,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             }
                             else
                             {
-                                if (((TiposDescuentos)array[1]) == TiposDescuentos.DescuentoClienteCredito)
+                                if (((TiposDescuentos)datos[1]) == TiposDescuentos.DescuentoClienteCredito)
                                 {
-                                    if (((decimal)array[0]) > 0)
+                                    if (((decimal)datos[0]) > 0)
                                     {
                                         cdDetalle.Descuento = cdDetalle.PrecioVenta *
-                                                              ((decimal)array[0] / 100);
+                                                              ((decimal)datos[0] / 100);
 
                                         tPorcentajeDescuentoObligatorio = 0;
 
@@ -560,31 +560,31 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                     {
                         if (!cdDetalle.Producto.EsEspecial)
                         {
-                            object[] array = new object[] { 0.0, TiposDescuentos.Ninguno };
+                            object[] datos = new object[] { 0.0, TiposDescuentos.Ninguno };
                             // The special-discount lookup is repeated. For a row without a
                             // promotion this is the second identical call, and its result
                             // overwrites the first.
-                            array = DevuelveDescuentoEspeciales(cdDetalle.Producto.CodigoProducto.Trim(), sCuentaCredito, tTipoFacturacion, cdDetalle);
+                            datos = DevuelveDescuentoEspeciales(cdDetalle.Producto.CodigoProducto.Trim(), sCuentaCredito, tTipoFacturacion, cdDetalle);
 
                             if (sCuentaCredito != "")
                             {
-                                if (((TiposDescuentos)array[1]) == TiposDescuentos.DescuentoObligatorio)
+                                if (((TiposDescuentos)datos[1]) == TiposDescuentos.DescuentoObligatorio)
                                 {
-                                    if (((decimal)array[0]) > 0)
+                                    if (((decimal)datos[0]) > 0)
                                     {
-                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)array[0] / 100);
+                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)datos[0] / 100);
 
-                                        tPorcentajeDescuentoObligatorio = (decimal)array[0];
+                                        tPorcentajeDescuentoObligatorio = (decimal)datos[0];
 
                                         bHabilitarPrecio = true;
                                         bHabilitarDescuento = false;
                                     }
                                 }
-                                else if (((TiposDescuentos)array[1]) == TiposDescuentos.DescuentoClienteCredito)
+                                else if (((TiposDescuentos)datos[1]) == TiposDescuentos.DescuentoClienteCredito)
                                 {
-                                    if (((decimal)array[0]) > 0)
+                                    if (((decimal)datos[0]) > 0)
                                     {
-                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)array[0] / 100);
+                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)datos[0] / 100);
 
                                         tPorcentajeDescuentoObligatorio = 0;
 
@@ -600,12 +600,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             }
                             else
                             {
-                                if (((TiposDescuentos)array[1]) == TiposDescuentos.DescuentoClienteCredito)
+                                if (((TiposDescuentos)datos[1]) == TiposDescuentos.DescuentoClienteCredito)
                                 {
-                                    if (((decimal)array[0]) > 0)
+                                    if (((decimal)datos[0]) > 0)
                                     {
                                         cdDetalle.Descuento = cdDetalle.PrecioVenta *
-                                                              ((decimal)array[0] / 100);
+                                                              ((decimal)datos[0] / 100);
 
                                         tPorcentajeDescuentoObligatorio = 0;
 
@@ -804,8 +804,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                         if (!cdDetalle.Producto.EsEspecial)
                         {
 
-                            object[] array = new object[] { 0.0, TiposDescuentos.Ninguno };
-                            array = DevuelveDescuentoEspeciales(cdDetalle.Producto.CodigoProducto.Trim(), sCuentaCredito, tTipoFacturacion, cdDetalle);
+                            object[] datos = new object[] { 0.0, TiposDescuentos.Ninguno };
+                            datos = DevuelveDescuentoEspeciales(cdDetalle.Producto.CodigoProducto.Trim(), sCuentaCredito, tTipoFacturacion, cdDetalle);
 
                             // La validación del precio y descuento de producto que no es especial se hace
                             // siempre y cuando no sea una transacción de cuenta de crédito, ya que los
@@ -813,13 +813,13 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
                             if (sCuentaCredito != "")
                             {
-                                if (((TiposDescuentos)array[1]) == TiposDescuentos.DescuentoObligatorio)
+                                if (((TiposDescuentos)datos[1]) == TiposDescuentos.DescuentoObligatorio)
                                 {
-                                    if (((decimal)array[0]) > 0)
+                                    if (((decimal)datos[0]) > 0)
                                     {
-                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)array[0] / 100);
+                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)datos[0] / 100);
 
-                                        tPorcentajeDescuentoObligatorio = (decimal)array[0];
+                                        tPorcentajeDescuentoObligatorio = (decimal)datos[0];
 
                                         bHabilitarPrecio = true;
                                         bHabilitarDescuento = false;
@@ -827,11 +827,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
 
 
                                 }
-                                else if (((TiposDescuentos)array[1]) == TiposDescuentos.DescuentoClienteCredito)
+                                else if (((TiposDescuentos)datos[1]) == TiposDescuentos.DescuentoClienteCredito)
                                 {
-                                    if (((decimal)array[0]) > 0)
+                                    if (((decimal)datos[0]) > 0)
                                     {
-                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)array[0] / 100);
+                                        cdDetalle.Descuento = cdDetalle.PrecioVenta * ((decimal)datos[0] / 100);
 
                                         tPorcentajeDescuentoObligatorio = 0;
 
@@ -847,12 +847,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                             }
                             else
                             {
-                                if (((TiposDescuentos)array[1]) == TiposDescuentos.DescuentoClienteCredito)
+                                if (((TiposDescuentos)datos[1]) == TiposDescuentos.DescuentoClienteCredito)
                                 {
-                                    if (((decimal)array[0]) > 0)
+                                    if (((decimal)datos[0]) > 0)
                                     {
                                         cdDetalle.Descuento = cdDetalle.PrecioVenta *
-                                                              ((decimal)array[0] / 100);
+                                                              ((decimal)datos[0] / 100);
 
                                         tPorcentajeDescuentoObligatorio = 0;
 
