@@ -269,10 +269,10 @@ namespace Galnelin.Bodega
 		    this.LiberarConsultaInicial();
 		    // A second connection is opened for the lookup form, and frmConsultaProductos set in
 		    // LoadLegacyData is replaced here, this time with the price type.
-		    PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
-		    pgSqlConnection.Password = this.pscConnection.Password;
-		    pgSqlConnection.Open();
-		    this.frmConsultaProductos = new frmConsultaProducto(pgSqlConnection, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
+		    PgSqlConnection pscConexionConsulta = new PgSqlConnection(this.pscConnection.ConnectionString);
+		    pscConexionConsulta.Password = this.pscConnection.Password;
+		    pscConexionConsulta.Open();
+		    this.frmConsultaProductos = new frmConsultaProducto(pscConexionConsulta, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
 		}
 
 		public frmCambioDevolucion(PgSqlConnection pConnection, string psSucursal, TipoFacturacion ptfTipo, string psUsuario, UsersLogin pUserLogin)
@@ -299,10 +299,10 @@ namespace Galnelin.Bodega
 		        this.cmdCancelar.Enabled = false;
 		        this.pProducto = new Producto(this.pscConnection);
 		        this.LiberarConsultaInicial();
-		        PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
-		        pgSqlConnection.Password = this.pscConnection.Password;
-		        pgSqlConnection.Open();
-		        this.frmConsultaProductos = new frmConsultaProducto(pgSqlConnection, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
+		        PgSqlConnection pscConexionConsulta = new PgSqlConnection(this.pscConnection.ConnectionString);
+		        pscConexionConsulta.Password = this.pscConnection.Password;
+		        pscConexionConsulta.Open();
+		        this.frmConsultaProductos = new frmConsultaProducto(pscConexionConsulta, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
 		    }
 		}
 
@@ -339,10 +339,10 @@ namespace Galnelin.Bodega
 		    {
 		        while (enumerator.MoveNext())
 		        {
-		            UltraGridRow current = enumerator.Current;
-		            if (current.Cells["codigoproducto"].Value.ToString().Trim() == pCodigoProducto.Trim())
+		            UltraGridRow fila = enumerator.Current;
+		            if (fila.Cells["codigoproducto"].Value.ToString().Trim() == pCodigoProducto.Trim())
 		            {
-		                numerotransaccion = (int)current.Cells["numerotransaccion"].Value;
+		                numerotransaccion = (int)fila.Cells["numerotransaccion"].Value;
 		            }
 		        }
 		    }
@@ -357,10 +357,10 @@ namespace Galnelin.Bodega
 		    // whatever that call did.
 		    this.cmdCancelar.Enabled = false;
 		    this.LiberarConsultaInicial();
-		    PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
-		    pgSqlConnection.Password = this.pscConnection.Password;
-		    pgSqlConnection.Open();
-		    this.frmConsultaProductos = new frmConsultaProducto(pgSqlConnection, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
+		    PgSqlConnection pscConexionConsulta = new PgSqlConnection(this.pscConnection.ConnectionString);
+		    pscConexionConsulta.Password = this.pscConnection.Password;
+		    pscConexionConsulta.Open();
+		    this.frmConsultaProductos = new frmConsultaProducto(pscConexionConsulta, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
 		}
 
 		public frmCambioDevolucion(PgSqlConnection pConnection, string psSucursal, TipoFacturacion ptfTipo, string psUsuario, int iTipoDoc, string sNumeroDocumento, string pCodigoProducto, int iCantidad, string pCodigoProductoC, int iCantidadC, UsersLogin pUserLoginActual)
@@ -388,10 +388,10 @@ namespace Galnelin.Bodega
 		    {
 		        while (enumerator.MoveNext())
 		        {
-		            UltraGridRow current = enumerator.Current;
-		            if (current.Cells["codigoproducto"].Value.ToString().Trim() == pCodigoProducto.Trim())
+		            UltraGridRow fila = enumerator.Current;
+		            if (fila.Cells["codigoproducto"].Value.ToString().Trim() == pCodigoProducto.Trim())
 		            {
-		                numerotransaccion = (int)current.Cells["numerotransaccion"].Value;
+		                numerotransaccion = (int)fila.Cells["numerotransaccion"].Value;
 		            }
 		        }
 		    }
@@ -402,10 +402,10 @@ namespace Galnelin.Bodega
 		    this.AgregarDevolucion(numerotransaccion, iCantidad, pCodigoProductoC, iCantidadC);
 		    this.cmdCancelar.Enabled = false;
 		    this.LiberarConsultaInicial();
-		    PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
-		    pgSqlConnection.Password = this.pscConnection.Password;
-		    pgSqlConnection.Open();
-		    this.frmConsultaProductos = new frmConsultaProducto(pgSqlConnection, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
+		    PgSqlConnection pscConexionConsulta = new PgSqlConnection(this.pscConnection.ConnectionString);
+		    pscConexionConsulta.Password = this.pscConnection.Password;
+		    pscConexionConsulta.Open();
+		    this.frmConsultaProductos = new frmConsultaProducto(pscConexionConsulta, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
 		}
 
 		public frmCambioDevolucion(string psConnectionString, string psSucursal, TipoFacturacion ptfTipo, string psUsuario, int iTipoDoc, string sNumeroDocumento, string pCodigoProducto, int iCantidad)
@@ -433,10 +433,10 @@ namespace Galnelin.Bodega
 		    {
 		        while (enumerator.MoveNext())
 		        {
-		            UltraGridRow current = enumerator.Current;
-		            if (current.Cells["codigoproducto"].Value.ToString().Trim() == pCodigoProducto.Trim())
+		            UltraGridRow fila = enumerator.Current;
+		            if (fila.Cells["codigoproducto"].Value.ToString().Trim() == pCodigoProducto.Trim())
 		            {
-		                numerotransaccion = (int)current.Cells["numerotransaccion"].Value;
+		                numerotransaccion = (int)fila.Cells["numerotransaccion"].Value;
 		            }
 		        }
 		    }
@@ -446,10 +446,10 @@ namespace Galnelin.Bodega
 		    }
 		    this.AgregarDevolucion(numerotransaccion, iCantidad);
 		    this.cmdCancelar.Enabled = false;
-		    PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
-		    pgSqlConnection.Password = this.pscConnection.Password;
-		    pgSqlConnection.Open();
-		    this.frmConsultaProductos = new frmConsultaProducto(pgSqlConnection, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
+		    PgSqlConnection pscConexionConsulta = new PgSqlConnection(this.pscConnection.ConnectionString);
+		    pscConexionConsulta.Password = this.pscConnection.Password;
+		    pscConexionConsulta.Open();
+		    this.frmConsultaProductos = new frmConsultaProducto(pscConexionConsulta, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
 		    // The return-only dialog swaps the grid's usual key handler for the special one.
 		    // Removal works with a new delegate because delegates compare equal when target and
 		    // method match. Subscribing without removing would run both handlers.
@@ -483,10 +483,10 @@ namespace Galnelin.Bodega
 		    {
 		        while (enumerator.MoveNext())
 		        {
-		            UltraGridRow current = enumerator.Current;
-		            if (current.Cells["codigoproducto"].Value.ToString().Trim() == pCodigoProducto.Trim())
+		            UltraGridRow fila = enumerator.Current;
+		            if (fila.Cells["codigoproducto"].Value.ToString().Trim() == pCodigoProducto.Trim())
 		            {
-		                numerotransaccion = (int)current.Cells["numerotransaccion"].Value;
+		                numerotransaccion = (int)fila.Cells["numerotransaccion"].Value;
 		            }
 		        }
 		    }
@@ -496,10 +496,10 @@ namespace Galnelin.Bodega
 		    }
 		    this.AgregarDevolucion(numerotransaccion, iCantidad);
 		    this.cmdCancelar.Enabled = false;
-		    PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
-		    pgSqlConnection.Password = this.pscConnection.Password;
-		    pgSqlConnection.Open();
-		    this.frmConsultaProductos = new frmConsultaProducto(pgSqlConnection, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
+		    PgSqlConnection pscConexionConsulta = new PgSqlConnection(this.pscConnection.ConnectionString);
+		    pscConexionConsulta.Password = this.pscConnection.Password;
+		    pscConexionConsulta.Open();
+		    this.frmConsultaProductos = new frmConsultaProducto(pscConexionConsulta, psSucursal, ptfTipo, psUsuario, this.codigotipoprecio);
 		    this.grdDetalleDevolucion.KeyDown -= new KeyEventHandler(this.grdDetalleDevolucion_KeyDown);
 		    this.grdDetalleDevolucion.KeyDown += new KeyEventHandler(this.grdDetalleDevolucion_KeyDownSpecial);
 		    this.LiberarConsultaInicial();
@@ -509,12 +509,12 @@ namespace Galnelin.Bodega
 		{
 		    // Writes into the first existing row rather than adding one, so the returns grid must
 		    // already hold a row. Rows[0] throws on an empty grid.
-		    UltraGridRow ultraGridRow = this.grdDetalleDevolucion.Rows[0];
-		    ultraGridRow.Cells["numerotransaccion"].Value = iNumeroTransaccion;
-		    ultraGridRow.Cells["cantidad"].Value = iCantidad;
+		    UltraGridRow uRow = this.grdDetalleDevolucion.Rows[0];
+		    uRow.Cells["numerotransaccion"].Value = iNumeroTransaccion;
+		    uRow.Cells["cantidad"].Value = iCantidad;
 		    // Update commits the edited cells to the bound table, so the values exist before any
 		    // later totals or registration read them.
-		    ultraGridRow.Update();
+		    uRow.Update();
 		}
 
 		private void AgregarDevolucion(int iNumeroTransaccion, int iCantidad, string pCodigoProductoC, int iCantidadC)
@@ -522,14 +522,14 @@ namespace Galnelin.Bodega
 		    this.AgregarDevolucion(iNumeroTransaccion, iCantidad);
 		    // AddNew on band 0 appends a fresh row to the exchange grid each time this overload is
 		    // called.
-		    UltraGridRow ultraGridRow = this.grdDetalleCambio.DisplayLayout.Bands[0].AddNew();
-		    ultraGridRow.Cells["codigoproducto"].Value = pCodigoProductoC;
-		    ultraGridRow.Cells["cantidad"].Value = iCantidadC;
-		    ultraGridRow.Update();
+		    UltraGridRow uRow = this.grdDetalleCambio.DisplayLayout.Bands[0].AddNew();
+		    uRow.Cells["codigoproducto"].Value = pCodigoProductoC;
+		    uRow.Cells["cantidad"].Value = iCantidadC;
+		    uRow.Update();
 		    // Leaves the cursor editing the replacement quantity so the clerk can correct it at
 		    // once.
-		    this.grdDetalleCambio.ActiveRow = ultraGridRow;
-		    this.grdDetalleCambio.ActiveCell = ultraGridRow.Cells["cantidad"];
+		    this.grdDetalleCambio.ActiveRow = uRow;
+		    this.grdDetalleCambio.ActiveCell = uRow.Cells["cantidad"];
 		    this.grdDetalleCambio.PerformAction(UltraGridAction.EnterEditMode, false, false);
 		    // A return paired with a replacement is complete enough to register, so Registrar is
 		    // enabled only on this path.
@@ -565,29 +565,29 @@ namespace Galnelin.Bodega
 			// The table is created inside a DataSet so it has an owning set. The combo is then
 			// bound to the table itself.
 			cbxTipoDocumentoRef.DataSource = new DataSet("TipoDocumento");
-			DataTable dataTable = ((DataSet)cbxTipoDocumentoRef.DataSource).Tables.Add("Tipos");
-			dataTable.Columns.Add("Tipo");
+			DataTable dtTabla = ((DataSet)cbxTipoDocumentoRef.DataSource).Tables.Add("Tipos");
+			dtTabla.Columns.Add("Tipo");
 			// "Factura" is the only row in the list and it is also the default selection.
-			dataTable.Rows.Add("Factura");
-			cbxTipoDocumentoRef.DataSource = dataTable;
+			dtTabla.Rows.Add("Factura");
+			cbxTipoDocumentoRef.DataSource = dtTabla;
 			cbxTipoDocumentoRef.Value = "Factura";
 			// The sellers table gets only its columns here, so the combo starts empty. DataMember
 			// selects the "Vendedores" table inside the set.
 			cbxCodigoVendedor.DataSource = new DataSet("DatosVendedores");
-			dataTable = ((DataSet)cbxCodigoVendedor.DataSource).Tables.Add("Vendedores");
-			dataTable.Columns.Add("Código", typeof(string));
-			dataTable.Columns.Add("Nombre", typeof(string));
+			dtTabla = ((DataSet)cbxCodigoVendedor.DataSource).Tables.Add("Vendedores");
+			dtTabla.Columns.Add("Código", typeof(string));
+			dtTabla.Columns.Add("Nombre", typeof(string));
 			cbxCodigoVendedor.DataMember = "Vendedores";
 			grdDetalleDevolucion.DataSource = cddcDevoluciones.GetTable();
 			grdDetalleCambio.DataSource = cddcCambios.GetTable();
 			// Product lookup runs on its own open connection, separate from the form's. The
 			// password is copied explicitly alongside the connection string.
-			PgSqlConnection pgSqlConnection = new PgSqlConnection(this.pscConnection.ConnectionString);
-			pgSqlConnection.Password = this.pscConnection.Password;
-			pgSqlConnection.Open();
-			frmConsultaProductos = new frmConsultaProducto(pgSqlConnection, sSucursal.NumSucursal, tfTipo, this.UserActual);
+			PgSqlConnection pscConexionConsulta = new PgSqlConnection(this.pscConnection.ConnectionString);
+			pscConexionConsulta.Password = this.pscConnection.Password;
+			pscConexionConsulta.Open();
+			frmConsultaProductos = new frmConsultaProducto(pscConexionConsulta, sSucursal.NumSucursal, tfTipo, this.UserActual);
 			this.frmConsultaInicial = frmConsultaProductos;
-			this.pscConexionConsultaInicial = pgSqlConnection;
+			this.pscConexionConsultaInicial = pscConexionConsulta;
 		}
 
 		private void LiberarConsultaInicial()
