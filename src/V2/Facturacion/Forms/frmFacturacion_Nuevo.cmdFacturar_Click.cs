@@ -320,7 +320,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                 // 2024 becomes 3024, so the entry never falls inside a normal
                                 // pay-period range.
                                 DateTime fc = Galnelin.Core.Tools.FacturacionDate(ref pscConexionFactura, this.soSucursal.NumSucursal);
-                                if ((int)this.cEncabezadoFactura2.TipoPago == 2)
+                                if ((int)this.cEncabezadoFactura2.TipoPago == (int)Tools.TipoPago.Credito_Normal)
                                 {
                                     bCredito = true;
                                     fc = fc.AddYears(1000);
@@ -328,7 +328,7 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                 decimal dRecargo;
                                 // Only FormaPago 3 passes dCTC into the commission calculations;
                                 // every other payment method passes zero.
-                                if ((int)this.cEncabezadoFactura2.FormaPago == 3)
+                                if ((int)this.cEncabezadoFactura2.FormaPago == (int)Tools.FormaPago.TarjetaDeCredito)
                                     dRecargo = this.dCTC;
                                 else
                                     dRecargo = Decimal.Zero;
@@ -510,12 +510,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                                     // are replaced, so their totals reflect the final detail.
                                     bCredito = false;
                                     fc = Galnelin.Core.Tools.FacturacionDate(ref pscConexionFactura, this.soSucursal.NumSucursal);
-                                    if ((int)this.cEncabezadoFactura2.TipoPago == 2)
+                                    if ((int)this.cEncabezadoFactura2.TipoPago == (int)Tools.TipoPago.Credito_Normal)
                                     {
                                         bCredito = true;
                                         fc = fc.AddYears(1000);
                                     }
-                                    dRecargo = (int)this.cEncabezadoFactura2.FormaPago == 3 ? this.dCTC : Decimal.Zero;
+                                    dRecargo = (int)this.cEncabezadoFactura2.FormaPago == (int)Tools.FormaPago.TarjetaDeCredito ? this.dCTC : Decimal.Zero;
                                     comisionMecanico = new ComisionMecanico(ref pscConexionFactura);
                                     bComisionMecanico = false;
                                     if (this.cOpcionesFactura1.CodigoMecanico.Trim() != "")
