@@ -373,7 +373,6 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
                                             e.Cancel = true;
                                             return;
                                         }
-                                        this.cdDetalle.Descuento = pNuevoDesc;
                                     }
                                     this.cdDetalle.Descuento = pNuevoDesc;
                                 }
