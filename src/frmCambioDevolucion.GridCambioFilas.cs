@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data;
 using System.Windows.Forms;
 
@@ -213,20 +214,9 @@ namespace Galnelin.Bodega
         private void grdDetalleCambio_BeforeRowsDeleted(object sender, BeforeRowsDeletedEventArgs e)
         {
             // Every row in e.Rows is read, and their indexes key the detail removals in
-            // cddcCambios, highest index first.
-            IEnumerator eMemberEnum = e.Rows.GetEnumerator();
-            List<int> indices = new List<int>();
-            while (eMemberEnum.MoveNext())
-            {
-                UltraGridRow urg = (UltraGridRow)eMemberEnum.Current;
-                indices.Add(urg.Index);
-            }
-            indices.Sort();
-            indices.Reverse();
-            foreach (int indice in indices)
-            {
-                this.cddcCambios.RemoveDetalle(indice);
-            }
+            // cddcCambios, highest index first, as in grdDetalleDevolucion_BeforeRowsDeleted.
+            foreach (UltraGridRow urg in e.Rows.Cast<UltraGridRow>().OrderByDescending(r => r.Index))
+                this.cddcCambios.RemoveDetalle(urg.Index);
             // Net subtotal is exchanges minus returns, rounded to 2 places, e.g. 150.00 - 40.00 =
             // 110.00.
             decimal sub = Math.Round((this.cddcCambios.CalcularSubTotal() - this.cddcDevoluciones.CalcularSubTotal()), 2);
