@@ -834,6 +834,7 @@ namespace Galnelin.Bodega
                     sCliente.FechaIngreso=(DateTime)txtFechaIngreso.Value;
                     sCliente.CodigoEmpleado=txtCodigoEmpleado.Value.ToString().Trim();
                     sCliente.Identidad=txtIdentidad.Value.ToString();
+                    sCliente.SueldoBase=txtSueldoBase.Value;
                     sCliente.CodigoEmpleado=txtCodigoEmpleado.Text.Trim();
                     sCliente.Es_Vendedor_virtual=chkHabilitadoParaCallCenter.Checked;
                     // This marks the save as an update of the existing code rather than an insert.

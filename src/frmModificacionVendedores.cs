@@ -92,6 +92,10 @@ namespace Galnelin.Bodega
             vDt.Columns.Add("Código", typeof (String));
             vDt.Columns.Add("Nombre", typeof (String));
             cbxCodigo.DataMember = "Vendedores";
+            LlenarComboBox();
+            CargarComboVendedores("", true);
+            CargarSucursales();
+            CargarComboCategorias();
         }
 
         public frmModificacionVendedores(PgSqlConnection pConnection, string psSucursal)

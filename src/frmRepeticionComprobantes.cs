@@ -416,9 +416,8 @@ namespace Galnelin.Bodega
 		}
 
 		/// <summary>
-		/// Reads the invoice type into iTipoFactura. When no row matches, the field is left
-		/// unchanged. Database errors are written to the console and not raised, so printing goes
-		/// on with the old type.
+		/// Reads the invoice type into iTipoFactura, 0 when no row matches. Database errors are
+		/// written to the console and not raised, so printing goes on with the old type.
 		/// </summary>
 		private void RecuperarTipoFactura()
 		{
@@ -444,6 +443,7 @@ namespace Galnelin.Bodega
                 }
                 else
                 {
+                    iTipoFactura = 0;
                     pcmdCodigos.Close();
                 }
 			}

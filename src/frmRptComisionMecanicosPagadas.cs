@@ -246,8 +246,12 @@ namespace Galnelin.Bodega
 
 		private void cmdPrint_Click(object sender, System.EventArgs e)
 		{
-            // The cast throws if the end-date editor is empty, so an end date must be entered
-            // before printing.
+            // An empty date editor holds no DateTime, so the report needs both dates.
+            if (cbxFechaInicio.Value == null || cbxFechaFin.Value == null)
+            {
+                MessageBox.Show("Error: Debe ingresar las fechas del reporte.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             DateTime fechaFin = (DateTime)cbxFechaFin.Value;
             // Despite its name this is the inclusive upper bound: the end day stretched to
             // 23:59:59, so a pick of 14/03/2024 becomes 14/03/2024 23:59:59 and payments made

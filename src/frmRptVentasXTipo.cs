@@ -290,8 +290,12 @@ namespace Galnelin.Bodega
 
 		private void cmdVistaPreliminar_Click(object sender, System.EventArgs e)
 		{
-			// The cast assumes the end date editor holds a DateTime. An empty editor makes the
-			// cast throw before the report opens.
+			// An empty date editor holds no DateTime, so the report needs both dates.
+			if (cbxFecha1.Value == null || cbxFecha2.Value == null)
+			{
+				MessageBox.Show("Error: Debe ingresar las fechas del reporte.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			var fecha = (System.DateTime)cbxFecha2.Value;
 			// Widens the end date to 23:59:59 so sales made on the last chosen day are included.
 			// Example: an end date of 05/03/2024 becomes 05/03/2024 23:59:59. Fractions of a

@@ -202,7 +202,8 @@ namespace Galnelin.Bodega.Tests
 		{
 			Factura("4007", 1, "20");
 			Factura("4010", 2, "20");
-			Pantallas.Escalar("insert into movimientosclientes (sucursal, numerodocumentoref, cuentacredito, cargo, credito) values ('01', '4010', 'CR01', 345, 344.60)");
+			Pantallas.Escalar("insert into movimientosclientes (sucursal, numerodocumentoref, cuentacredito, cargo, credito) values ('01', '4010', 'CR01', 345, 344.60), " +
+				"('01', '4011', 'CR01', 50, 0)");
 			using (Pantallas p = new Pantallas())
 			{
 				frmRepeticionComprobantes f = p.Abrir<frmRepeticionComprobantes>("Comisiones", "Repetir Comprobante de Comisión");
@@ -210,6 +211,9 @@ namespace Galnelin.Bodega.Tests
 				p.Responder(() => Pantallas.Tecla(f, Keys.F11));
 				Assert.Contains("La Factura Ingresada es al crédito y no ha sido cancelada", p.Mensajes.Single());
 				Assert.Empty(p.Principal.MdiChildren.OfType<frmReporteador>());
+				Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroFactura").Text = "4011";
+				p.Responder(() => Pantallas.Tecla(f, Keys.F11));
+				Assert.Contains("El número de factura no existe.", p.Mensajes.Last());
 				Pantallas.Control<UltraMaskedEdit>(f, "txtNumeroFactura").Text = "4007";
 				Pantallas.Tecla(f, Keys.F11);
 				frmReporteador fr = p.Principal.MdiChildren.OfType<frmReporteador>().Single();

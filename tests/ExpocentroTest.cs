@@ -112,6 +112,22 @@ namespace Galnelin.Bodega.Tests
 				Assert.Contains("BUJIA DE IRIDIO", sImpresion);
 				Assert.Equal("", Filas(f));
 				Assert.Equal("||", Totales(f));
+
+				Pantallas.Escalar("update inventarios set preciooferta = 500 where codigoproducto = 'ACE-003'; update productos set " +
+					"porcentaje_maximo_descuento_oferta = 10, porcentaje_retencion_tarjeta = 5 where codigoproducto = 'ACE-003'");
+				try
+				{
+					Leer(f, "ACE-003");
+					Assert.Equal("ACE-003 B 500.00 25.00 475.00", Filas(f));
+					Assert.Equal("475.00|71.25|546.25", Totales(f));
+					p.Responder(() => Tecla(f, Keys.F9), DialogResult.Yes);
+					Assert.Equal("500.00|25.00|546.25|25.00", Pantallas.Escalar("select f.subtotal || '|' || f.descuento || '|' || f.total || '|' || d.descuento " +
+						"from facturas f join facturasdetalle d using (numerofactura) where f.numerofactura = :p0", Numero(p)));
+				}
+				finally
+				{
+					Pantallas.Escalar("update inventarios set preciooferta = 0 where codigoproducto = 'ACE-003'");
+				}
 			}
 		}
 

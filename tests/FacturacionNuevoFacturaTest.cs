@@ -582,6 +582,8 @@ namespace Galnelin.Bodega.Tests
 						}
 						UltraTextEditor txtNumeroTarjeta = Pantallas.Control<UltraTextEditor>(d, "txtNumeroTarjeta");
 						Control lblError = Pantallas.Control<Control>(d, "lblError");
+						txtNumeroTarjeta.Text = "12345678901234";
+						Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
 						txtNumeroTarjeta.Text = "8199";
 						Pantallas.Evento(txtNumeroTarjeta, "KeyDown", new KeyEventArgs(Keys.Return));
 						for (int i = 0; i < 40 && lblError.Text != "No pudo ser recuperado el cliente de la tarjeta."; i++)

@@ -225,10 +225,12 @@ namespace Galnelin.Bodega.Tests
 				Pantallas.Evento(txtCodigo, "Leave");
 				Assert.False(Pantallas.Control<UltraButton>(f, "cmdAdicionar").Enabled);
 				Pantallas.Control<UltraTextEditor>(f, "txtNombre").Text = "Ana Cambiada";
+				Pantallas.Control<UltraCurrencyEditor>(f, "txtSueldoBase").Value = 12500m;
 				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdModificar").PerformClick());
 
 				Assert.Contains("¿Desea modificar perfil de vendedor?", p.Mensajes.Single());
-				Assert.Equal("Ana Cambiada|01|true", Pantallas.Escalar("select nombre || '|' || sucursal || '|' || activo from vendedores where codigovendedor = '71-02'"));
+				Assert.Equal("Ana Cambiada|01|true|12500.00", Pantallas.Escalar("select nombre || '|' || sucursal || '|' || activo || '|' || sueldobase " +
+					"from vendedores where codigovendedor = '71-02'"));
 			}
 		}
 
@@ -278,6 +280,14 @@ namespace Galnelin.Bodega.Tests
 
 				Pantallas.Control<UltraCheckEditor>(f, "chkMostrarInactivos").Checked = false;
 				Assert.Contains("72-02", Codigos(cbxCodigo));
+			}
+			using (frmModificacionVendedores f = new frmModificacionVendedores(System.Configuration.ConfigurationManager.ConnectionStrings["Galnelin"].ConnectionString, "01"))
+			{
+				Assert.Contains("72-01", Codigos(Pantallas.Control<UltraCombo>(f, "cbxCodigo")));
+				Assert.Contains("72-01", Pantallas.Control<dsMantenientoVendedoresMecanicos>(f, "dsMantenientoVendedoresMecanicos1").vendedores
+					.Rows.Cast<DataRow>().Select(r => ((string)r[0]).Trim()));
+				Assert.Equal(new[] { "01", "02" }, Codigos(Pantallas.Control<UltraCombo>(f, "cbxSucursal")));
+				Assert.Equal(3, ((dsCategoriasVendedores)Pantallas.Control<UltraCombo>(f, "cmbCategoriaAsesor").DataSource).dtCategoriaVendedores.Rows.Count);
 			}
 		}
 

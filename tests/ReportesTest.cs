@@ -40,6 +40,11 @@ namespace Galnelin.Bodega.Tests
 				Assert.DoesNotContain("4103", sReporte);
 				Assert.Contains("Total pagado:", sReporte.Split('\n').Last(l => l.Trim() != ""));
 				Assert.EndsWith("32.50", sReporte.Trim());
+
+				Pantallas.Control<UltraDateTimeEditor>(f, "cbxFechaFin").Text = "";
+				p.Responder(() => Pantallas.Control<UltraButton>(f, "cmdPrint").PerformClick());
+				Assert.Contains("Debe ingresar las fechas del reporte.", p.Mensajes.Single());
+				Assert.Single(p.Principal.MdiChildren.OfType<frmReporteador>());
 			}
 		}
 
@@ -67,6 +72,11 @@ namespace Galnelin.Bodega.Tests
 				cmdVistaPreliminar.PerformClick();
 				sLineas = Reporte(p).Split('\n').Select(l => System.Text.RegularExpressions.Regex.Replace(l.Trim(), " +", " ")).ToArray();
 				Assert.Contains("MOT 1 100.00", sLineas);
+
+				Pantallas.Control<UltraDateTimeEditor>(f, "cbxFecha1").Text = "";
+				p.Responder(() => cmdVistaPreliminar.PerformClick());
+				Assert.Contains("Debe ingresar las fechas del reporte.", p.Mensajes.Single());
+				Assert.Equal(2, p.Principal.MdiChildren.OfType<frmReporteador>().Count());
 			}
 		}
 

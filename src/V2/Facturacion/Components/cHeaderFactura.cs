@@ -410,9 +410,9 @@ namespace Galnelin.Bodega.V2.Facturacion.Components
         /// </param>
         public void Clear(bool esOT)
         {
-            // The combos are set to 0, which matches no item, rather than to null.
-            cbxTipo.Value = 0;
-            cbxFormaPago.Value = 0;
+            // The combos are emptied, so IsOk and the validation ask for a type and a payment again.
+            cbxTipo.Value = null;
+            cbxFormaPago.Value = null;
             chkManual.Checked = false;
             txtManual.Text = "";
             txtOrdenCompra.Text = "";

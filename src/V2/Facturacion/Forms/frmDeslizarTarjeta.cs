@@ -196,9 +196,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 // Input with no digits at all shows no error and only clears the field.
                 if (str_Codigo_Lealtad != "")
                 {
-                    // Only digits reach this call, so the conversion fails only on values above
-                    // int.MaxValue (2,147,483,647), for example an 11-digit card number.
-                    Codigo.RecuperarRegistro(Convert.ToInt32(str_Codigo_Lealtad));
+                    // Only digits reach this call. A number above int.MaxValue (2,147,483,647),
+                    // for example an 11-digit card number, is no card and is not found.
+                    int iNumeroTarjeta;
+                    if (int.TryParse(str_Codigo_Lealtad, out iNumeroTarjeta))
+                        Codigo.RecuperarRegistro(iNumeroTarjeta);
                     if (Codigo.Recuperado)
                     {
                         if (Codigo.Cliente_Lealtad_Asociado.Cliente_Activo)

@@ -414,8 +414,8 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
             rowvenrap["descripcion"] = barcode.DetallesLecturaActual.Descripcion;
             rowvenrap["tipo"] = "B";
             rowvenrap["precio"] = this.CalcularPrecioProducto(barcode.DetallesLecturaActual.CodigoProducto);
-            rowvenrap["subtotal"] = this.CalcularPrecioProducto(barcode.DetallesLecturaActual.CodigoProducto);
-            rowvenrap["descuento"] = "0.00";
+            rowvenrap["subtotal"] = this.CalcularPrecioProducto(barcode.DetallesLecturaActual.CodigoProducto) - this.cdDetalle.Descuento;
+            rowvenrap["descuento"] = this.cdDetalle.Oferta ? this.cdDetalle.Descuento : 0.00m;
 
             SistemaLealtad.Clases.BolsonProductoEnPromocion.ProductoConfiguracionPromocion producto = null;
             // Promotion lookups are skipped entirely when no exclusive customer ID is configured.
@@ -551,9 +551,11 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
 
     /// <summary>
     /// Returns the unit price for one product at this branch, in the base currency when bMonedaBase
-    /// is set.
+    /// is set. cdDetalle keeps the product and its offer discount.
     /// </summary>
     private decimal CalcularPrecioProducto(string pCodigoProducto) {
+      cdDetalle = new Core.CotizacionDetalle(psConnection);
+      cdDetalle.Producto.RecuperarRegistro(pCodigoProducto);
       //Cargo el inventario de la bodega de la sucursal actual
       Core.Cache.InventariosCache lcInventarios = null;
       if (lcInventarios == null)
@@ -579,7 +581,6 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
       // Only FAC is priced in the switch below, so any other returned type yields 0.
       TipoPrecio = this.ObtenerTipoPrecioAcordado(iInventario.CodigoProducto.Trim(), "", TipoPrecio);
       decimal dPrecio = 0;
-      cdDetalle = new Core.CotizacionDetalle(psConnection);
       switch ((Core.Tools.TipoFacturacion)TipoPrecio) {
         case Core.Tools.TipoFacturacion.FAC:
         {

@@ -403,11 +403,12 @@ namespace Galnelin.Bodega.V2.Facturacion.Forms
                 // ExecuteScalar returns null when tipo_precio has no row for this customer, so the
                 // special-price prompt only appears for customers with a list.
                 var esta = pgconsultacodigoenprecio.ExecuteScalar();
+                // A customer without a list, declining, failing the password form or cancelling
+                // the list picker leaves both price types at 0.
+                codigotipoprecio = 0;
+                cDetalleFactura1.CodigoTipoPrecio = 0;
                 if (esta != null)
                 {
-                    // Declining, failing the password form or cancelling the list picker always
-                    // leaves codigotipoprecio at 0. cDetalleFactura1.CodigoTipoPrecio is only
-                    // changed when a list is actually chosen.
                     if (AlertasSistema.Question("Este Cliente tiene una lista de precios especiales !!!!\nUsted no tiene permisos para dar precios especiales!!!\n Desea ingresar clave?") == DialogResult.Yes)
                     {
                         if (fForm.ShowDialog() == DialogResult.OK)
